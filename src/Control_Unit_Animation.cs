@@ -1,0 +1,21 @@
+using UnityEngine;
+
+using UnityEngine.Events;
+
+/// <summary>
+/// Awake and Update are empty, so this component adds no behavior.
+/// </summary>
+public class Control_Unit_Animation : MonoBehaviour {
+
+    void Awake()
+    {
+    }
+   
+
+	// Update is called once per frame
+	void Update () {
+
+
+      
+	}
+}

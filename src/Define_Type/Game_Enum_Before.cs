@@ -1,0 +1,8 @@
+using UnityEngine;
+using Network_Define;
+using Data_Main;
+using Utility;
+
+namespace Define_Type
+{
+}

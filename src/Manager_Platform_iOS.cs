@@ -1,0 +1,7 @@
+using UnityEngine;
+
+using Facebook;
+
+public class Manager_Platform_iOS : Manager_Platform
+{
+}
