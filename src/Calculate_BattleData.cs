@@ -13,7 +13,7 @@ public static class Calculate_BattleData
     /// Resets Last_Stat's type tags and adds the freshly computed body stats into Last_Stat;
     /// isNansu is not read here.
     /// </summary>
-    public static void Calc_Hero_Stat(ref Battle_Data_Unit data, bool isNansu)
+    public static void Calc_Hero_Stat(ref Battle_Data_Unit data, bool isNansu = false)
     {
         data.Last_Stat.Type = Type_Unit_Stat.Last;
         data.Buff_Stat.Type = Type_Unit_Stat.Buff;
@@ -23,7 +23,7 @@ public static class Calculate_BattleData
     }
 
     /// <summary>
-    /// Dungeon item buffs and guild skills go into MapBuff_Stat, then MapBuff_Stat is added to
+    /// Stage item buffs and guild skills go into MapBuff_Stat, then MapBuff_Stat is added to
     /// Last_Stat, so a second call adds it twice; the Calculate flag only logs that case.
     /// </summary>
     public static void Calc_MapBuff_Stat(ref Battle_Data_Unit data)
@@ -36,7 +36,7 @@ public static class Calculate_BattleData
 
         // Each set bit of Bit_UseItem adds 5% of the Org value, truncated; for example Org_ATK
         // 1234 gives +61 ATK.
-        if ((int)Manager_Game.Instance.BattleType == (int)BattleType.Dungeon)
+        if ((int)Manager_Game.Instance.BattleType == (int)Battle_Type.Stage)
         {
             if ((Document.PlayingData.Bit_UseItem & 0x001) == 0x001)    //공격력
             {

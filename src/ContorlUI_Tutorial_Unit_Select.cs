@@ -30,7 +30,7 @@ public class ContorlUI_Tutorial_Unit_Select : MonoBehaviour
     public int[] BottomHeroIndexes = new int[] { 480, 150, 40, 0 };
 
     private int nNetworkStatus = 0;
-    private ResultCode NetworkResult = ResultCode.Success;
+    private ResultCode NetworkResult = ResultCode.OK;
 
 	public void Init()
     {
@@ -186,7 +186,7 @@ public class ContorlUI_Tutorial_Unit_Select : MonoBehaviour
             yield return 0;
         }
         // On failure the control stays open with IsDone false, so the player can confirm again.
-        if( NetworkResult == ResultCode.Success )
+        if( NetworkResult == ResultCode.OK )
         {
             // 완료 남기기.
             IsDone = true;

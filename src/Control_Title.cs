@@ -97,7 +97,7 @@ public class Control_Title : UIControl {
             // The device identifier is the login id unless a platform account is available on the
             // platform build or App Store build.
             string uuid = SystemInfo.deviceUniqueIdentifier;
-            if (Manager_Game.Instance.MarketPlatform == Market_Platform.Android_Fenverio)
+            if (Manager_Game.Instance.MarketPlatform == Market_Platform.Android_Ican)
             {
                 if (Manager_Platform.Instance.FenverioUser != null)
                 {

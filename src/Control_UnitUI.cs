@@ -45,7 +45,7 @@ public class Control_UnitUI : MonoBehaviour
 
         // Allies get a green bar only in these battle types; every enemy gets a bar, with raid
         // bosses' bar fully transparent.
-        if (unit.Camp == Camp.Our)
+        if (unit.Camp == Unit_Camp.OurTeam)
         {
             if (Manager_Game.Instance.BattleType == Battle_Type.Colosseum || 
                 Manager_Game.Instance.BattleType == Battle_Type.Guild_Battle ||

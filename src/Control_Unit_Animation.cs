@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using UnityEngine.Events;
 
 /// <summary>
 /// Awake and Update are empty, so this component adds no behavior.

@@ -174,7 +174,7 @@ public class Control_Unit_Move : Master
 	{
 		// Only player-camp units get dust, so Effect_FootDust stays null otherwise and LateUpdate
 		// checks for that.
-		if (unit.Camp == global::Battle_Camp.Player)
+		if (unit.Camp == Unit_Camp.OurTeam)
 		{
 			unit.Effect_FootDust = Manager_Effect.Create_Effect_Unit(global::Effect_Type.Effect_005_발자국, unit, base.transform.position + new Vector3(0f, 0.05f, 0f));
 		}
@@ -474,7 +474,7 @@ public class Control_Unit_Move : Master
 		{
 			return;
 		}
-		if (unit.Camp == Battle_Camp.Player)
+		if (unit.Camp == Unit_Camp.OurTeam)
 		{
 			if (unit.MyLeader == null)
 			{

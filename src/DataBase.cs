@@ -7,7 +7,7 @@ using UnityEngine;
 /// into one by Create_SaveFileData.
 /// </summary>
 [Serializable]
-public class DataBase
+public partial class DB
 {
     public int UserID;
     /// <summary>
@@ -42,7 +42,7 @@ public class DataBase
     public TableItem_Log LogAll = new TableItem_Log();
     public List<Log_Resource> Table_Log_Resource = new List<Log_Resource>();
 
-    public DataBase()
+    public DB()
     {
     }
 
@@ -161,12 +161,17 @@ public class DataBase
 
     public static DB Instance
     {
-        get { return m_this; }
+        get
+        {
+            if (m_this == null)
+                m_this = new DB();
+            return m_this;
+        }
     }
-    MPData Data
-    {
-        get { return Document.Data; }
-    }
+    /// <summary>
+    /// 게임 테이블. Load_MPData 가 채운다.
+    /// </summary>
+    public static MPData Data;
 
     /// <summary>
     /// Counts only heroes owned by the given user whose Status is Default; heroes with any other

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Fires once when the stage leader comes within Radius, because IsPlay blocks repeats. Only
-/// NextZone has an effect.
+/// Zone_Warp has an effect.
 /// </summary>
 public class Field_Event : MonoBehaviour
 {
@@ -26,7 +26,7 @@ public class Field_Event : MonoBehaviour
 		{
 			Debug.LogWarning(Type.ToString());
 			IsPlay = true;
-			if (Type == Event_Type.NextZone)
+			if (Type == Event_Type.Zone_Warp)
 			{
 				Manager_Stage.Instance.Set_NextZone();
 			}

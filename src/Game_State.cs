@@ -5,6 +5,7 @@ public enum Game_State : int
 	/// None.
 	/// </summary>
 	None = 0,
+	Logo = -1,	// 로고: the start state, below all others (Manager_Chatting tests State > Logo)
 	
 	Title,
 	MainMenu,

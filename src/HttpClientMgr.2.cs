@@ -7,6 +7,8 @@ using System.Security;
 using Newtonsoft.Json;
 
 using JsonFx.Json;
+using JsonReader = JsonFx.Json.JsonReader;
+using JsonWriter = JsonFx.Json.JsonWriter;
 
 
 
@@ -20,7 +22,7 @@ public partial class HttpClientMgr : MonoBehaviour {
     /// Manager_Net 에서만 호출 하는 함수 AddMessage 후 호출됨으로 
     /// 최초 리퀘스트는 Manager_Net Wait_Show 로 처리 가능 
     /// </summary>
-    public void Send_Network_Message(int nMessageID, Network_Msg msg, Delegate_RequestSuccess _success, Delegate_ErrorResult _error, params object[] args)
+    public void Send_Network_Message(int nMessageID, Network_Msg msg, Delegate_RequestSuccess _success = null, Delegate_ErrorResult _error = null, params object[] args)
     {
         // Each case casts args by position, so callers must pass exactly the types and order the
         // matching method expects; a mismatch throws InvalidCastException here, before any request
@@ -302,7 +304,7 @@ public partial class HttpClientMgr : MonoBehaviour {
 			else if (dict.ContainsKey("uuid_session"))
 			{
 				Debug.Log("decrypt_str :\t\t\tsession ");
-				Manager_Platform.Instance.IcanUser.account = dict["uuid_session"].ToString();
+				Manager_Platform.Instance.FenverioUser.account = dict["uuid_session"].ToString();
 				Manager_Platform.Instance.Session_Binding_Success();
 			}
 			

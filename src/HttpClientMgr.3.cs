@@ -117,7 +117,7 @@ public partial class HttpClientMgr : MonoBehaviour
                         Parser.ParseNewEventInfo(dicRes);
 
                         /// UIControl_0600_Quest이다!
-                        UIControl_0600_Quest QuestPopup = (UIControl_0600_Quest)Manager_MainMenu.Instance.List_MenuControls[(int)MAINMENU.퀘스트];
+                        UIControl_0600_Quest QuestPopup = (UIControl_0600_Quest)Manager_MainMenu.Instance.List_MenuControls[(int)MainMenu_Menu.Quest];
                         // The popup is only rebuilt when it exists and is showing tab 0, the event
                         // tab; other tabs pick the new data up when they are next drawn.
                         if (QuestPopup != null && QuestPopup.Current_Tap == 0)
@@ -213,7 +213,7 @@ public partial class HttpClientMgr : MonoBehaviour
                 }
 
                 /// UIControl_0600_Quest이다!
-                UIControl_0600_Quest QuestPopup = (UIControl_0600_Quest)Manager_MainMenu.Instance.List_MenuControls[(int)MAINMENU.퀘스트];
+                UIControl_0600_Quest QuestPopup = (UIControl_0600_Quest)Manager_MainMenu.Instance.List_MenuControls[(int)MainMenu_Menu.Quest];
                 // Tab 5 is the time-sale tab; the popup is refreshed only while it is the one on
                 // screen.
                 if (QuestPopup != null && QuestPopup.Current_Tap == 5)
@@ -265,7 +265,7 @@ public partial class HttpClientMgr : MonoBehaviour
 
 
                     /// UIControl_0600_Quest이다!
-                    UIControl_0600_Quest QuestPopup = (UIControl_0600_Quest)Manager_MainMenu.Instance.List_MenuControls[(int)MAINMENU.퀘스트];
+                    UIControl_0600_Quest QuestPopup = (UIControl_0600_Quest)Manager_MainMenu.Instance.List_MenuControls[(int)MainMenu_Menu.Quest];
                     if (QuestPopup != null && QuestPopup.Current_Tap == 5)
                         QuestPopup.Set_Category_EventSale();
 

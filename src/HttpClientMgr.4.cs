@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 
 using JsonFx.Json;
-using Network;
 
 public partial class HttpClientMgr : MonoBehaviour
 {

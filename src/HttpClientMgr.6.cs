@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Extension;
 using System;
 
 public partial class HttpClientMgr : MonoBehaviour
@@ -845,7 +844,7 @@ public partial class HttpClientMgr : MonoBehaviour
             Debug.Log("decrypt_str :\t\t\tsession ");
 
             // The account is set before the success callback, so the callback sees the new value.
-            Manager_Platform.Instance.IcanUser.account = returndic["uuid_session"].ToString();
+            Manager_Platform.Instance.FenverioUser.account = returndic["uuid_session"].ToString();
 
             Manager_Platform.Instance.Session_Binding_Success();
         }

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Extension;
 
 /// <summary>
 /// JSON shape of the shared reply envelope; the field names must match the server's keys.

@@ -5,8 +5,8 @@ public enum Item_Type : int
 	// 재화	
 	Gold,	
 	/// <summary>
-	/// Cash through Money take implicit values 1 to 7 and Hero_Exp takes 8. Value 9 has no member
-	/// because Hero jumps to 10.
+	/// Cash through Money take implicit values 1 to 7, Hero_Exp takes 8 and IconStar 9; Hero jumps
+	/// to 10. Manager_Icon draws every type up to IconStar as item_type_icon_{type*10}.
 	/// </summary>
 	Cash,	
 	Energy,	
@@ -18,6 +18,7 @@ public enum Item_Type : int
 	
 	// 게임 아이템
 	Hero_Exp,	
+	IconStar,	// 별 아이콘 (9)
 	/// <summary>
 	/// The explicit jumps split the ids into groups: 10 for heroes, 20 for guild items, 31 for
 	/// gacha, 80 for content unlocks, 101 for free cash and 201 for VIP benefits.
@@ -65,4 +66,7 @@ public enum Item_Type : int
 	VIP_TicketCapAdd,
 	VIP_SearchTimeDis,
 	VIP_ForceHeroAdd,
+
+	// 210. Manager_Icon gives icon_item_{index} to the types between IconStar and this one.
+	Buff_TimeAttack,
 }

@@ -201,7 +201,7 @@ public class MPData
 	{
 		for(int i=0;i<List_StageDatas.Count;i++)
 		{
-			if(List_StageDatas[i].Leveling == (Stage_Leveling)nLeveling
+			if(List_StageDatas[i].Leveling == (Stage_Level)nLeveling
 			   &&List_StageDatas[i].World_Index == nWorldIndex
 			   &&List_StageDatas[i].Stage_Index== nStageIndex)
 				return List_StageDatas[i];

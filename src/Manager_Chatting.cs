@@ -246,7 +246,7 @@ public class Manager_Chatting : MonoBehaviour
             Input_Chat.isSelected = false;
         }
 	}
-    public void Set_ChatMessage(Chat_Message_Type type, string msg, int nDataIndex)
+    public void Set_ChatMessage(Chat_Message_Type type, string msg, int nDataIndex = -1)
     {
         if (Manager_Game.Instance.IsLoading)
             return;
@@ -563,7 +563,7 @@ public class Manager_Chatting : MonoBehaviour
 
     void LateUpdate()
     {
-        if ((int)Manager_Game.Instance.State > (int)Enum_Game_State.Splash && !Is_UIInit)
+        if ((int)Manager_Game.Instance.State > (int)Game_State.Logo && !Is_UIInit)
         {
             Find_ChatUI();
         }

@@ -41,7 +41,7 @@ public class Manager_Effect : MonoBehaviour
 
         // Each damage effect adds 0.5 to a budget that LateUpdate drains over time; once it
         // reaches 7.5, about 15 quick hits, new ones are refused until it drops back.
-        if (type == Effect_Type.Damage)
+        if (type == Effect_Type.Effect_000_평타히트)
         {
             if (m_this.Time_DamageEffect >= m_this.Max_DamageEffect)
             {

@@ -126,7 +126,7 @@ public class Manager_File
         }
     }
 
-    public static void Unzip(string unzipFile, string zipName, string directoryName)
+    public static void Unzip(string unzipFile, string zipName, string directoryName = null)
     {
         Debug.Log("unzipFile : " + unzipFile);
         using (ZipInputStream s = new ZipInputStream(File.OpenRead(unzipFile)))

@@ -92,7 +92,7 @@ public class Manager_IAB : MonoBehaviour	{
         // Payload hash is stored before the native call so server confirmation can send it later.
         Document.UserData.Last_Purchase_PayLoadHash = payloadHash;
 
-        if (Manager_Game.Instance.MarketPlatform == Market_Platform.Android_Fenverio) {
+        if (Manager_Game.Instance.MarketPlatform == Market_Platform.Android_Ican) {
             if (AndroidPlugin != null) {
                 Debug.Log("AndroidPlugin      :" + AndroidPlugin);
                 AndroidPlugin.Call("GooGle_Inapp_Handler", new object[] { pid, Manager_Platform.Instance.FenverioUser.account, payloadHash, AppsFlyerScript.serverid.ToString()});

@@ -217,7 +217,7 @@ public class Manager_Icon : MonoBehaviour {
     }
 
 
-    public void Set_ImageDownload(UITexture target, string fileName, int width, int height) {
+    public void Set_ImageDownload(UITexture target, string fileName, int width = 0, int height = 0) {
         Set_ImageDownload(target, fileName, width, height, Color.white, false);
     }
 

@@ -359,7 +359,7 @@ public class Manager_MainMenu : MonoBehaviour {
 	IEnumerator ComeBackShopHero() {
 		yield return new WaitForSeconds(0.3f);
 		if(NetworkStatus == 0) {
-			Set_ChangeMenu((int)MainMenu_Menu.ShopSpecial);
+			Set_ChangeMenu((int)MainMenu_Menu.ShopHero);
 		}
 	}
 
@@ -723,7 +723,7 @@ public class Manager_MainMenu : MonoBehaviour {
 		Debug.LogWarning("에너지 시간 : " + Document.PlayingData.Get_LastEnergyTime());
 		Debug.LogWarning("티켓 시간 : " + Document.PlayingData.Get_LastTicketTime());
 
-		if(error != ResultCode.MSG_SUCCESS) {
+		if(error != ResultCode.OK) {
 			Debug.Log("어떤 이유로든 게임시작을 실패 했다!");
 			// A failed stage entry steps the stage-select panel back and clears the chosen
 			// leveling.

@@ -2,13 +2,12 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using Shared;
 using JsonFx.Json;
 using Newtonsoft.Json.Linq;
-using Base;
 using CryptClass;
 using Newtonsoft.Json;
-using CallbackDefs;
+using JsonReader = JsonFx.Json.JsonReader;
+using JsonWriter = JsonFx.Json.JsonWriter;
 
 /// <summary>
 /// Network 통신을 한곳으로 묶어줍니다.

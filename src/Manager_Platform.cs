@@ -8,7 +8,6 @@ using System.Text;
 using MiniJSON;
 using JsonFx.Json;
 
-using Facebook;
 
 using System.Linq;
 
@@ -38,7 +37,7 @@ public class Manager_Platform : MonoBehaviour
 				if (GameObject.Find("Manager_Platform") != null)
 					objChild.transform.parent = Manager_Game.Instance.transform;
 
-				if (Manager_Game.Instance.MarketPlatform == Market_Platform.Android_Fenverio)
+				if (Manager_Game.Instance.MarketPlatform == Market_Platform.Android_Ican)
 					m_this = objChild.AddComponent<Manager_Platform_Android>();
 				else if (Manager_Game.Instance.MarketPlatform == Market_Platform.Android_None)
 					m_this = objChild.AddComponent<Manager_Platform>();

@@ -135,7 +135,7 @@ public class Manager_Popup : MonoBehaviour
 		return Manager_Popup.Create_Popup(size, Popup_Type.YesNo, Popup_Contents.Normal, null, null, delYes, delNo, messages);
 	}
 
-	public static UIPopup Create_Popup(Popup_Size size, Popup_Type type, Popup_Contents contents, UIControl parents, object data, Delegate_Popup delYes, Delegate_Popup delNo, params string[] strMessages)
+	public static UIPopup Create_Popup(Popup_Size size, Popup_Type type, Popup_Contents contents, UIControl parents = null, object data = null, Delegate_Popup delYes = null, Delegate_Popup delNo = null, params string[] strMessages)
 	{
 		UIPopup_Contents uIPopup_Contents = null;
 		return Manager_Popup.Create_Popup(size, type, contents, parents, data, delYes, delNo, true, out uIPopup_Contents, strMessages);

@@ -45,7 +45,7 @@ public class Manager_ResourceUnit : MonoBehaviour {
     /// Loads the prefabs for the given heroes that are not cached yet. Is_Pre_Loading is set true
     /// at the end, even for a null list.
     /// </summary>
-    public IEnumerator Pre_Load_Heores(List<int> listHeroIds)
+    public IEnumerator Pre_Load_Heores(List<int> listHeroIds = null)
     {
         if (listHeroIds == null)
         {

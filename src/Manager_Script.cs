@@ -968,7 +968,7 @@ public class Manager_Script : MonoBehaviour
 	{
 		Debug.Log(name + " Result_Network : " + msg + ", " + error + ", " + nMessageID + ", " + objResultData);
 		// Network Error.
-		if (error != ResultCode.Success) { }
+		if (error != ResultCode.OK) { }
 		else
 		{
 			switch (msg)

@@ -2925,7 +2925,7 @@ public class Manager_Stage : MonoBehaviour {
                 {
                     continue;
                 }
-                if (List_CheckHeroUnits[i].Current_State <= Unit_State.Follow_Partial)
+                if (List_CheckHeroUnits[i].Current_State <= Unit_State.Follow_Leader)
                 {
                     List_CheckHeroUnits[i].Set_Next_State(Unit_State.Idle);
                 }
@@ -3283,7 +3283,7 @@ public class Manager_Stage : MonoBehaviour {
 
             if (checkUnit.List_EnemyInfos[j].Aggressive > maxAggro)
             {
-                findEnemyUnit = checkUnit.List_EnemyInfos[j].Enemy;
+                findEnemyUnit = (Unit)checkUnit.List_EnemyInfos[j].Enemy;
                 maxAggro = checkUnit.List_EnemyInfos[j].Aggressive;
             }
         }
@@ -4089,7 +4089,7 @@ public class Manager_Stage : MonoBehaviour {
             if (!unit.IsDead)
             {
                 // 본인의 데이터
-                if (unit.BattleData.Passive.Target == Passive_Target.Self)
+                if (unit.BattleData.Passive.Target == Passive_Target.자신)
                 {
                     // Passive bonuses are reapplied only for living heroes, so a dead hero's
                     // passive does not reach the comparison copies.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using SampleClassLibrary;
 
 /// <summary>
 /// Test screen whose buttons each send one fixed sample request and route every reply to the same

@@ -1,5 +1,4 @@
 using System;
-using SampleClassLibrary;
 
 /// <summary>
 /// Holds the outcome of one network request; MessageID of -1 and Type None mean no message has been

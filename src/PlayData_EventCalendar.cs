@@ -1,6 +1,3 @@
-using Cs.Logging;
-using Data_Enum;
-using Flowchart;
 using System;
 using UnityEngine;
 

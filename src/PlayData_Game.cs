@@ -1,5 +1,3 @@
-using Data_Enum;
-using Global_Define;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,3 @@
-using Data_Enum;
-using Global_Define;
 using System;
 using System.Collections.Generic;
 // 구조체나 Class를 정의합니다.

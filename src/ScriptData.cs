@@ -7,6 +7,25 @@ public enum Script_Run_Type
     Chat,
     Effect,
     Counsel,
+    // Manager_Script 의 연출 명령 (appended; the members above keep 0 to 3)
+    선택,
+    대사,
+    설명,
+    포커스설정,
+    포커스설정2,
+    포커스대기,
+    등장,
+    퇴장,
+    배경선택,
+    배경음재생,
+    효과음재생,
+    페이드화이트,
+    페이드블랙,
+    화면흔들기,
+    캐릭터흔들기,
+    용병선택,
+    로드씬,
+    메뉴막기,
 }
 
 public enum Script_Part_Type
@@ -17,6 +36,11 @@ public enum Script_Part_Type
     Main,
     Sub,
     Final,
+    // Manager_Script 가 찾는 구간 (appended; the members above keep 0 to 5)
+    전투진입,
+    전투종료,
+    메뉴진입,
+    튜토리얼,
 }
 
 [System.Serializable]

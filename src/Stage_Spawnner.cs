@@ -98,7 +98,7 @@ public class Stage_Spawnner : MonoBehaviour
 		{
 			switch(SpawnType)
 			{
-			case Monster_Spawn_Type.BossRaide:
+			case Monster_Spawn_Type.Wave:
 				Create_Monster_ByWave();
 				break;
 

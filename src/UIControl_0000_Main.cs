@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using TNetSdk;
 using System;
 
 public class UIControl_0000_Main : UIControl

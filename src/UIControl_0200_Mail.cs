@@ -106,7 +106,7 @@ public class UIControl_0200_Mail : UIControl
 		List_Notice.Clear();
 		for(int i = 0; i < Document.PlayingData.List_Notice.Count; ++i)
 		{
-			if(Document.PlayingData.List_Notice[i].Type == Popup_Contents.News)
+			if(Document.PlayingData.List_Notice[i].Type == Notice_Type.News)
 				List_Notice.Add(Document.PlayingData.List_Notice[i]);
 		}
 		

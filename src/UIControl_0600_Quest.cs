@@ -178,9 +178,9 @@ public class UIControl_0600_Quest : UIControl
 
 		for (int i = 0; i < Document.PlayingData.List_Quests.Count; i++)
 		{
-			// Quest_Category values are compared against the tab index, so tabs 1 to 4 each show
+			// Mission_Category values are compared against the tab index, so tabs 1 to 4 each show
 			// one category.
-			if (Document.PlayingData.List_Quests[i].Category == (Quest_Category)Current_Tap)
+			if (Document.PlayingData.List_Quests[i].Category == (Mission_Category)Current_Tap)
 			{
 				List_PlayQuests.Add(Document.PlayingData.List_Quests[i]);
 			}

@@ -102,7 +102,7 @@ public class UIControl_9201_Tap_Main : UIControl_Guild
 			Progress_BossRaid_HP.value = bossHpPercent;
 			Text_BossRaid_HP_Progress.text =  string.Format("{0:#,###,###,##0} / {1:#,###,###,##0} ({2}%)", Data_Raid.Left_BossHP,Data_RaidInfo.Max_BossHP,  Mathf.RoundToInt ( bossHpPercent * 100) );
 
-			if (Data_Raid.Status == Guild_Raid_Status.Start ) 
+			if (Data_Raid.Status == Guild_Raid_Status.Play ) 
 			{
 				Btn_StartGame.gameObject.SetActive ( true );
 				// The button stays visible with no plays left, but disabled, so the attempt count

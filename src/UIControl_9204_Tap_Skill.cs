@@ -48,7 +48,7 @@ public class UIControl_9204_Tap_Skill : UIControl_Guild
 	{
 		Debug.Log ( name + " Result_Network : " + msg + ", " + error + ", " + nMessageID + ", " +  objResultData);
 
-		if (error == ResultCode.Success && msg == Network_Message_Type.Guild_Skill_Levelup) 
+		if (error == ResultCode.OK && msg == Network_Message_Type.Guild_Skill_Levelup) 
 		{
 			// On success the tab is rebuilt so each skill item shows its new level, and the guild
 			// summary is redrawn.

@@ -95,7 +95,7 @@ public class UIControl_9205_Admin : UIControl_Guild
 		{
 			for ( int i = 0; i < Document.PlayingData.List_GuildUserInfo.Count; i++)
 			{
-				if( Document.PlayingData.List_GuildUserInfo[i].User_Status == Guild_User_Status.Wait)
+				if( Document.PlayingData.List_GuildUserInfo[i].User_Status == Guild_User_Status.Reserve)
 					List_GuildUsers.Add( Document.PlayingData.List_GuildUserInfo[i] );
 			}
 

@@ -259,10 +259,10 @@ public class UIControl_9300_GuildRaid : UIControl
             Text_BossHP.text = string.Format("{0:#,###,###,##0} / {1:#,###,###,##0} ({2}%)", Data_Raid.Left_BossHP, Data_RaidInfo.Max_BossHP, Mathf.RoundToInt(bossHp * 100.0f));
 
 
-            if (Data_Raid.Status == Guild_Raid_Status.Open)
+            if (Data_Raid.Status == Guild_Raid_Status.Play)
             {
 
-                // The start button is enabled only while the raid is Open and plays remain.
+                // The start button is enabled only while the raid is in Play and plays remain.
                 if (Data_Raid.Left_RaidPlayCount > 0)
                 {
                     Btn_StartGame.isEnabled = true;
@@ -468,13 +468,13 @@ public class UIControl_9300_GuildRaid : UIControl
     }
 
     /// <summary>
-    /// The status-dependent UI is updated only on Success, but the message id is always subtracted.
+    /// The status-dependent UI is updated only on OK, but the message id is always subtracted.
     /// That way a failed request still releases the pending guard.
     /// </summary>
     public void Result_Network(Network_Message_Type msg, ResultCode error, int nMessageID, object objResultData)
     {
         Debug.Log(this.name + " Result_Network : " + msg + ", " + error + ", " + nMessageID + ", " + objResultData);
-        if (error == ResultCode.Success)
+        if (error == ResultCode.OK)
         {
             switch (msg)
             {

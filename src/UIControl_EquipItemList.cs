@@ -208,7 +208,7 @@ public class UIControl_EquipItemList : UIControl
             {
 				if(Document.PlayingData.List_Inventory_EquipItems[i].IsEquiped)	continue;
 
-                if (Document.PlayingData.List_Inventory_EquipItems[i].Data.EquipType == Equip_Type.일반
+                if (Document.PlayingData.List_Inventory_EquipItems[i].Data.EquipType == Equip_Type.물리무기
 					|| Document.PlayingData.List_Inventory_EquipItems[i].Data.EquipType == Equip_Type.마법무기)
                 {
                     List_EquipItems.Add(Document.PlayingData.List_Inventory_EquipItems[i]);

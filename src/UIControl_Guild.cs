@@ -112,7 +112,7 @@ public class UIControl_Guild : MonoBehaviour {
 							this.List_GuildUsers.Add (Document.PlayingData.List_GuildUserInfo [a]);
 					}
 					/* 어드민의 기능 */
-					if (Document.PlayingData.MyGuild_User.User_Grade >= Guild_User_Grade.Manager) {
+					if (Document.PlayingData.MyGuild_User.User_Grade >= Guild_User_Grade.Master) {
 						this.Parents_Control.Control_GuildInfo.List_Buttons [4].Label.text = TranslateMessage.Write (Message_Translate.표시_길드관리);
 						this.Parents_Control.Control_GuildInfo.List_Buttons [4].Set_ChangeSprite("ui_btn_rec_00_03", 0, 0);
 					}

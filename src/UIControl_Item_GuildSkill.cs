@@ -47,7 +47,7 @@ public class UIControl_Item_GuildSkill : MonoBehaviour {
 		this.Text_Skill_Level.text = string.Format ("Lv.{0}", GuildSkill.SkillLevel);
 
 		// Plain values show as they are; percentage types store hundredths, so 250 shows as +2.5%.
-		if (GuildSkill.Operation == Operation_Type.None)
+		if (GuildSkill.Operation == Buff_Operation.None)
 			/* (1이 증가) 공격력 / 체력 / 스피드 */
 			this.Text_Skill_Value.text = string.Format ("+{0}", GuildSkill.Value);
 		else
@@ -68,7 +68,7 @@ public class UIControl_Item_GuildSkill : MonoBehaviour {
 			Text_LevelUp_Cost.text = "Max";
 		}
 
-		if (Document.PlayingData.MyGuild_User.User_Grade >= Guild_User_Grade.Manager) {
+		if (Document.PlayingData.MyGuild_User.User_Grade >= Guild_User_Grade.Master) {
 			if (GuildSkill.CostGuildPoint < 0 || GuildSkill.CostGuildPoint > Document.PlayingData.MyGuild.Point) {
 				Btn_Skill_Level_Up.isEnabled = false;
 			} else {

@@ -179,7 +179,7 @@ public class UIControl_Item_UpgradeView : UIControl
     /// </summary>
     public void Result_Network(Network_Message_Type msg, ResultCode error, int nMessageID, object objResultData)
     {
-        if (error == ResultCode.SUCCESS)
+        if (error == ResultCode.OK)
         {
             Manager_Sound.Instance.PlaySound(SOUND_EFFECT.SND_UI_039_ITEMREINFORCE);
 

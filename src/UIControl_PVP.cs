@@ -159,8 +159,8 @@ public class UIControl_PVP : UIControl
 		List_RewardContainer.Clear();
 		for(int i = 0; i < Document.Data.List_PVP_Rewards.Count ; i++)
 		{
-			if(Document.Data.List_PVP_Rewards[i].Mode == Pvp_Mode.Normal 
-			   && Document.Data.List_PVP_Rewards[i].Type == (Rank_Type)Reward_Tap)
+			if(Document.Data.List_PVP_Rewards[i].Mode == Mode_Reward.PVP 
+			   && Document.Data.List_PVP_Rewards[i].Type == (PVP_Reward_Type)Reward_Tap)
 			{
 				List_RewardContainer.Add(Document.Data.List_PVP_Rewards[i]);
 			}

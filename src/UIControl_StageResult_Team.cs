@@ -62,7 +62,7 @@ public class UIControl_StageResult_Team : MonoBehaviour
 		// At most four heroes are shown, and the prefab must have at least that many Unit slots.
 		int nCount = Mathf.Min(heroIDs.Count, 4);		
 		bool isUser = false;
-		if(teamType == Team_Data_Type.User)
+		if(teamType == Team_Data_Type.MyHero)
 			isUser = true;
 
 		int nChangeLevel = 0;
@@ -75,7 +75,7 @@ public class UIControl_StageResult_Team : MonoBehaviour
 		for(int i=0;i<nCount;i++)
 		{
 			Debug.Log(i);
-			if(teamType == Team_Data_Type.User || teamType == Team_Data_Type.PVP_Enemy)
+			if(teamType == Team_Data_Type.MyHero || teamType == Team_Data_Type.PVP_Enemy)
 			{
 				data = Document.PlayingData.Get_MYHero(heroIDs[i]);
 				unitdata = data.Data;
@@ -107,9 +107,9 @@ public class UIControl_StageResult_Team : MonoBehaviour
 			
 			Debug.Log(data);
 
-			if(PanelType == Result_PanelType.Reward_Result)
+			if(PanelType == Result_PanelType.Stage_Success)
 			{
-				// Reward_Result dereferences data, which is only assigned for User and PVP_Enemy
+				// Stage_Success dereferences data, which is only assigned for MyHero and PVP_Enemy
 				// teams.
 				Text_HeroNames[i].text = Document.Get_HashText_Name(data.Data);
 

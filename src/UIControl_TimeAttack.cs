@@ -155,7 +155,7 @@ public class UIControl_TimeAttack : UIControl
     {
         Debug.Log(name + " Result_Network : " + msg + ", " + error + ", " + nMessageID + ", " + objResultData);
 
-        if (error == ResultCode.SUCCESS)
+        if (error == ResultCode.OK)
         {
             switch (msg)
             {

@@ -83,7 +83,7 @@ public class UIItem_Unit : MonoBehaviour
         }
     }
 
-    public void Set_3DHero(UIControl parents, Data_Unit data, float fScale, bool isShowLevel_and_Name, bool isShowTeamStatus, bool isShowGrade, Delegate_SimpleMessage selectDelegate)
+    public void Set_3DHero(UIControl parents, Data_Unit data, float fScale, bool isShowLevel_and_Name = false, bool isShowTeamStatus = false, bool isShowGrade = false, Delegate_SimpleMessage selectDelegate = null)
     {
         My_Button = GetComponent<UIButton>();
         Parents_Control = parents;
@@ -121,7 +121,7 @@ public class UIItem_Unit : MonoBehaviour
         UpdateUI();
     }
 
-    public void Set_Data(UIControl parents, PlayData_Hero saveHero, float fScale, bool isShowLevel_and_Name, bool isShowTeamStatus, bool isShowGrade, Delegate_SimpleMessage selectDelegate) {
+    public void Set_Data(UIControl parents, PlayData_Hero saveHero, float fScale, bool isShowLevel_and_Name = false, bool isShowTeamStatus = false, bool isShowGrade = false, Delegate_SimpleMessage selectDelegate = null) {
         My_Button = GetComponent<UIButton>();
         Parents_Control = parents;
         Current_Hero = saveHero;

@@ -33,7 +33,7 @@ public class UIPopup : UIControl
 
         // Ok centres the Yes button and destroys No. Without a yes delegate, Yes only closes the
         // popup.
-        if (type == Popup_Type.Ok)
+        if (type == Popup_Type.OK)
         {
             if(delYes != null)
             {
@@ -114,13 +114,13 @@ public class UIPopup : UIControl
         this.ContentsData.Data = popupData;
         this.ContentsData.ParentsPopup = this;
 
-        if(contents == Popup_Contents.Message)
+        if(contents == Popup_Contents.Normal)
         {
             // 보상 알림 팝업
 
             // 기존의 설명라벨을 상속과 동시에 오버라이딩 해버리자!!
             this.ContentsData.Label_MainDescription.SetAnchor(this.Spr_BG.gameObject, 36, 36, -36, -36);
-            // Message popups require messages[0]. Literal "\n" sequences become real line breaks.
+            // Normal popups require messages[0]. Literal "\n" sequences become real line breaks.
             this.ContentsData.Label_MainDescription.text = messages[0].Replace("\\n", System.Environment.NewLine);
         }
         else if (contents == Popup_Contents.Stage)

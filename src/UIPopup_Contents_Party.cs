@@ -446,7 +446,7 @@ public class UIPopup_Contents_Party : UIPopup_Contents
     {
       switch (error)
       {
-        case ResultCode.MESSAGE_SEND_OK:
+        case ResultCode.OK:
           switch (msg)
           {
               // The selection is cleared before Reset so UpdateUI runs with no hero chosen and the

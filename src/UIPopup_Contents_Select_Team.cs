@@ -72,7 +72,7 @@ public class UIPopup_Contents_Select_Team : UIPopup_Contents
     UnityEngine.Debug.Log(this.name + " Result_Network : " + msg + ", " + error + ", " + nMessageID + ", " + objResultData);
     switch (error)
     {
-      case ResultCode.MESSAGE_SEND_OK:
+      case ResultCode.OK:
         OnClick_Close();
         break;
       default: break;

@@ -69,7 +69,7 @@ public class UIPopup_Contents_Unit_Combine : UIPopup_Contents {
         Target_Hero = (PlayData_Hero)data;
         ViewType = type;
 
-        if (type == ForceView_Type.Force) {
+        if (type == ForceView_Type.ForceView) {
             PartyView.Create_HeroList(this, UIScrollItem_Unit_ViewType.Force_List, 1, Target_Hero, true);
         } else {
             PartyView.Create_HeroList(this, UIScrollItem_Unit_ViewType.Combine_List, 1, Target_Hero, true);
@@ -235,7 +235,7 @@ public class UIPopup_Contents_Unit_Combine : UIPopup_Contents {
     /// waiting.
     /// </summary>
     public void Result_Network(Network_Message_Type msg, ResultCode error, int nMessageID, object objResultData) {
-        if (error != ResultCode.Success) return;
+        if (error != ResultCode.OK) return;
 
         switch (msg) {
         case Network_Message_Type.Combine_Hero:

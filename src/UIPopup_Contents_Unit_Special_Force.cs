@@ -17,7 +17,7 @@ public class UIPopup_Contents_Unit_Special_Force : UIPopup_Contents
 	private PlayData_Hero				Material_Hero;				//강화재료영웅
 
 	private int							nNetworkStatus				= 0;			//Network 통신 여부
-	private ResultCode					resultCode					= ResultCode.Success;
+	private ResultCode					resultCode					= ResultCode.OK;
 	public 	PlayData_Hero[] 			resultRecruit;								// 영입결과 영웅 표시
 
 	private ForceView_Type				ViewType;									//View형태
@@ -306,7 +306,7 @@ public class UIPopup_Contents_Unit_Special_Force : UIPopup_Contents
 
 		Debug.Log("특별수련 : " + resultCode);
 
-		if (resultCode == ResultCode.Success)
+		if (resultCode == ResultCode.OK)
 		{
 			Manager_Popup.Create_Popup(Popup_Size.Empty, Popup_Type.Back, Popup_Contents.GetHero, this, 
 			                           Util.MakeArgs(Target_Hero, Show_Get_Hero_Type.Force_Success, null),
@@ -344,7 +344,7 @@ public class UIPopup_Contents_Unit_Special_Force : UIPopup_Contents
 
 		Debug.Log("특수영입 : " + resultCode);	
 
-		if (resultCode == ResultCode.Success)
+		if (resultCode == ResultCode.OK)
 		{
 			Vector3 unitPos = new Vector3(Control_HeroInfo.UnitHero.transform.position.x, Control_HeroInfo.UnitHero.transform.position.y + 0.38f, 0);
 			Manager_Effect.Create_Effect_UI(Effect_UI_Type.Effect_UI_026_특수영입, gameObject, unitPos);

@@ -233,7 +233,7 @@ public class UIPopup_Contents_Unit_Upgrade : UIPopup_Contents
 	{
 		resultCode = error;
 		
-		if(resultCode == ResultCode.Success)
+		if(resultCode == ResultCode.OK)
 		{
 			switch (msg)
 			{
@@ -283,7 +283,7 @@ public class UIPopup_Contents_Unit_Upgrade : UIPopup_Contents
 		while (nNetworkStatus > 0)
 			yield return 0;
 
-		if(resultCode  == ResultCode.Success)
+		if(resultCode  == ResultCode.OK)
 		{
 			if(type == 0)
 			{

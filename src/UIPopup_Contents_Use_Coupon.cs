@@ -1,4 +1,3 @@
-using STH_Protocol;
 using UnityEngine;
 
 

@@ -14,7 +14,7 @@ public class UIScrollItem_DailyEvent : cUIScrollListBase
 
     public void Set_Data(UIPopup_Contents_DailyEvent popup, PlayData_DailyEvent data)
     {
-        if (data.Type == Daily_Event_Type.Gold_Bonus)
+        if (data.Type == DailyEvent_Type.Gold_Bonus)
         {
             Manager_Icon.Instance.Set_Resource_Icon(Texture_Icon,"item_type_icon_0000_small.png",50,50);
         }

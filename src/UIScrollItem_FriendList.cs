@@ -25,7 +25,7 @@ public class UIScrollItem_FriendList : cUIScrollListBase
         Type = type;
         Data = friend;
         Parents_ControlFriend = parents;
-        if (Type == Friend_List_Type.Friend_List)
+        if (Type == Friend_List_Type.List)
         {
             List_Set_Data();
         }
@@ -168,7 +168,7 @@ public class UIScrollItem_FriendList : cUIScrollListBase
 
     void LateUpdate()
     {
-        if (Type == Friend_List_Type.Friend_List)
+        if (Type == Friend_List_Type.List)
         {
             List_Update();
         }
@@ -212,7 +212,7 @@ public class UIScrollItem_FriendList : cUIScrollListBase
     public void OnClick_This(UIMessage msg)
     {
         int nValue = msg.Value;
-        if (Type == Friend_List_Type.Friend_List)
+        if (Type == Friend_List_Type.List)
         {
             List_OnClick(nValue);
         }

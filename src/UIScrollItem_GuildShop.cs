@@ -79,7 +79,7 @@ public class UIScrollItem_GuildShop : cUIScrollListBase
 	public void Result_Network(Network_Message_Type msg, ResultCode error, int nMessageID, object objResultData)
 	{
 		Debug.Log(name + " Result_Network : " + msg + ", " + error + ", " + nMessageID + ", " + objResultData);
-		if (error != ResultCode.Success)
+		if (error != ResultCode.OK)
 		{
 		}
 		else

@@ -34,9 +34,9 @@ public class UIScrollItem_GuildUser : cUIScrollListBase
 		Text_Point.text = string.Empty;
 		Text_PointHeader.text = "point";
 		string name = data.UserName;
-		// A Deny status marks a pending join request here: the two buttons become reject and
+		// A Reserve status marks a pending join request here: the two buttons become reject and
 		// accept, and points are hidden.
-		if (data.User_Status == Guild_User_Status.Deny) // 가입 요청
+		if (data.User_Status == Guild_User_Status.Reserve) // 가입 요청
 		{
 			Btn_Friend.Set_ChangeSprite("ui_btn_rec_00_02");
 			Btn_Friend.Label.text = TranslateMessage.Write(Message_Translate.표시_가입거절);
@@ -247,13 +247,13 @@ public class UIScrollItem_GuildUser : cUIScrollListBase
 	//--------------------------------------------------------------
 	public void OnClick_ShakeFriend()
 	{
-		// Enabled members get a friend handshake; Deny entries are pending join requests, so this
+		// Enabled members get a friend handshake; Reserve entries are pending join requests, so this
 		// button rejects them.
 		if (Data.User_Status == Guild_User_Status.Enable)
 		{
 			Parents_HaveGuild.Friend_HandShake(this);
 		}
-		else if (Data.User_Status == Guild_User_Status.Deny)
+		else if (Data.User_Status == Guild_User_Status.Reserve)
 		{
 			Debug.LogWarning("가입 거절");
 			Parents_HaveGuild.Send_NetworkMessage(this, Network_Message_Type.Guild_User_Reject, Data.UserID);
@@ -291,7 +291,7 @@ public class UIScrollItem_GuildUser : cUIScrollListBase
 			}
 			else
 			{
-				if (Data.User_Status == Guild_User_Status.Deny)
+				if (Data.User_Status == Guild_User_Status.Reserve)
 				{
 					Debug.LogWarning("가입 수락");
 					Parents_HaveGuild.Send_NetworkMessage(this, Network_Message_Type.Guild_User_Accept, Data.UserID);

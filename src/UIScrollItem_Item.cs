@@ -215,7 +215,7 @@ public class UIScrollItem_Item : MonoBehaviour {
 	/// Button and collider state follow isClickToShowInfomation before the null check, so an empty
 	/// slot may keep its collider enabled.
 	/// </summary>
-	public void Set_Data(UIControl parents, PlayData_Item item, bool isClickToShowInfomation, bool isLock) {
+	public void Set_Data(UIControl parents, PlayData_Item item, bool isClickToShowInfomation, bool isLock = false) {
 		Btn_Grade.Is_TweenToChildren = false;
 
 		Save_Data = item;

@@ -24,7 +24,7 @@ public class UIScrollItem_Notice : cUIScrollListBase {
         Current_Data = data;
 
         Debug.Log("데이터 타입 : " + Current_Data.Type);
-        if (data.Type == NoticeType.Title)
+        if (data.Type == NewNotice_Type.Header)
         {
             Obj_Title.gameObject.SetActive(true);
             Btn_Notice.gameObject.SetActive(false);

@@ -1,5 +1,3 @@
-using ProtocolPacket.Data.Play;
-using ProtocolPacket.PlayData;
 using UnityEngine;
 
 /// <summary>

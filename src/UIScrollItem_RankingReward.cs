@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ProtocolPacket.Data.Master;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using ProtocolPacket.Data.Common;
 using UnityEngine;
 
 /// <summary>

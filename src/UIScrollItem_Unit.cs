@@ -1,4 +1,3 @@
-using ProtocolPacket.Data.Common;
 using UnityEngine;
 
 /// <summary>
@@ -74,7 +73,7 @@ public class UIScrollItem_Unit : cUIScrollListBase
 			Debug.Log(Data_Hero.Data.Title);
 			Manager_Popup.Create_Popup(Popup_Size.Empty, Popup_Type.Back, Popup_Contents.UnitInfo, Parents_Control, Data_Hero, OnMessage_Exit, null, out Popup);
 			Parents_UIParty.Popup = Popup;
-			Parents_UIParty.Show_ScrollList(show: false);
+			Parents_UIParty.Show_ScrollList(false);
 		}
 		else if (CanClick && Parents_Control != null)
 		{
@@ -398,7 +397,7 @@ public class UIScrollItem_Unit : cUIScrollListBase
 		IsInit = false;
 		IsShowInfomation = false;
 		// Only party edit view opens hero info on tap.
-		if (viewType == UIScrollItem_Unit_ViewType.party_edit)
+		if (viewType == UIScrollItem_Unit_ViewType.Party_List)
 		{
 			IsShowInfomation = true;
 		}

@@ -14,4 +14,5 @@ public enum UIScrollItem_Unit_ViewType
     Friend_View = 7,
     Tour_View = 8,
     Max = 9,
+    Level_income_belong = 10,	// 레벨/수입/소속 보기 (UIControl_0100_Party resizer); past Max, not counted
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Data;
 using PigeonCoopToolkit.Effects.Trails;
 
 public class Unit : Unit_Base
@@ -356,13 +355,13 @@ public class Unit : Unit_Base
 			RingObject.transform.rotation = Quaternion.identity;
 			RingObject.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);
 			RingObject.name = "character_ring";
-			if(Camp != eHeroCamp.HERO)
+			if(Camp != Unit_Camp.OurTeam)
 			{
 				RingObject.renderer.material.SetColor("_TintColor", new Color(1, 0, 0, 0.2f));				
 			}
 
 			// Hero만 UI를 생성 해 준다.
-			if(Camp == eHeroCamp.HERO)
+			if(Camp == Unit_Camp.OurTeam)
 			{
 				switch(Manager_Stage.Instance.BattleType)
 				{
@@ -408,7 +407,7 @@ public class Unit : Unit_Base
 			}
 			
 			// Name
-			if(Camp == eHeroCamp.HERO)
+			if(Camp == Unit_Camp.OurTeam)
 			{
 				name = string.Format("{0:00}_Unit_Hero_{1:00}_Lv.{2}", Team_Position, BattleData.Data.Hero_Index, BattleData.Level);
 			}
@@ -486,7 +485,7 @@ public class Unit : Unit_Base
 			return;
 		}
 		
-		if(Camp == eHeroCamp.HERO)							// Player Control Hero, Arena, Raid Boss
+		if(Camp == Unit_Camp.OurTeam)							// Player Control Hero, Arena, Raid Boss
 		{
 			Calculate_BattleData.Calc_Hero_Stat (ref BattleData, true);
 			Calculate_BattleData.Calc_Equipment_Stat (ref BattleData, PlayData);
@@ -501,7 +500,7 @@ public class Unit : Unit_Base
 				break;
 			}
 		}
-		else if(Manager_Stage.Instance.BattleType == Battle_Type.Normal)	// Normal 
+		else if(Manager_Stage.Instance.BattleType == Battle_Type.Stage)	// Normal 
 		{
 			// In Normal stages the level is scaled first, since Calc_Hero_Stat reads it. For
 			// example, 20 × 1.5 gives 30. Stats then use (StatFactor + Power_Factor): Org MaxHP
@@ -625,7 +624,7 @@ public class Unit : Unit_Base
 		
 		// Only always-on passives are applied. Other condition types are logged and still marked
 		// as applied.
-		if(BattleData.Passive.ConditionType == Passive_ConditionType.항상)
+		if(BattleData.Passive.ConditionType == Passive_Condition_Type.항상)
 		{
 			float Value = BattleData.Passive.Value + BattleData.Passive.Increase_Factor * (PlayData.Data.Grade - PlayData.Base.MinGrade);
 			Set_Passive_Skill(true, Value);
@@ -640,7 +639,7 @@ public class Unit : Unit_Base
 	{
 		if(isApply == true)
 		{
-			if(BattleData.Passive.Target == Passive_Target.Self)
+			if(BattleData.Passive.Target == Passive_Target.자신)
 				Apply_Passive_Skill(BattleData.Passive, value);
 			else if(BattleData.Passive.Target == Passive_Target.아군파티)
 			{
@@ -661,7 +660,7 @@ public class Unit : Unit_Base
 		}
 		else // 해제
 		{
-			if(BattleData.Passive.Target == Passive_Target.Self)
+			if(BattleData.Passive.Target == Passive_Target.자신)
 				Release_Passive_Skill(BattleData.Passive, value);
 			else if(BattleData.Passive.Target == Passive_Target.아군파티)
 			{
@@ -719,7 +718,7 @@ public class Unit : Unit_Base
 		// 재시작을 위해서 세팅해 줘야 함. 특히 NavData정보.
 		Control_Move.InitData();
 		
-		if(Camp != eHeroCamp.HERO)
+		if(Camp != Unit_Camp.OurTeam)
 		{
 			if(Manager_Resource.Instance.Get_Material(BattleData.Data.Name + "_unitmat_Enemy") == null)
 			{
@@ -912,7 +911,7 @@ public class Unit : Unit_Base
 			
 			Set_Next_State(Unit_State.Idle);
 			
-			if(Camp == eHeroCamp.HERO)
+			if(Camp == Unit_Camp.OurTeam)
 			{				
 				// leader and team setting
 				MyGroup.AddRange(Manager_Stage.Instance.List_TeamInformations[Team_Index].List_TeamUnits);
@@ -1110,8 +1109,8 @@ public class Unit : Unit_Base
 		// While the victory poses are current or reserved, only Dead_End or higher is accepted.
 		// This check covers both current and reserved states because a win pose may be queued but
 		// not yet entered.
-		if((Unit_State.Victory <= Current_State && Current_State <= Unit_State.Win_Pose) ||
-			(Unit_State.Victory <= Reserved_State && Reserved_State <= Unit_State.Win_Pose))	
+		if((Unit_State.WinPos <= Current_State && Current_State <= Unit_State.WinPos) ||
+			(Unit_State.WinPos <= Reserved_State && Reserved_State <= Unit_State.WinPos))	
 		{
 			// Win 모션일 경우에는 예상되는 것 이외에 것은 막기
 			if(state < Unit_State.Dead_End)
@@ -1173,7 +1172,7 @@ public class Unit : Unit_Base
 		if(Current_State == Unit_State.RunAway && state < Unit_State.Attack)
 			return;
 		
-		if(Unit_State.Victory <= Current_State && Current_State <= Unit_State.Win_Pose)	
+		if(Unit_State.WinPos <= Current_State && Current_State <= Unit_State.WinPos)	
 		{
 			// Win 모션일 경우에는 예상되는 것 이외에 것은 막기
 			if(state < Unit_State.Dead_End)
@@ -1225,7 +1224,7 @@ public class Unit : Unit_Base
 				break;
 			}
 			
-			if(Current_State < Unit_State.Move_Auto)
+			if(Current_State < Unit_State.Move_Enemy)
 			{
 				Set_Next_State(Unit_State.Move_Manual);
 			}
@@ -1245,7 +1244,7 @@ public class Unit : Unit_Base
 				return;
 		
 			////2014.12.02
-			if(Unit_State.Victory < Current_State && Current_State < Unit_State.Win_Pose)
+			if(Unit_State.WinPos < Current_State && Current_State < Unit_State.WinPos)
 				return;
 		}		
 		
@@ -2140,7 +2139,7 @@ public class Unit : Unit_Base
 			Enemy_Attacking_Target = Target_Enemy;
 		}
 		
-		if(Camp == eHeroCamp.HERO)
+		if(Camp == Unit_Camp.OurTeam)
 		{
 			switch(Manager_Game.Instance.BattleType)
 			{
@@ -2251,7 +2250,7 @@ public class Unit : Unit_Base
 					}
 				}
 			}
-			if(Skill_Attack.Target_Buff != null && buff.Target == Buff_Target.Self)
+			if(Skill_Attack.Target_Buff != null && buff.Target == Buff_Target.자신)
 			{
 				Target_MyUnit = this;
 			}
@@ -2269,7 +2268,7 @@ public class Unit : Unit_Base
 			Data_Buff buff = Skill_Attack.Target_Buff;
 			if(buff.Type == Buff_Type.무적)
 			{
-				if(buff.Target == Buff_Target.Self)
+				if(buff.Target == Buff_Target.자신)
 				{
 					// 셀프 버프형식이라면 바로 이펙트를 쏴 준다.
 					Target_MyUnit = this;
@@ -2299,7 +2298,7 @@ public class Unit : Unit_Base
 			else
 			{
 				// 자기 버프와 타겟 체크 유닛에 대한 캐스팅계산
-				if(Skill_Attack.Target_Buff != null && buff.Target == Buff_Target.Self)
+				if(Skill_Attack.Target_Buff != null && buff.Target == Buff_Target.자신)
 				{
 					Target_MyUnit = this;
 				}
@@ -2357,7 +2356,7 @@ public class Unit : Unit_Base
 		
 		if(Control_UI == null)
 		{
-			if(Camp == eHeroCamp.HERO)
+			if(Camp == Unit_Camp.OurTeam)
 			{
 				Control_UI = Instantiate(Manager_Resource.Instance.Prefab_UnitHeroUI) as Control_UnitUI;
 			}
@@ -2563,7 +2562,7 @@ public class Unit : Unit_Base
 	
 	private void Dead_Effect_Process()
 	{
-		if(Manager_Game.Instance.BattleType == Battle_Type.Normal)
+		if(Manager_Game.Instance.BattleType == Battle_Type.Stage)
 			Manager_Effect.Create_Effect_Position(Effect_Type.Effect_004_사망, transform.position);
 		else
 			Manager_Effect.Create_Effect_Position(Effect_Type.Effect_068_PVP_다이, transform.position);
@@ -2594,7 +2593,7 @@ public class Unit : Unit_Base
 		case Battle_Type.Guild_Battle:
 			break;
 		default:
-			if(Camp != eHeroCamp.HERO)
+			if(Camp != Unit_Camp.OurTeam)
 			{
 				base.Invoke("Dead_Effect_Process", 1.1f);
 			}
@@ -2838,12 +2837,12 @@ public class Unit : Unit_Base
 		if(IsDead == true)
 			return;
 		
-		if(Camp == eHeroCamp.HERO)
+		if(Camp == Unit_Camp.OurTeam)
 			Gizmos.color = new Color(0.2f, 0.7f, 0.2f, 0.5f);
 		else
 			Gizmos.color = new Color(1f, 0.3f, 0.3f, 0.5f);
 		
-		if(Camp == eHeroCamp.HERO)
+		if(Camp == Unit_Camp.OurTeam)
 			Gizmos.color = Color.blue;
 		else
 			Gizmos.color = Color.red;
@@ -2971,10 +2970,10 @@ public class Unit : Unit_Base
 		int nLoopStart = 0; // 전체자동인 영웅의 경우 기초공격을 제외하고 시작함.
 		
 		// 일반체크 (Arena AI or Hero)
-		if(Camp == eHeroCamp.HERO || Manager_Stage.Instance.BattleType == Battle_Type.Colosseum
+		if(Camp == Unit_Camp.OurTeam || Manager_Stage.Instance.BattleType == Battle_Type.Colosseum
 			|| Manager_Stage.Instance.BattleType == Battle_Type.Guild_Battle)
 		{
-			if(Camp == eHeroCamp.HERO)
+			if(Camp == Unit_Camp.OurTeam)
 			{
 				// Skill play mode: 0 is full auto and skips slot 0 in the loop. 1 leaves the
 				// selected hero to the player. 2 checks every slot.
@@ -3038,7 +3037,7 @@ public class Unit : Unit_Base
 					{
 						if(tBuff.Type == Buff_Type.디퍼프해제)
 						{
-							if(tBuff.Target == Buff_Target.Self)
+							if(tBuff.Target == Buff_Target.자신)
 							{
 								if(DebuffCount > 0)
 								{
@@ -3066,7 +3065,7 @@ public class Unit : Unit_Base
 						}
 						else if(tBuff.Type == Buff_Type.새상태이상해제)
 						{
-							if(tBuff.Target == Buff_Target.Self)
+							if(tBuff.Target == Buff_Target.자신)
 							{
 								// Slot 2 of the buff style counts is checked for status-effect
 								// cleanse, slot 1 for debuff cleanse and slot 0 for enemy buffs,
@@ -3097,7 +3096,7 @@ public class Unit : Unit_Base
 						}
 						else if(tBuff.Type == Buff_Type.새디버프해제)
 						{
-							if(tBuff.Target == Buff_Target.Self)
+							if(tBuff.Target == Buff_Target.자신)
 							{
 								if(List_Buff_Style_Count[1] > 0)
 								{
@@ -3218,7 +3217,7 @@ public class Unit : Unit_Base
 						}
 						
 					}
-					else if(buff.Target == Buff_Target.Self && BattleData.HP_Percent < 0.7f)
+					else if(buff.Target == Buff_Target.자신 && BattleData.HP_Percent < 0.7f)
 					{
 						Set_Skill_Attack(i);
 						return;
@@ -3769,7 +3768,7 @@ public class Unit : Unit_Base
 		default:
 			if(Control_UI == null)
 			{
-				if(Camp == eHeroCamp.HERO)
+				if(Camp == Unit_Camp.OurTeam)
 				{
 					Control_UI = Instantiate(Manager_Resource.Instance.Prefab_UnitHeroUI) as Control_UnitUI;
 				}
@@ -3912,7 +3911,7 @@ public class Unit : Unit_Base
 			
 			Damage_Type Type = Damage_Type.None;
 			Effect_Type Fx = Effect_Type.None;
-			if(Camp == eHeroCamp.HERO)
+			if(Camp == Unit_Camp.OurTeam)
 			{
 				// 영웅체크
 				if(isCritical)
@@ -4021,7 +4020,7 @@ public class Unit : Unit_Base
 			// 크리티컬은 밀리는 공격과 별도 호출 처리
 			if(isCritical == true && attack.Attack_Data.PhysicForce == Vector3.zero)
 			{
-				if(Camp != eHeroCamp.HERO)
+				if(Camp != Unit_Camp.OurTeam)
 				{
 					Set_Physic(enemy.transform.position, new Vector3(0, 0, 13), 0.02f);
 				}
@@ -4104,7 +4103,7 @@ public class Unit : Unit_Base
 			
 			
 			//# [OverlayImage] Show Overlay Blood - 2014.09.19 추가
-			if((nDamage >= BattleData.MaxHP * 0.05f) && (Manager_Game.Instance.BattleType == Battle_Type.Normal) && IsHero)
+			if((nDamage >= BattleData.MaxHP * 0.05f) && (Manager_Game.Instance.BattleType == Battle_Type.Stage) && IsHero)
 			{
 				Manager_BattleUI.Instance.Show_DamagedEffect(Team_Position);	// 팀 위치값을 그대로 인지 시킴으로 이로서 Left,Right,Center가 결정 되는 것임.
 			}

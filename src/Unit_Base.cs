@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PigeonCoopToolkit.Effects.Trails;
-using PigeonCoopToolkit.Effects.Pooling;
 using JsonFx.Json;
 using System;
 using System.Reflection;

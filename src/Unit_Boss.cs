@@ -209,7 +209,7 @@ public class Unit_Boss : Unit
 			}
 		}
 
-		if (Camp == Camp_Enum.Friendly && IsLeader == false && IsFormation && Distance_Leader > 100 && IsControl == false) {
+		if (Camp == Unit_Camp.OurTeam && IsLeader == false && IsFormation && Distance_Leader > 100 && IsControl == false) {
 			Set_Force_State (Unit_State.Follow_Leader);
 			return;
 		}

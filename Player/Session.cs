@@ -1,0 +1,188 @@
+// The start's command interpreter: boots the game on the engine stand-in and runs a player's typed commands.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Player
+{
+	public class Settings
+	{
+		/// <summary>The server stand-in's base root URL (Global.BaseRootUrl), e.g. http://127.0.0.1:8080/.</summary>
+		public string ServerUrl;
+		/// <summary>The persistent folder (Application.persistentDataPath); a new temp folder when null.</summary>
+		public string DataPath;
+		public bool Quiet;
+		public string FirstScene = "Scene_Logo";
+	}
+
+	/// <summary>
+	/// One running game. Commands, one a line: tap NAME | call TYPE.METHOD [VALUE] | type NAME TEXT |
+	/// wait SECONDS | show | quit. Frames run only inside commands (1/30 s each).
+	/// </summary>
+	public class Session
+	{
+		public const float FrameTime = 1f / 30f;
+		/// <summary>Real milliseconds slept per frame, so that the game's HTTP requests can answer meanwhile.</summary>
+		public int FrameSleepMs = 2;
+		public bool Ended { get; private set; }
+		int m_Reported;
+
+		public void Boot(Settings s)
+		{
+			PlayerLoop.Reset();
+			Scenes.Reset();
+			Debug.Quiet = s.Quiet;
+			Application.persistentDataPath = s.DataPath ?? Path.Combine(Path.GetTempPath(), "player_" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Application.persistentDataPath);
+			// The inspector's server address; BaseApiUrl is derived from it as Global's initializer does.
+			Global.BaseRootUrl = s.ServerUrl.EndsWith("/") ? s.ServerUrl : s.ServerUrl + "/";
+			Global.BaseApiUrl = Global.BaseRootUrl + "__api_100/request.php";
+			Application.LevelLoader = Scenes.Load;
+			Resources.PrefabFactory = Scenes.LoadPrefab;
+			if (!Scenes.Has(s.FirstScene)) throw new ArgumentException("no scene " + s.FirstScene);
+			Application.LoadLevel(s.FirstScene);
+			PlayerLoop.RunFrame(0f);
+			m_Reported = 0;
+		}
+
+		/// <summary>Runs one command line, writing what the player sees to output. Returns false once the game has ended.</summary>
+		public bool Execute(string line, TextWriter output)
+		{
+			string[] parts = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+			if (parts.Length == 0 || parts[0].StartsWith("#")) return !Ended;
+			string rest = parts.Length > 1 ? parts[1].Trim() : "";
+			switch (parts[0])
+			{
+				case "tap": Act(output, () => Tap(rest)); break;
+				case "call": Act(output, () => Call(rest)); break;
+				case "type": Act(output, () => Type(rest)); break;
+				case "wait": Wait(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture)); break;
+				case "show": Show(output); break;
+				case "quit": PlayerLoop.Quit(); Ended = true; break;
+				default: output.WriteLine("error: unknown command " + parts[0]); break;
+			}
+			foreach (Exception e in PlayerLoop.Exceptions.Skip(m_Reported))
+				output.WriteLine("exception: " + e.GetType().Name + ": " + e.Message + " " + (e.StackTrace ?? "").Split('\n')[0].Trim());
+			m_Reported = PlayerLoop.Exceptions.Count;
+			if (Application.QuitRequested && !Ended)
+			{
+				output.WriteLine("quit: the game quit");
+				PlayerLoop.Quit();
+				Ended = true;
+			}
+			return !Ended;
+		}
+
+		/// <summary>Runs frames for that long in scaled game time (unscaled while the game is paused).</summary>
+		public void Wait(float seconds)
+		{
+			for (float t = 0f; t < seconds && !Application.QuitRequested;)
+			{
+				PlayerLoop.RunFrame(FrameTime);
+				t += Time.timeScale > 0f ? FrameTime * Time.timeScale : FrameTime;
+				if (FrameSleepMs > 0) Thread.Sleep(FrameSleepMs);
+			}
+		}
+
+		// An input acts, then one frame runs (as the engine's input comes before a frame's updates).
+		void Act(TextWriter output, Func<string> action)
+		{
+			string error;
+			try { error = action(); }
+			catch (TargetInvocationException e) { PlayerLoop.Exceptions.Add(e.InnerException); error = null; }
+			if (error != null) output.WriteLine("error: " + error);
+			PlayerLoop.RunFrame(FrameTime);
+		}
+
+		string Tap(string name)
+		{
+			GameObject go = FindActive(name);
+			if (go == null) return "no active object " + name;
+			NGUITools.Click(go);
+			return null;
+		}
+
+		string Type(string rest)
+		{
+			string[] p = rest.Split(new[] { ' ' }, 2);
+			GameObject go = Objects().Where(g => Matches(g, p[0]) && g.GetComponent<UIInput>() != null).LastOrDefault();
+			if (go == null) return "no active input " + p[0];
+			NGUITools.Submit(go, p.Length > 1 ? p[1] : "");
+			return null;
+		}
+
+		// The public handler on the last-made active component of that type (or of a type derived from it).
+		string Call(string rest)
+		{
+			string[] p = rest.Split(new[] { ' ' }, 2);
+			int dot = p[0].LastIndexOf('.');
+			if (dot < 0) return "use call TYPE.METHOD [VALUE]";
+			string typeName = p[0].Substring(0, dot), method = p[0].Substring(dot + 1);
+			MonoBehaviour target = Object.FindObjectsOfType<MonoBehaviour>().Where(c => IsA(c.GetType(), typeName)).LastOrDefault();
+			if (target == null) return "no active " + typeName;
+			MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(x => x.Name == method && x.GetParameters().Length <= 1);
+			if (m == null) return typeName + " has no public " + method;
+			object[] args = null;
+			GameObject carrier = null;
+			if (m.GetParameters().Length == 1)
+			{
+				System.Type pt = m.GetParameters()[0].ParameterType;
+				string value = p.Length > 1 ? p[1] : null;
+				if (pt == typeof(UIMessage))
+				{
+					// The button's UIMessage, as the scene passed it to the handler.
+					carrier = new GameObject("UIMessage");
+					UIMessage msg = carrier.AddComponent<UIMessage>();
+					if (value != null) msg.Value = int.Parse(value);
+					args = new object[] { msg };
+				}
+				else if (pt == typeof(string)) args = new object[] { value };
+				else if (pt.IsValueType && value != null) args = new object[] { Convert.ChangeType(value, pt, System.Globalization.CultureInfo.InvariantCulture) };
+				else return method + " takes a " + pt.Name;
+			}
+			try { m.Invoke(target, args); }
+			finally { if (carrier != null) Object.Destroy(carrier); }
+			return null;
+		}
+
+		void Show(TextWriter output)
+		{
+			foreach (UILabel label in Object.FindObjectsOfType<UILabel>())
+				if (!string.IsNullOrEmpty(label.text)) output.WriteLine(PathOf(label.gameObject) + ": " + label.text.Replace("\r", "").Replace("\n", "\\n"));
+			foreach (UIPopup popup in Object.FindObjectsOfType<UIPopup>())
+				output.WriteLine("popup: " + popup.Contents + (popup.ContentsData != null ? " " + popup.ContentsData.GetType().Name : ""));
+			output.WriteLine("state: " + (Manager_Game.Instance != null ? Manager_Game.Instance.State.ToString() : "-") + " / " + Application.loadedLevelName);
+		}
+
+		static bool IsA(System.Type t, string name)
+		{
+			for (; t != null; t = t.BaseType) if (t.Name == name) return true;
+			return false;
+		}
+
+		static IEnumerable<GameObject> Objects() { return Object.FindObjectsOfType<GameObject>(); }
+
+		// By name, or by a path A/B/C that ends the object's hierarchy path; the last made wins (popups are on top).
+		static GameObject FindActive(string name) { return Objects().Where(g => Matches(g, name)).LastOrDefault(); }
+
+		static bool Matches(GameObject go, string name)
+		{
+			if (name.IndexOf('/') < 0) return go.name == name;
+			string path = PathOf(go);
+			return path == name || path.EndsWith("/" + name);
+		}
+
+		public static string PathOf(GameObject go)
+		{
+			var sb = new StringBuilder(go.name);
+			for (Transform t = go.transform.parent; t != null; t = t.parent) sb.Insert(0, t.name + "/");
+			return sb.ToString();
+		}
+	}
+}

@@ -1,0 +1,234 @@
+// Stand-in for the UnityEngine engine: inert parts (rendering, camera, art, physics, audio, input, screen, device, bundles, JNI).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	// ---- camera ----
+	public class Camera : Behaviour
+	{
+		/// <summary>The first enabled camera on an active object, as tagged cameras were.</summary>
+		public static Camera main
+		{
+			get
+			{
+				foreach (GameObject go in GameObject.s_All)
+					if (!go.m_Destroyed && go.activeInHierarchy)
+						foreach (Component c in go.m_Components)
+							if (c is Camera cam && !c.m_Destroyed && cam.m_Enabled) return cam;
+				return null;
+			}
+		}
+		public static Camera mainCamera { get { return main; } }
+		public float orthographicSize { get; set; } = 1f;
+		public Rect pixelRect { get; set; } = new Rect(0, 0, Screen.width, Screen.height);
+		public float nearClipPlane { get; set; } = 0.3f;
+		public float farClipPlane { get; set; } = 1000f;
+		// Nothing is drawn: every point is at the middle of the screen, in front of the camera.
+		public Vector3 WorldToScreenPoint(Vector3 position) { return new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 1f); }
+		public Ray ScreenPointToRay(Vector3 position) { return new Ray(transform.position, transform.forward); }
+	}
+
+	// ---- rendering and art (blank placeholders) ----
+	public class Shader : Object
+	{
+		public static Shader Find(string name) { return new Shader { name = name }; }
+	}
+
+	public class Material : Object
+	{
+		readonly Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
+		public Material(Material source)
+		{
+			if (source == null) return;
+			shader = source.shader;
+			name = source.name;
+			foreach (var kv in source.m_Colors) m_Colors[kv.Key] = kv.Value;
+		}
+		public Material(Shader shader) { this.shader = shader; }
+		public Shader shader { get; set; }
+		public void SetColor(string propertyName, Color color) { m_Colors[propertyName] = color; }
+		public Color GetColor(string propertyName) { return m_Colors.TryGetValue(propertyName, out Color c) ? c : Color.white; }
+		public void SetFloat(string propertyName, float value) { }
+		public void SetTexture(string propertyName, Texture texture) { }
+	}
+
+	public class Texture : Object
+	{
+		public int width { get; set; }
+		public int height { get; set; }
+	}
+
+	public class Texture2D : Texture
+	{
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap, bool linear) : this(width, height) { }
+		// Reads the size of a PNG image; the pixels are art.
+		public bool LoadImage(byte[] data)
+		{
+			if (data == null || data.Length < 24 || data[0] != 0x89 || data[1] != (byte)'P') return false;
+			width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
+			height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
+			return true;
+		}
+	}
+
+	public class Font : Object { }
+
+	public class Renderer : Component
+	{
+		Material m_Material;
+		public bool enabled { get; set; } = true;
+		public Material sharedMaterial { get { return m_Material; } set { m_Material = value; } }
+		public Material material
+		{
+			get { if (m_Material == null) m_Material = new Material((Shader)null); return m_Material; }
+			set { m_Material = value; }
+		}
+	}
+	public class SkinnedMeshRenderer : Renderer { }
+
+	public class ParticleSystem : Component
+	{
+		public bool enableEmission { get; set; } = true;
+	}
+	public class ParticleEmitter : Component
+	{
+		public bool emit { get; set; } = true;
+	}
+
+	public sealed class LightmapData
+	{
+		public Texture2D lightmapFar { get; set; }
+		public Texture2D lightmapNear { get; set; }
+	}
+	public static class LightmapSettings
+	{
+		public static LightmapData[] lightmaps { get; set; } = new LightmapData[0];
+	}
+	public static class RenderSettings
+	{
+		public static Color fogColor { get; set; }
+		public static float fogStartDistance { get; set; }
+		public static float fogEndDistance { get; set; }
+	}
+
+	public static class Gizmos
+	{
+		public static Color color { get; set; }
+		public static void DrawSphere(Vector3 center, float radius) { }
+		public static void DrawWireSphere(Vector3 center, float radius) { }
+		public static void DrawLine(Vector3 from, Vector3 to) { }
+		public static void DrawCube(Vector3 center, Vector3 size) { }
+	}
+
+	public static class GUI
+	{
+		public static bool Button(Rect position, string text) { return false; }
+	}
+
+	// ---- physics (no colliders are tested) ----
+	public class Collider : Component
+	{
+		public bool enabled { get; set; } = true;
+		public bool isTrigger { get; set; }
+	}
+	public class BoxCollider : Collider
+	{
+		public Vector3 size { get; set; } = Vector3.one;
+		public Vector3 center { get; set; }
+	}
+	public class SphereCollider : Collider
+	{
+		public Vector3 center { get; set; }
+		public float radius { get; set; } = 0.5f;
+	}
+
+	public static class Physics
+	{
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { hitInfo = new RaycastHit(); return false; }
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = new RaycastHit(); return false; }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
+		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance, int layerMask) { return new RaycastHit[0]; }
+	}
+
+	// ---- audio (play flags only) ----
+	public class AudioClip : Object
+	{
+		public int samples { get { return 0; } }
+	}
+	public class AudioSource : Behaviour
+	{
+		public float volume { get; set; } = 1f;
+		public bool mute { get; set; }
+		public AudioClip clip { get; set; }
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; }
+		public void Play(ulong delay) { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+	}
+
+	// ---- input, screen, device ----
+	public static class Input
+	{
+		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		public static bool multiTouchEnabled { get; set; }
+		public static int touchCount { get { return 0; } }
+		public static bool GetKeyDown(KeyCode key) { return false; }
+		public static bool GetKey(KeyCode key) { return false; }
+		public static bool GetMouseButton(int button) { return false; }
+		public static float GetAxis(string axisName) { return 0f; }
+	}
+
+	public static class Screen
+	{
+		public static int width { get { return 1280; } }
+		public static int height { get { return 720; } }
+		public static int sleepTimeout { get; set; }
+		public static void SetResolution(int width, int height, bool fullscreen) { }
+	}
+
+	public static class SystemInfo
+	{
+		public static string deviceUniqueIdentifier { get; set; } = "00000000-0000-0000-0000-000000000001";
+		public static string operatingSystem { get { return "Android OS 4.4.2 / API-19"; } }
+		public static string deviceModel { get { return "Stand-in Device"; } }
+		public static int systemMemorySize { get { return 2048; } }
+		public static int graphicsMemorySize { get { return 512; } }
+	}
+
+	public static class Caching
+	{
+		public static bool CleanCache() { return true; }
+	}
+
+	// ---- asset bundles (blank placeholders) ----
+	public class AssetBundle : Object
+	{
+		public Object mainAsset { get { return null; } }
+		public Object Load(string name) { return null; }
+		public Object Load(string name, Type type) { return null; }
+		public Object[] LoadAll(Type type) { return new Object[0]; }
+		public void Unload(bool unloadAllLoadedObjects) { m_Destroyed = true; }
+		public static AssetBundleCreateRequest CreateFromMemory(byte[] binary) { return new AssetBundleCreateRequest(); }
+	}
+	public class AssetBundleCreateRequest : AsyncOperation
+	{
+		public AssetBundle assetBundle { get; } = new AssetBundle();
+	}
+
+	// ---- Android JNI (calls do nothing) ----
+	public class AndroidJavaObject : IDisposable
+	{
+		public AndroidJavaObject(string className, params object[] args) { }
+		public void Call(string methodName, params object[] args) { }
+		public T Call<T>(string methodName, params object[] args) { return default(T); }
+		// An object field answers a blank object whose calls do nothing too.
+		public T GetStatic<T>(string fieldName) { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(fieldName) : default(T); }
+		public void Dispose() { }
+	}
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className) : base(className) { }
+	}
+}
