@@ -57,6 +57,15 @@ namespace Player
 			{ "Notice", "UIPopup_Contents_Event" }, { "NewNotice", "UIPopup_Contents_Notice" },
 		};
 
+		/// <summary>Links the game sets at run time (never scene data): the filling must not make objects for them.</summary>
+		static readonly string[] RuntimeLinks = { "Parents_Control", "ParentsPopup", "ContentsData", "Control_HeroInfo" };
+
+		/// <summary>Lengths of the scene lists the start path indexes ("Class.Field" → entries).</summary>
+		static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>
+		{
+			{ "UIControl_0000_Main.List_SprNew", 11 }, { "UIControl_0000_Main.List_Button_Menu", 10 },
+		};
+
 		static GameObject s_PrefabRoot;
 		static readonly Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
 
@@ -223,6 +232,20 @@ namespace Player
 			});
 		}
 
+		// Removes the objects the filling made for run-time links, anywhere below go.
+		static void Unlink(GameObject go)
+		{
+			foreach (MonoBehaviour c in go.GetComponentsInChildren<MonoBehaviour>(true))
+				foreach (string name in RuntimeLinks)
+				{
+					FieldInfo f = c.GetType().GetField(name);
+					Component made = f == null ? null : f.GetValue(c) as Component;
+					if (made == null || made.transform.parent != c.transform) continue;
+					f.SetValue(c, null);
+					Object.DestroyImmediate(made.gameObject);
+				}
+		}
+
 		// ---- objects ----
 		static GameObject Root(string name, List<GameObject> roots)
 		{
@@ -260,7 +283,31 @@ namespace Player
 				}
 			setup?.Invoke(c);
 			GameObject.FillSceneFields(c);
+			Unlink(go);
+			FillLists(c);
 			return c;
+		}
+
+		// Object arrays declared with a length (new Transform[4]) and the lists of ListLengths get
+		// their entries as children named Field_i, made like the filled fields.
+		static void FillLists(Component c)
+		{
+			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+			{
+				Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.IsGenericType ? f.FieldType.GetGenericArguments()[0] : null;
+				if (e == null || !typeof(Object).IsAssignableFrom(e) || e.IsAbstract) continue;
+				var list = f.GetValue(c) as System.Collections.IList;
+				int length;
+				if (list == null) continue;
+				if (!f.FieldType.IsArray && ListLengths.TryGetValue(f.DeclaringType.Name + "." + f.Name, out length) || ListLengths.TryGetValue(c.GetType().Name + "." + f.Name, out length))
+					while (list.Count < length) list.Add(null);
+				for (int i = 0; i < list.Count; i++)
+				{
+					if ((list[i] as Object) != null) continue;
+					GameObject child = Child(f.Name + "_" + i, c.gameObject);
+					list[i] = e == typeof(GameObject) ? child : e == typeof(Transform) ? (object)child.transform : Make(e, child, false, null);
+				}
+			}
 		}
 	}
 }

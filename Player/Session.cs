@@ -67,8 +67,9 @@ namespace Player
 				case "quit": PlayerLoop.Quit(); Ended = true; break;
 				default: output.WriteLine("error: unknown command " + parts[0]); break;
 			}
-			foreach (Exception e in PlayerLoop.Exceptions.Skip(m_Reported))
-				output.WriteLine("exception: " + e.GetType().Name + ": " + e.Message + " " + (e.StackTrace ?? "").Split('\n')[0].Trim());
+			// Each new exception once, with how often it was thrown since the last command.
+			foreach (var g in PlayerLoop.Exceptions.Skip(m_Reported).GroupBy(e => e.GetType().Name + ": " + e.Message + " " + (e.StackTrace ?? "").Split('\n')[0].Trim()))
+				output.WriteLine("exception: " + g.Key + (g.Count() > 1 ? " (x" + g.Count() + ")" : ""));
 			m_Reported = PlayerLoop.Exceptions.Count;
 			if (Application.QuitRequested && !Ended)
 			{
@@ -156,7 +157,7 @@ namespace Player
 			foreach (UILabel label in Object.FindObjectsOfType<UILabel>())
 				if (!string.IsNullOrEmpty(label.text)) output.WriteLine(PathOf(label.gameObject) + ": " + label.text.Replace("\r", "").Replace("\n", "\\n"));
 			foreach (UIPopup popup in Object.FindObjectsOfType<UIPopup>())
-				output.WriteLine("popup: " + popup.Contents + (popup.ContentsData != null ? " " + popup.ContentsData.GetType().Name : ""));
+				output.WriteLine("popup: " + popup.Contents + (popup.ContentsData != null ? " " + popup.ContentsData.GetType().Name : "") + " @" + PathOf(popup.gameObject));
 			output.WriteLine("state: " + (Manager_Game.Instance != null ? Manager_Game.Instance.State.ToString() : "-") + " / " + Application.loadedLevelName);
 		}
 

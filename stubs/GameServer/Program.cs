@@ -57,6 +57,7 @@ namespace GameServerStandIn
         public bool Log;
         public int Port { get; private set; }
         public Store Store;
+        public Dictionary<string, byte[]> CdnFiles;     // generated at start-up (Cdn_Resources), served before cdn/ on disk
 
         public string Url { get { return string.Format("http://127.0.0.1:{0}/", Port); } }
         public string CdnRoot { get { return Url + "cdn"; } }
@@ -68,6 +69,7 @@ namespace GameServerStandIn
         {
             DataDir = dataDir ?? AppContext.BaseDirectory;
             Store = new Store(JObject.Parse(File.ReadAllText(seedFile ?? Path.Combine(DataDir, "seed.json"))));
+            CdnFiles = Cdn_Resources.Build(DataDir);
             if (handlers == null)
             {
                 var table = new Dictionary<string, KeyValuePair<MethodInfo, bool>>();
@@ -136,7 +138,9 @@ namespace GameServerStandIn
                 {
                     string root = Path.GetFullPath(Path.Combine(DataDir, "cdn")) + Path.DirectorySeparatorChar;
                     string file = Path.GetFullPath(Path.Combine(root, Uri.UnescapeDataString(path.Substring(4))));
-                    if (file.StartsWith(root) && File.Exists(file))
+                    if (CdnFiles.TryGetValue(Uri.UnescapeDataString(path.Substring(4)), out body))
+                        contentType = "application/octet-stream";
+                    else if (file.StartsWith(root) && File.Exists(file))
                     {
                         body = File.ReadAllBytes(file);
                         contentType = "application/octet-stream";

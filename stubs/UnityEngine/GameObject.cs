@@ -247,6 +247,10 @@ namespace UnityEngine
 				{
 					Type ft = f.FieldType;
 					if (!IsSerialized(f)) continue;
+					// The engine never leaves a serialized list, array or [Serializable] class null: an unset one is empty.
+					if (f.GetValue(c) == null && (ft.IsArray || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+						|| (ft.IsClass && !ft.IsAbstract && ft != typeof(string) && !typeof(Object).IsAssignableFrom(ft) && ft.IsDefined(typeof(SerializableAttribute), false))))
+						f.SetValue(c, ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft, true));
 					if (ft != typeof(GameObject) && ft != typeof(Transform) && !(typeof(Component).IsAssignableFrom(ft) && CanAdd(ft))) continue;
 					if ((f.GetValue(c) as Object) != null) continue;
 					var child = new GameObject(f.Name);
