@@ -44,8 +44,11 @@ namespace Player
 		static readonly Type[] BattleRoots =
 		{
 			typeof(Manager_Stage), typeof(Manager_BattleUI), typeof(Manager_StagePopup), typeof(Stage_Spawnner),
-			typeof(Manager_Bullet), typeof(MapInfo), typeof(Field_Event),
+			typeof(Manager_Bullet), typeof(MapInfo), typeof(Field_Event), typeof(Manager_SceneDownloader),
 		};
+
+		/// <summary>Zones a battle map holds (Zones/zone_000 on); the stage file links and uses them.</summary>
+		const int BattleZones = 10;
 
 		/// <summary>Popup_Contents names whose class is not UIPopup_Contents_ + the name or its words joined by '_'.</summary>
 		static readonly Dictionary<string, string> ContentsClasses = new Dictionary<string, string>
@@ -58,15 +61,39 @@ namespace Player
 		};
 
 		/// <summary>Links the game sets at run time (never scene data): the filling must not make objects for them.</summary>
-		static readonly string[] RuntimeLinks = { "Parents_Control", "ParentsPopup", "ContentsData", "Control_HeroInfo" };
+		static readonly string[] RuntimeLinks = { "Parents_Control", "ParentsPopup", "ContentsData", "Control_HeroInfo", "MyUnit", "Parents", "Parents_ControlMail",
+			"Parents_UIParty", "PopupHero", "PartyView", "Popup",
+			"Left_ItemView", "Right_ItemView", "Left_UpgradeView", "Parents_UnitInfo", "Paretns_EquipList", "Parents_EquipView", "Parents_DetailView" };
 
-		/// <summary>Lengths of the scene lists the start path indexes ("Class.Field" → entries).</summary>
+		/// <summary>Lengths of the scene lists the start path indexes ("Class.Field" → entries; "A/B/Class.Field" for the object whose path ends A/B, before "Class.Field").</summary>
 		static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>
 		{
 			{ "UIControl_0000_Main.List_SprNew", 11 }, { "UIControl_0000_Main.List_Button_Menu", 10 },
+			{ "UIControl_0200_Mail.ScrollView_Mails", 5 },
+			{ "UIControl_WorldStage.List_Btn_Selection", 3 }, { "UIControl_WorldStage.List_Spr_Selection", 3 },
+			{ "UIControl_9000_Setting.List_Panels", 1 }, { "UIControl_9000_Setting.List_ToggleTaps", 1 },
+			{ "UIControl_9000_Setting.Toggle_Battle_Effect", 2 }, { "UIControl_9000_Setting.Toggle_Buff_Effect", 2 }, { "UIControl_9000_Setting.Toggle_Camera_Effect", 2 },
+			{ "UIControl_9000_Setting.Toggle_Alarm", 2 }, { "UIControl_9000_Setting.Toggle_BGM", 2 }, { "UIControl_9000_Setting.Toggle_Sound", 2 },
+			// the shop: tab i shows Shop_Category i (0 heroes ... 6 monthly pass), two packages a tab; the hero shop has the hero tab only
+			{ "Popup_007_PopupContents_Shop/UIPopup_Contents_Shop.List_ShopCategorys", 7 }, { "Popup_007_PopupContents_Shop/UIPopup_Contents_Shop.Toggle_Taps", 7 },
+			{ "UIControl_ShopCategory.List_ShopItems", 2 }, { "Popup_007_PopupContents_Shop/List_ShopCategorys_6/UIControl_ShopCategory.List_ShopItems", 1 },
+			{ "Popup_010_PopupContents_ShopHero_TW/UIPopup_Contents_Shop.List_ShopCategorys", 1 }, { "Popup_010_PopupContents_ShopHero_TW/UIPopup_Contents_Shop.Toggle_Taps", 1 },
+			// equipment: a hero's four slots (Equip_Parts), option and set-bonus lines of the item views
+			{ "UIControl_HeroInformation.List_Equiped", 4 }, { "UIScrollItem_Item_Detail.Text_OptionStat", 4 }, { "UIScrollItem_Item_Detail.Text_Set_Value", 2 },
+			{ "UIPopup_Contents_Sell_Equip.Text_ItemOptions", 4 }, { "UIControl_Item_UpgradeView.List_Text_Option_Title", 4 },
+			{ "UIControl_Item_UpgradeView.List_Text_Option_Prev", 4 }, { "UIControl_Item_UpgradeView.List_Text_Option_Next", 4 },
+			{ "UIControl_Item_UpgradeView.List_Option_Upgrade_Indicator", 4 },
+			// heroes: stats before/after a force, the ten recruits, the two heroes of a combine and of a decompose
+			{ "UIPopup_Contents_Get_Hero.Teext_HPs", 2 }, { "UIPopup_Contents_Get_Hero.Teext_ATKs", 2 }, { "UIPopup_Contents_Get_Hero.Teext_Defs", 2 },
+			{ "UIPopup_Contents_Get_Hero10.HeroPos", 10 },
+			{ "UIPopup_Contents_Unit_Upgrade.UI_HeroInfos", 2 }, { "UIPopup_Contents_Unit_Upgrade.Dummy_UI_Chars", 2 },
+			{ "UIPopup_Contents_Unit_Upgrade.UI_Labels", 2 }, { "UIPopup_Contents_Unit_Upgrade.Obj_UIEffect_Upgrade", 2 },
+			{ "UIPopup_Contents_Unit_Recruit_Result.Heroes", 2 }, { "UIPopup_Contents_Unit_Recruit_Result.Transform_Heroes", 2 },
+			{ "UIPopup_Contents_Unit_Recruit_Result.UI_Labels", 2 }, { "UIPopup_Contents_Unit_Recruit_Result.Texture_BG", 2 },
 		};
 
 		static GameObject s_PrefabRoot;
+		static int s_PrefabNesting;     // prefabs made inside a prefab's making (a bound for prefabs that name each other)
 		static readonly Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
 
 		public static bool Has(string scene) { return Table.ContainsKey(scene) || scene.StartsWith("Scene_Battle_"); }
@@ -78,7 +105,7 @@ namespace Player
 			if (Manager_Game.Instance == null) PersistentManagers(roots);
 			Action<List<GameObject>> build;
 			if (Table.TryGetValue(scene, out build)) build(roots);
-			else if (scene.StartsWith("Scene_Battle_")) Battle(roots);
+			else if (scene.StartsWith("Scene_Battle_")) Battle(roots, scene);
 			else Debug.LogError("Player: no scene " + scene);
 			foreach (GameObject go in roots) go.SetActive(true);
 		}
@@ -100,6 +127,7 @@ namespace Player
 			{
 				var g = (Manager_Game)c;
 				g.MarketPlatform = Market_Platform.Android_None;
+				g.AppVersion = 1009;   // the newest the code knows (free recruit timers, scratch card: AppVersion >= 1009)
 				g.List_Loadings.Add(Prefab<UIControl_Loading>("Loading"));
 			});
 			foreach (Type t in Managers)
@@ -107,6 +135,7 @@ namespace Player
 				Make(t, Child(t.Name, root), c =>
 				{
 					if (c is Manager_Network n) n.IsNetwork = true;
+					if (c is Manager_ResourceUnit units) UnitPrefabs(units);
 					if (c is Manager_Sound sound)
 					{
 						sound.BGMs = Sources(typeof(SOUND_BGM), c.gameObject);
@@ -143,20 +172,113 @@ namespace Player
 				go.SetActive(i == 0);
 				var panel = (UIControl)Make(MenuPanels[i], go, c => { if (c is UIControl_0500_Shop shop && i != (int)MainMenu_Menu.Shop) shop.Default_Tap = i == (int)MainMenu_Menu.ShopHero ? 0 : i; });
 				panels.Add(panel);
+				if (panel is UIControl_0700_Game_Single_New single) WorldMap(single);
+				if (panel is UIControl_9000_Setting setting) SettingToggles(setting);
 			}
-			Make(typeof(Manager_MainMenu), Root("Manager_MainMenu", roots), c => ((Manager_MainMenu)c).List_MenuControls.AddRange(panels));
+			var menu = (Manager_MainMenu)Make(typeof(Manager_MainMenu), Root("Manager_MainMenu", roots), c => ((Manager_MainMenu)c).List_MenuControls.AddRange(panels));
+			// The tour panel shows the main menu's one hero list.
+			foreach (UIControl_Tour tour in ui.GetComponentsInChildren<UIControl_Tour>(true)) tour.PartyView = menu.Party_View;
 		}
 
-		static void Battle(List<GameObject> roots)
+		// A world's battle map Scene_Battle_WW_00 says its world in MapInfo.
+		static void Battle(List<GameObject> roots, string scene)
 		{
 			GameObject ui = UIRoot(roots);
-			foreach (Type t in BattleRoots) Make(t, Root(t.Name, roots));
+			int world;
+			foreach (Type t in BattleRoots) Make(t, Root(t.Name, roots), c => { if (c is MapInfo map && int.TryParse(scene.Substring("Scene_Battle_".Length).Split('_')[0], out world)) map.World_Index = world; });
 			GameObject cam = Root("Main Camera", roots);
 			cam.AddComponent<Camera>();
 			Make(typeof(Control_Camera), cam);
 			Make(typeof(FollowTrackingCameraSimple), cam);
-			foreach (string name in new[] { "01_Team_Hero", "02_Team_Enemy", "Start", "Zones" }) Root(name, roots);
+			foreach (string name in new[] { "01_Team_Hero", "02_Team_Enemy", "Start" }) Root(name, roots);
+			GameObject zones = Root("Zones", roots);
+			for (int i = 0; i < BattleZones; i++) Make(typeof(Control_Zone), Child(string.Format("zone_{0:000}", i), zones));
 			foreach (string name in new[] { "MainPanel", "02_Button_MainMenu", "03_Button_Chat", "Panel_HUD" }) Child(name, ui);
+		}
+
+		// Manager_ResourceUnit's unit prefabs, one a Data_Unit.Prefab_Index of the game tables: the model
+		// (an Animator child) under a Unit whose Data_Index is the first hero made from it; named after that hero.
+		static void UnitPrefabs(Manager_ResourceUnit units)
+		{
+			var data = Newtonsoft.Json.JsonConvert.DeserializeObject<MPData>(((TextAsset)Resources.Load("MPData", typeof(TextAsset))).text);
+			foreach (Data_Unit d in data.List_DataUnits)
+			{
+				while (units.List_Prefab_Units.Count <= d.Prefab_Index) { units.List_Prefab_Units.Add(null); units.List_Prefab_UnitNames.Add(null); }
+				if (units.List_Prefab_Units[d.Prefab_Index] != null) continue;
+				var go = new GameObject(d.Name);
+				go.transform.parent = PrefabRoot().transform;
+				new GameObject("Model").transform.parent = go.transform;
+				go.transform.Find("Model").gameObject.AddComponent<Animator>();
+				Unit unit = go.AddComponent<Unit>();
+				unit.Data_Index = d.Hero_Index;
+				units.List_Prefab_Units[d.Prefab_Index] = unit;
+				units.List_Prefab_UnitNames[d.Prefab_Index] = d.Name;
+			}
+		}
+
+		// The world map's scene data: its mode objects (0 = the map, then the Control_* panels in
+		// Set_Mode order), the world, boss, mode and leveling buttons, and the stage screen's ten
+		// stage buttons Toggle_Stage_00..09 (a tap selects the stage).
+		static void WorldMap(UIControl_0700_Game_Single_New g)
+		{
+			GameObject map = Child("WorldMap", g.gameObject);
+			g.List_ObjModes = new[] { map, g.Control_WorldStage.gameObject, g.Control_Boss.gameObject, g.Control_PVP.gameObject, g.Control_Tower.gameObject,
+				g.Control_Tour.gameObject, g.Control_TimeAttack.gameObject, g.Control_DailyDungeon.gameObject, g.Control_GuildRaid.gameObject, g.Control_GuildBattle.gameObject };
+			foreach (GameObject mode in g.List_ObjModes) mode.SetActive(false);
+			UIButton team = g.Control_WorldStage.Control_SelectTeam.Btn_Team;
+			team.Label = Child("Label", team.gameObject).AddComponent<UILabel>();
+			for (int i = 0; i < 6; i++)
+			{
+				g.List_BtnWorlds.Add((UIButton)Make(typeof(UIButton), Child("Btn_World_" + i, map)));
+				g.List_SprWorldMark.Add(Child("Spr_WorldMark_" + i, map).AddComponent<UISprite>());
+			}
+			for (int i = 0; i < 7; i++)
+			{
+				var boss = (UIButton)Make(typeof(UIButton), Child("Btn_Boss_" + (8100 + i * 100), map));
+				Child("Spr_Lock", boss.gameObject).AddComponent<UISprite>();
+				Child("Spr_Boss", boss.gameObject).AddComponent<UISprite>();
+				g.List_Btn_Boss.Add(boss);
+			}
+			for (int i = 0; i < 4; i++) g.list_Btn_Mode.Add((UIButton)Make(typeof(UIButton), Child("Btn_Mode_" + i, map)));
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject go = Child("Toggle_Leveling_" + i, map);
+				go.AddComponent<UIButton>();
+				Child("Spr_Lock", go);
+				g.List_Toggle_Leveling.Add((UIToggle)Make(typeof(UIToggle), go));
+			}
+			for (int i = 0; i < 10; i++)
+			{
+				GameObject go = Child(string.Format("Toggle_Stage_{0:00}", i), g.Control_WorldStage.gameObject);
+				var button = go.AddComponent<UIButton>();
+				var item = (UIControl_StageItem_New)Make(typeof(UIControl_StageItem_New), go, c => ((UIControl_StageItem_New)c).Btn_Stage = button);
+				button.onClick.Add(new EventDelegate(item.OnClick_Stage));
+			}
+		}
+
+		// The settings screen's on/off pairs (Toggle_X[0] on, [1] off): a radio group each; the toggle
+		// turned on calls OnClick_Toggle_X with a UIMessage of its index.
+		static void SettingToggles(UIControl_9000_Setting s)
+		{
+			var pairs = new Dictionary<UIToggle[], Action<UIMessage>>
+			{
+				{ s.Toggle_Battle_Effect, s.OnClick_Toggle_BattleEffect }, { s.Toggle_Buff_Effect, s.OnClick_Toggle_BuffEffect },
+				{ s.Toggle_Camera_Effect, s.OnClick_Toggle_CameraEffect }, { s.Toggle_Alarm, s.OnClick_Toggle_Alarm },
+				{ s.Toggle_BGM, s.OnClick_Toggle_BGM }, { s.Toggle_Sound, s.OnClick_Toggle_Sound },
+			};
+			int group = 9000;
+			foreach (var pair in pairs)
+			{
+				group++;
+				for (int i = 0; i < pair.Key.Length; i++)
+				{
+					UIToggle toggle = pair.Key[i];
+					UIMessage msg = toggle.gameObject.AddComponent<UIMessage>();
+					msg.Value = i;
+					toggle.group = group;
+					toggle.onChange.Add(new EventDelegate(() => { if (toggle.value) pair.Value(msg); }));
+				}
+			}
 		}
 
 		// One silent source a member, indexed by the enum's value (Manager_Sound plays by index).
@@ -216,26 +338,64 @@ namespace Player
 		// A prefab sits under an inactive holder: it never wakes, is never found, and its clones are active.
 		static Component MakePrefab(string name, Type type)
 		{
+			GameObject go = Child(name, PrefabRoot());
+			s_PrefabNesting++;
+			try
+			{
+				Component made = Make(type, go, false, c =>
+				{
+					// The party popup's team dropdown holds one entry a team (UIPopup_Contents_Party.Init picks by team index).
+					if (c is UIPopup_Contents_Party party) (party.PopupList = Child("PopupList", go).AddComponent<UIPopupList>()).items.AddRange(new[] { "1", "2", "3" });
+					// The hero item's model holder is the child the party popup finds by name.
+					if (c is UIItem_Unit item) item.Hero_Transform = Child("HeroTransform2D_00", go).transform;
+					// A hero row's button calls its OnClick_HeroFace.
+					if (c is UIScrollItem_Unit) go.AddComponent<UIButtonMessage>().functionName = "OnClick_HeroFace";
+					if (!(c is UIPopup popup)) return;
+					go.AddComponent<UIPanel>();
+					GameObject.FillSceneFields(popup);
+					Child("Label_Yes", popup.Button_Yes.gameObject).AddComponent<UILabel>();
+				});
+				// The shop's tab panels (OnClick_MainTap) are its categories' objects.
+				if (made is UIPopup_Contents_Shop shop) shop.List_SubPanels = shop.List_ShopCategorys.ConvertAll(x => x.gameObject);
+				// A hero package's price side holds the free-recruit countdown "1009/time" (AppVersion 1009 on).
+				foreach (MonoBehaviour i in made.GetComponentsInChildren<MonoBehaviour>(true))
+				{
+					GameObject buy = i is UIControl_ShopItem si ? si.Buy : i is UIControl_ShopItem_Empty se ? se.Buy : null;
+					if (buy != null) { GameObject timer = Child("1009", buy); timer.SetActive(false); Child("time", timer).AddComponent<UILabel>(); }
+				}
+				// Each of the ten recruits' places: the reveal (Gacha10_HeroAction) with the parts it finds by name.
+				if (made is UIPopup_Contents_Get_Hero10 ten)
+					foreach (GameObject place in ten.HeroPos)
+					{
+						place.AddComponent<UIPanel>();
+						Make(typeof(Gacha10_HeroAction), place, false, null);
+						Child("Position", place);
+						Child("Texture_BG", place).AddComponent<UITexture>();
+						Child("Text_HeroName", place).AddComponent<UILabel>();
+						Child("Spr_Grade", place).AddComponent<UISprite>();
+					}
+				return made;
+			}
+			finally { s_PrefabNesting--; }
+		}
+
+		static GameObject PrefabRoot()
+		{
 			if (s_PrefabRoot == null)
 			{
 				s_PrefabRoot = new GameObject("Prefabs");
 				s_PrefabRoot.SetActive(false);
 				Object.DontDestroyOnLoad(s_PrefabRoot);
 			}
-			GameObject go = Child(name, s_PrefabRoot);
-			return Make(type, go, false, c =>
-			{
-				if (!(c is UIPopup popup)) return;
-				go.AddComponent<UIPanel>();
-				GameObject.FillSceneFields(popup);
-				Child("Label_Yes", popup.Button_Yes.gameObject).AddComponent<UILabel>();
-			});
+			return s_PrefabRoot;
 		}
 
-		// Removes the objects the filling made for run-time links, anywhere below go.
+		// Removes the objects the filling made for run-time links, anywhere below go; the ones it made
+		// for Prefab* fields below go become prefabs (templates the game clones, never live scene rows).
 		static void Unlink(GameObject go)
 		{
 			foreach (MonoBehaviour c in go.GetComponentsInChildren<MonoBehaviour>(true))
+			{
 				foreach (string name in RuntimeLinks)
 				{
 					FieldInfo f = c.GetType().GetField(name);
@@ -244,6 +404,24 @@ namespace Player
 					f.SetValue(c, null);
 					Object.DestroyImmediate(made.gameObject);
 				}
+				// Units are made at run time (the battle builds its teams): a unit field is never scene data.
+				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+				{
+					Component made = typeof(Unit_Base).IsAssignableFrom(f.FieldType) ? f.GetValue(c) as Component : null;
+					if (made == null || made.transform.parent != c.transform) continue;
+					f.SetValue(c, null);
+					Object.DestroyImmediate(made.gameObject);
+				}
+				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+				{
+					Object made = f.Name.StartsWith("Prefab") && s_PrefabNesting < 3 ? f.GetValue(c) as Object : null;
+					GameObject madeGo = made is Component mc ? mc.gameObject : made as GameObject;
+					if (madeGo == null || madeGo.transform.parent != c.transform) continue;
+					Object.DestroyImmediate(madeGo);
+					Component prefab = MakePrefab(f.Name, f.FieldType == typeof(GameObject) ? typeof(Transform) : f.FieldType);
+					f.SetValue(c, f.FieldType == typeof(GameObject) ? (object)prefab.gameObject : prefab);
+				}
+			}
 		}
 
 		// ---- objects ----
@@ -273,6 +451,8 @@ namespace Player
 		static Component Make(Type type, GameObject go, bool prefabs, Action<Component> setup)
 		{
 			Component c = go.AddComponent(type);
+			// An item slot's button calls its OnClick_This.
+			if (c is UIScrollItem_Item) go.AddComponent<UIButtonMessage>().functionName = "OnClick_This";
 			for (Type t = type; prefabs && t != null && t.Assembly == typeof(Manager_Game).Assembly; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
@@ -288,7 +468,24 @@ namespace Player
 			return c;
 		}
 
-		// Object arrays declared with a length (new Transform[4]) and the lists of ListLengths get
+		static bool ListLength(Component c, FieldInfo f, out int length)
+		{
+			string path = "/" + Session.PathOf(c.gameObject);
+			int best = -1;
+			length = 0;
+			foreach (var kv in ListLengths)
+			{
+				int slash = kv.Key.LastIndexOf('/');
+				string field = kv.Key.Substring(slash + 1);
+				if (field != f.DeclaringType.Name + "." + f.Name && field != c.GetType().Name + "." + f.Name) continue;
+				if (slash >= 0 && !path.EndsWith("/" + kv.Key.Substring(0, slash)) || kv.Key.Length <= best) continue;
+				best = kv.Key.Length;
+				length = kv.Value;
+			}
+			return best >= 0;
+		}
+
+		// Object arrays declared with a length (new Transform[4]) and the lists and arrays of ListLengths get
 		// their entries as children named Field_i, made like the filled fields.
 		static void FillLists(Component c)
 		{
@@ -299,8 +496,14 @@ namespace Player
 				var list = f.GetValue(c) as System.Collections.IList;
 				int length;
 				if (list == null) continue;
-				if (!f.FieldType.IsArray && ListLengths.TryGetValue(f.DeclaringType.Name + "." + f.Name, out length) || ListLengths.TryGetValue(c.GetType().Name + "." + f.Name, out length))
+				if (ListLength(c, f, out length))
+				{
+					// A listed array gets the length the scene gave it.
+					if (f.FieldType.IsArray && list.Count < length) { Array a = Array.CreateInstance(e, length); ((Array)list).CopyTo(a, 0); f.SetValue(c, list = a); }
 					while (list.Count < length) list.Add(null);
+				}
+				// Other lists keep what the setup gave (Manager_Popup.List_Prefab_Contents: nulls until first loaded).
+				else if (!f.FieldType.IsArray) continue;
 				for (int i = 0; i < list.Count; i++)
 				{
 					if ((list[i] as Object) != null) continue;

@@ -23,7 +23,7 @@ namespace Player
 
 	/// <summary>
 	/// One running game. Commands, one a line: tap NAME | call TYPE.METHOD [VALUE] | type NAME TEXT |
-	/// wait SECONDS | show | quit. Frames run only inside commands (1/30 s each).
+	/// key NAME | wait SECONDS | show | quit. Frames run only inside commands (1/30 s each).
 	/// </summary>
 	public class Session
 	{
@@ -37,6 +37,7 @@ namespace Player
 		{
 			PlayerLoop.Reset();
 			Scenes.Reset();
+			Ended = false;
 			Debug.Quiet = s.Quiet;
 			Application.persistentDataPath = s.DataPath ?? Path.Combine(Path.GetTempPath(), "player_" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(Application.persistentDataPath);
@@ -62,6 +63,7 @@ namespace Player
 				case "tap": Act(output, () => Tap(rest)); break;
 				case "call": Act(output, () => Call(rest)); break;
 				case "type": Act(output, () => Type(rest)); break;
+				case "key": Act(output, () => Key(rest)); break;
 				case "wait": Wait(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture)); break;
 				case "show": Show(output); break;
 				case "quit": PlayerLoop.Quit(); Ended = true; break;
@@ -106,6 +108,15 @@ namespace Player
 			GameObject go = FindActive(name);
 			if (go == null) return "no active object " + name;
 			NGUITools.Click(go);
+			return null;
+		}
+
+		// A keyboard key (KeyCode name, e.g. Escape) held down for one frame.
+		string Key(string name)
+		{
+			KeyCode key;
+			if (!Enum.TryParse(name, out key)) return "no key " + name;
+			Input.HoldKey(key);
 			return null;
 		}
 
@@ -156,6 +167,8 @@ namespace Player
 		{
 			foreach (UILabel label in Object.FindObjectsOfType<UILabel>())
 				if (!string.IsNullOrEmpty(label.text)) output.WriteLine(PathOf(label.gameObject) + ": " + label.text.Replace("\r", "").Replace("\n", "\\n"));
+			foreach (UIToggle toggle in Object.FindObjectsOfType<UIToggle>())
+				if (toggle.value) output.WriteLine(PathOf(toggle.gameObject) + ": on");
 			foreach (UIPopup popup in Object.FindObjectsOfType<UIPopup>())
 				output.WriteLine("popup: " + popup.Contents + (popup.ContentsData != null ? " " + popup.ContentsData.GetType().Name : "") + " @" + PathOf(popup.gameObject));
 			output.WriteLine("state: " + (Manager_Game.Instance != null ? Manager_Game.Instance.State.ToString() : "-") + " / " + Application.loadedLevelName);

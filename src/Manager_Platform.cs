@@ -170,7 +170,7 @@ public class Manager_Platform : MonoBehaviour
 
 	public virtual void Show_AskExitPopup()
 	{
-		m_this.Show_AskExitPopup();
+		Manager_Popup.Create_YesNo(Popup_Size.Small, Manager_Game.Instance.Application_Exit, null, TranslateMessage.Write(Message_Translate.YesNo_ExitGame));
 	}
 
 	protected void showAlertErrorMessage(string code, string message)

@@ -539,8 +539,9 @@ public enum Message_Translate : int
 	알림_신비의상점_구매성공,
 	표시_프리미엄_무료구매,
 	표시_일반_무료구매,
+	표시_일_시간_분,
 	/// <summary>
 	/// Last key. Appending after it leaves every existing number unchanged.
 	/// </summary>
-	표시_일_시간_분,
+	YesNo_ExitGame,	// 게임을 종료 하시겠습니까?
 }

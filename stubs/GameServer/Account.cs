@@ -24,6 +24,13 @@ namespace GameServerStandIn
         public Account ById(int useridx) { Account a; return Accounts.TryGetValue(useridx, out a) ? a : null; }
         public Account ByUuid(string uuid) { Account a; return uuid != null && byUuid.TryGetValue(uuid, out a) ? a : null; }
 
+        /// <summary>Forgets the account (SET_UNREG_USER): its device's next login makes a new one.</summary>
+        public void Remove(Account a)
+        {
+            Accounts.Remove(a.UserIdx);
+            if (a.Uuid != null) byUuid.Remove(a.Uuid);
+        }
+
         /// <summary>seed.json's server_value section: the Server_Data fields.</summary>
         public int ServerInt(string field) { return (int)Seed["server_value"][field]; }
 
@@ -128,6 +135,7 @@ namespace GameServerStandIn
             var i = new JObject { ["ID"] = id, ["Status"] = (int)Status_TableItem.Enable, ["Type"] = type,
                 ["Inventory_Index"] = Items.Count, ["Item_Index"] = itemIndex, ["Count"] = count, ["UserID"] = UserIdx,
                 ["HeroID"] = -1, ["Equiped_Index"] = -1, ["Force_Count"] = 0, ["Grade"] = grade };
+            if (type == (int)Item_Type.EquipItem) i["optioninfolist"] = Handlers_Item.NewOptions(this, i);
             Items[id] = i;
             return i;
         }
@@ -157,11 +165,11 @@ namespace GameServerStandIn
             return r;
         }
 
-        /// <summary>An item as GET_ITEM_LIST / refreshitemlist send it (options not kept yet: null).</summary>
+        /// <summary>An item as GET_ITEM_LIST / refreshitemlist send it, with its options (equipment) or null.</summary>
         public JObject ItemRecord(JObject item)
         {
             var r = (JObject)item.DeepClone();
-            r["optioninfolist"] = null;
+            r["optioninfolist"] = item["optioninfolist"]?.DeepClone();
             return r;
         }
 

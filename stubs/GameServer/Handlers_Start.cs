@@ -72,6 +72,7 @@ namespace GameServerStandIn
             {
                 a.LoginsToday = 0;
                 a.LeftDailyDungeonPlay = r.Store.ServerInt("Max_DailyDungenPlay");
+                Handlers_Mail.Attend(a, now);
             }
             a.LoginsToday++;
             a.LastLogin = now;
@@ -251,6 +252,7 @@ namespace GameServerStandIn
             bool dayFirst = a.LastLogin.Date != now.Date;
             if (dayFirst)
             {
+                Handlers_Mail.Attend(a, now);
                 a.LastLogin = now;
                 a.LoginsToday = 1;
                 a.LeftDailyDungeonPlay = r.Store.ServerInt("Max_DailyDungenPlay");

@@ -1,4 +1,4 @@
-// Stand-in for the UnityEngine engine: inert parts (rendering, camera, art, physics, audio, input, screen, device, bundles, JNI).
+// Stand-in for the UnityEngine engine: inert parts (rendering, camera, art, physics, audio, input except keys the start holds down, screen, device, bundles, JNI).
 using System;
 using System.Collections.Generic;
 
@@ -174,8 +174,12 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
 		public static bool multiTouchEnabled { get; set; }
 		public static int touchCount { get { return 0; } }
-		public static bool GetKeyDown(KeyCode key) { return false; }
-		public static bool GetKey(KeyCode key) { return false; }
+		static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();
+		/// <summary>Holds the key down through the next frame (the start's `key NAME`); the frame's end lets it go.</summary>
+		public static void HoldKey(KeyCode key) { s_Held.Add(key); }
+		internal static void ReleaseKeys() { s_Held.Clear(); }
+		public static bool GetKeyDown(KeyCode key) { return s_Held.Contains(key); }
+		public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
 		public static bool GetMouseButton(int button) { return false; }
 		public static float GetAxis(string axisName) { return 0f; }
 	}

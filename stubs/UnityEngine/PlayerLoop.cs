@@ -98,6 +98,7 @@ namespace UnityEngine
 			CallAll("LateUpdate");
 			RunDestroys();
 			Application.RunPendingLoad();
+			Input.ReleaseKeys();
 		}
 
 		/// <summary>Destroys every object and clears the loop state (for tests).</summary>
@@ -117,6 +118,7 @@ namespace UnityEngine
 			Time.timeScale = 1f;
 			Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0f;
 			Time.frameCount = 0;
+			Input.ReleaseKeys();
 			Application.ResetState();
 		}
 

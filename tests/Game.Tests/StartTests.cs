@@ -1,5 +1,4 @@
 // Job 1, start and log in: from Scene_Logo through the title to the main menu.
-using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -7,7 +6,7 @@ namespace Game.Tests
 	public class StartTests
 	{
 		[Fact]
-		public void Log_in_shows_the_main_menu_with_the_accounts_values_from_the_server()
+		public void Log_in_shows_the_main_menu_with_the_accounts_values_the_notices_and_the_ranking()
 		{
 			using var play = new Play(server => server.Store.Seed["account"]["user"]["Gold"] = 12345);
 			string screen = play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 15", "show");
@@ -17,7 +16,26 @@ namespace Game.Tests
 			Assert.Contains("Text_Gold: 12,345", screen);
 			Assert.Contains("Text_Cash: 100", screen);
 			Assert.Contains("Text_Energy: 30/30", screen);
+			Assert.Contains("popup: WorldRanking", screen);
+			Assert.Contains("Text_Name: Tester", screen);
+			Assert.Contains("popup: NewNotice", screen);
+			Assert.Contains("Server open", screen);
+			Assert.DoesNotContain("exception:", screen);
 			Assert.Single(play.Server.Store.Accounts);
+		}
+
+		[Fact]
+		public void A_new_account_whose_tutorial_is_not_done_is_asked_for_a_nickname()
+		{
+			using var play = new Play(server =>
+			{
+				server.Store.Seed["account"]["user"]["Main_TutorialStep"] = 0;
+				server.Store.Seed["account"]["user"]["UserName"] = "";
+			});
+			string screen = play.Run("wait 15", "show");
+
+			Assert.Contains("popup: SetNickname", screen);
+			Assert.Contains("state: Tutorial / Scene_Title_Mini", screen);
 		}
 
 		[Fact]
