@@ -60,17 +60,26 @@ namespace Player
 			{ "Notice", "UIPopup_Contents_Event" }, { "NewNotice", "UIPopup_Contents_Notice" },
 		};
 
-		/// <summary>Links the game sets at run time (never scene data): the filling must not make objects for them.</summary>
-		static readonly string[] RuntimeLinks = { "Parents_Control", "ParentsPopup", "ContentsData", "Control_HeroInfo", "MyUnit", "Parents", "Parents_ControlMail",
-			"Parents_UIParty", "PopupHero", "PartyView", "Popup",
-			"Left_ItemView", "Right_ItemView", "Left_UpgradeView", "Parents_UnitInfo", "Paretns_EquipList", "Parents_EquipView", "Parents_DetailView" };
+		/// <summary>Links the game sets at run time (never scene data): the filling must not make objects for them ("Class.Field": that class only).</summary>
+		static readonly string[] RuntimeLinks = { "Parents_Control", "ParentsPopup", "ContentsData", "Manager_Chatting.Control_HeroInfo", "MyUnit", "Parents", "Parents_ControlMail",
+			"Parents_UIParty", "PopupHero", "Parents_ControlFriend", "PartyView", "Popup",
+			"Left_ItemView", "Right_ItemView", "Left_UpgradeView", "Parents_UnitInfo", "Paretns_EquipList", "Parents_EquipView", "Parents_DetailView",
+			// Manager_Chatting finds its window in each scene (Find_ChatUI); the hero card never names its manager
+			"Root_ChatLog", "Root_Chat", "Root_GuildChat", "ScrollView_NewChat", "ScrollView_NewGuildChat", "ChatAlarm", "Input_Chat", "Input_Channel", "Parents_Chatting" };
 
 		/// <summary>Lengths of the scene lists the start path indexes ("Class.Field" → entries; "A/B/Class.Field" for the object whose path ends A/B, before "Class.Field").</summary>
 		static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>
 		{
 			{ "UIControl_0000_Main.List_SprNew", 11 }, { "UIControl_0000_Main.List_Button_Menu", 10 },
 			{ "UIControl_0200_Mail.ScrollView_Mails", 5 },
+			{ "UIPopup_Contents_Calendar.List_CalendarItem", 35 }, { "UIPopup_Contents_Calendar.List_DailyVipReward", 3 },
+			{ "UIPopup_Contents_VipInfo.List_UI_VipReward", 3 }, { "UIPopup_Contents_VipInfo.List_UI_DailyVipReward", 3 },
+			// the team picker: one row of heroes and one button a team (seed.json's three teams)
+			{ "UIPopup_Contents_Select_Team.List_Table_HeroItem", 3 }, { "UIPopup_Contents_Select_Team.List_Button_Team", 3 },
 			{ "UIControl_WorldStage.List_Btn_Selection", 3 }, { "UIControl_WorldStage.List_Spr_Selection", 3 },
+			{ "ControlUI_Result_Battle.List_ResultUnits", 4 }, { "ControlUI_Result_Battle.List_RewardItems", 4 },
+			{ "ControlUI_Result_Battle.List_Buttons", 3 }, { "ControlUI_Result_Battle.List_Obj_RootView", 6 },
+			{ "Manager_BattleUI.List_HeroUI", 4 }, { "Manager_BattleUI.List_EnemyUI", 4 }, { "Manager_BattleUI.List_SprStageItem", 3 },
 			{ "UIControl_9000_Setting.List_Panels", 1 }, { "UIControl_9000_Setting.List_ToggleTaps", 1 },
 			{ "UIControl_9000_Setting.Toggle_Battle_Effect", 2 }, { "UIControl_9000_Setting.Toggle_Buff_Effect", 2 }, { "UIControl_9000_Setting.Toggle_Camera_Effect", 2 },
 			{ "UIControl_9000_Setting.Toggle_Alarm", 2 }, { "UIControl_9000_Setting.Toggle_BGM", 2 }, { "UIControl_9000_Setting.Toggle_Sound", 2 },
@@ -90,7 +99,35 @@ namespace Player
 			{ "UIPopup_Contents_Unit_Upgrade.UI_Labels", 2 }, { "UIPopup_Contents_Unit_Upgrade.Obj_UIEffect_Upgrade", 2 },
 			{ "UIPopup_Contents_Unit_Recruit_Result.Heroes", 2 }, { "UIPopup_Contents_Unit_Recruit_Result.Transform_Heroes", 2 },
 			{ "UIPopup_Contents_Unit_Recruit_Result.UI_Labels", 2 }, { "UIPopup_Contents_Unit_Recruit_Result.Texture_BG", 2 },
+			// friends: one list a Friend_List_Type (List 0, Request 2, Recommend 3, Find 4; 1 unused), three buttons a row
+			{ "UIControl_0400_Friend.ScrollList_FriendList", 5 }, { "UIScrollItem_FriendList.Btn_Friends", 3 },
 		};
+
+		/// <summary>Scene lists whose entries sit in a UIGrid (the game repositions the grid it finds above an entry).</summary>
+		static readonly string[] GridLists = { "UIPopup_Contents_VipInfo.List_UI_VipReward", "UIPopup_Contents_VipInfo.List_UI_DailyVipReward" };
+
+		/// <summary>The row class each scroll list of a screen copies ("Class.Field" → one a list in order, the last repeating), as its ItemPrefab held it.</summary>
+		static readonly Dictionary<string, Type[]> ListRows = new Dictionary<string, Type[]>
+		{
+			{ "UIControl_0200_Mail.ScrollView_Mails", new[] { typeof(UIScrollItem_News), typeof(UIScrollItem_Mail) } },
+			{ "UIControl_0400_Friend.ScrollList_FriendList", new[] { typeof(UIScrollItem_FriendList) } },
+		};
+
+		/// <summary>Buttons the scene wired to their owner ("Class.Field" → the owner's method a tap sends; an input's Enter sends it;
+		/// an array's buttons send it with a UIMessage of their index, "Method N" with a UIMessage of value N).</summary>
+		static readonly Dictionary<string, string> Buttons = new Dictionary<string, string>
+		{
+			{ "UIControl_0400_Friend.Input_Search", "OnSummit_Find" }, { "UIScrollItem_FriendList.Btn_Friends", "OnClick_This" },
+			{ "UIControl_0200_Mail.Btn_Read_All_Mail", "OnClick_GetAllMail" },
+			{ "UIScrollItem_Mail.Btn_GetReward", "OnClick_GetReward" }, { "UIScrollItem_News.Btn_GetReward", "OnClick_This" },
+			{ "UIPopup_Contents_Shop.Btn_Coupon", "OnClick_UseCoupon" }, { "UIPopup_Contents_Use_Coupon.Btn_Submit", "OnClick_Submit" },
+			{ "UIScrollItem_Item_Detail.Button_Equip", "OnClick_Button 0" }, { "UIScrollItem_Item_Detail.Button_Compair", "OnClick_Button 1" },
+			{ "UIScrollItem_Item_Detail.Button_Sell", "OnClick_Button 2" }, { "UIScrollItem_Item_Detail.Button_Force", "OnClick_Button 3" },
+			{ "UIControl_Item_UpgradeView.Btn_Upgrade", "OnClick_Upgrade" },
+		};
+
+		/// <summary>Scene objects the scene held inactive ("Class.Field").</summary>
+		static readonly string[] Hidden = { "UIPopup_Contents_EventShop.Spr_CheckMark" };
 
 		static GameObject s_PrefabRoot;
 		static int s_PrefabNesting;     // prefabs made inside a prefab's making (a bound for prefabs that name each other)
@@ -136,6 +173,11 @@ namespace Player
 				{
 					if (c is Manager_Network n) n.IsNetwork = true;
 					if (c is Manager_ResourceUnit units) UnitPrefabs(units);
+					if (c is Manager_Effect effects)
+					{
+						effects.List_Effects.AddRange(Effects(typeof(Effect_Type)));
+						effects.List_UI_Effects.AddRange(Effects(typeof(Effect_UI_Type)));
+					}
 					if (c is Manager_Sound sound)
 					{
 						sound.BGMs = Sources(typeof(SOUND_BGM), c.gameObject);
@@ -176,6 +218,8 @@ namespace Player
 				if (panel is UIControl_9000_Setting setting) SettingToggles(setting);
 			}
 			var menu = (Manager_MainMenu)Make(typeof(Manager_MainMenu), Root("Manager_MainMenu", roots), c => ((Manager_MainMenu)c).List_MenuControls.AddRange(panels));
+			menu.Btn_TopChat.onClick.Add(new EventDelegate(menu.OnClick_ShowChat));
+			ChatUI(ui);
 			// The tour panel shows the main menu's one hero list.
 			foreach (UIControl_Tour tour in ui.GetComponentsInChildren<UIControl_Tour>(true)) tour.PartyView = menu.Party_View;
 		}
@@ -185,15 +229,69 @@ namespace Player
 		{
 			GameObject ui = UIRoot(roots);
 			int world;
-			foreach (Type t in BattleRoots) Make(t, Root(t.Name, roots), c => { if (c is MapInfo map && int.TryParse(scene.Substring("Scene_Battle_".Length).Split('_')[0], out world)) map.World_Index = world; });
+			var made = new List<Component>();
+			foreach (Type t in BattleRoots)
+			{
+				Component c = Make(t, Root(t.Name, roots), x => { if (x is MapInfo map && int.TryParse(scene.Substring("Scene_Battle_".Length).Split('_')[0], out world)) map.World_Index = world; });
+				if (c is Manager_Stage stage) SkillPanels(stage);
+				made.Add(c);
+			}
+			LinkRoots(made);
 			GameObject cam = Root("Main Camera", roots);
 			cam.AddComponent<Camera>();
 			Make(typeof(Control_Camera), cam);
 			Make(typeof(FollowTrackingCameraSimple), cam);
-			foreach (string name in new[] { "01_Team_Hero", "02_Team_Enemy", "Start" }) Root(name, roots);
+			foreach (string name in new[] { "01_Team_Hero", "02_Team_Enemy", "Start", "xo_00" }) Root(name, roots);
+			Make(typeof(ControlUI_Result_Battle), Child("ControlUI_Result_Battle", ui));
 			GameObject zones = Root("Zones", roots);
 			for (int i = 0; i < BattleZones; i++) Make(typeof(Control_Zone), Child(string.Format("zone_{0:000}", i), zones));
 			foreach (string name in new[] { "MainPanel", "02_Button_MainMenu", "03_Button_Chat", "Panel_HUD" }) Child(name, ui);
+			ChatUI(ui);
+		}
+
+		// The chat window UI_Chatting (the two channel logs, channel and line inputs, close and tab buttons,
+		// the hero card) and the banner of new lines, which Manager_Chatting finds by name in each scene.
+		static void ChatUI(GameObject ui)
+		{
+			GameObject chat = Child("UI_Chatting", ui);
+			foreach (string log in new[] { "NewChat", "NewGuildChat" }) Make(typeof(UIScrollView), Child("ScrollView_" + log, Child("Root_" + log, chat)));
+			Make(typeof(UISprite), Child("ScrollBar_Chat", chat)).gameObject.AddComponent<BoxCollider>().enabled = false;
+			foreach (string input in new[] { "Input_Channel", "Input_Chat" }) Make(typeof(UIInput), Child(input, chat)).gameObject.AddComponent<BoxCollider>();
+			foreach (string button in new[] { "Btn_ChatClose", "Btn_Guild", "Btn_Channel" }) Make(typeof(UIButton), Child(button, chat));
+			Make(typeof(UIControl_HeroDataInfo), Child("Panel_ShowHero", chat));
+			Make(typeof(UIControl_ChatAlarm), Child("ChatAlarm", ui));
+		}
+
+		// A field typed as another of the scene's roots (Manager_BattleUI.Stage, Manager_Stage.mapInfo)
+		// points at that root, not at the copy the filling made.
+		static void LinkRoots(List<Component> made)
+		{
+			foreach (Component c in made)
+				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+					foreach (Component root in made)
+					{
+						var copy = f.GetValue(c) as Component;
+						if (root.GetType() != f.FieldType || copy == null || copy == root || copy.transform.parent != c.transform) continue;
+						f.SetValue(c, root);
+						Object.DestroyImmediate(copy.gameObject);
+					}
+		}
+
+		// The battle screen's skill panels (Manager_Stage.Object_GameSkill_TypeUI), a slot a hero:
+		// Button_skill_NN with its icon and marks, Cooltime_NN, Text_cooltime_NN and Label_NN.
+		static void SkillPanels(Manager_Stage stage)
+		{
+			foreach (GameObject panel in stage.Object_GameSkill_TypeUI)
+				for (int i = 0; i < 4; i++)
+				{
+					GameObject button = Make(typeof(UIButton), Child(string.Format("Button_skill_{0:00}", i), panel)).gameObject;
+					Child("skill_icon", button).AddComponent<UITexture>();
+					Child("Spr_Usable_Skill", button).AddComponent<UISprite>();
+					Child("Spr_Skill_Dead", button).AddComponent<UISprite>();
+					Child(string.Format("Cooltime_{0:00}", i), panel).AddComponent<UISprite>();
+					Child(string.Format("Text_cooltime_{0:00}", i), panel).AddComponent<UILabel>();
+					Child(string.Format("Label_{0:00}", i), panel).AddComponent<UILabel>();
+				}
 		}
 
 		// Manager_ResourceUnit's unit prefabs, one a Data_Unit.Prefab_Index of the game tables: the model
@@ -208,9 +306,12 @@ namespace Player
 				var go = new GameObject(d.Name);
 				go.transform.parent = PrefabRoot().transform;
 				new GameObject("Model").transform.parent = go.transform;
-				go.transform.Find("Model").gameObject.AddComponent<Animator>();
+				Animator model = go.transform.Find("Model").gameObject.AddComponent<Animator>();
+				// Its skin's material: Unit.InitComponent takes the one named *_unitmat as the unit's own.
+				model.gameObject.AddComponent<SkinnedMeshRenderer>().sharedMaterial = new Material((Shader)null) { name = d.Name + "_unitmat" };
 				Unit unit = go.AddComponent<Unit>();
 				unit.Data_Index = d.Hero_Index;
+				unit.Avatar = model;   // the prefab's model link (the result popups play "win" before the clone's Start)
 				units.List_Prefab_Units[d.Prefab_Index] = unit;
 				units.List_Prefab_UnitNames[d.Prefab_Index] = d.Name;
 			}
@@ -279,6 +380,19 @@ namespace Player
 					toggle.onChange.Add(new EventDelegate(() => { if (toggle.value) pair.Value(msg); }));
 				}
 			}
+		}
+
+		// Effects are art: one blank placeholder (with its particle emitter) a member of the enum,
+		// gone a second after it is made.
+		static List<Control_Effect> Effects(Type e)
+		{
+			var blank = Prefab<Control_Effect>("Effect_" + e.Name);
+			blank.DestroyTime = 1f;
+			Child("Particles", blank.gameObject).AddComponent<ParticleEmitter>();
+			var list = new List<Control_Effect>();
+			foreach (object v in Enum.GetValues(e))
+				while (list.Count <= (int)v) list.Add(blank);
+			return list;
 		}
 
 		// One silent source a member, indexed by the enum's value (Manager_Sound plays by index).
@@ -398,11 +512,15 @@ namespace Player
 			{
 				foreach (string name in RuntimeLinks)
 				{
-					FieldInfo f = c.GetType().GetField(name);
-					Component made = f == null ? null : f.GetValue(c) as Component;
+					// "Class.Field": that class's field only (the force popups' Control_HeroInfo is prefab data)
+					int dot = name.IndexOf('.');
+					if (dot > 0 && name.Substring(0, dot) != c.GetType().Name) continue;
+					FieldInfo f = c.GetType().GetField(name.Substring(dot + 1));
+					Object link = f == null ? null : f.GetValue(c) as Object;
+					GameObject made = link is Component lc ? lc.gameObject : link as GameObject;
 					if (made == null || made.transform.parent != c.transform) continue;
 					f.SetValue(c, null);
-					Object.DestroyImmediate(made.gameObject);
+					Object.DestroyImmediate(made);
 				}
 				// Units are made at run time (the battle builds its teams): a unit field is never scene data.
 				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
@@ -465,7 +583,49 @@ namespace Player
 			GameObject.FillSceneFields(c);
 			Unlink(go);
 			FillLists(c);
+			Wire(c);
 			return c;
+		}
+
+		// The Buttons of c, its Hidden objects, and the ItemPrefab rows of its ListRows lists.
+		static void Wire(Component c)
+		{
+			Type[] rows;
+			string method;
+			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+			{
+				if (Array.IndexOf(Hidden, c.GetType().Name + "." + f.Name) >= 0) (f.GetValue(c) as GameObject ?? ((Component)f.GetValue(c)).gameObject).SetActive(false);
+				if (Buttons.TryGetValue(c.GetType().Name + "." + f.Name, out method))
+				{
+					object wired = f.GetValue(c);
+					if (wired is UIInput input)
+					{
+						GameObject owner = c.gameObject;
+						string submit = method;
+						input.onSubmit.Add(new EventDelegate(() => owner.SendMessage(submit)));
+					}
+					else if (wired is Component[] || method.Contains(' '))
+					{
+						Component[] buttons = wired as Component[] ?? new[] { (Component)wired };
+						for (int i = 0; i < buttons.Length; i++)
+						{
+							buttons[i].gameObject.AddComponent<UIMessage>().Value = wired is Component[] ? i : int.Parse(method.Split(' ')[1]);
+							var click = buttons[i].gameObject.AddComponent<MessageClick>();
+							click.Target = c.gameObject;
+							click.Method = method.Split(' ')[0];
+						}
+					}
+					else
+					{
+						var message = ((Component)wired).gameObject.AddComponent<UIButtonMessage>();
+						message.target = c.gameObject;
+						message.functionName = method;
+					}
+				}
+				if (!ListRows.TryGetValue(c.GetType().Name + "." + f.Name, out rows)) continue;
+				var lists = f.GetValue(c) as UIDraggablePanel2[] ?? new[] { (UIDraggablePanel2)f.GetValue(c) };
+				for (int i = 0; i < lists.Length; i++) Make(rows[Math.Min(i, rows.Length - 1)], lists[i].ItemPrefab, false, null);
+			}
 		}
 
 		static bool ListLength(Component c, FieldInfo f, out int length)
@@ -504,13 +664,28 @@ namespace Player
 				}
 				// Other lists keep what the setup gave (Manager_Popup.List_Prefab_Contents: nulls until first loaded).
 				else if (!f.FieldType.IsArray) continue;
+				GameObject parent = c.gameObject;
+				if (Array.IndexOf(GridLists, c.GetType().Name + "." + f.Name) >= 0)
+				{
+					parent = Child("Grid_" + f.Name, c.gameObject);
+					parent.AddComponent<UIGrid>();
+				}
 				for (int i = 0; i < list.Count; i++)
 				{
 					if ((list[i] as Object) != null) continue;
-					GameObject child = Child(f.Name + "_" + i, c.gameObject);
+					GameObject child = Child(f.Name + "_" + i, parent);
 					list[i] = e == typeof(GameObject) ? child : e == typeof(Transform) ? (object)child.transform : Make(e, child, false, null);
 				}
 			}
 		}
+	}
+
+	/// <summary>An inspector onClick entry with a UIMessage argument: a click calls Method on Target with this button's UIMessage.</summary>
+	public class MessageClick : MonoBehaviour
+	{
+		public GameObject Target;
+		public string Method;
+
+		void OnClick() { Target.SendMessage(Method, GetComponent<UIMessage>()); }
 	}
 }

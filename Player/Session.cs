@@ -41,6 +41,8 @@ namespace Player
 			Debug.Quiet = s.Quiet;
 			Application.persistentDataPath = s.DataPath ?? Path.Combine(Path.GetTempPath(), "player_" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(Application.persistentDataPath);
+			// A device is its data folder: another folder is another device (its own login id), the same folder the same after a restart.
+			SystemInfo.deviceUniqueIdentifier = new Guid(System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(Path.GetFullPath(Application.persistentDataPath)))).ToString();
 			// The inspector's server address; BaseApiUrl is derived from it as Global's initializer does.
 			Global.BaseRootUrl = s.ServerUrl.EndsWith("/") ? s.ServerUrl : s.ServerUrl + "/";
 			Global.BaseApiUrl = Global.BaseRootUrl + "__api_100/request.php";

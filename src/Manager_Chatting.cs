@@ -324,9 +324,9 @@ public class Manager_Chatting : MonoBehaviour
             }
         }
 
-		// Guild is checked first: Str_GuildChannel is null without a guild, so local system
-		// messages (channel null) fall through to the else branch and go to the active tab.
-		if ( channel == Str_GuildChannel )
+		// Guild is checked first. Local system messages (channel null) fall through to the else
+		// branch and go to the active tab, also without a guild, when Str_GuildChannel is null.
+		if ( channel != null && channel == Str_GuildChannel )
 		{
 			List_GuildChatLog.Insert( 0, log );
 

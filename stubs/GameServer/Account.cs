@@ -47,7 +47,12 @@ namespace GameServerStandIn
 
             var heroIds = new List<int>();
             foreach (JObject h in s["heroes"])
-                heroIds.Add((int)a.AddHero((int)h["Hero_Index"], (int)h["Hero_Level"], (int)h["TotalExp"])["ID"]);
+            {
+                JObject hero = a.AddHero((int)h["Hero_Index"], (int)h["Hero_Level"], (int)h["TotalExp"]);
+                foreach (string f in new[] { "Force_Count", "Special_Force_Count", "Force_Chance" })
+                    if (h[f] != null) hero[f] = h[f];   // a forced hero (optional in the seed)
+                heroIds.Add((int)hero["ID"]);
+            }
 
             var teamIds = new List<int>();
             foreach (JObject t in s["teams"])
@@ -112,6 +117,7 @@ namespace GameServerStandIn
         public SortedSet<int> FriendIds = new SortedSet<int>();
         public SortedSet<int> InviteIds = new SortedSet<int>();    // GET_FRIEND_REQUEST_ARR invitelist
         public SortedSet<int> RequestIds = new SortedSet<int>();   // GET_FRIEND_REQUEST_ARR requestlist
+        public Dictionary<int, DateTime> EnergySent = new Dictionary<int, DateTime>();   // friend's useridx → when energy was last sent (SET_ENERGY_SEND)
         public SortedSet<int> OwnedHeroIndexes = new SortedSet<int>();   // every Hero_Index ever owned (illustrated book)
 
         public int Int(string field) { return (int)User[field]; }

@@ -69,11 +69,6 @@ namespace GameServerStandIn
         {
             if (a.Int(field) < cost) throw new GameError((int)shortage, "not enough " + field);
             a.Set(field, a.Int(field) - cost);
-            if (field != "Cash") return;
-            // gems: the free ones go first
-            int free = Math.Min(cost, a.Int("FreeCash"));
-            a.Set("FreeCash", a.Int("FreeCash") - free);
-            a.Set("ChargedCash", Math.Max(0, a.Int("ChargedCash") - (cost - free)));
         }
 
         static void CheckRoom(Account a, int count)

@@ -56,14 +56,14 @@ namespace GameServerStandIn
         static JObject MyItem(Account a, int id)
         {
             JObject item;
-            if (!a.Items.TryGetValue(id, out item)) throw new GameError(41, "no such item");
+            if (!a.Items.TryGetValue(id, out item)) throw new GameError((int)ResultCode.Error_Not_My_DBItem, "no such item");
             return item;
         }
 
         static JObject MyHero(Account a, int id)
         {
             JObject hero;
-            if (!a.Heroes.TryGetValue(id, out hero)) throw new GameError(42, "no such hero");
+            if (!a.Heroes.TryGetValue(id, out hero)) throw new GameError((int)ResultCode.Error_Not_Found_Hero, "no such hero");
             return hero;
         }
 
@@ -109,7 +109,7 @@ namespace GameServerStandIn
             Account a = r.Acc;
             JObject hero = MyHero(a, r.Int("heroid")), item = MyItem(a, r.Int("itemid"));
             int slot = Slot(item);
-            if (slot < 0) throw new GameError(43, "not an equipment item");
+            if (slot < 0) throw new GameError((int)ResultCode.Error_Not_Enabled_Item, "not an equipment item");
             var changedItems = new List<JObject> { item };
             var changedHeroes = new List<JObject> { hero };
             int heroId = (int)hero["ID"], before = (int)item["HeroID"];
@@ -131,7 +131,7 @@ namespace GameServerStandIn
         {
             Account a = r.Acc;
             JObject hero = MyHero(a, r.Int("heroid")), item = MyItem(a, r.Int("itemid"));
-            if ((int)item["HeroID"] != (int)hero["ID"]) throw new GameError(44, "the hero does not wear that item");
+            if ((int)item["HeroID"] != (int)hero["ID"]) throw new GameError((int)ResultCode.Error_Not_Enabled_Item, "the hero does not wear that item");
             item["HeroID"] = -1;
             item["Equiped_Index"] = -1;
             return Refresh(Part("refreshherolist", new JObject { [hero["ID"].ToString()] = a.HeroRecord(hero) }),
@@ -154,7 +154,7 @@ namespace GameServerStandIn
         static JToken SellItemOne(Request r)
         {
             JObject item = MyItem(r.Acc, r.Int("itemidx"));
-            if ((int)item["HeroID"] != -1) throw new GameError(45, "an equipped item cannot be sold");
+            if ((int)item["HeroID"] != -1) throw new GameError((int)ResultCode.Error_Cannot_Sell_EquipItem_HaveHero, "an equipped item cannot be sold");
             return Sell(r, new List<JObject> { item });
         }
 
@@ -165,7 +165,7 @@ namespace GameServerStandIn
             Account a = r.Acc;
             int grade = (int)MyItem(a, r.Int("itemidx"))["Grade"];
             List<JObject> items = a.Items.Values.Where(i => (int)i["Type"] == (int)Item_Type.EquipItem && (int)i["Grade"] == grade && (int)i["HeroID"] == -1).ToList();
-            if (items.Count == 0) throw new GameError(46, "no unequipped item of that grade to sell");
+            if (items.Count == 0) throw new GameError((int)ResultCode.Error_Null, "no unequipped item of that grade to sell");
             return Sell(r, items);
         }
 
@@ -181,12 +181,12 @@ namespace GameServerStandIn
             Account a = r.Acc;
             JObject target = MyItem(a, r.Int("useritemid1")), material = MyItem(a, r.Int("useritemid2"));
             int force = (int)target["Force_Count"], grade = (int)target["Grade"];
-            if (target == material) throw new GameError(47, "an item cannot be its own material");
-            if ((int)material["Grade"] != grade) throw new GameError(48, "the material must be of the same grade");
-            if ((int)material["HeroID"] != -1) throw new GameError(49, "an equipped item cannot be material");
-            if (force >= MaxForce) throw new GameError(50, "the item is fully upgraded");
+            if (target == material) throw new GameError((int)ResultCode.Error_Not_Enabled_Item, "an item cannot be its own material");
+            if ((int)material["Grade"] != grade) throw new GameError((int)ResultCode.Error_Cannot_Combine_NotMatch_Grade, "the material must be of the same grade");
+            if ((int)material["HeroID"] != -1) throw new GameError((int)ResultCode.Error_WasEquiped_OtherHero, "an equipped item cannot be material");
+            if (force >= MaxForce) throw new GameError((int)ResultCode.Error_Max_ForceCount_Over, "the item is fully upgraded");
             int cost = (int)r.Store.Seed["dic_data"]["cost_item_upgrade_grade_" + grade][force + 1];
-            if (a.Int("HonorPoint") < cost) throw new GameError(51, "not enough honor points");
+            if (a.Int("HonorPoint") < cost) throw new GameError((int)ResultCode.Error_Not_Enough_Honor, "not enough honor points");
             a.Set("HonorPoint", a.Int("HonorPoint") - cost);
             target["Force_Count"] = force + 1;
             JObject list = Remove(a, new[] { material }, Status_TableItem.Force_Deleted);

@@ -151,6 +151,10 @@ namespace GameServerStandIn
             return new JObject { ["rewardcount"] = play["Reward_Count"], ["Max_Clear_Tower"] = null, ["refreshlist"] = refresh };
         }
 
+        /// <summary>The battle reports its weakest enemy's HP (scenario = value * 3) while it runs; the client discards the reply.</summary>
+        [Mode("GET_SCENARIO")]
+        static JToken GetScenario(Request r) { return new JObject(); }
+
         /// <summary>Max_Clear_Stage is the last stage cleared in the frontier world (-1: none); past stage 9 the next world opens, past world 5 the next leveling.</summary>
         static void Advance(Account a, int leveling, int world, int stage)
         {

@@ -123,7 +123,7 @@ namespace GameServerStandIn
         {
             var o = new JObject();
             foreach (int id in r.Acc.FriendIds)
-                o[id.ToString()] = r.Store.ById(id).FriendRecord(Friend_Status.HandShake_Friend);
+                o[id.ToString()] = Handlers_Friend.Record(r.Acc, r.Store.ById(id));
             return o;
         }
 

@@ -24,6 +24,13 @@ namespace Game.Tests
 			Session.Boot(new Settings { ServerUrl = Server.Url, DataPath = m_DataPath, Quiet = true });
 		}
 
+		/// <summary>Ends the game and starts it again on the same server: on the same device (data folder), or on the device named.</summary>
+		public void Restart(string device = null)
+		{
+			Session.Execute("quit", TextWriter.Null);
+			Session.Boot(new Settings { ServerUrl = Server.Url, DataPath = device == null ? m_DataPath : Path.Combine(m_DataPath, device), Quiet = true });
+		}
+
 		/// <summary>Runs the command lines and returns what the player saw.</summary>
 		public string Run(params string[] lines)
 		{

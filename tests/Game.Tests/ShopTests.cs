@@ -93,8 +93,8 @@ namespace Game.Tests
 
 		static string UseCoupon(Play play, string code)
 		{
-			return play.Run("call UIPopup_Contents_Shop.OnClick_UseCoupon", "wait 1", "type Input_Coupon " + code,
-				"call UIPopup_Contents_Use_Coupon.OnSubmit_Coupon", "call UIPopup_Contents_Use_Coupon.OnClick_Submit", "wait 1",
+			return play.Run("tap Btn_Coupon", "wait 1", "type Input_Coupon " + code,
+				"call UIPopup_Contents_Use_Coupon.OnSubmit_Coupon", "tap Btn_Submit", "wait 1",
 				"tap Button_Yes", "wait 3", "show");
 		}
 
@@ -111,7 +111,7 @@ namespace Game.Tests
 			Assert.Contains("Text_Cash: 150", screen);
 			Assert.Equal(150, Account(play).Int("FreeCash"));
 
-			screen = play.Run("tap Button_Yes", "wait 1");
+			play.Run("tap Button_Yes", "wait 1");   // the alert
 			screen = UseCoupon(play, "WELCOME");
 			Assert.Contains("Label_MainDescription: This coupon has already been used.", screen);
 			Assert.Equal(11000, Account(play).Int("Gold"));

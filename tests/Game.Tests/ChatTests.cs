@@ -1,0 +1,166 @@
+// Job 33, chat: the game talks IRC to the chat server (ngircd with stubs/irc/ngircd.conf on 127.0.0.1:6697,
+// started by .ci/run); the other player is a plain IRC client in the channels. And the mistakes the game checks.
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class ChatTests
+	{
+		const int GuildId = 7;
+
+		// Nicknames and a public channel of this run's own (3..17 are the channels games pick at random).
+		readonly string m_Nick = "Talker" + System.Environment.ProcessId % 10000;
+		readonly string m_Channel = (100 + System.Environment.ProcessId % 900).ToString();
+
+		Play LogIn(bool guild)
+		{
+			var play = new Play(server =>
+			{
+				server.Store.Seed["account"]["user"]["UserName"] = m_Nick;
+				if (!guild) return;
+				server.Store.Seed["account"]["user"]["Guild_ID"] = GuildId;
+				server.Store.Guilds[GuildId] = new JObject { ["ID"] = GuildId, ["Guild_Name"] = "Knights", ["Master_Name"] = m_Nick, ["Level"] = 1, ["User_Count"] = 1, ["Max_User"] = 20 };
+			});
+			play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 10", "tap Btn_TopChat", "type Input_Channel " + m_Channel, "wait 1");
+			return play;
+		}
+
+		[Fact]
+		public void Lines_go_both_ways_through_the_chat_server_on_the_public_channel_the_guild_tab_and_a_rare_hero_broadcast()
+		{
+			using var other = new IrcPlayer("Pal" + m_Nick.Substring(6), "#" + m_Channel, "#Guild_" + GuildId);
+			using var play = LogIn(true);
+
+			string screen = play.Run("type Input_Chat hello pal", "show");
+			Assert.Contains("Enter channel " + m_Channel, screen);
+			Assert.Contains(TranslateMessage.Write(Message_Translate.Info_Enter_GuildChannel), screen);
+			Assert.Contains("ScrollView_NewChat/chat_23/Text_MainMessage: " + m_Nick + ": hello pal", screen);
+			Assert.True(play.WaitFor(() => other.Heard(m_Nick, "#" + m_Channel, "BB000hello pal"), 5));
+
+			other.Say("#" + m_Channel, "BB000hi " + m_Nick);
+			other.Say("#" + m_Channel, "BB0060420found a hero");
+			Assert.True(play.WaitFor(() => play.Run("show").Contains("found a hero"), 5));
+			string hero = Document.Get_HashText_Name(Document.Data.Get_UnitData(420));
+			screen = play.Run("show");
+			Assert.Contains("ScrollView_NewChat/chat_22/Text_MainMessage: " + other.Nick + ": hi " + m_Nick, screen);
+			Assert.Contains("ScrollView_NewChat/chat_21/Text_MainMessage: " + TranslateMessage.Format(Message_Translate.표시_님이, other.Nick), screen);
+			Assert.Contains("ScrollView_NewChat/chat_21/Text_What: " + hero, screen);
+			Assert.Contains("ScrollView_NewChat/chat_21/Text_Is: found a hero", screen);
+
+			// The guild tab: the guild's name in the channel box, lines on the guild channel.
+			screen = play.Run("tap Btn_Guild", "type Input_Chat for the guild", "show");
+			Assert.Contains("UI_Chatting/Input_Channel/label: Knights", screen);
+			Assert.Contains("ScrollView_NewGuildChat/chat_24/Text_MainMessage: " + m_Nick + ": for the guild", screen);
+			other.Say("#Guild_" + GuildId, "BB002guild hello");
+			Assert.True(play.WaitFor(() => play.Run("show").Contains("ScrollView_NewGuildChat/chat_23/Text_MainMessage: " + other.Nick + ": guild hello"), 5));
+			Assert.True(play.WaitFor(() => other.Heard(m_Nick, "#Guild_" + GuildId, "BB002for the guild"), 5));
+
+			// A rare hero drawn (as the shop's result does) is told on the public and the guild channel.
+			Manager_Chatting.Instance.Set_ChatMessage(Chat_Message_Type.Get_Hero, TranslateMessage.Write(Message_Translate.Info_GetHeroPremium), 420);
+			string told = "BB0060420" + TranslateMessage.Write(Message_Translate.Info_GetHeroPremium);
+			Assert.True(play.WaitFor(() => other.Heard(m_Nick, "#" + m_Channel, told) && other.Heard(m_Nick, "#Guild_" + GuildId, told), 5));
+			Assert.DoesNotContain("exception:", play.Run("show"));
+		}
+
+		[Fact]
+		public void An_empty_line_a_banned_word_and_lines_sent_too_fast_are_not_sent()
+		{
+			using var other = new IrcPlayer("Pal" + m_Nick.Substring(6), "#" + m_Channel);
+			using var play = LogIn(false);
+
+			Assert.DoesNotContain("chat_23", play.Run("type Input_Chat ", "show"));
+			string banned = play.Run("type Input_Chat i am the admin", "show");
+			Assert.Contains("chat_23/Text_MainMessage: System: " + TranslateMessage.Write(Message_Translate.Info_Nickname_Fail_Word), banned);
+
+			// Dobae_Count (5) lines, the banned one too, each within Dobae_Check_Time (2 s): the fifth starts a Dobae_Block_Time (10 s) block.
+			string screen = play.Run("type Input_Chat one", "type Input_Chat two", "type Input_Chat three", "type Input_Chat four", "show");
+			Assert.Contains("chat_19/Text_MainMessage: System: " + TranslateMessage.Format(Message_Translate.Alert_Chatting_Prohibit, 10), screen);
+			Assert.True(play.WaitFor(() => other.Heard(m_Nick, "#" + m_Channel, "BB000three"), 5));
+			Assert.Equal(new[] { "BB000one", "BB000two", "BB000three" }, other.From(m_Nick));
+		}
+
+		/// <summary>The other player: a plain IRC client in the given channels.</summary>
+		sealed class IrcPlayer : System.IDisposable
+		{
+			public readonly string Nick;
+			readonly TcpClient m_Tcp = new TcpClient();
+			readonly NetworkStream m_Stream;
+			readonly List<string> m_Lines = new List<string>();
+			readonly Thread m_Reader;
+
+			public IrcPlayer(string nick, params string[] channels)
+			{
+				Nick = nick;
+				try { m_Tcp.Connect("127.0.0.1", 6697); }
+				catch (SocketException e) { throw new Xunit.Sdk.XunitException("The chat server is not listening on 127.0.0.1:6697 (start ngircd -n -f stubs/irc/ngircd.conf, as .ci/run does): " + e.Message); }
+				m_Stream = m_Tcp.GetStream();
+				m_Reader = new Thread(Read) { IsBackground = true };
+				m_Reader.Start();
+				Send("PASS IRC_SERVER_PASSWORD");
+				Send("NICK " + nick);
+				Send("USER " + nick + " 0 * :" + nick);
+				foreach (string channel in channels) Send("JOIN " + channel);
+				foreach (string channel in channels)
+					Assert.True(SpinWait.SpinUntil(() => Has(":" + nick + "!", " JOIN :" + channel), 5000), nick + " could not join " + channel + ": " + string.Join(" | ", Lines()));
+			}
+
+			public void Say(string channel, string text) { Send("PRIVMSG " + channel + " :" + text); }
+
+			/// <summary>Whether nick said text in channel.</summary>
+			public bool Heard(string nick, string channel, string text) { return Has(":" + nick + "!", " PRIVMSG " + channel + " :" + text); }
+
+			/// <summary>What nick said, in order.</summary>
+			public string[] From(string nick)
+			{
+				return Lines().Where(l => l.StartsWith(":" + nick + "!") && l.Contains(" PRIVMSG ")).Select(l => l.Substring(l.IndexOf(" :") + 2)).ToArray();
+			}
+
+			bool Has(string start, string end) { return Lines().Any(l => l.StartsWith(start) && l.EndsWith(end)); }
+
+			string[] Lines() { lock (m_Lines) return m_Lines.ToArray(); }
+
+			void Send(string line)
+			{
+				byte[] bytes = Encoding.UTF8.GetBytes(line + "\r\n");
+				lock (m_Stream) m_Stream.Write(bytes, 0, bytes.Length);
+			}
+
+			void Read()
+			{
+				var pending = new StringBuilder();
+				var buffer = new byte[4096];
+				try
+				{
+					int n;
+					while ((n = m_Stream.Read(buffer, 0, buffer.Length)) > 0)
+					{
+						pending.Append(Encoding.UTF8.GetString(buffer, 0, n));
+						string text = pending.ToString();
+						int end;
+						while ((end = text.IndexOf('\n')) >= 0)
+						{
+							string line = text.Substring(0, end).TrimEnd('\r');
+							text = text.Substring(end + 1);
+							if (line.StartsWith("PING")) Send("PONG" + line.Substring(4));
+							lock (m_Lines) m_Lines.Add(line);
+						}
+						pending.Clear().Append(text);
+					}
+				}
+				catch (System.Exception) { }
+			}
+
+			public void Dispose()
+			{
+				try { Send("QUIT :bye"); } catch (System.Exception) { }
+				m_Tcp.Close();
+			}
+		}
+	}
+}

@@ -1,0 +1,115 @@
+// Jobs 4 and 5: the party (a hero into a team slot, the active team), hero info and dismissing a hero.
+using System.Linq;
+using GameServerStandIn;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class PartyTests
+	{
+		static readonly string[] LogIn = { "wait 15", "call Control_Title.OnClick_MainMenu", "wait 10" };
+		static readonly string OpenParty = "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Party;
+
+		// Four heroes (rows partyview_item_000..003 in this order): the first three in team A (slots 0-2),
+		// the fourth in no team; team B holds the same three in another order, team C none.
+		static void Heroes(Server server)
+		{
+			JToken account = server.Store.Seed["account"];
+			account["heroes"] = new JArray(new[] { 420, 430, 440, 450 }.Select(i => new JObject { ["Hero_Index"] = i, ["Hero_Level"] = 1, ["TotalExp"] = 0 }));
+			account["teams"] = JArray.Parse("[{'TeamName':'A','heroidlist':[0,1,2,-1]},{'TeamName':'B','heroidlist':[2,1,0,-1]},{'TeamName':'C','heroidlist':[-1,-1,-1,-1]}]");
+			account["current_team"] = 0;
+			account["user"]["Gold"] = 10000;
+		}
+
+		static Account Account(Play play) { return play.Server.Store.Accounts.Values.Single(); }
+
+		static int[] Team(Account a, int n) { return a.Teams.Values.ElementAt(n)["heroidlist"].Select(x => (int)x).ToArray(); }
+
+		[Fact]
+		public void A_hero_placed_into_a_slot_and_another_team_chosen_change_the_stored_teams()
+		{
+			using var play = new Play(Heroes);
+			play.Run(LogIn);
+			int[] ids = Account(play).Heroes.Keys.ToArray();
+
+			string party = play.Run(OpenParty, "wait 2", "tap partyview_item_003", "wait 1", "call UIPopup_Contents_Unit_Info.OnClick_button 0", "wait 1",
+				"call UIPopup_Contents_Party.OnClick_TeamHero 3", "wait 2", "show");
+			Assert.Contains("Hero_Infomations_3/Text_Name: 쌍검사", party);
+			Assert.Equal(new[] { ids[0], ids[1], ids[2], ids[3] }, Team(Account(play), 0));
+
+			string stage = play.Run("call UIPopup_Contents_Party.OnClick_Close", "wait 1", "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Game_Single, "wait 2",
+				"call UIControl_0700_Game_Single_New.OnClick_World 0", "wait 2", "call UIControl_StageItem_New.OnClick_Stage", "wait 1",
+				"call UIControl_Select_Team.OnClick_Select_Team", "wait 1", "call UIPopup_Contents_Select_Team.OnClick_Team 1",
+				"call UIPopup_Contents_Select_Team.OnClick_SetTeam", "wait 2", "show");
+			Assert.Contains("Control_SelectTeam/Btn_Team/Label: 2", stage);
+			Assert.Equal((int)Account(play).Teams.Values.ElementAt(1)["ID"], Account(play).Int("Current_HeroTeamID"));
+
+			party = play.Run(OpenParty, "wait 2", "show");
+			Assert.Contains("Hero_Infomations_0/Text_Name: 치유사", party);
+			Assert.Contains("Hero_Infomations_2/Text_Name: 방패병", party);
+			Assert.DoesNotContain("exception:", party + stage);
+		}
+
+		[Fact]
+		public void A_hero_put_on_its_own_slot_is_only_unselected_and_no_active_team_is_left_without_its_first_hero()
+		{
+			using var play = new Play(Heroes);
+			play.Run(LogIn);
+			int[] before = Team(Account(play), 0);
+
+			string screen = play.Run(OpenParty, "wait 2", "tap partyview_item_001", "wait 1", "call UIPopup_Contents_Unit_Info.OnClick_button 0", "wait 1",
+				"call UIPopup_Contents_Party.OnClick_TeamHero 1", "wait 1", "show");
+			Assert.Contains("Popup_013_PopupContents_Party(Clone)/Label_Title: " + TranslateMessage.Write(Message_Translate.Info_HeroInfo), screen);
+
+			screen = play.Run("tap partyview_item_000", "wait 1", "call UIPopup_Contents_Unit_Info.OnClick_button 0", "wait 1",
+				"call UIPopup_Contents_Party.OnClick_TeamHero 3", "wait 2", "show");
+			Assert.Contains("Label_MainDescription: The first slot of a team needs a hero.", screen);
+			Assert.Contains("Hero_Infomations_0/Text_Name: 방패병", screen);
+			Assert.Equal(before, Team(Account(play), 0));
+
+			// team C, empty, cannot become the active team
+			screen = play.Run("tap Button_Yes", "call UIPopup_Contents_Party.OnClick_Close", "call UIPopup_Contents_Party.OnClick_Close", "wait 1",
+				"call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Game_Single, "wait 2",
+				"call UIControl_0700_Game_Single_New.OnClick_World 0", "wait 2", "call UIControl_StageItem_New.OnClick_Stage", "wait 1",
+				"call UIControl_Select_Team.OnClick_Select_Team", "wait 1", "call UIPopup_Contents_Select_Team.OnClick_Team 2",
+				"call UIPopup_Contents_Select_Team.OnClick_SetTeam", "wait 2", "show");
+			Assert.Contains("Label_MainDescription: The first slot of a team needs a hero.", screen);
+			Assert.Equal((int)Account(play).Teams.Values.ElementAt(0)["ID"], Account(play).Int("Current_HeroTeamID"));
+		}
+
+		[Fact]
+		public void A_dismissed_heros_info_shows_its_stats_and_its_price_is_paid_in_gold()
+		{
+			using var play = new Play(Heroes);
+			play.Run(LogIn);
+
+			string screen = play.Run(OpenParty, "wait 2", "tap partyview_item_003", "wait 1", "show");
+			Assert.Contains("popup: UnitInfo", screen);
+			Assert.Contains("Text_LevelName: [FFCC00]Lv.1 [FFFFFF]쌍검사", screen);
+			Assert.Contains("Text_ATK: 87", screen);
+
+			screen = play.Run("call UIPopup_Contents_Unit_Info.OnClick_button 4", "wait 1", "show");
+			Assert.Contains("Label_MainDescription: " + TranslateMessage.Format(Message_Translate.YesNo_DismissHero, "쌍검사", 400), screen);
+
+			screen = play.Run("tap Button_Yes", "wait 2", "show");
+			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.Info_Dismiss_Success), screen);
+			Assert.Contains("Text_Gold: 10,400", screen);
+			Assert.DoesNotContain("partyview_item_003", screen);
+			Assert.Equal(10400, Account(play).Int("Gold"));
+			Assert.Equal(3, Account(play).Heroes.Count);
+		}
+
+		[Fact]
+		public void A_hero_in_a_team_is_not_dismissed()
+		{
+			using var play = new Play(Heroes);
+			play.Run(LogIn);
+
+			string screen = play.Run(OpenParty, "wait 2", "tap partyview_item_000", "wait 1", "call UIPopup_Contents_Unit_Info.OnClick_button 4", "wait 1", "show");
+			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.Info_Dismiss_Fail_Party), screen);
+			Assert.Equal(4, Account(play).Heroes.Count);
+			Assert.Equal(10000, Account(play).Int("Gold"));
+		}
+	}
+}
