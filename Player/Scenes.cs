@@ -22,6 +22,8 @@ namespace Player
 			{ "Scene_Title_Mini", Title },
 			{ "Scene_Title", Title },
 			{ "Scene_MainMenu", MainMenu },
+			// developer scenes no menu loads (Player's first-scene argument): the network test, the effect test, the intro
+			{ "Scene_TestNetwork", TestNetwork }, { "Scene_TestEffect", TestEffect }, { "Scene_Intro", Intro },
 		};
 
 		/// <summary>Manager_MainMenu.List_MenuControls, in MainMenu_Menu order (WorldRank has no class of its own).</summary>
@@ -65,7 +67,14 @@ namespace Player
 			"Parents_UIParty", "PopupHero", "Parents_ControlFriend", "PartyView", "Popup",
 			"Left_ItemView", "Right_ItemView", "Left_UpgradeView", "Parents_UnitInfo", "Paretns_EquipList", "Parents_EquipView", "Parents_DetailView",
 			// Manager_Chatting finds its window in each scene (Find_ChatUI); the hero card never names its manager
-			"Root_ChatLog", "Root_Chat", "Root_GuildChat", "ScrollView_NewChat", "ScrollView_NewGuildChat", "ChatAlarm", "Input_Chat", "Input_Channel", "Parents_Chatting" };
+			"Root_ChatLog", "Root_Chat", "Root_GuildChat", "ScrollView_NewChat", "ScrollView_NewGuildChat", "ChatAlarm", "Input_Chat", "Input_Channel", "Parents_Chatting",
+			// the tour's chosen slot and hero row, a slot's screen and hero model
+			"UIControl_Tour.Current_Tour", "UIControl_Tour.Selected_Tour", "UIControl_Tour.Current_Item", "UIItem_Tour.Parents_Tour", "UIItem_Tour.UnitHero",
+			// the quest screen's claimed row, a row's and the share popup's screen and row
+			"UIControl_0600_Quest.Current_NetworkQuest", "UIControl_0600_Quest.SelectQuest", "Parents_QuestControl", "UIPopup_Contents_FacebookShare.QuestItem",
+			// the guild screen's chosen member row and tab, a guild row's and a skill slot's screen
+			"Current_Item_User", "Current_Control_Guild", "Paretns_NoGuild", "Parents_InGuild", "Parents_Ranking", "Parents_ControlGuild",
+			"Parents_GuildRaid_Control", "Parents_GuildBattle_Control" };
 
 		/// <summary>Lengths of the scene lists the start path indexes ("Class.Field" → entries; "A/B/Class.Field" for the object whose path ends A/B, before "Class.Field").</summary>
 		static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>
@@ -101,6 +110,22 @@ namespace Player
 			{ "UIPopup_Contents_Unit_Recruit_Result.UI_Labels", 2 }, { "UIPopup_Contents_Unit_Recruit_Result.Texture_BG", 2 },
 			// friends: one list a Friend_List_Type (List 0, Request 2, Recommend 3, Find 4; 1 unused), three buttons a row
 			{ "UIControl_0400_Friend.ScrollList_FriendList", 5 }, { "UIScrollItem_FriendList.Btn_Friends", 3 },
+			// the tour: its four slots (UIItem_Tour)
+			{ "UIControl_Tour.List_Tours", 4 }, { "UIPopup_Contents_Tour_Result.Items", 2 },
+			// the hero collection: six grade tabs, three back buttons (CallType_Menu), six skill slots with their marks
+			{ "UIControl_0300_Collection.ToggleClass", 6 }, { "UIControl_0300_Collection.ButtonBack", 3 },
+			{ "UIControl_0300_Collection.Toggle_obj", 6 }, { "UIControl_0300_Collection.checkmark", 6 },
+			// quests: a mark a Mission_Category; a payment-event term's four reward slots
+			{ "UIControl_0600_Quest.List_SprQuestMark", 6 }, { "UIScrollItem_NewEventInfo.ListReward", 4 },
+			// the guild: the join types (Guild_Join_Type), the info panel's seven buttons, a slot a guild skill (seed.json), the grades an admin picks
+			{ "UIControl_9100_NoGuild.List_Toggle_JoinTypes", 3 }, { "UIControl_9205_Admin.List_Toggle_JoinType", 3 },
+			{ "UIControl_9200_GuildInfo.List_Buttons", 7 }, { "UIControl_9204_Tap_Skill.List_GuildSkill_Controls", 4 }, { "UIControl_9205_Admin.List_Toggle_UserGrade", 4 },
+			// the guild raid: its tabs (Set_Tap: 0 main, 1 bosses, 2 shop, 3 ranking, 4 rewards); the five figures of a raid's result
+			{ "UIControl_9300_GuildRaid.Obj_Taps", 5 }, { "ControlUI_Result_DetailView.List_Text_Datas", 5 },
+			// the battle's skill panels: the two of Game_SkillPlayType and the raids' one
+			{ "Manager_Stage.Object_GameSkill_TypeUI", 3 },
+			// the tower: a button a floor (seed.json's three), a slot a floor's monster (MPData's three)
+			{ "UIControl_Tower.Tower_Items", 3 }, { "UIPopup_Contents_Tower_Enter.List_UnitItems", 3 },
 		};
 
 		/// <summary>Scene lists whose entries sit in a UIGrid (the game repositions the grid it finds above an entry).</summary>
@@ -111,6 +136,13 @@ namespace Player
 		{
 			{ "UIControl_0200_Mail.ScrollView_Mails", new[] { typeof(UIScrollItem_News), typeof(UIScrollItem_Mail) } },
 			{ "UIControl_0400_Friend.ScrollList_FriendList", new[] { typeof(UIScrollItem_FriendList) } },
+			{ "UIControl_0300_Collection.ScrollList_Collection", new[] { typeof(UIScrollItem_Unit_collection) } },
+			{ "UIControl_0600_Quest.ScrollView", new[] { typeof(UIScrollItem_Quest) } }, { "UIControl_0600_Quest.ScrollViewEventGroup", new[] { typeof(UIScrollItem_NewEventButton) } },
+			{ "UIControl_0600_Quest.ScrollViewEvnetList", new[] { typeof(UIScrollItem_NewEventInfo) } }, { "UIControl_0600_Quest.ScrollViewEventSale", new[] { typeof(UIScrollItem_EventSale) } },
+			{ "UIControl_9100_NoGuild.ScrollView_Guild", new[] { typeof(UIScrollItem_GuildInfo) } }, { "UIControl_9202_Tap_GuildRanking.ScrollView_GuildRank", new[] { typeof(UIScrollItem_GuildInfo) } },
+			{ "UIControl_9201_Tap_Main.ScrollView_GuildUser", new[] { typeof(UIScrollItem_GuildUser) } }, { "UIControl_9205_Admin.ScrollView_GuildUser", new[] { typeof(UIScrollItem_GuildUser) } },
+			{ "UIControl_9300_GuildRaid.ScrollView_RaidInfo", new[] { typeof(UIScrollItem_SetBoss) } }, { "UIControl_9300_GuildRaid.ScrollView_GuildShop", new[] { typeof(UIScrollItem_GuildShop) } },
+			{ "UIControl_9300_GuildRaid.ScrollView_Ranking", new[] { typeof(UIScrollItem_GuildRaidRanking) } }, { "UIControl_9300_GuildRaid.ScrollView_Reward", new[] { typeof(UIScrollItem_GuildReward) } },
 		};
 
 		/// <summary>Buttons the scene wired to their owner ("Class.Field" → the owner's method a tap sends; an input's Enter sends it;
@@ -118,18 +150,33 @@ namespace Player
 		static readonly Dictionary<string, string> Buttons = new Dictionary<string, string>
 		{
 			{ "UIControl_0400_Friend.Input_Search", "OnSummit_Find" }, { "UIScrollItem_FriendList.Btn_Friends", "OnClick_This" },
-			{ "UIControl_0200_Mail.Btn_Read_All_Mail", "OnClick_GetAllMail" },
+			{ "UIControl_0200_Mail.Btn_Read_All_Mail", "OnClick_GetAllMail" }, { "UIControl_0200_Mail.Toggle_Taps", "OnClick_Toggle_Tap" },
 			{ "UIScrollItem_Mail.Btn_GetReward", "OnClick_GetReward" }, { "UIScrollItem_News.Btn_GetReward", "OnClick_This" },
 			{ "UIPopup_Contents_Shop.Btn_Coupon", "OnClick_UseCoupon" }, { "UIPopup_Contents_Use_Coupon.Btn_Submit", "OnClick_Submit" },
 			{ "UIScrollItem_Item_Detail.Button_Equip", "OnClick_Button 0" }, { "UIScrollItem_Item_Detail.Button_Compair", "OnClick_Button 1" },
 			{ "UIScrollItem_Item_Detail.Button_Sell", "OnClick_Button 2" }, { "UIScrollItem_Item_Detail.Button_Force", "OnClick_Button 3" },
 			{ "UIControl_Item_UpgradeView.Btn_Upgrade", "OnClick_Upgrade" },
+			{ "UIItem_Tour.Btn_Tour", "OnClick_Tour" }, { "UIItem_Tour.Btn_This", "OnClick_This" },
+			{ "UIControl_0300_Collection.Toggle_obj", "OnClick_HeroSkill" }, { "UIControl_0000_Main.Btn_WorldRanking", "OnClick_WorldRanking" },
+			{ "UIControl_0600_Quest.Toggle_Taps", "OnClick_Toggle_Tap" }, { "UIScrollItem_Quest.Btn_GetReward", "OnClick_This" },
+			{ "UIScrollItem_NewEventButton.Btn_GetReward", "OnClick_This" }, { "UIScrollItem_NewEventInfo.Btn_Reward", "OnClick_This" },
+			{ "UIScrollItem_EventSale.Btn_Buy", "OnClick_This" },
+			{ "UIControl_9100_NoGuild.Input_Search", "OnSummit_Search" }, { "UIControl_9100_NoGuild.Button_CreateGuild", "OnClick_Show_CreateGuild_Popup" },
+			{ "UIControl_9100_NoGuild.List_Toggle_JoinTypes", "OnClick_JoinType" }, { "UIScrollItem_GuildInfo.Btn_Action", "OnClick_Button" },
+			{ "UIScrollItem_GuildUser.Btn_Friend", "OnClick_ShakeFriend" }, { "UIScrollItem_GuildUser.Btn_ShowParty", "OnClick_ShowParty" },
+			{ "UIControl_Item_GuildSkill.Btn_Skill_Level_Up", "OnClick_Skill_Level_Up" }, { "UIControl_9205_Admin.Input_Notice", "OnSummit_Input_Notice" },
+			{ "UIControl_9300_GuildRaid.Btn_Set_Boss", "OnClick_SetBoss" }, { "UIControl_9300_GuildRaid.Btn_Guild_Shop", "OnClick_GuildShop" },
+			{ "UIControl_9300_GuildRaid.Btn_GetReward", "OnClick_GetReward" }, { "UIControl_9300_GuildRaid.Btn_RankingView", "OnClick_RankingTap" },
+			{ "UIControl_9300_GuildRaid.Btn_RewardView", "OnClick_RewardTap" }, { "UIControl_9300_GuildRaid.Btn_StartGame", "OnClick_StartGame" },
+			{ "UIScrollItem_SetBoss.Btn_This", "OnClick_This" }, { "UIControl_TowerItem.Btn_Tower", "OnClick_This" }, { "UIScrollItem_GuildShop.Btn_This", "OnClick_This" }, { "UIControl_9201_Tap_Main.Btn_StartGame", "OnClick_StartGame" },
+			{ "UIPopup_Contents_Setting_Nickname.Input_Nickname", "OnSummit_Nickname" }, { "UIPopup_Contents_Setting_Nickname.Btn_SetNick", "OnClick_Setting" },
 		};
 
 		/// <summary>Scene objects the scene held inactive ("Class.Field").</summary>
 		static readonly string[] Hidden = { "UIPopup_Contents_EventShop.Spr_CheckMark" };
 
 		static GameObject s_PrefabRoot;
+		static int s_ToggleGroups = 100;
 		static int s_PrefabNesting;     // prefabs made inside a prefab's making (a bound for prefabs that name each other)
 		static readonly Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
 
@@ -203,6 +250,35 @@ namespace Player
 			Make(typeof(Control_Title), Child("Control_Title", UIRoot(roots)));
 		}
 
+		// The network test screen: its manager (its log label and text list are scene fields; the replies go to the game's log).
+		static void TestNetwork(List<GameObject> roots)
+		{
+			Make(typeof(Manager_TestNtework), Child("Manager_TestNtework", UIRoot(roots)));
+		}
+
+		// The effect test screen: its manager, the main camera that follows a unit, and the units placed in
+		// the scene, one of each unit prefab (Manager_ResourceUnit's, which the battle's units are made from).
+		static void TestEffect(List<GameObject> roots)
+		{
+			Make(typeof(Manager_TestEffect), Root("Manager_TestEffect", roots));
+			GameObject cam = Root("Main Camera", roots);
+			cam.AddComponent<Camera>();
+			Make(typeof(FollowTrackingCameraSimple), cam);
+			GameObject units = Root("Units", roots);
+			Manager_ResourceUnit res = Manager_ResourceUnit.Instance;
+			if (res == null) res = roots[0].GetComponentInChildren<Manager_ResourceUnit>(true);   // the first scene: the managers are not awake yet
+			foreach (Unit prefab in res.List_Prefab_Units)
+				if (prefab != null) ((Unit)Object.Instantiate(prefab)).transform.parent = units.transform;
+		}
+
+		// The intro: its animated avatar, whose controller starts in the intro clip (one placeholder clip's length).
+		static void Intro(List<GameObject> roots)
+		{
+			var intro = (Control_Intro)Make(typeof(Control_Intro), Root("Control_Intro", roots));
+			intro.Avatar.Play("Intro");
+			intro.gameObject.FilledStandIn = false;   // the screen a tap touches: no button or toggle there
+		}
+
 		static void MainMenu(List<GameObject> roots)
 		{
 			GameObject ui = UIRoot(roots);
@@ -212,10 +288,11 @@ namespace Player
 			{
 				GameObject go = Child(((MainMenu_Menu)i).ToString(), ui);
 				go.SetActive(i == 0);
-				var panel = (UIControl)Make(MenuPanels[i], go, c => { if (c is UIControl_0500_Shop shop && i != (int)MainMenu_Menu.Shop) shop.Default_Tap = i == (int)MainMenu_Menu.ShopHero ? 0 : i; });
+				var panel = (UIControl)Make(MenuPanels[i], go, c => { if (c is UIControl_0500_Shop shop && i != (int)MainMenu_Menu.Shop) shop.Default_Tap = i == (int)MainMenu_Menu.ShopHero ? 0 : i; if (c is UIControl_0900_Guild guild) GuildViews(guild); });
 				panels.Add(panel);
 				if (panel is UIControl_0700_Game_Single_New single) WorldMap(single);
 				if (panel is UIControl_9000_Setting setting) SettingToggles(setting);
+				if (panel is UIControl_0600_Quest quest) QuestLists(quest);
 			}
 			var menu = (Manager_MainMenu)Make(typeof(Manager_MainMenu), Root("Manager_MainMenu", roots), c => ((Manager_MainMenu)c).List_MenuControls.AddRange(panels));
 			menu.Btn_TopChat.onClick.Add(new EventDelegate(menu.OnClick_ShowChat));
@@ -224,7 +301,9 @@ namespace Player
 			foreach (UIControl_Tour tour in ui.GetComponentsInChildren<UIControl_Tour>(true)) tour.PartyView = menu.Party_View;
 		}
 
-		// A world's battle map Scene_Battle_WW_00 says its world in MapInfo.
+		// A world's battle map Scene_Battle_WW_00 says its world in MapInfo; the modes' own maps say the mode's world (Start_BattleScene).
+		static readonly Dictionary<string, int> ModeMaps = new Dictionary<string, int> { { "Scene_Battle_PVP", 60 }, { "Scene_Battle_Tower", 70 }, { "Scene_Battle_Daily", 110 } };
+
 		static void Battle(List<GameObject> roots, string scene)
 		{
 			GameObject ui = UIRoot(roots);
@@ -232,7 +311,7 @@ namespace Player
 			var made = new List<Component>();
 			foreach (Type t in BattleRoots)
 			{
-				Component c = Make(t, Root(t.Name, roots), x => { if (x is MapInfo map && int.TryParse(scene.Substring("Scene_Battle_".Length).Split('_')[0], out world)) map.World_Index = world; });
+				Component c = Make(t, Root(t.Name, roots), x => { if (x is MapInfo map && (int.TryParse(scene.Substring("Scene_Battle_".Length).Split('_')[0], out world) || ModeMaps.TryGetValue(scene, out world))) map.World_Index = world; });
 				if (c is Manager_Stage stage) SkillPanels(stage);
 				made.Add(c);
 			}
@@ -245,9 +324,33 @@ namespace Player
 			Make(typeof(ControlUI_Result_Battle), Child("ControlUI_Result_Battle", ui));
 			GameObject zones = Root("Zones", roots);
 			for (int i = 0; i < BattleZones; i++) Make(typeof(Control_Zone), Child(string.Format("zone_{0:000}", i), zones));
-			foreach (string name in new[] { "MainPanel", "02_Button_MainMenu", "03_Button_Chat", "Panel_HUD" }) Child(name, ui);
+			// Raids: a zone's team spots (Hero_Position_NN), the raid panel's three team groups (a name, four hero slots).
+			foreach (Transform zone in zones.transform) for (int j = 0; j < 4; j++) Child(string.Format("Hero_Position_{0:00}", j), zone.gameObject);
+			foreach (Component c in made)
+				for (int i = 0; c is Manager_BattleUI battleUI && i < 3; i++)
+				{
+					GameObject team = Child(string.Format("UI_Team_{0:00}", i), battleUI.BossRaid_UI);
+					Child("01_Text_TeamName", team).AddComponent<UILabel>();
+					for (int j = 0; j < 4; j++)
+					{
+						GameObject slot = Make(typeof(Control_HeroUI), Child(string.Format("Hero_{0:00}", j), team)).gameObject;
+						Child("Text_HeroName", slot).AddComponent<UILabel>();
+						Child("Progress Bar", slot).AddComponent<UIProgressBar>();
+						Child("Texture", slot).AddComponent<UITexture>();
+					}
+				}
+			foreach (string name in new[] { "MainPanel", "Panel_HUD" }) Child(name, ui);
+			// The stage manager's own buttons and the tutorial guide's face (Set_Tutorial finds them below it);
+			// the tutorial's raid intro with the speech its inspector held.
+			GameObject stageObj = made.Find(x => x is Manager_Stage).gameObject;
+			foreach (string name in new[] { "02_Button_MainMenu", "03_Button_Chat" }) Child(name, stageObj);
+			Child("Texture_Tutorial_Character", stageObj).AddComponent<UITexture>();
+			Make(typeof(PopupContents_Tutorial_BossRaid), Child("PopupContents_Tutorial_BossRaid", ui), c => ((PopupContents_Tutorial_BossRaid)c).Str_Talk = TutorialTalk);
 			ChatUI(ui);
 		}
+
+		/// <summary>PopupContents_Tutorial_BossRaid.Str_Talk as the tutorial scene set it (the code gives the Chinese one).</summary>
+		const string TutorialTalk = "아라르 왕국의 용병들이여!\n대륙 통일의 마지막 전투가 여기서 벌어진다!\n너희의 피와 땀으로 다음 세대의 평화를 얻어라!\n전군 돌격!!";
 
 		// The chat window UI_Chatting (the two channel logs, channel and line inputs, close and tab buttons,
 		// the hero card) and the banner of new lines, which Manager_Chatting finds by name in each scene.
@@ -278,7 +381,7 @@ namespace Player
 		}
 
 		// The battle screen's skill panels (Manager_Stage.Object_GameSkill_TypeUI), a slot a hero:
-		// Button_skill_NN with its icon and marks, Cooltime_NN, Text_cooltime_NN and Label_NN.
+		// Button_skill_NN with its icon and marks, Cooltime_NN, Text_cooltime_NN and Label_NN (the raids' panel: Toggle_Stance_NN).
 		static void SkillPanels(Manager_Stage stage)
 		{
 			foreach (GameObject panel in stage.Object_GameSkill_TypeUI)
@@ -291,6 +394,7 @@ namespace Player
 					Child(string.Format("Cooltime_{0:00}", i), panel).AddComponent<UISprite>();
 					Child(string.Format("Text_cooltime_{0:00}", i), panel).AddComponent<UILabel>();
 					Child(string.Format("Label_{0:00}", i), panel).AddComponent<UILabel>();
+					Make(typeof(UIButton), Child(string.Format("Toggle_Stance_{0:00}", i), panel));
 				}
 		}
 
@@ -326,8 +430,20 @@ namespace Player
 			g.List_ObjModes = new[] { map, g.Control_WorldStage.gameObject, g.Control_Boss.gameObject, g.Control_PVP.gameObject, g.Control_Tower.gameObject,
 				g.Control_Tour.gameObject, g.Control_TimeAttack.gameObject, g.Control_DailyDungeon.gameObject, g.Control_GuildRaid.gameObject, g.Control_GuildBattle.gameObject };
 			foreach (GameObject mode in g.List_ObjModes) mode.SetActive(false);
-			UIButton team = g.Control_WorldStage.Control_SelectTeam.Btn_Team;
-			team.Label = Child("Label", team.gameObject).AddComponent<UILabel>();
+			FillLists(g.Control_Tour);
+			// The tower's enter popup and its team picker sit deeper than the filling reached; the popup and the floors call the tower.
+			UIPopup_Contents_Tower_Enter towerEnter = g.Control_Tower.Popup_Tower_Enter;
+			Object.DestroyImmediate(towerEnter.Control_SelectTeam.gameObject);
+			towerEnter.Control_SelectTeam = (UIControl_Select_Team)Make(typeof(UIControl_Select_Team), Child("Control_SelectTeam", towerEnter.gameObject));
+			towerEnter.Parents = g.Control_Tower;
+			FillLists(g.Control_Tower);
+			FillLists(towerEnter);
+			towerEnter.gameObject.SetActive(false);
+			foreach (UIControl_TowerItem floor in g.Control_Tower.Tower_Items) floor.Parents_Control = g.Control_Tower;
+			// Each mode's team button shows the team's name.
+			foreach (UIControl_Select_Team picker in new[] { g.Control_WorldStage.Control_SelectTeam, g.Control_Boss.Control_SelectTeam, g.Control_PVP.Control_SelectTeam,
+				towerEnter.Control_SelectTeam, g.Control_TimeAttack.Control_SelectTeam, g.Control_DailyDungeon.Control_SelectTeam })
+				picker.Btn_Team.Label = Child("Label", picker.Btn_Team.gameObject).AddComponent<UILabel>();
 			for (int i = 0; i < 6; i++)
 			{
 				g.List_BtnWorlds.Add((UIButton)Make(typeof(UIButton), Child("Btn_World_" + i, map)));
@@ -340,7 +456,15 @@ namespace Player
 				Child("Spr_Boss", boss.gameObject).AddComponent<UISprite>();
 				g.List_Btn_Boss.Add(boss);
 			}
-			for (int i = 0; i < 4; i++) g.list_Btn_Mode.Add((UIButton)Make(typeof(UIButton), Child("Btn_Mode_" + i, map)));
+			// The other modes' buttons: Btn_Mode_0..3 open the arena, the tower, the tour and the time attack (modes 3 to 6).
+			for (int i = 0; i < 4; i++)
+			{
+				g.list_Btn_Mode.Add((UIButton)Make(typeof(UIButton), Child("Btn_Mode_" + i, map)));
+				g.list_Btn_Mode[i].gameObject.AddComponent<UIMessage>().Value = i + 3;
+				var click = g.list_Btn_Mode[i].gameObject.AddComponent<MessageClick>();
+				click.Target = g.gameObject;
+				click.Method = "OnClick_OtherMode";
+			}
 			for (int i = 0; i < 3; i++)
 			{
 				GameObject go = Child("Toggle_Leveling_" + i, map);
@@ -355,6 +479,42 @@ namespace Player
 				var item = (UIControl_StageItem_New)Make(typeof(UIControl_StageItem_New), go, c => ((UIControl_StageItem_New)c).Btn_Stage = button);
 				button.onClick.Add(new EventDelegate(item.OnClick_Stage));
 			}
+		}
+
+		// The guild screen's views (List_Main in MainTap order: no guild, own guild, raid) and the own guild's
+		// info panel and tabs (Set_Tap order: 0 main, 1 ranking, 2 none, 3 skills, 4 admin), each made as a
+		// screen of its own so that its lists, rows and buttons are filled.
+		static void GuildViews(UIControl_0900_Guild g)
+		{
+			g.Control_NoGuild = (UIControl_9100_NoGuild)Make(typeof(UIControl_9100_NoGuild), Child("Control_NoGuild", g.gameObject));
+			g.Control_HaveGuild = (UIControl_9200_HaveGuild)Make(typeof(UIControl_9200_HaveGuild), Child("Control_HaveGuild", g.gameObject), c =>
+			{
+				var have = (UIControl_9200_HaveGuild)c;
+				have.Control_GuildInfo = (UIControl_9200_GuildInfo)Make(typeof(UIControl_9200_GuildInfo), Child("Control_GuildInfo", c.gameObject));
+				foreach (Type t in new[] { typeof(UIControl_9201_Tap_Main), typeof(UIControl_9202_Tap_GuildRanking), typeof(UIControl_Guild), typeof(UIControl_9204_Tap_Skill), typeof(UIControl_9205_Admin) })
+					have.List_Guild_Taps.Add((UIControl_Guild)Make(t, Child(t.Name, c.gameObject)));
+			});
+			g.Control_GuildRaid = (UIControl_9300_GuildRaid)Make(typeof(UIControl_9300_GuildRaid), Child("Control_GuildRaid", g.gameObject));
+			UIButton team = g.Control_GuildRaid.Control_SelectTeam.Btn_Team;
+			team.Label = Child("Label", team.gameObject).AddComponent<UILabel>();
+			g.List_Main = new[] { g.Control_NoGuild.gameObject, g.Control_HaveGuild.gameObject, g.Control_GuildRaid.gameObject };
+			// the admin tab's join types and grades: one on at a time
+			foreach (List<UIToggle> toggles in new[] { ((UIControl_9205_Admin)g.Control_HaveGuild.List_Guild_Taps[4]).List_Toggle_JoinType, ((UIControl_9205_Admin)g.Control_HaveGuild.List_Guild_Taps[4]).List_Toggle_UserGrade })
+			{
+				int group = ++s_ToggleGroups;
+				foreach (UIToggle t in toggles) t.group = group;
+			}
+		}
+
+		// The quest screen's three views (OnClick_Toggle_Tap shows one): the quest list, the payment events
+		// (groups, terms, banner) and the time sale with its text for no sales.
+		static void QuestLists(UIControl_0600_Quest q)
+		{
+			q.ScrollView.transform.parent = q.QuestListObj.transform;
+			foreach (Component c in new Component[] { q.ScrollViewEventGroup, q.ScrollViewEvnetList, q.EventBanner, q.EventBannetText1, q.EventBannetText2 })
+				c.transform.parent = q.EventListObj.transform;
+			q.ScrollViewEventSale.transform.parent = q.EventSaleListObj.transform;
+			Child("Text_default", q.ScrollViewEventSale.gameObject);
 		}
 
 		// The settings screen's on/off pairs (Toggle_X[0] on, [1] off): a radio group each; the toggle
@@ -571,6 +731,17 @@ namespace Player
 			Component c = go.AddComponent(type);
 			// An item slot's button calls its OnClick_This.
 			if (c is UIScrollItem_Item) go.AddComponent<UIButtonMessage>().functionName = "OnClick_This";
+			// A tour slot's cost label sits on its cost sprite (UIItem_Tour.Set_Data finds Spr_Cost as the label's parent).
+			// A collection row's button calls its OnClick_HeroFace.
+			if (c is UIScrollItem_Unit_collection) go.AddComponent<UIButtonMessage>().functionName = "OnClick_HeroFace";
+			// The collection's skill box holds the skill's name, cool time and description (hidden with it).
+			if (c is UIControl_0300_Collection book)
+			{
+				book.Skill_info_obj = Child("Skill_info_obj", go);
+				foreach (string label in new[] { "Text_SkillName", "Text_SkillCoolTime", "Text_SkillDescription" })
+					book.GetType().GetField(label).SetValue(book, Child(label, book.Skill_info_obj).AddComponent<UILabel>());
+			}
+			if (c is UIItem_Tour tourSlot) tourSlot.Text_Cost = Child("Text_Cost", Child("Spr_Cost", go).AddComponent<UISprite>().gameObject).AddComponent<UILabel>();
 			for (Type t = type; prefabs && t != null && t.Assembly == typeof(Manager_Game).Assembly; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
@@ -598,17 +769,27 @@ namespace Player
 				if (Buttons.TryGetValue(c.GetType().Name + "." + f.Name, out method))
 				{
 					object wired = f.GetValue(c);
-					if (wired is UIInput input)
+					if (wired is UIInput input && s_PrefabNesting > 0)
+					{
+						// a prefab's input: its clone wires itself (MessageSubmit), as the clone keeps no delegate
+						var submit = input.gameObject.AddComponent<MessageSubmit>();
+						submit.Target = c.gameObject;
+						submit.Method = method;
+					}
+					else if (wired is UIInput sceneInput)
 					{
 						GameObject owner = c.gameObject;
 						string submit = method;
-						input.onSubmit.Add(new EventDelegate(() => owner.SendMessage(submit)));
+						sceneInput.onSubmit.Add(new EventDelegate(() => owner.SendMessage(submit)));
 					}
 					else if (wired is Component[] || method.Contains(' '))
 					{
 						Component[] buttons = wired as Component[] ?? new[] { (Component)wired };
+						int group = ++s_ToggleGroups;
 						for (int i = 0; i < buttons.Length; i++)
 						{
+							// an array of toggles is a row of tabs, one on at a time
+							if (buttons[i] is UIToggle tab) tab.group = group;
 							buttons[i].gameObject.AddComponent<UIMessage>().Value = wired is Component[] ? i : int.Parse(method.Split(' ')[1]);
 							var click = buttons[i].gameObject.AddComponent<MessageClick>();
 							click.Target = c.gameObject;
@@ -624,7 +805,19 @@ namespace Player
 				}
 				if (!ListRows.TryGetValue(c.GetType().Name + "." + f.Name, out rows)) continue;
 				var lists = f.GetValue(c) as UIDraggablePanel2[] ?? new[] { (UIDraggablePanel2)f.GetValue(c) };
-				for (int i = 0; i < lists.Length; i++) Make(rows[Math.Min(i, rows.Length - 1)], lists[i].ItemPrefab, false, null);
+				for (int i = 0; i < lists.Length; i++)
+				{
+					Component row = Make(rows[Math.Min(i, rows.Length - 1)], lists[i].ItemPrefab, false, null);
+					// A guild row's buttons have their caption (UIButton.Label), deeper than the filling reached.
+					foreach (UIButton b in row is UIScrollItem_GuildInfo gi ? new[] { gi.Btn_Action } : row is UIScrollItem_GuildUser gu ? new[] { gu.Btn_Friend, gu.Btn_ShowParty } : new UIButton[0])
+						if (b.Label == null) b.Label = Child("Label", b.gameObject).AddComponent<UILabel>();
+					// A quest's reward button and its label; a payment-event term's reward slots (count, icon) and the pulsing label of its button.
+					if (row is UIScrollItem_Quest quest) quest.Btn_GetReward.Label = Child("Label", quest.Btn_GetReward.gameObject).AddComponent<UILabel>();
+					if (!(row is UIScrollItem_NewEventInfo term)) continue;
+					foreach (GameObject slot in term.ListReward) { Child("Text_Count", slot).AddComponent<UILabel>(); Child("Texture_Icon", slot).AddComponent<UITexture>(); }
+					term.Btn_Reward.Label = Child("Label", term.Btn_Reward.gameObject).AddComponent<UILabel>();
+					term.Btn_Reward.Label.gameObject.AddComponent<TweenScale>();
+				}
 			}
 		}
 
@@ -687,5 +880,14 @@ namespace Player
 		public string Method;
 
 		void OnClick() { Target.SendMessage(Method, GetComponent<UIMessage>()); }
+	}
+
+	/// <summary>An inspector onSubmit entry of a prefab's input: Enter calls Method on Target.</summary>
+	public class MessageSubmit : MonoBehaviour
+	{
+		public GameObject Target;
+		public string Method;
+
+		void Awake() { GetComponent<UIInput>().onSubmit.Add(new EventDelegate(() => Target.SendMessage(Method))); }
 	}
 }

@@ -109,6 +109,8 @@ namespace Player
 		{
 			GameObject go = FindActive(name);
 			if (go == null) return "no active object " + name;
+			// a tap is a touch too (mouse button 0 held through the frame)
+			Input.HoldMouseButton();
 			NGUITools.Click(go);
 			return null;
 		}

@@ -921,10 +921,9 @@ public class ControlUI_Result_Battle : UIControl
         // the loop stops once the remaining gain reaches zero or below.
         while (nGetExp >= 0)
         {
-            // The cast truncates, so a small gain or a high frame rate can round the step down to
-            // 0. For example, 50 exp at 60 fps gives (int)(42 / 60) = 0, and the loop then yields
-            // without ever moving the bar.
-            nTimeExp = (int)((float)fExpIncreasePerSecond * Time.deltaTime);
+            // The cast truncates; a step is at least 1 exp, so a small gain or a high frame rate
+            // still fills the bar (50 exp at 60 fps: (int)(42 / 60) = 0 becomes 1 a frame).
+            nTimeExp = Mathf.Max(1, (int)((float)fExpIncreasePerSecond * Time.deltaTime));
             nGetExp -= nTimeExp;
             nCurrentExp += nTimeExp;
 

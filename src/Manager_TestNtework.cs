@@ -97,7 +97,7 @@ public class Manager_TestNtework : MonoBehaviour
     public void OnClick_SetCombineHero()
     {
         HttpClientMgr.Instance.Send_Network_Message(-1, Network_Msg.영웅합성, new Delegate_RequestSuccess(On_Network_Success),
-        new Delegate_ErrorResult(On_NetworkError), 45, 46);
+        new Delegate_ErrorResult(On_NetworkError), 45, 46, 0);
     }
 
     public void OnClick_SetHeroEquip()
@@ -120,16 +120,16 @@ public class Manager_TestNtework : MonoBehaviour
 
     public void OnClick_StageStart()
     {
-        // The arguments are 0, 1, 1 and the Stage battle type.
+        // The arguments are 0, 1, 1, the Stage battle type, no boss friends (-1, -1) and no item.
         HttpClientMgr.Instance.Send_Network_Message(-1, Network_Msg.게임입장, new Delegate_RequestSuccess(On_Network_Success),
-         new Delegate_ErrorResult(On_NetworkError), 0, 1,1, Battle_Type.Stage);
+         new Delegate_ErrorResult(On_NetworkError), 0, 1,1, Battle_Type.Stage, -1, -1, 0);
     }
 
     public void OnClick_StageEnd()
     {
-        // Sends a fixed set of end-of-stage values, ending with the float 88.57075.
+        // Sends a fixed set of end-of-stage values, ending with the clear time 88 and no gold box.
         HttpClientMgr.Instance.Send_Network_Message(-1, Network_Msg.게임종료, new Delegate_RequestSuccess(On_Network_Success),
-           new Delegate_ErrorResult(On_NetworkError), 98, 1, 6707, 42, 0, 2, 88.57075f);
+           new Delegate_ErrorResult(On_NetworkError), 98, 1, 6707, 42, 0, 2, 88, 0);
     }
 
     public void OnClick_SellItemOne()
@@ -157,6 +157,7 @@ public class Manager_TestNtework : MonoBehaviour
     void SetLog(string str)
 	{
         TextList.Add(string.Format("[{0:hh:mm:ss}] {1}", DateTime.Now, str));
+        Log.text = str;
 	}
 
     /// <summary>
@@ -165,6 +166,7 @@ public class Manager_TestNtework : MonoBehaviour
     public void On_Network_Success(Network_Msg msg, params object[] args)
     {
         Debug.Log("On_Network_Success : " + msg);
+        SetLog("On_Network_Success : " + msg);
 
         // Casts the first argument to int, which throws if args is empty or its first value is not
         // an int.
@@ -188,8 +190,7 @@ public class Manager_TestNtework : MonoBehaviour
                 }
                 break;
 
-            // Any other reply is only written to the Unity console, not to the on-screen text
-            // list.
+            // Any other reply is only noted as received.
             default:
                 Debug.Log(msg.ToString() + " 수신 완료");
                 break;
@@ -198,10 +199,11 @@ public class Manager_TestNtework : MonoBehaviour
 
 
     /// <summary>
-    /// Errors are only written to the console; the error code and message ID are not shown.
+    /// Errors show their message; the error code and message ID are not shown.
     /// </summary>
     public void On_NetworkError(Network_Msg msg, int errorCode, string errorMessage, int nMessageID)
     {
         Debug.LogError("네트워크 에러:" + errorMessage);
+        SetLog("네트워크 에러:" + errorMessage);
     }
 }

@@ -28,9 +28,8 @@ public class UIControl_9200_HaveGuild : MonoBehaviour
     {
         get
         {
-            // Sub_Master and every grade ordered above it count as admin, so the Master is an
-            // admin too.
-            if (Document.PlayingData.MyGuild_User.User_Grade >= Guild_User_Grade.Sub_Master)
+            // Master (1) and Sub_Master (2) are the grades from Master up, so both count as admin.
+            if (Document.PlayingData.MyGuild_User.User_Grade >= Guild_User_Grade.Master)
                 return true;
             else
                 return false;

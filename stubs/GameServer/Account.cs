@@ -11,7 +11,7 @@ namespace GameServerStandIn
     {
         public JObject Seed;
         public Dictionary<int, Account> Accounts = new Dictionary<int, Account>();
-        public Dictionary<int, JObject> Guilds = new Dictionary<int, JObject>();   // PlayData_GuildInfo by ID (none yet)
+        public Dictionary<int, JObject> Guilds = new Dictionary<int, JObject>();   // PlayData_GuildInfo by ID, with the rows Handlers_Guild keeps
         Dictionary<string, Account> byUuid = new Dictionary<string, Account>();
         int nextUserIdx = 1;
         int nextRowId = 1001;
@@ -29,6 +29,8 @@ namespace GameServerStandIn
         {
             Accounts.Remove(a.UserIdx);
             if (a.Uuid != null) byUuid.Remove(a.Uuid);
+            // its friendships and friend requests end with it
+            foreach (Account o in Accounts.Values) { o.FriendIds.Remove(a.UserIdx); o.InviteIds.Remove(a.UserIdx); o.RequestIds.Remove(a.UserIdx); }
         }
 
         /// <summary>seed.json's server_value section: the Server_Data fields.</summary>
@@ -114,11 +116,13 @@ namespace GameServerStandIn
         public SortedDictionary<long, JObject> Mails = new SortedDictionary<long, JObject>();
         public SortedDictionary<int, JObject> Quests = new SortedDictionary<int, JObject>();
         public SortedDictionary<int, JObject> StagePlays = new SortedDictionary<int, JObject>();
+        public SortedDictionary<int, JObject> Tours = new SortedDictionary<int, JObject>();        // TableItem_Tour by slot (Handlers_Tour)
         public SortedSet<int> FriendIds = new SortedSet<int>();
         public SortedSet<int> InviteIds = new SortedSet<int>();    // GET_FRIEND_REQUEST_ARR invitelist
         public SortedSet<int> RequestIds = new SortedSet<int>();   // GET_FRIEND_REQUEST_ARR requestlist
         public Dictionary<int, DateTime> EnergySent = new Dictionary<int, DateTime>();   // friend's useridx → when energy was last sent (SET_ENERGY_SEND)
         public SortedSet<int> OwnedHeroIndexes = new SortedSet<int>();   // every Hero_Index ever owned (illustrated book)
+        public List<KeyValuePair<DateTime, int>> CashSpent = new List<KeyValuePair<DateTime, int>>();   // gems spent: when, how many (payment events)
 
         public int Int(string field) { return (int)User[field]; }
         public void Set(string field, int value) { User[field] = value; }

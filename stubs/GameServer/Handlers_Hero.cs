@@ -69,6 +69,7 @@ namespace GameServerStandIn
         {
             if (a.Int(field) < cost) throw new GameError((int)shortage, "not enough " + field);
             a.Set(field, a.Int(field) - cost);
+            if (field == "Cash") a.CashSpent.Add(new KeyValuePair<DateTime, int>(DateTime.Now, cost));
         }
 
         static void CheckRoom(Account a, int count)

@@ -110,6 +110,7 @@ namespace GameServerStandIn
                     a.Set("FreeCash", a.Int("FreeCash") - free);
                     a.Set("ChargedCash", a.Int("ChargedCash") - (cost - free));
                     a.Set("Cash", a.Int("Cash") - cost);
+                    a.CashSpent.Add(new KeyValuePair<DateTime, int>(DateTime.Now, cost));
                     break;
                 case Item_Type.Gold:
                     if (a.Int("Gold") < cost) throw new GameError((int)ResultCode.Error_Not_Enough_Gold, "Not enough gold.");

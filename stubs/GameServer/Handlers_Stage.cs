@@ -43,16 +43,20 @@ namespace GameServerStandIn
             var play = new JObject { ["ID"] = id, ["UserID"] = a.UserIdx, ["Status"] = (int)Status_TableItem.Enable,
                 ["PlayStatus"] = (int)StagePlay_Status.Start, ["World_Index"] = r.Int("world"), ["Stage_Index"] = r.Int("stage"),
                 ["Leveling"] = r.Int("level"), ["BattleType"] = r.Int("battletype") };
-            Data_Stage stage = StageOf(play);
-            string payment = stage.Payment_Type == Item_Type.Ticket ? "LeftTicket" : "LeftEnergy";
-            if (a.Int(payment) < stage.Payment_Cost) throw new GameError((int)ResultCode.Error_Not_Enough_Energy, "not enough " + payment);
-            int gold = Enumerable.Range(0, ItemCosts.Length).Where(i => (r.Int("useitem") & (1 << i)) != 0).Sum(i => ItemCosts[i]);
+            bool mode = Handlers_Modes.Handles(play);   // the other modes' costs and results: Handlers_Modes
+            Data_Stage stage = mode ? null : StageOf(play);
+            string payment = mode ? null : stage.Payment_Type == Item_Type.Ticket ? "LeftTicket" : "LeftEnergy";
+            int cost = mode ? 0 : stage.Payment_Cost;
+            if (mode) Handlers_Modes.Cost(r, play, out payment, out cost);
+            if (a.Int(payment) < cost) throw new GameError((int)(payment == "LeftTicket" ? ResultCode.Error_Not_Enough_Ticket : ResultCode.Error_Not_Enough_Energy), "not enough " + payment);
+            bool guildRaid = r.Int("battletype") == (int)Battle_Type.Guild_Raid;   // a guild raid's useitem is the raid's ID (Handlers_Guild)
+            int gold = guildRaid ? 0 : Enumerable.Range(0, ItemCosts.Length).Where(i => (r.Int("useitem") & (1 << i)) != 0).Sum(i => ItemCosts[i]);
             if (a.Int("Gold") < gold) throw new GameError((int)ResultCode.Error_Not_Enough_Gold, "not enough gold");
 
             // Energy comes back from the moment it drops below its maximum.
             if (payment == "LeftEnergy" && a.Int("LeftEnergy") >= a.Int("Max_Energy")) a.LastEnergyTime = DateTime.Now;
             if (payment == "LeftTicket" && a.Int("LeftTicket") >= a.Int("Max_Ticket")) a.LastTicketTime = DateTime.Now;
-            a.Set(payment, a.Int(payment) - stage.Payment_Cost);
+            a.Set(payment, a.Int(payment) - cost);
             a.Set("Gold", a.Int("Gold") - gold);
 
             var heroIds = new JArray();
@@ -68,6 +72,7 @@ namespace GameServerStandIn
             play["Play_HeroTotalExps"] = heroExps;
             play["Reward_Indexes"] = new JArray(-1, -1, -1, -1);
             play["Reward_Count"] = 0;
+            if (guildRaid) Handlers_Guild.RaidEnter(r, play);
             a.StagePlays[id] = play;
 
             a.Set("Current_StagePlayID", id);
@@ -99,12 +104,14 @@ namespace GameServerStandIn
             JObject play;
             if (!a.StagePlays.TryGetValue(r.Int("stageid"), out play) || (int)play["PlayStatus"] != (int)StagePlay_Status.Start)
                 throw new GameError((int)ResultCode.Error_Not_Found_StagePlay, "no stage play open");
-            Data_Stage stage = StageOf(play);
+            bool mode = Handlers_Modes.Handles(play);
+            Data_Stage stage = mode ? null : StageOf(play);
             var status = (StagePlay_Status)r.Int("status");
             play["PlayStatus"] = (int)status;
             var refresh = new JObject();
             var rewards = new JObject();
-            if (status == StagePlay_Status.Clear)
+            JToken maxClearTower = mode ? Handlers_Modes.End(r, play, status, refresh) : null;
+            if (!mode && status == StagePlay_Status.Clear)
             {
                 int gold = stage.Gold + r.Int("goldbox") * stage.Tresure_Value;
                 play["Clear_Gold"] = gold;
@@ -143,12 +150,13 @@ namespace GameServerStandIn
                 if (items.Count > 0) refresh["refreshitemlist"] = items;
                 Advance(a, (int)play["Leveling"], (int)play["World_Index"], (int)play["Stage_Index"]);
             }
+            if (play["GuildRaidID"] != null) Handlers_Guild.RaidEnd(r, play, refresh);
             a.Set("Current_StagePlayID", -1);
             refresh["refreshrewardlist"] = rewards;
             refresh["refreshrewardidx"] = play["Reward_Indexes"].DeepClone();
             refresh["refreshstageplayinfo"] = PlayRecord(play);
             refresh["refreshuserinfo"] = a.User.DeepClone();
-            return new JObject { ["rewardcount"] = play["Reward_Count"], ["Max_Clear_Tower"] = null, ["refreshlist"] = refresh };
+            return new JObject { ["rewardcount"] = play["Reward_Count"], ["Max_Clear_Tower"] = maxClearTower, ["refreshlist"] = refresh };
         }
 
         /// <summary>The battle reports its weakest enemy's HP (scenario = value * 3) while it runs; the client discards the reply.</summary>

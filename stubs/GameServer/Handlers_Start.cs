@@ -80,7 +80,7 @@ namespace GameServerStandIn
             a.Charge(now);
             return new JObject { ["useridx"] = a.UserIdx, ["pKey"] = a.PKey, ["nickname"] = a.Name,
                 ["dailycount"] = a.LoginsToday, ["isdayfirst"] = dayFirst ? 1 : 0, ["HasOpenPopup"] = -1,
-                ["HasCompletedTour"] = 0, ["LastRefreshTime"] = Server.Time(now),
+                ["HasCompletedTour"] = Handlers_Tour.HasCompleted(a, r.Server.Now) ? 1 : 0, ["LastRefreshTime"] = Server.Time(now),
                 ["Left_DailyDungeonPlay"] = a.LeftDailyDungeonPlay, ["Today_DailyDungeonIndex"] = (int)now.DayOfWeek };
         }
 
@@ -127,9 +127,6 @@ namespace GameServerStandIn
             return o;
         }
 
-        [Mode("GET_QUEST_STATUS_LIST")]
-        static JToken GetQuestStatusList(Request r) { return Keyed(r.Acc.Quests); }
-
         [Mode("GET_RAIDTIME_LIST")]
         static JToken GetRaidTimeList(Request r) { return r.Store.Seed["raid_times"].DeepClone(); }
 
@@ -151,14 +148,6 @@ namespace GameServerStandIn
         [Mode("GET_DIC_DATA")]
         static JToken GetDicData(Request r) { return Versioned(r, "version", "dic_data"); }
 
-        [Mode("GET_GUILD_INFO_BY_USERIDX")]
-        static JToken GetGuildInfoByUserIdx(Request r)
-        {
-            JObject g;
-            if (!r.Store.Guilds.TryGetValue(r.Acc.User.Value<int>("Guild_ID"), out g)) return new JObject();
-            return new JObject { ["guildinfo"] = g.DeepClone(), ["guildraidinfo"] = null };
-        }
-
         [Mode("GET_SHOPPACKAGE_LIST")]
         static JToken GetShopPackageList(Request r) { return Current(r, "shop_packages"); }
 
@@ -170,14 +159,6 @@ namespace GameServerStandIn
 
         [Mode("GET_VIP_REWARD_LIST")]
         static JToken GetVipRewardList(Request r) { return Versioned(r, "viprewardversion", "vip", "vipversion"); }
-
-        [Mode("GET_GUILD_SKILL_BY_USERIDX")]
-        static JToken GetGuildSkillByUserIdx(Request r)
-        {
-            JObject g;
-            if (!r.Store.Guilds.TryGetValue(r.Acc.User.Value<int>("Guild_ID"), out g) || g["skills"] == null) return new JObject();
-            return g["skills"].DeepClone();
-        }
 
         [Mode("GET_EVENT_LIST")]
         static JToken GetEventList(Request r) { return Current(r, "daily_events"); }
@@ -224,7 +205,9 @@ namespace GameServerStandIn
             a.Charge(DateTime.Now);
             return new JObject { ["userinfo"] = new JObject { ["LeftEnergy"] = a.Int("LeftEnergy"), ["LeftTicket"] = a.Int("LeftTicket"),
                     ["Max_Energy"] = a.Int("Max_Energy"), ["Max_Ticket"] = a.Int("Max_Ticket") },
-                ["Last_EnergyTime"] = Server.Time(a.LastEnergyTime), ["Last_TicketTime"] = Server.Time(a.LastTicketTime) };
+                // the client counts down to these: the moment the next point comes back
+                ["Last_EnergyTime"] = Server.Time(a.LastEnergyTime.AddSeconds(r.Store.ServerInt("Charge_Energy_Time"))),
+                ["Last_TicketTime"] = Server.Time(a.LastTicketTime.AddSeconds(r.Store.ServerInt("Charge_Ticket_Time"))) };
         }
 
         /// <summary>The world ranking: every stored account by its points.</summary>
@@ -267,7 +250,7 @@ namespace GameServerStandIn
                 d["refreshlist"] = refresh;
                 d["isdayfirst"] = dayFirst ? 1 : 0;
                 d["HasOpenPopup"] = -1;
-                d["HasCompletedTour"] = 0;
+                d["HasCompletedTour"] = Handlers_Tour.HasCompleted(a, r.Server.Now) ? 1 : 0;
             }
             return d;
         }

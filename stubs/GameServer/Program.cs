@@ -58,6 +58,8 @@ namespace GameServerStandIn
         public int Port { get; private set; }
         public Store Store;
         public Dictionary<string, byte[]> CdnFiles;     // generated at start-up (Cdn_Resources), served before cdn/ on disk
+        public TimeSpan TimeOffset;                     // moves the tour's clock (Now) on: a test need not wait real minutes
+        public DateTime Now { get { return DateTime.Now + TimeOffset; } }
 
         public string Url { get { return string.Format("http://127.0.0.1:{0}/", Port); } }
         public string CdnRoot { get { return Url + "cdn"; } }

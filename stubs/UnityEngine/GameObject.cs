@@ -238,6 +238,25 @@ namespace UnityEngine
 			FillFields(c, c.gameObject.m_FillDepth);
 		}
 
+		static bool IsSerializedValue(Type ft)
+		{
+			return ft.IsArray || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+				|| (ft.IsClass && !ft.IsAbstract && ft != typeof(string) && !typeof(Object).IsAssignableFrom(ft) && ft.IsDefined(typeof(SerializableAttribute), false));
+		}
+
+		// A [Serializable] class's own serialized lists, arrays and classes are empty, not null, in turn (the engine goes 7 levels deep).
+		static object NewSerializedValue(Type ft, int depth)
+		{
+			if (ft.IsArray) return Array.CreateInstance(ft.GetElementType(), 0);
+			object o = Activator.CreateInstance(ft, true);
+			if (depth < 7 && !ft.IsGenericType)
+				foreach (FieldInfo f in ft.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					if (IsSerialized(f) && IsSerializedValue(f.FieldType) && f.GetValue(o) == null
+						&& (!f.FieldType.IsGenericType || f.FieldType.GetGenericTypeDefinition() == typeof(List<>)))   // never a Dictionary
+						f.SetValue(o, NewSerializedValue(f.FieldType, depth + 1));
+			return o;
+		}
+
 		internal static void FillFields(Component c, int depth)
 		{
 			if (depth >= MaxFillDepth) return;
@@ -248,9 +267,7 @@ namespace UnityEngine
 					Type ft = f.FieldType;
 					if (!IsSerialized(f)) continue;
 					// The engine never leaves a serialized list, array or [Serializable] class null: an unset one is empty.
-					if (f.GetValue(c) == null && (ft.IsArray || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
-						|| (ft.IsClass && !ft.IsAbstract && ft != typeof(string) && !typeof(Object).IsAssignableFrom(ft) && ft.IsDefined(typeof(SerializableAttribute), false))))
-						f.SetValue(c, ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft, true));
+					if (f.GetValue(c) == null && IsSerializedValue(ft)) f.SetValue(c, NewSerializedValue(ft, 0));
 					if (ft != typeof(GameObject) && ft != typeof(Transform) && !(typeof(Component).IsAssignableFrom(ft) && CanAdd(ft))) continue;
 					if ((f.GetValue(c) as Object) != null) continue;
 					var child = new GameObject(f.Name);

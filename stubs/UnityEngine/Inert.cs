@@ -177,10 +177,13 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();
 		/// <summary>Holds the key down through the next frame (the start's `key NAME`); the frame's end lets it go.</summary>
 		public static void HoldKey(KeyCode key) { s_Held.Add(key); }
-		internal static void ReleaseKeys() { s_Held.Clear(); }
+		static bool s_MouseHeld;
+		/// <summary>Holds the touch (mouse button 0) down through the next frame (the start's `tap`); the frame's end lifts it.</summary>
+		public static void HoldMouseButton() { s_MouseHeld = true; }
+		internal static void ReleaseKeys() { s_Held.Clear(); s_MouseHeld = false; }
 		public static bool GetKeyDown(KeyCode key) { return s_Held.Contains(key); }
 		public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
-		public static bool GetMouseButton(int button) { return false; }
+		public static bool GetMouseButton(int button) { return button == 0 && s_MouseHeld; }
 		public static float GetAxis(string axisName) { return 0f; }
 	}
 

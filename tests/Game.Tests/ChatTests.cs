@@ -14,8 +14,9 @@ namespace Game.Tests
 	{
 		const int GuildId = 7;
 
-		// Nicknames and a public channel of this run's own (3..17 are the channels games pick at random).
-		readonly string m_Nick = "Talker" + System.Environment.ProcessId % 10000;
+		// Nicknames of each test's own and a public channel of this run's own (3..17 are the channels games pick at random).
+		static int s_Tests;
+		readonly string m_Nick = "Talker" + System.Environment.ProcessId % 10000 + "_" + Interlocked.Increment(ref s_Tests);
 		readonly string m_Channel = (100 + System.Environment.ProcessId % 900).ToString();
 
 		Play LogIn(bool guild)
@@ -25,7 +26,12 @@ namespace Game.Tests
 				server.Store.Seed["account"]["user"]["UserName"] = m_Nick;
 				if (!guild) return;
 				server.Store.Seed["account"]["user"]["Guild_ID"] = GuildId;
-				server.Store.Guilds[GuildId] = new JObject { ["ID"] = GuildId, ["Guild_Name"] = "Knights", ["Master_Name"] = m_Nick, ["Level"] = 1, ["User_Count"] = 1, ["Max_User"] = 20 };
+				// a guild of the account's own (the new store's first account, useridx 1) as Handlers_Guild keeps it
+				var row = new JObject { ["User_Status"] = (int)Guild_User_Status.Enable, ["User_Grade"] = (int)Guild_User_Grade.Master, ["Point"] = 0, ["AP"] = 0,
+					["Total_RaidDamage"] = 0, ["RaidRanking"] = 0, ["Raid_PlayCount"] = 0 };
+				server.Store.Guilds[GuildId] = new JObject { ["ID"] = GuildId, ["Guild_Name"] = "Knights", ["Intro"] = "", ["Announce"] = "", ["Point"] = 0,
+					["TotalPoint"] = 0, ["AP"] = 0, ["Level"] = 1, ["Max_User"] = 20, ["Guild_Status"] = (int)Guild_Status.Enable,
+					["Join_Type"] = (int)Guild_Join_Type.Immediately, ["members"] = new JObject { ["1"] = row }, ["skill_levels"] = new JArray(server.Store.Seed["guild"]["skills"].Select(x => 0)) };
 			});
 			play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 10", "tap Btn_TopChat", "type Input_Channel " + m_Channel, "wait 1");
 			return play;
@@ -60,12 +66,18 @@ namespace Game.Tests
 			other.Say("#Guild_" + GuildId, "BB002guild hello");
 			Assert.True(play.WaitFor(() => play.Run("show").Contains("ScrollView_NewGuildChat/chat_23/Text_MainMessage: " + other.Nick + ": guild hello"), 5));
 			Assert.True(play.WaitFor(() => other.Heard(m_Nick, "#Guild_" + GuildId, "BB002for the guild"), 5));
+			Assert.Contains("UI_Chatting/Input_Channel/label: " + m_Channel, play.Run("tap Btn_Channel", "show"));
 
 			// A rare hero drawn (as the shop's result does) is told on the public and the guild channel.
 			Manager_Chatting.Instance.Set_ChatMessage(Chat_Message_Type.Get_Hero, TranslateMessage.Write(Message_Translate.Info_GetHeroPremium), 420);
 			string told = "BB0060420" + TranslateMessage.Write(Message_Translate.Info_GetHeroPremium);
 			Assert.True(play.WaitFor(() => other.Heard(m_Nick, "#" + m_Channel, told) && other.Heard(m_Nick, "#Guild_" + GuildId, told), 5));
-			Assert.DoesNotContain("exception:", play.Run("show"));
+
+			// With the window closed a line comes up in the banner.
+			play.Run("tap Btn_ChatClose");
+			other.Say("#" + m_Channel, "BB000still there?");
+			Assert.True(play.WaitFor(() => play.Run("show").Contains("ChatAlarm/Text_AlarmMessage: " + other.Nick + ": still there?"), 5));
+			Assert.Empty(UnityEngine.PlayerLoop.Exceptions);
 		}
 
 		[Fact]

@@ -10,11 +10,20 @@ namespace Game.Tests
 	{
 		static readonly string[] LogIn = { "wait 15", "call Control_Title.OnClick_MainMenu", "wait 10" };
 
-		// Main menu → Friend, then the tab given (Friend_List_Type: 0 friends, 2 requests received, 3 recommended, 4 search).
-		static string[] OpenTab(Friend_List_Type tab)
+		// Runs the lines, lets the friend screen's requests come back and its list be rebuilt, and shows the screen.
+		static string Do(Play play, params string[] lines)
 		{
-			return new[] { "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Friend, "wait 1",
-				"call UIControl_0400_Friend.OnClick_Toggle_Tap " + (int)tab, "wait 1", "show" };
+			string seen = play.Run(lines) + play.Run("wait 0.2");
+			play.WaitFor(() => UnityEngine.Object.FindObjectOfType<UIControl_0400_Friend>() is var f && (f == null || f.NetworkStatus == 0));
+			return seen + play.Run("wait 0.5", "show");
+		}
+
+		static string Tab(Friend_List_Type tab) { return "call UIControl_0400_Friend.OnClick_Toggle_Tap " + (int)tab; }
+
+		// Main menu → Friend, then the tab given (Friend_List_Type: 0 friends, 2 requests received, 3 recommended, 4 search).
+		static string OpenTab(Play play, Friend_List_Type tab)
+		{
+			return Do(play, "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Friend, "wait 0.5", Tab(tab));
 		}
 
 		static string Row(Friend_List_Type tab, string part) { return "ScrollList_FriendList_" + (int)tab + "/ItemPrefab 0/" + part; }
@@ -31,33 +40,31 @@ namespace Game.Tests
 			play.Restart("tester");
 			play.Run(LogIn);
 
-			string recommended = play.Run(OpenTab(Friend_List_Type.Recommend));
-			System.Console.WriteLine(recommended + string.Join(",", play.Server.Store.Accounts.Values.Select(a => a.Name + a.Uuid)));
+			string recommended = OpenTab(play, Friend_List_Type.Recommend);
 			Assert.Contains(Row(Friend_List_Type.Recommend, "Text_UserName: Mina"), recommended);
-			string sent = play.Run("tap " + Row(Friend_List_Type.Recommend, "Btn_Friends_0"), "wait 1", "show");
+			string sent = Do(play, "tap " + Row(Friend_List_Type.Recommend, "Btn_Friends_0"));
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.알림_친구신청_성공), sent);
 			Assert.Contains(Row(Friend_List_Type.Recommend, "Btn_Friends_0/Label: ") + TranslateMessage.Write(Message_Translate.표시_신청완료), sent);
 
 			play.Restart();
 			play.Run(LogIn);
 			Account mina = Named(play, "Mina"), tester = Named(play, "Tester");
-			string requests = play.Run(OpenTab(Friend_List_Type.Request));
+			string requests = OpenTab(play, Friend_List_Type.Request);
 			Assert.Contains("Text_FriendCount: " + TranslateMessage.Format(Message_Translate.표시_친구신청_건, 1), requests);
 			Assert.Contains(Row(Friend_List_Type.Request, "Text_UserName: Tester"), requests);
 
-			string accepted = play.Run("tap " + Row(Friend_List_Type.Request, "Btn_Friends_1"), "wait 1", "show",
-				"call UIControl_0400_Friend.OnClick_Toggle_Tap " + (int)Friend_List_Type.List, "wait 1", "show");
+			string accepted = Do(play, "tap " + Row(Friend_List_Type.Request, "Btn_Friends_1")) + Do(play, Tab(Friend_List_Type.List));
 			Assert.Contains("Text_FriendCount: " + TranslateMessage.Format(Message_Translate.표시_친구신청_건, 0), accepted);
 			Assert.Contains("Text_FriendCount: " + TranslateMessage.Format(Message_Translate.표시_친구목록, 1, 50), accepted);
 			Assert.Contains(Row(Friend_List_Type.List, "Text_UserName: Tester"), accepted);
 			Assert.Contains(tester.UserIdx, mina.FriendIds);
 			Assert.Contains(mina.UserIdx, tester.FriendIds);
 
-			string energy = play.Run("tap " + Row(Friend_List_Type.List, "Btn_Friends_1"), "wait 1", "show");
+			string energy = Do(play, "tap " + Row(Friend_List_Type.List, "Btn_Friends_1"));
 			Assert.DoesNotContain(Row(Friend_List_Type.List, "Btn_Friends_1/Label: ") + TranslateMessage.Write(Message_Translate.표시_애너지보내기), energy);
 			Assert.Contains(tester.Mails.Values, m => (int)m["Send_UserID"] == mina.UserIdx && (int)m["PacakageType"] == (int)Item_Type.Energy);
 
-			string deleted = play.Run("tap " + Row(Friend_List_Type.List, "Btn_Friends_0"), "wait 0.5", "show", "tap Button_Yes", "wait 1", "show");
+			string deleted = play.Run("tap " + Row(Friend_List_Type.List, "Btn_Friends_0"), "wait 0.5", "show") + Do(play, "tap Button_Yes");
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.질답_친구_삭제), deleted);
 			Assert.Contains("Text_FriendCount: " + TranslateMessage.Format(Message_Translate.표시_친구목록, 0, 50), deleted);
 			Assert.Empty(mina.FriendIds);
@@ -82,20 +89,18 @@ namespace Game.Tests
 			play.Restart();
 			play.Run(LogIn);
 
-			play.Run(OpenTab(Friend_List_Type.List));
-			string twice = play.Run("tap " + Row(Friend_List_Type.List, "Btn_Friends_1"), "wait 1", "tap " + Row(Friend_List_Type.List, "Btn_Friends_1"), "wait 1", "show");
+			OpenTab(play, Friend_List_Type.List);
+			string twice = Do(play, "tap " + Row(Friend_List_Type.List, "Btn_Friends_1")) + Do(play, "tap " + Row(Friend_List_Type.List, "Btn_Friends_1"));
 			string again = TranslateMessage.Format(Message_Translate.표시_애너지_재전송_시간, "");
 			Assert.Contains("Label_MainDescription: " + again, twice);
 			Assert.Single(mina.Mails.Values, m => (int)m["Send_UserID"] == tester.UserIdx);
 
-			string full = play.Run("call UIPopup.OnClick_Yes", "wait 0.5", "call UIControl_0400_Friend.OnClick_Toggle_Tap " + (int)Friend_List_Type.Request, "wait 1",
-				"tap " + Row(Friend_List_Type.Request, "Btn_Friends_1"), "wait 1", "show");
+			string full = Do(play, "call UIPopup.OnClick_Yes", "wait 0.5", Tab(Friend_List_Type.Request)) + Do(play, "tap " + Row(Friend_List_Type.Request, "Btn_Friends_1"));
 			Assert.Contains("Label_MainDescription: your friend list is full", full);
 			Assert.Contains(Row(Friend_List_Type.Request, "Text_UserName: Jun"), full);
 			Assert.DoesNotContain(jun.UserIdx, tester.FriendIds);
 
-			string search = play.Run("call UIPopup.OnClick_Yes", "wait 0.5", "call UIControl_0400_Friend.OnClick_Toggle_Tap " + (int)Friend_List_Type.Find, "wait 1",
-				"type Input_Search Ju", "wait 1", "show");
+			string search = Do(play, "call UIPopup.OnClick_Yes", "wait 0.5", Tab(Friend_List_Type.Find), "wait 0.5", "type Input_Search Ju");
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.알림_친구검색조건), search);
 			Assert.DoesNotContain(Row(Friend_List_Type.Find, "Text_UserName"), search);
 			Assert.DoesNotContain("exception:", twice + full + search);

@@ -1,6 +1,6 @@
 // Jobs 13, 35-37: the mailbox (one attachment, a whole tab, the news tab), the attendance calendar with
-// the daily VIP reward, and the information popups of the main screen; and the mistake the mailbox
-// checks (taking all of an empty tab).
+// the daily VIP reward, the event banners and the event shop, and the information popups of the main
+// screen; and the mistakes the mailbox checks (taking all of an empty tab, a hero with no hero slot free).
 using System.Linq;
 using GameServerStandIn;
 using Newtonsoft.Json.Linq;
@@ -27,12 +27,12 @@ namespace Game.Tests
 
 		static Account Account(Play play) { return play.Server.Store.Accounts.Values.Single(); }
 
-		// Log in, main menu → Mail, then the tab given.
+		// Log in, main menu → Mail, then the tab given (0 news, 1 energy and tickets, 2 gold and gems, 3 heroes and equipment, 4 the rest).
 		static string OpenMail(Play play, int tab)
 		{
 			return play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 10",
 				"call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Mail, "wait 1",
-				"call UIControl_0200_Mail.OnClick_Toggle_Tap " + tab, "wait 1", "show");
+				"tap Mail/Toggle_Taps_" + tab, "wait 1", "show");
 		}
 
 		[Fact]
@@ -51,7 +51,7 @@ namespace Game.Tests
 			Assert.Equal(11000, Account(play).Int("Gold"));
 			Assert.DoesNotContain(Account(play).Mails.Values, m => (string)m["Title"] == "Gold");
 
-			string hero = play.Run("call UIControl_0200_Mail.OnClick_Toggle_Tap 3", "wait 1", "tap ScrollView_Mails_3/MailItem_000/Btn_GetReward", "wait 2", "show");
+			string hero = play.Run("tap Mail/Toggle_Taps_3", "wait 1", "tap ScrollView_Mails_3/MailItem_000/Btn_GetReward", "wait 2", "show");
 
 			Assert.Contains("popup: GetHero", hero);
 			Assert.Contains("Text_Decription: " + TranslateMessage.Format(Message_Translate.Info_GetHero_Success, Document.Get_HashText_Name(Document.Data.Get_UnitData(450))), hero);

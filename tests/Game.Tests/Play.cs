@@ -15,13 +15,13 @@ namespace Game.Tests
 		public readonly Session Session = new Session();
 		readonly string m_DataPath = Path.Combine(Path.GetTempPath(), "game_tests_" + Guid.NewGuid().ToString("N"));
 
-		/// <summary>Starts the server; changeSeed may alter the seed account before the game logs in.</summary>
-		public Play(Action<Server> changeSeed = null)
+		/// <summary>Starts the server; changeSeed may alter the seed account before the game logs in; the game starts from firstScene.</summary>
+		public Play(Action<Server> changeSeed = null, string firstScene = "Scene_Logo")
 		{
 			Server = new Server();
 			changeSeed?.Invoke(Server);
 			Server.Start(Server.FreePort());
-			Session.Boot(new Settings { ServerUrl = Server.Url, DataPath = m_DataPath, Quiet = true });
+			Session.Boot(new Settings { ServerUrl = Server.Url, DataPath = m_DataPath, Quiet = true, FirstScene = firstScene });
 		}
 
 		/// <summary>Ends the game and starts it again on the same server: on the same device (data folder), or on the device named.</summary>

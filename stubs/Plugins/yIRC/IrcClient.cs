@@ -108,22 +108,22 @@ namespace yIRC
 
 		public void Join(string channel)
 		{
-			WriteLine("JOIN " + channel);
+			WriteLine("JOIN " + channel, false);
 		}
 
 		public void Part(string channel)
 		{
-			WriteLine("PART " + channel);
+			WriteLine("PART " + channel, false);
 		}
 
 		public void SendMessage(SendType type, string destination, string message)
 		{
-			WriteLine((type == SendType.Notice ? "NOTICE " : "PRIVMSG ") + destination + " :" + message);
+			WriteLine((type == SendType.Notice ? "NOTICE " : "PRIVMSG ") + destination + " :" + message, false);
 		}
 
 		public void Quit(string message)
 		{
-			WriteLine("QUIT :" + message);
+			WriteLine("QUIT :" + message, false);
 		}
 
 		public void Disconnect()
@@ -145,10 +145,17 @@ namespace yIRC
 			m_Pending.Clear();
 		}
 
-		void WriteLine(string line)
+		// Login throws when there is no connection (the caller retries on it); the other lines are
+		// dropped then, and a failed write is reported through OnError/OnDisconnected only, since
+		// their callers (chat lines, channel changes) catch nothing.
+		void WriteLine(string line, bool required = true)
 		{
 			if (!IsConnected)
+			{
+				if (!required)
+					return;
 				throw new ConnectionException("not connected");
+			}
 			byte[] bytes = Encoding.GetBytes(line + "\r\n");
 			try
 			{
@@ -158,7 +165,8 @@ namespace yIRC
 			catch (Exception ex)
 			{
 				Lost(ex.Message);
-				throw new ConnectionException("send failed: " + ex.Message, ex);
+				if (required)
+					throw new ConnectionException("send failed: " + ex.Message, ex);
 			}
 		}
 
@@ -263,7 +271,7 @@ namespace yIRC
 
 			if (command == "PING")
 			{
-				WriteLine("PONG :" + (trailing ?? target));
+				WriteLine("PONG :" + (trailing ?? target), false);
 				return;
 			}
 

@@ -1,0 +1,242 @@
+// Jobs 28-31, the guild: without a guild (recommended guilds, search, join request and its cancel, create), in a
+// guild (info, members, ranking, skills, leave), the master's admin tab (a request from another player accepted,
+// notice, join type, grade, dismiss, delete), the guild raid (open a boss, fight it, its reward, the guild shop);
+// and the mistakes the create popup checks (name length and letters, gold) and the one the server refuses (a name too long).
+using System.Linq;
+using GameServerStandIn;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class GuildTests
+	{
+		static readonly string[] LogIn = { "wait 15", "call Control_Title.OnClick_MainMenu", "wait 10" };
+		static readonly string[] OpenGuild = { "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Guild, "wait 1", "show" };
+
+		const string GuildRow = "ScrollView_Guild/ItemPrefab ";
+		const string MemberRow = "UIControl_9201_Tap_Main/ScrollView_GuildUser/ItemPrefab ";
+		const string AdminRow = "UIControl_9205_Admin/ScrollView_GuildUser/ItemPrefab ";
+
+		static string Alert(Message_Translate m) { return "Label_MainDescription: " + TranslateMessage.Write(m); }
+
+		static Account Named(Play play, string name) { return play.Server.Store.Accounts.Values.Single(a => a.Name == name); }
+
+		static JObject Guild(Play play, string name) { return play.Server.Store.Guilds.Values.Single(g => (string)g["Guild_Name"] == name); }
+
+		static JObject Row(JObject guild, Account a) { return (JObject)guild["members"][a.UserIdx.ToString()]; }
+
+		// The create popup with that name typed, confirmed.
+		static string[] Create(string name)
+		{
+			return new[] { "tap Button_CreateGuild", "wait 0.5", "type Input_Create_GuildName " + name, "call UIControl_9100_NoGuild.OnClick_Create_Guild", "wait 0.5", "show" };
+		}
+
+		[Fact]
+		public void Without_a_guild_the_player_sees_recommended_guilds_searches_asks_to_join_cancels_and_creates_one()
+		{
+			using var play = new Play(server => server.Store.Seed["account"]["user"]["Gold"] = 60000);
+			play.Run(LogIn);
+			string recommended = play.Run(OpenGuild);
+			Assert.Contains(GuildRow + "0/Text_GuildName: [b]Dawnguard[/b]", recommended);
+			Assert.Contains(GuildRow + "1/Text_GuildName: [b]Ironwall[/b]", recommended);
+			Assert.Contains("Control_NoGuild/Text_Master: " + TranslateMessage.Format(Message_Translate.표시_길드마스터, "Aria"), recommended);
+
+			string found = play.Run("type Input_Search Iron", "wait 1", "show");
+			Assert.Contains(GuildRow + "0/Text_GuildName: [b]Ironwall[/b]", found);
+			Assert.DoesNotContain(GuildRow + "1/", found);
+
+			string asked = play.Run("tap " + GuildRow + "0/Btn_Action", "wait 0.5", "tap Button_Yes", "wait 1", "show");
+			Account tester = Named(play, "Tester");
+			Assert.Contains(Alert(Message_Translate.알림_길드가입_신청), asked);
+			Assert.Contains(GuildRow + "0/Btn_Action/Label: " + TranslateMessage.Write(Message_Translate.표시_가입취소), asked);
+			Assert.Equal((int)Guild_User_Status.Reserve, (int)Row(Guild(play, "Ironwall"), tester)["User_Status"]);
+
+			string cancelled = play.Run("tap Button_Yes", "tap " + GuildRow + "0/Btn_Action", "wait 0.5", "tap Button_Yes", "wait 1", "show");
+			Assert.Contains(Alert(Message_Translate.알림_길드가입_취소_성공), cancelled);
+			Assert.Contains(GuildRow + "1/Text_GuildName: [b]Ironwall[/b]", cancelled);
+			Assert.Equal((int)Guild_User_Status.Cancel, (int)Row(Guild(play, "Ironwall"), tester)["User_Status"]);
+
+			string created = play.Run(Create("Starfall").Concat(new[] { "tap Button_Yes", "wait 1", "show" }).ToArray());
+			Assert.Contains("Label_MainDescription: " + TranslateMessage.Format(Message_Translate.알림_길드생성_성공, "Starfall"), created);
+			Assert.Contains("Control_GuildInfo/Text_GuildName: Starfall", created);
+			Assert.Contains(MemberRow + "0/Text_Name: " + TranslateMessage.Format(Message_Translate.표시_길드_대장, "Tester"), created);
+			Assert.Contains("Text_Gold: 10,000", created);
+			Assert.Equal(10000, tester.Int("Gold"));
+			Assert.Equal((int)Guild(play, "Starfall")["ID"], tester.Int("Guild_ID"));
+			Assert.DoesNotContain("exception:", recommended + found + asked + cancelled + created);
+		}
+
+		[Fact]
+		public void A_guild_name_too_short_with_other_letters_or_too_long_or_too_little_gold_makes_no_guild()
+		{
+			using var play = new Play(server => server.Store.Seed["account"]["user"]["Gold"] = 60000);
+			play.Run(LogIn);
+			play.Run(OpenGuild);
+			string empty = play.Run(Create(""));
+			Assert.Contains(Alert(Message_Translate.알림_길드명입력_실패_길이), empty);
+			string letters = play.Run(Create("Star*fall"));
+			Assert.Contains(Alert(Message_Translate.알림_길드명입력_실패_문자), letters);
+			string tooLong = play.Run(Create("Starfallknightsofthenorth").Concat(new[] { "tap Button_Yes", "wait 1", "show" }).ToArray());
+			Assert.Contains("Label_MainDescription: a guild name has 1 to 16 letters", tooLong);
+			Assert.Equal(60000, Named(play, "Tester").Int("Gold"));
+
+			Named(play, "Tester").Set("Gold", 49999);
+			play.Restart();
+			play.Run(LogIn);
+			string poor = play.Run(OpenGuild.Concat(new[] { "tap Button_CreateGuild", "wait 0.5", "show" }).ToArray());
+			Assert.Contains(Alert(Message_Translate.알림_길드생성_실패_골드), poor);
+			Assert.DoesNotContain("Input_Create_GuildName", poor);
+			Assert.Equal(2, play.Server.Store.Guilds.Count);
+			Assert.DoesNotContain("exception:", empty + letters + tooLong + poor);
+		}
+
+		[Fact]
+		public void A_member_sees_the_guild_its_members_and_the_ranking_raises_a_skill_as_sub_master_and_leaves()
+		{
+			using var play = new Play();
+			play.Run(LogIn);
+			play.Run(OpenGuild);
+			string joined = play.Run("tap " + GuildRow + "0/Btn_Action", "wait 0.5", "tap Button_Yes", "wait 1", "show");
+			Account tester = Named(play, "Tester");
+			JObject dawnguard = Guild(play, "Dawnguard");
+			Assert.Contains(Alert(Message_Translate.알림_길드가입_성공), joined);
+			Assert.Contains("Control_GuildInfo/Text_GuildName: Dawnguard", joined);
+			Assert.Contains("Control_GuildInfo/Text_Notice: Raid every evening.", joined);
+			Assert.Contains(MemberRow + "0/Text_Name: " + TranslateMessage.Format(Message_Translate.표시_길드_대장, "Aria"), joined);
+			Assert.Contains(MemberRow + "3/Text_Name: Tester", joined);
+			Assert.Equal((int)dawnguard["ID"], tester.Int("Guild_ID"));
+
+			string ranking = play.Run("call UIControl_9200_HaveGuild.OnClick_Button_Index 1", "wait 1", "show");
+			Assert.Contains("ScrollView_GuildRank/ItemPrefab 0/Text_GuildName: [b]Dawnguard[/b]", ranking);
+			Assert.Contains("ScrollView_GuildRank/ItemPrefab 1/Text_GuildName: [b]Ironwall[/b]", ranking);
+
+			// The master Aria makes Tester a sub-master; the main tab's member list brings the grade.
+			Row(dawnguard, tester)["User_Grade"] = (int)Guild_User_Grade.Sub_Master;
+			string skill = play.Run("call UIControl_9200_HaveGuild.OnClick_Button_Index 0", "wait 1", "call UIControl_9200_HaveGuild.OnClick_Button_Index 3", "wait 0.5",
+				"tap List_GuildSkill_Controls_0/Btn_Skill_Level_Up", "wait 0.5", "tap Button_Yes", "wait 1", "show");
+			Assert.Contains("List_GuildSkill_Controls_0/Text_Skill_Level: Lv.1", skill);
+			Assert.Contains("List_GuildSkill_Controls_0/Text_LevelUp_Cost: pt 200", skill);
+			Assert.Contains("Control_GuildInfo/Text_Point: " + TranslateMessage.Format(Message_Translate.표시_길드누적정보, 5400, 1100), skill);
+			Assert.Equal(1, (int)dawnguard["skill_levels"][0]);
+			Assert.Equal(1100, (int)dawnguard["Point"]);
+
+			string left = play.Run("call UIControl_9200_HaveGuild.OnClick_Button_Index 0", "wait 1", "call UIControl_9200_HaveGuild.OnClick_Button_Index 6", "wait 0.5",
+				"tap Button_Yes", "wait 1", "show");
+			Assert.Contains(Alert(Message_Translate.알림_길드탈퇴), left);
+			Assert.Contains(GuildRow + "0/Text_GuildName: [b]Dawnguard[/b]", left);
+			Assert.Equal(-1, tester.Int("Guild_ID"));
+			Assert.Equal((int)Guild_User_Status.Leave, (int)Row(dawnguard, tester)["User_Status"]);
+			Assert.DoesNotContain("exception:", joined + ranking + skill + left);
+		}
+
+		[Fact]
+		public void A_join_request_sent_by_one_player_is_accepted_by_the_master_who_then_runs_and_deletes_the_guild()
+		{
+			// This device is Mina's, the master; the second device is the seed's Tester.
+			using var play = new Play(server =>
+			{
+				server.Store.Seed["account"]["user"]["UserName"] = "Mina";
+				server.Store.Seed["account"]["user"]["Gold"] = 60000;
+			});
+			play.Run(LogIn);
+			play.Run(OpenGuild);
+			play.Run(new[] { "tap Button_CreateGuild", "wait 0.5", "tap List_Toggle_JoinTypes_1", "type Input_Create_GuildName Starfall",
+				"call UIControl_9100_NoGuild.OnClick_Create_Guild", "wait 0.5", "tap Button_Yes", "wait 1" });
+			JObject starfall = Guild(play, "Starfall");
+			Assert.Equal((int)Guild_Join_Type.Approval, (int)starfall["Join_Type"]);
+
+			play.Server.Store.Seed["account"]["user"]["UserName"] = "Tester";
+			play.Restart("tester");
+			play.Run(LogIn);
+			play.Run(OpenGuild);
+			string asked = play.Run("type Input_Search Starf", "wait 1", "tap " + GuildRow + "0/Btn_Action", "wait 0.5", "tap Button_Yes", "wait 1", "show");
+			Assert.Contains(Alert(Message_Translate.알림_길드가입_신청), asked);
+			Account mina = Named(play, "Mina"), tester = Named(play, "Tester");
+
+			play.Restart();
+			play.Run(LogIn);
+			play.Run(OpenGuild);
+			string requests = play.Run("call UIControl_9200_HaveGuild.OnClick_Button_Index 4", "wait 0.5", "call UIControl_9200_HaveGuild.OnClick_Button_Index 2", "wait 0.5", "show");
+			Assert.Contains(AdminRow + "0/Text_Name: Tester", requests);
+			Assert.Contains(AdminRow + "0/Btn_ShowParty/Label: " + TranslateMessage.Write(Message_Translate.표시_가입수락), requests);
+			string accepted = play.Run("tap " + AdminRow + "0/Btn_ShowParty", "wait 1", "show");
+			Assert.Contains("UIControl_9205_Admin/Text_Description: " + TranslateMessage.Write(Message_Translate.표시_새가입신청없음), accepted);
+			Assert.Equal((int)starfall["ID"], tester.Int("Guild_ID"));
+
+			string joinType = play.Run("tap List_Toggle_JoinType_0", "call UIControl_9200_HaveGuild.OnClick_Button_Index 8", "wait 1", "show");
+			Assert.Contains(Alert(Message_Translate.알림_수정완료), joinType);
+			string notice = play.Run("call UIControl_9200_HaveGuild.OnClick_Button_Index 1", "type Input_Notice Welcome all", "call UIControl_9200_HaveGuild.OnClick_Button_Index 9", "wait 1", "show");
+			Assert.Contains(Alert(Message_Translate.알림_길드공지수정완료), notice);
+			Assert.Contains("Control_GuildInfo/Text_Notice: Welcome all", notice);
+			Assert.Equal("Welcome all", (string)starfall["Announce"]);
+			Assert.Equal((int)Guild_Join_Type.Immediately, (int)starfall["Join_Type"]);
+
+			string members = play.Run("call UIControl_9200_HaveGuild.OnClick_Button_Index 0", "wait 0.5", "show");
+			int row = members.Contains(AdminRow + "0/Text_Name: Tester") ? 0 : 1;
+			string grade = play.Run("tap " + AdminRow + row + "/Btn_ShowParty", "call UIControl_9205_Admin.OnClick_SetUserGrade 0", "call UIControl_9200_HaveGuild.OnClick_Button_Index 10", "wait 1", "show");
+			Assert.Contains(AdminRow + row + "/Text_Name: " + TranslateMessage.Format(Message_Translate.표시_길드_부대장, "Tester"), grade);
+			Assert.Equal((int)Guild_User_Grade.Sub_Master, (int)Row(starfall, tester)["User_Grade"]);
+
+			string dismissed = play.Run("tap " + AdminRow + row + "/Btn_ShowParty", "call UIControl_9200_HaveGuild.OnClick_Button_Index 11", "wait 0.5", "tap Button_Yes", "wait 1", "show");
+			Assert.Contains(Alert(Message_Translate.알림_길원추방), dismissed);
+			Assert.DoesNotContain("Text_Name: " + TranslateMessage.Format(Message_Translate.표시_길드_부대장, "Tester"), dismissed);
+			Assert.Equal(-1, tester.Int("Guild_ID"));
+
+			string deleted = play.Run("call UIControl_9200_HaveGuild.OnClick_Button_Index 3", "wait 0.5", "tap Button_Yes", "wait 0.5", "tap Button_Yes", "wait 1", "show");
+			Assert.Contains(Alert(Message_Translate.알림_길드해체), deleted);
+			Assert.DoesNotContain(play.Server.Store.Guilds.Values, g => (string)g["Guild_Name"] == "Starfall");
+			Assert.Equal(-1, mina.Int("Guild_ID"));
+			Assert.DoesNotContain("exception:", asked + requests + accepted + notice + joinType + members + grade + dismissed + deleted);
+		}
+			[Fact]
+		public void A_sub_master_opens_a_raid_boss_the_battle_takes_its_hit_points_and_the_won_raid_pays_medals_for_the_guild_shop()
+		{
+			// The raid screen opens from contents version 1004 on (Version_Application).
+			using var play = new Play(server => server.Version = 1009);
+			play.Run(LogIn);
+			play.Run(OpenGuild);
+			play.Run("tap " + GuildRow + "0/Btn_Action", "wait 0.5", "tap Button_Yes", "wait 1");
+			Account tester = Named(play, "Tester");
+			JObject dawnguard = Guild(play, "Dawnguard");
+			Row(dawnguard, tester)["User_Grade"] = (int)Guild_User_Grade.Sub_Master;   // made sub-master by the master Aria
+			string none = play.Run("call UIControl_9200_HaveGuild.OnClick_Button_Index 0", "wait 1", "call UIControl_9200_HaveGuild.OnClick_Button_Index 2", "wait 1", "show");
+			Assert.Contains("Control_GuildRaid/Text_RaidTitle: " + TranslateMessage.Write(Message_Translate.알림_진행레이드없음), none);
+			Assert.Contains("Control_GuildRaid/Text_GuildAP: 500 AP", none);
+
+			string opened = play.Run("tap Btn_Set_Boss", "wait 0.5", "tap ScrollView_RaidInfo/ItemPrefab 0/Btn_This", "wait 1", "show");
+			Assert.Contains(Alert(Message_Translate.알림_보스레이드_오픈), opened);
+			Assert.Contains("Control_GuildRaid/Text_RaidTitle: Stone Guardian", opened);
+			Assert.Contains("Control_GuildRaid/Text_BossHP: 20,000 / 20,000 (100%)", opened);
+			Assert.Contains("Control_GuildRaid/Text_LeftPlayCount: 3 / 3", opened);
+			Assert.Equal(200, (int)dawnguard["AP"]);
+
+			// The other members have fought: little is left of the boss.
+			dawnguard["raid"]["Left_BossHP"] = 300;
+			string battle = play.Run("call UIControl_9300_GuildRaid.OnClick_CloseTap", "tap Btn_StartGame");
+			Assert.True(play.WaitFor(() => tester.StagePlays.Count > 0 && (int)tester.StagePlays.Values.Last()["PlayStatus"] != (int)StagePlay_Status.Start, 120f));
+			battle += play.Run("wait 8", "show");
+			Assert.Contains("state: Battle / Scene_Battle_00_00", battle);
+			Assert.Contains("Manager_Stage/Text_MapInfo: " + TranslateMessage.Format(Message_Translate.표시_길드레이드명, "Stone Guardian"), battle);
+			System.IO.File.WriteAllText("/tmp/guild_dbg.txt", battle);
+			Assert.Contains("List_Obj_RootView_2/List_Text_Datas_0: 1", battle);
+			Assert.Contains("List_Obj_RootView_2/List_Text_Datas_3: 0", battle);
+			Assert.Equal((int)Guild_Raid_Status.Closed, (int)dawnguard["raid"]["Status"]);
+			Assert.True((int)Row(dawnguard, tester)["Total_RaidDamage"] >= 300);
+			Assert.Equal(1, (int)Row(dawnguard, tester)["Raid_PlayCount"]);
+
+			string reward = play.Run("call Manager_Stage.OnClick_GoMainMenu", "wait 10", "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Guild, "wait 1",
+				"call UIControl_9200_HaveGuild.OnClick_Button_Index 2", "wait 1", "tap Btn_GetReward", "wait 1", "show");
+			Assert.Contains("Label_MainDescription: " + TranslateMessage.Format(Message_Translate.알림_보스레이드_보상, 50), reward);
+			Assert.Contains("Control_GuildRaid/Text_MyOrderPoint2: 50", reward);
+			Assert.Equal(50, tester.Int("Order"));
+
+			string bought = play.Run("call UIControl_9300_GuildRaid.OnClick_GuildShop", "wait 0.5", "tap ScrollView_GuildShop/ItemPrefab 0/Btn_This", "wait 0.5", "tap Button_Yes", "wait 1", "show");
+			Assert.Contains("ScrollView_GuildShop/ItemPrefab 0/Text_Title: Gold pouch", bought);
+			Assert.Contains(Alert(Message_Translate.Info_CompletePurchasing), bought);
+			Assert.Equal(30, tester.Int("Order"));
+			Assert.Equal(10000 + 1000, tester.Int("Gold"));
+			Assert.DoesNotContain("exception:", none + opened + reward + bought);
+		}
+	}
+}

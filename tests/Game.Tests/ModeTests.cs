@@ -1,0 +1,73 @@
+// Jobs 21-25: the single-player modes of the Game_Single menu (tower, boss raid, time attack, daily dungeon, colosseum) from their screens through the battle on auto to the result.
+using System.Linq;
+using GameServerStandIn;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class ModeTests
+	{
+		static readonly string[] LogIn = { "wait 15", "call Control_Title.OnClick_MainMenu", "wait 10" };
+
+		// The Game_Single menu, then the mode n of Set_Mode.
+		static string[] OpenMode(int n)
+		{
+			return new[] { "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Game_Single, "wait 2",
+				"call UIControl_0700_Game_Single_New.OnClick_OtherMode " + n, "wait 1" };
+		}
+
+		static Account Account(Play play) { return play.Server.Store.Accounts.Values.Single(); }
+
+		static JObject LastPlay(Play play) { return Account(play).StagePlays.Values.Last(); }
+
+		// Runs the battle until the server has its result and the result panel has counted up.
+		static string Battle(Play play, params string[] start)
+		{
+			string output = play.Run(start);
+			Assert.True(play.WaitFor(() => Account(play).StagePlays.Count > 0 && (int)LastPlay(play)["PlayStatus"] != (int)StagePlay_Status.Start, 240f));
+			return output + play.Run("wait 8", "show");
+		}
+
+		[Fact]
+		public void A_tower_floor_cleared_on_auto_gives_its_reward_and_opens_the_next_floor()
+		{
+			using var play = new Play();
+			play.Run(LogIn);
+			string enter = play.Run(OpenMode(4)) + play.Run("tap Tower_Items_0/Btn_Tower", "wait 1", "show");
+			Assert.Contains("Popup_Tower_Enter/Text_Title: " + TranslateMessage.Format(Message_Translate.Info_TowerFloor, 1), enter);
+			Assert.Contains("Popup_Tower_Enter/Text_RewardCount: x100", enter);
+			string screen = Battle(play, "call UIPopup_Contents_Tower_Enter.OnClick_PlayGame");
+
+			Account a = Account(play);
+			Assert.Equal((int)StagePlay_Status.Clear, (int)LastPlay(play)["PlayStatus"]);
+			Assert.Equal((int)Battle_Type.Tower, (int)LastPlay(play)["BattleType"]);
+			Assert.Contains("state: Battle / Scene_Battle_Tower", screen);
+			Assert.Contains("ControlUI_Result_Battle/Text_Reward_Gold: 100", screen);
+			Assert.Equal(1, a.MaxClearTower);
+			Assert.Equal(1, Document.PlayingData.Max_Clear_Tower);
+			Assert.Equal(5 - 1, a.Int("LeftTicket"));
+			Assert.Equal(10000 + 100, a.Int("Gold"));
+			Assert.DoesNotContain("exception:", screen);
+
+			// back on the menu the first floor shows cleared and the second is open
+			string tower = play.Run("call Manager_Stage.OnClick_GoWorldMap", "wait 8") + play.Run(OpenMode(4)) + play.Run("show");
+			Assert.Contains("Control_Tower/Tower_Items_1/Text_Floor: " + string.Format(TranslateMessage.Write(Message_Translate.표시_층), 2), tower);
+		}
+
+		[Fact]
+		public void A_tower_floor_without_a_ticket_stays_closed_and_offers_the_shop()
+		{
+			using var play = new Play(server =>
+			{
+				server.Store.Seed["account"]["user"]["LeftTicket"] = 0;
+				server.Store.Seed["server_value"]["Charge_Ticket_Time"] = 100000;
+			});
+			play.Run(LogIn);
+			string screen = play.Run(OpenMode(4)) + play.Run("tap Tower_Items_0/Btn_Tower", "wait 1", "call UIPopup_Contents_Tower_Enter.OnClick_PlayGame", "wait 2", "show");
+			Assert.Contains(TranslateMessage.Write(Message_Translate.질답_티켓부족_상점), screen);
+			Assert.Empty(Account(play).StagePlays);
+			Assert.Equal(0, Account(play).MaxClearTower);
+		}
+	}
+}

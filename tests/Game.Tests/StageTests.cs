@@ -1,0 +1,139 @@
+// Job 20: a single-player stage from the world map through the battle on auto to the result; the battle rules it rests on.
+using System.Linq;
+using GameServerStandIn;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class StageTests
+	{
+		static readonly string[] LogIn = { "wait 15", "call Control_Title.OnClick_MainMenu", "wait 10" };
+
+		// World 0 on the world map, its first stage (or the one given) chosen.
+		static string[] ChooseStage(int stage = 0)
+		{
+			return new[] { "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Game_Single, "wait 2",
+				"call UIControl_0700_Game_Single_New.OnClick_World 0", "wait 1", string.Format("tap Toggle_Stage_{0:00}", stage), "wait 1" };
+		}
+
+		static Account Account(Play play) { return play.Server.Store.Accounts.Values.Single(); }
+
+		static JObject LastPlay(Play play) { return Account(play).StagePlays.Values.Last(); }
+
+		// Runs the battle until the server has its result and the result panel has counted up.
+		static string Battle(Play play)
+		{
+			string output = play.Run("call UIControl_WorldStage.OnClick_PlayGame");
+			Assert.True(play.WaitFor(() => Account(play).StagePlays.Count > 0 && (int)LastPlay(play)["PlayStatus"] != (int)StagePlay_Status.Start, 240f));
+			return output + play.Run("wait 8", "show");
+		}
+
+		[Fact]
+		public void A_stage_played_on_auto_ends_cleared_with_the_rewards_shown_and_held()
+		{
+			using var play = new Play();
+			play.Run(LogIn);
+			int items = Account(play).Items.Count;
+			string screen = play.Run(ChooseStage()) + Battle(play);
+
+			Account a = Account(play);
+			JObject last = LastPlay(play);
+			Assert.Equal((int)StagePlay_Status.Clear, (int)last["PlayStatus"]);
+			Assert.Contains("state: Battle / Scene_Battle_00_00", screen);
+			Assert.Contains("ControlUI_Result_Battle/Text_Reward_Exp: 10", screen);
+			Assert.Contains("ControlUI_Result_Battle/Text_Reward_Gold: 100", screen);
+			Assert.Contains("List_ResultUnits_0/ControlUI_Unit/Text_Name: 방패병", screen);
+			Assert.Equal(10000 + 100, a.Int("Gold"));
+			Assert.Equal(30 - 3, a.Int("LeftEnergy"));
+			Assert.Equal(0, a.Int("Max_Clear_Stage"));
+			int[] team = last["Play_HeroIDs"].Select(x => (int)x).Where(x => x > 0).ToArray();
+			Assert.Equal(3, team.Length);
+			Assert.All(team, id => Assert.Equal(10, (int)a.Heroes[id]["TotalExp"]));
+			Assert.Equal(items + (int)last["Reward_Count"], a.Items.Count);
+			// what the client received is what the server granted
+			Assert.Equal(100, Document.PlayingData.Last_StagePlay.DBData.Clear_Gold);
+			Assert.Equal(a.Int("Gold"), Document.PlayingData.Gold);
+			Assert.DoesNotContain("exception:", screen);
+
+			// the next stage starts from the result panel; the world map is back from its battle
+			string next = play.Run("call ControlUI_Result_Battle.OnClick_ResultButton 2", "wait 6", "show");
+			Assert.Contains("Manager_Stage/Text_MapInfo: 고요한 숲-2", next);
+			Assert.Equal(1, (int)LastPlay(play)["Stage_Index"]);
+			string map = play.Run("call Manager_Stage.OnClick_GoWorldMap", "wait 8", "show");
+			Assert.Contains("state: MainMenu / Scene_MainMenu", map);
+			Assert.Contains("UI Root/Game_Single/Text_Title: " + TranslateMessage.Write(Message_Translate.표시_월드맵), map);
+			// leaving in the middle of a battle reports it lost
+			Assert.Equal((int)StagePlay_Status.Fail, (int)LastPlay(play)["PlayStatus"]);
+		}
+
+		[Fact]
+		public void A_weak_team_loses_the_stage_and_the_result_shows_the_failure_without_rewards()
+		{
+			// the shield-bearer alone against the second stage (the first one cleared)
+			using var play = new Play(server =>
+			{
+				server.Store.Seed["account"]["teams"][0]["heroidlist"] = new JArray(0, -1, -1, -1);
+				server.Store.Seed["account"]["user"]["Max_Clear_Stage"] = 0;
+			});
+			play.Run(LogIn);
+			string screen = play.Run(ChooseStage(1)) + Battle(play);
+
+			Account a = Account(play);
+			Assert.Equal((int)StagePlay_Status.Fail, (int)LastPlay(play)["PlayStatus"]);
+			Assert.Contains("ControlUI_Result_Battle/Text_Reward_Exp: 0", screen);
+			Assert.Contains("ControlUI_Result_Battle/Text_Reward_Gold: 0", screen);
+			Assert.Equal(10000, a.Int("Gold"));
+			Assert.Equal(30 - 3, a.Int("LeftEnergy"));
+			Assert.Equal(0, a.Int("Max_Clear_Stage"));
+			Assert.All(a.Heroes.Values, h => Assert.Equal(0, (int)h["TotalExp"]));
+		}
+
+		[Fact]
+		public void Attacks_take_hit_points_a_unit_at_none_dies_and_the_kills_go_to_the_server()
+		{
+			using var play = new Play();
+			play.Run(LogIn);
+			play.Run(ChooseStage());
+			play.Run("call UIControl_WorldStage.OnClick_PlayGame");
+			Unit first = null;
+			Assert.True(play.WaitFor(() => (first = Object.FindObjectsOfType<Unit_Enemy>().FirstOrDefault(u => u.IsDead)) != null, 120f));
+
+			Assert.True(first.BattleData.HP <= 0);
+			Assert.True(Manager_Stage.Instance.List_CheckHeroUnits.Sum(h => (int)h.BattleData.Total_Damage) >= first.BattleData.MaxHP);
+			Assert.Equal(1, (int)Manager_Stage.Instance.User_Monster_Kill_Count);
+
+			// the last kill clears the stage and the server gets every kill
+			Assert.True(play.WaitFor(() => Account(play).StagePlays.Count > 0 && (int)LastPlay(play)["PlayStatus"] == (int)StagePlay_Status.Clear, 180f));
+			Assert.All(Object.FindObjectsOfType<Unit_Enemy>(), u => Assert.True(u.IsDead));
+			Assert.Equal(4, (int)Manager_Stage.Instance.User_Monster_Kill_Count);
+		}
+
+		[Fact]
+		public void Too_little_energy_or_a_full_hero_inventory_keeps_the_stage_closed_with_the_games_message()
+		{
+			using (var play = new Play(server =>
+			{
+				server.Store.Seed["account"]["user"]["LeftEnergy"] = 2;
+				server.Store.Seed["server_value"]["Charge_Energy_Time"] = 100000;
+			}))
+			{
+				play.Run(LogIn);
+				string screen = play.Run(ChooseStage()) + play.Run("call UIControl_WorldStage.OnClick_PlayGame", "wait 2", "show");
+				Assert.Contains(TranslateMessage.Write(Message_Translate.경고_에너지부족_상점), screen);
+				Assert.Empty(Account(play).StagePlays);
+			}
+			// three heroes and room for four: one more would fill it
+			using (var play = new Play(server => server.Store.Seed["account"]["user"]["Default_HeroInventorySize"] = 4))
+			{
+				play.Run(LogIn);
+				string screen = play.Run(ChooseStage()) + play.Run("call UIControl_WorldStage.OnClick_PlayGame", "wait 2", "show");
+				Assert.Contains(TranslateMessage.Write(Message_Translate.YesNo_NotEnoughHeroInven_Expand), screen);
+				Assert.Empty(Account(play).StagePlays);
+				Assert.Contains("state: MainMenu / Scene_MainMenu", screen);
+			}
+		}
+	}
+}
