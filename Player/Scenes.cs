@@ -74,7 +74,9 @@ namespace Player
 			"UIControl_0600_Quest.Current_NetworkQuest", "UIControl_0600_Quest.SelectQuest", "Parents_QuestControl", "UIPopup_Contents_FacebookShare.QuestItem",
 			// the guild screen's chosen member row and tab, a guild row's and a skill slot's screen
 			"Current_Item_User", "Current_Control_Guild", "Paretns_NoGuild", "Parents_InGuild", "Parents_Ranking", "Parents_ControlGuild",
-			"Parents_GuildRaid_Control", "Parents_GuildBattle_Control" };
+			"Parents_GuildRaid_Control", "Parents_GuildBattle_Control",
+			// the story's speakers, made as a line brings them on
+			"UIObject_Script.Left_Character", "UIObject_Script.Right_Character", "Manager_Script.Obj_Script" };
 
 		/// <summary>Lengths of the scene lists the start path indexes ("Class.Field" → entries; "A/B/Class.Field" for the object whose path ends A/B, before "Class.Field").</summary>
 		static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>
@@ -124,8 +126,14 @@ namespace Player
 			{ "UIControl_9300_GuildRaid.Obj_Taps", 5 }, { "ControlUI_Result_DetailView.List_Text_Datas", 5 },
 			// the battle's skill panels: the two of Game_SkillPlayType and the raids' one
 			{ "Manager_Stage.Object_GameSkill_TypeUI", 3 },
+			// the tutorial's hero choice: four places in the team row, four heroes offered
+			{ "ContorlUI_Tutorial_Unit_Select.Hero_Top_Transforms", 4 }, { "ContorlUI_Tutorial_Unit_Select.Top_HeroNames", 4 },
+			{ "ContorlUI_Tutorial_Unit_Select.Hero_Bottom_Transforms", 4 }, { "ContorlUI_Tutorial_Unit_Select.Bottom_HeroNames", 4 },
+			{ "ContorlUI_Tutorial_Unit_Select.Btn_Hero_Select", 4 }, { "ContorlUI_Tutorial_Unit_Select.Spr_Hero_Selected", 4 },
 			// the tower: a button a floor (seed.json's three), a slot a floor's monster (MPData's three)
 			{ "UIControl_Tower.Tower_Items", 3 }, { "UIPopup_Contents_Tower_Enter.List_UnitItems", 3 },
+			// the boss raid: the boss's name and description, the two rented friends' teams
+			{ "UIControl_Boss.Boss_Info_Text", 2 }, { "UIControl_Boss.Team_Friends", 2 },
 		};
 
 		/// <summary>Scene lists whose entries sit in a UIGrid (the game repositions the grid it finds above an entry).</summary>
@@ -143,6 +151,7 @@ namespace Player
 			{ "UIControl_9201_Tap_Main.ScrollView_GuildUser", new[] { typeof(UIScrollItem_GuildUser) } }, { "UIControl_9205_Admin.ScrollView_GuildUser", new[] { typeof(UIScrollItem_GuildUser) } },
 			{ "UIControl_9300_GuildRaid.ScrollView_RaidInfo", new[] { typeof(UIScrollItem_SetBoss) } }, { "UIControl_9300_GuildRaid.ScrollView_GuildShop", new[] { typeof(UIScrollItem_GuildShop) } },
 			{ "UIControl_9300_GuildRaid.ScrollView_Ranking", new[] { typeof(UIScrollItem_GuildRaidRanking) } }, { "UIControl_9300_GuildRaid.ScrollView_Reward", new[] { typeof(UIScrollItem_GuildReward) } },
+			{ "UIControl_Boss.ScrollList_Friends", new[] { typeof(UIScrollItem_BossFriend) } },
 		};
 
 		/// <summary>Buttons the scene wired to their owner ("Class.Field" → the owner's method a tap sends; an input's Enter sends it;
@@ -168,12 +177,15 @@ namespace Player
 			{ "UIControl_9300_GuildRaid.Btn_Set_Boss", "OnClick_SetBoss" }, { "UIControl_9300_GuildRaid.Btn_Guild_Shop", "OnClick_GuildShop" },
 			{ "UIControl_9300_GuildRaid.Btn_GetReward", "OnClick_GetReward" }, { "UIControl_9300_GuildRaid.Btn_RankingView", "OnClick_RankingTap" },
 			{ "UIControl_9300_GuildRaid.Btn_RewardView", "OnClick_RewardTap" }, { "UIControl_9300_GuildRaid.Btn_StartGame", "OnClick_StartGame" },
-			{ "UIScrollItem_SetBoss.Btn_This", "OnClick_This" }, { "UIControl_TowerItem.Btn_Tower", "OnClick_This" }, { "UIScrollItem_GuildShop.Btn_This", "OnClick_This" }, { "UIControl_9201_Tap_Main.Btn_StartGame", "OnClick_StartGame" },
+			{ "UIScrollItem_SetBoss.Btn_This", "OnClick_This" }, { "UIScrollItem_GuildShop.Btn_This", "OnClick_This" }, { "UIControl_9201_Tap_Main.Btn_StartGame", "OnClick_StartGame" },
+			{ "UIControl_TowerItem.Btn_Tower", "OnClick_This" }, { "UIScrollItem_BossFriend.Btn_This", "OnClick_This" },
+			{ "UIControl_Boss.Btn_RaidFriend", "OnClick_Show_Friend" }, { "UIControl_Boss.Btn_RaidStart", "OnClick_StartGame" },
 			{ "UIPopup_Contents_Setting_Nickname.Input_Nickname", "OnSummit_Nickname" }, { "UIPopup_Contents_Setting_Nickname.Btn_SetNick", "OnClick_Setting" },
+			{ "ContorlUI_Tutorial_Unit_Select.Btn_Hero_Select", "OnClick_SelectHero" }, { "ContorlUI_Tutorial_Unit_Select.Btn_OK", "OnClick_Setting_OK" },
 		};
 
 		/// <summary>Scene objects the scene held inactive ("Class.Field").</summary>
-		static readonly string[] Hidden = { "UIPopup_Contents_EventShop.Spr_CheckMark" };
+		static readonly string[] Hidden = { "UIPopup_Contents_EventShop.Spr_CheckMark", "UIControl_Tower.Popup_Tower_Enter" };
 
 		static GameObject s_PrefabRoot;
 		static int s_ToggleGroups = 100;
@@ -219,6 +231,8 @@ namespace Player
 				Make(t, Child(t.Name, root), c =>
 				{
 					if (c is Manager_Network n) n.IsNetwork = true;
+					// the story script data (its serialized dataScript) from src/Resources/script_data.json
+					if (c is Manager_Script script) script.dataScript = Newtonsoft.Json.JsonConvert.DeserializeObject<Data_Script>(((TextAsset)Resources.Load("script_data", typeof(TextAsset))).text);
 					if (c is Manager_ResourceUnit units) UnitPrefabs(units);
 					if (c is Manager_Effect effects)
 					{
@@ -324,8 +338,10 @@ namespace Player
 			Make(typeof(ControlUI_Result_Battle), Child("ControlUI_Result_Battle", ui));
 			GameObject zones = Root("Zones", roots);
 			for (int i = 0; i < BattleZones; i++) Make(typeof(Control_Zone), Child(string.Format("zone_{0:000}", i), zones));
-			// Raids: a zone's team spots (Hero_Position_NN), the raid panel's three team groups (a name, four hero slots).
-			foreach (Transform zone in zones.transform) for (int j = 0; j < 4; j++) Child(string.Format("Hero_Position_{0:00}", j), zone.gameObject);
+			// Raids: a zone's team spots (Hero_Position_NN, one a hero of up to three teams), the raid panel's three team groups (a name, four hero slots),
+			// the raid boss's bar (Unit_Boss finds Control_BossUI).
+			foreach (Transform zone in zones.transform) for (int j = 0; j < 12; j++) Child(string.Format("Hero_Position_{0:00}", j), zone.gameObject);
+			Child("Progress Bar", Make(typeof(Control_HeroUI), Child("Control_BossUI", ui)).gameObject).AddComponent<UIProgressBar>();
 			foreach (Component c in made)
 				for (int i = 0; c is Manager_BattleUI battleUI && i < 3; i++)
 				{
@@ -427,19 +443,24 @@ namespace Player
 		static void WorldMap(UIControl_0700_Game_Single_New g)
 		{
 			GameObject map = Child("WorldMap", g.gameObject);
+			// The boss raid's and the tower's screens are made as screens of their own, so that their lists, rows and popups are
+			// filled (deeper than the filling reached); a row of the boss's friend list picks a team, a team slot releases it.
+			Object.DestroyImmediate(g.Control_Boss.gameObject);
+			g.Control_Boss = (UIControl_Boss)Make(typeof(UIControl_Boss), Child("Control_Boss", g.gameObject));
+			var friendRow = g.Control_Boss.ScrollList_Friends.ItemPrefab.GetComponent<UIScrollItem_BossFriend>();
+			friendRow.IsList = true;
+			foreach (UIScrollItem_BossFriend slot in new List<UIScrollItem_BossFriend>(g.Control_Boss.Team_Friends) { friendRow })
+				slot.Parents_Control_Boss = Relink(slot.Parents_Control_Boss, g.Control_Boss);
+			Object.DestroyImmediate(g.Control_Tower.gameObject);
+			g.Control_Tower = (UIControl_Tower)Make(typeof(UIControl_Tower), Child("Control_Tower", g.gameObject));
+			UIPopup_Contents_Tower_Enter towerEnter = g.Control_Tower.Popup_Tower_Enter;
+			towerEnter.Parents = Relink(towerEnter.Parents, g.Control_Tower);
+			FillLists(towerEnter);
+			foreach (UIControl_TowerItem floor in g.Control_Tower.Tower_Items) floor.Parents_Control = Relink(floor.Parents_Control, g.Control_Tower);
 			g.List_ObjModes = new[] { map, g.Control_WorldStage.gameObject, g.Control_Boss.gameObject, g.Control_PVP.gameObject, g.Control_Tower.gameObject,
 				g.Control_Tour.gameObject, g.Control_TimeAttack.gameObject, g.Control_DailyDungeon.gameObject, g.Control_GuildRaid.gameObject, g.Control_GuildBattle.gameObject };
 			foreach (GameObject mode in g.List_ObjModes) mode.SetActive(false);
 			FillLists(g.Control_Tour);
-			// The tower's enter popup and its team picker sit deeper than the filling reached; the popup and the floors call the tower.
-			UIPopup_Contents_Tower_Enter towerEnter = g.Control_Tower.Popup_Tower_Enter;
-			Object.DestroyImmediate(towerEnter.Control_SelectTeam.gameObject);
-			towerEnter.Control_SelectTeam = (UIControl_Select_Team)Make(typeof(UIControl_Select_Team), Child("Control_SelectTeam", towerEnter.gameObject));
-			towerEnter.Parents = g.Control_Tower;
-			FillLists(g.Control_Tower);
-			FillLists(towerEnter);
-			towerEnter.gameObject.SetActive(false);
-			foreach (UIControl_TowerItem floor in g.Control_Tower.Tower_Items) floor.Parents_Control = g.Control_Tower;
 			// Each mode's team button shows the team's name.
 			foreach (UIControl_Select_Team picker in new[] { g.Control_WorldStage.Control_SelectTeam, g.Control_Boss.Control_SelectTeam, g.Control_PVP.Control_SelectTeam,
 				towerEnter.Control_SelectTeam, g.Control_TimeAttack.Control_SelectTeam, g.Control_DailyDungeon.Control_SelectTeam })
@@ -479,6 +500,13 @@ namespace Player
 				var item = (UIControl_StageItem_New)Make(typeof(UIControl_StageItem_New), go, c => ((UIControl_StageItem_New)c).Btn_Stage = button);
 				button.onClick.Add(new EventDelegate(item.OnClick_Stage));
 			}
+		}
+
+		// A field that names its screen's owner points at it, not at the copy the filling made.
+		static T Relink<T>(T copy, T owner) where T : Component
+		{
+			if (copy != null && copy != owner) Object.DestroyImmediate(copy.gameObject);
+			return owner;
 		}
 
 		// The guild screen's views (List_Main in MainTap order: no guild, own guild, raid) and the own guild's
@@ -637,6 +665,14 @@ namespace Player
 					GameObject buy = i is UIControl_ShopItem si ? si.Buy : i is UIControl_ShopItem_Empty se ? se.Buy : null;
 					if (buy != null) { GameObject timer = Child("1009", buy); timer.SetActive(false); Child("time", timer).AddComponent<UILabel>(); }
 				}
+				// The hero choice's team row: its models are made at run time, the data of its places blank until then.
+				if (made is ContorlUI_Tutorial_Unit_Select select)
+					for (int i = 0; i < select.Obj_Top_Heroes.Length; i++)
+					{
+						Object.DestroyImmediate(select.Obj_Top_Heroes[i]);
+						select.Obj_Top_Heroes[i] = null;
+						select.Data_Top_Heroes[i] = new Data_Unit();
+					}
 				// Each of the ten recruits' places: the reveal (Gacha10_HeroAction) with the parts it finds by name.
 				if (made is UIPopup_Contents_Get_Hero10 ten)
 					foreach (GameObject place in ten.HeroPos)

@@ -54,6 +54,54 @@ namespace GameServerStandIn
             }
         }
 
+        /// <summary>How long a friend's team lent to a boss raid stays with it (the boss screen shows the time left).</summary>
+        static readonly TimeSpan RentTime = TimeSpan.FromHours(1);
+
+        /// <summary>The boss raid's friends: each friend with the heroes of their current team and until when a raid has them.</summary>
+        [Mode("GET_FRIEND_LIST_WITH_HERO")]
+        static JToken GetFriendListWithHero(Request r)
+        {
+            Account a = r.Acc;
+            var o = new JObject();
+            foreach (int id in a.FriendIds)
+            {
+                Account friend = r.Store.ById(id);
+                if (friend == null) continue;
+                JObject rec = Handlers_Friend.Record(a, friend);
+                DateTime until;
+                if (a.RentedUntil.TryGetValue(id, out until)) rec["Time_Rent_Team"] = Server.Time(until);
+                var heroes = new JObject();
+                JObject team;
+                if (friend.Teams.TryGetValue(friend.Int("Current_HeroTeamID"), out team))
+                    foreach (JToken heroId in team["heroidlist"])
+                    {
+                        JObject hero;
+                        if (friend.Heroes.TryGetValue((int)heroId, out hero)) heroes[heroId.ToString()] = friend.HeroRecord(hero);
+                    }
+                rec["friendherolist"] = heroes;
+                o[id.ToString()] = rec;
+            }
+            return o;
+        }
+
+        /// <summary>A boss raid takes the friends' teams it names (bossfriend1/2, -1 none) for RentTime.</summary>
+        internal static void Enter(Request r, JObject play)
+        {
+            if ((int)play["BattleType"] != (int)Battle_Type.Boss_Raid) return;
+            var rented = new JArray();
+            foreach (string key in new[] { "bossfriend1", "bossfriend2" })
+            {
+                int id = r.Json[key] == null ? -1 : r.Int(key);
+                if (id < 0) continue;
+                DateTime until;
+                if (!r.Acc.FriendIds.Contains(id) || (r.Acc.RentedUntil.TryGetValue(id, out until) && until > DateTime.Now))
+                    throw new GameError((int)ResultCode.Error_Not_Found_Team, "that friend's team cannot be rented");
+                r.Acc.RentedUntil[id] = DateTime.Now + RentTime;
+                rented.Add(id);
+            }
+            play["Rent_Friends"] = rented;
+        }
+
         /// <summary>A reward into the account: gold and gems at once (gold shown as the play's Clear_Gold), an item into the inventory.</summary>
         static void Give(Request r, JObject play, Item_Type type, int itemIndex, int count, JObject refresh)
         {

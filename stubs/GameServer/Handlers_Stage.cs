@@ -52,6 +52,7 @@ namespace GameServerStandIn
             bool guildRaid = r.Int("battletype") == (int)Battle_Type.Guild_Raid;   // a guild raid's useitem is the raid's ID (Handlers_Guild)
             int gold = guildRaid ? 0 : Enumerable.Range(0, ItemCosts.Length).Where(i => (r.Int("useitem") & (1 << i)) != 0).Sum(i => ItemCosts[i]);
             if (a.Int("Gold") < gold) throw new GameError((int)ResultCode.Error_Not_Enough_Gold, "not enough gold");
+            Handlers_Modes.Enter(r, play);
 
             // Energy comes back from the moment it drops below its maximum.
             if (payment == "LeftEnergy" && a.Int("LeftEnergy") >= a.Int("Max_Energy")) a.LastEnergyTime = DateTime.Now;

@@ -215,10 +215,11 @@ namespace Game.Tests
 			dawnguard["raid"]["Left_BossHP"] = 300;
 			string battle = play.Run("call UIControl_9300_GuildRaid.OnClick_CloseTap", "tap Btn_StartGame");
 			Assert.True(play.WaitFor(() => tester.StagePlays.Count > 0 && (int)tester.StagePlays.Values.Last()["PlayStatus"] != (int)StagePlay_Status.Start, 120f));
-			battle += play.Run("wait 8", "show");
+			// the result counts up its five figures (rank, total damage, this damage, boss HP left, medals)
+			Assert.True(play.WaitFor(() => play.Run("show").Contains("List_Obj_RootView_2/List_Text_Datas_4: 30"), 30f));
+			battle += play.Run("show");
 			Assert.Contains("state: Battle / Scene_Battle_00_00", battle);
 			Assert.Contains("Manager_Stage/Text_MapInfo: " + TranslateMessage.Format(Message_Translate.표시_길드레이드명, "Stone Guardian"), battle);
-			System.IO.File.WriteAllText("/tmp/guild_dbg.txt", battle);
 			Assert.Contains("List_Obj_RootView_2/List_Text_Datas_0: 1", battle);
 			Assert.Contains("List_Obj_RootView_2/List_Text_Datas_3: 0", battle);
 			Assert.Equal((int)Guild_Raid_Status.Closed, (int)dawnguard["raid"]["Status"]);

@@ -17,7 +17,7 @@ namespace Game.Tests
 				"call UIControl_0700_Game_Single_New.OnClick_OtherMode " + n, "wait 1" };
 		}
 
-		static Account Account(Play play) { return play.Server.Store.Accounts.Values.Single(); }
+		static Account Account(Play play) { return Named(play, "Tester"); }
 
 		static JObject LastPlay(Play play) { return Account(play).StagePlays.Values.Last(); }
 
@@ -53,6 +53,46 @@ namespace Game.Tests
 			// back on the menu the first floor shows cleared and the second is open
 			string tower = play.Run("call Manager_Stage.OnClick_GoWorldMap", "wait 8") + play.Run(OpenMode(4)) + play.Run("show");
 			Assert.Contains("Control_Tower/Tower_Items_1/Text_Floor: " + string.Format(TranslateMessage.Write(Message_Translate.표시_층), 2), tower);
+		}
+
+		static Account Named(Play play, string name) { return play.Server.Store.Accounts.Values.Single(x => x.Name == name); }
+
+		[Fact]
+		public void A_boss_raid_with_a_friends_team_beats_the_boss_and_rents_the_team()
+		{
+			using var play = new Play(server => server.Store.Create("Mina").User["UserName"] = "Mina");
+			play.Run(LogIn);
+			Account tester = Named(play, "Tester"), mina = Named(play, "Mina");
+			tester.FriendIds.Add(mina.UserIdx);
+			mina.FriendIds.Add(tester.UserIdx);
+			string boss = play.Run("call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Game_Single, "wait 2",
+				"call UIControl_0700_Game_Single_New.OnClick_Boss 0", "wait 1", "tap Btn_RaidFriend", "wait 1", "tap ScrollList_Friends/ItemPrefab 0/Btn_This", "wait 1", "show");
+			Assert.Contains("Control_Boss/Boss_Info_Text_0: 숲의 거인", boss);
+			Assert.Contains("Control_Boss/Team_Friends_0/Text_UserName: Mina", boss);
+			// one friend's team: the raid asks before it goes on with it
+			string screen = Battle(play, "tap Btn_RaidStart", "wait 1", "tap Button_Yes");
+
+			JObject last = LastPlay(play);
+			Assert.Equal((int)StagePlay_Status.Clear, (int)last["PlayStatus"]);
+			Assert.Equal((int)Battle_Type.Boss_Raid, (int)last["BattleType"]);
+			Assert.Equal(new[] { mina.UserIdx }, last["Rent_Friends"].Select(x => (int)x));
+			Assert.True(tester.RentedUntil[mina.UserIdx] > System.DateTime.Now);
+			Assert.Contains("state: Battle / Scene_Battle_00_00", screen);
+			Assert.Contains("BossRaid_UI/UI_Team_01/01_Text_TeamName: Mina", screen);
+			Assert.Contains("ControlUI_Result_Battle/Text_Reward_Gold: 500", screen);
+			Assert.Equal(5 - 2, tester.Int("LeftTicket"));
+			Assert.Equal(10000 + 500, tester.Int("Gold"));
+		}
+
+		[Fact]
+		public void A_boss_raid_without_a_friends_team_asks_before_it_starts()
+		{
+			using var play = new Play();
+			play.Run(LogIn);
+			string screen = play.Run("call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Game_Single, "wait 2",
+				"call UIControl_0700_Game_Single_New.OnClick_Boss 0", "wait 1", "tap Btn_RaidFriend", "wait 1", "tap Btn_RaidStart", "wait 1", "show");
+			Assert.Contains(TranslateMessage.Write(Message_Translate.질답_티켓부족_보스_용병단0_진행), screen);
+			Assert.Empty(Account(play).StagePlays);
 		}
 
 		[Fact]
