@@ -90,7 +90,8 @@ namespace Player
 			{ "UIControl_WorldStage.List_Btn_Selection", 3 }, { "UIControl_WorldStage.List_Spr_Selection", 3 },
 			{ "ControlUI_Result_Battle.List_ResultUnits", 4 }, { "ControlUI_Result_Battle.List_RewardItems", 4 },
 			{ "ControlUI_Result_Battle.List_Buttons", 3 }, { "ControlUI_Result_Battle.List_Obj_RootView", 6 },
-			{ "Manager_BattleUI.List_HeroUI", 4 }, { "Manager_BattleUI.List_EnemyUI", 4 }, { "Manager_BattleUI.List_SprStageItem", 3 },
+			{ "Manager_BattleUI.TW_KillMonster_Ani", 1 }, { "Manager_BattleUI.List_UserNames", 2 }, { "Manager_BattleUI.List_UserRankPoint", 2 },
+			{ "Manager_BattleUI.List_RankWinContinuos", 2 }, { "Manager_BattleUI.List_RankFaces", 2 }, { "Manager_BattleUI.List_HeroUI", 4 }, { "Manager_BattleUI.List_EnemyUI", 4 }, { "Manager_BattleUI.List_SprStageItem", 3 },
 			{ "UIControl_9000_Setting.List_Panels", 1 }, { "UIControl_9000_Setting.List_ToggleTaps", 1 },
 			{ "UIControl_9000_Setting.Toggle_Battle_Effect", 2 }, { "UIControl_9000_Setting.Toggle_Buff_Effect", 2 }, { "UIControl_9000_Setting.Toggle_Camera_Effect", 2 },
 			{ "UIControl_9000_Setting.Toggle_Alarm", 2 }, { "UIControl_9000_Setting.Toggle_BGM", 2 }, { "UIControl_9000_Setting.Toggle_Sound", 2 },
@@ -122,8 +123,8 @@ namespace Player
 			// the guild: the join types (Guild_Join_Type), the info panel's seven buttons, a slot a guild skill (seed.json), the grades an admin picks
 			{ "UIControl_9100_NoGuild.List_Toggle_JoinTypes", 3 }, { "UIControl_9205_Admin.List_Toggle_JoinType", 3 },
 			{ "UIControl_9200_GuildInfo.List_Buttons", 7 }, { "UIControl_9204_Tap_Skill.List_GuildSkill_Controls", 4 }, { "UIControl_9205_Admin.List_Toggle_UserGrade", 4 },
-			// the guild raid: its tabs (Set_Tap: 0 main, 1 bosses, 2 shop, 3 ranking, 4 rewards); the five figures of a raid's result
-			{ "UIControl_9300_GuildRaid.Obj_Taps", 5 }, { "ControlUI_Result_DetailView.List_Text_Datas", 5 },
+			// the guild raid: its tabs (Set_Tap: 0 main, 1 bosses, 2 shop, 3 ranking, 4 rewards); the figures of a raid's or a time attack's result (six) and its new-record mark
+			{ "UIControl_9300_GuildRaid.Obj_Taps", 5 }, { "ControlUI_Result_DetailView.List_Text_Datas", 6 }, { "ControlUI_Result_DetailView.List_Objects", 1 },
 			// the battle's skill panels: the two of Game_SkillPlayType and the raids' one
 			{ "Manager_Stage.Object_GameSkill_TypeUI", 3 },
 			// the tutorial's hero choice: four places in the team row, four heroes offered
@@ -134,6 +135,10 @@ namespace Player
 			{ "UIControl_Tower.Tower_Items", 3 }, { "UIPopup_Contents_Tower_Enter.List_UnitItems", 3 },
 			// the boss raid: the boss's name and description, the two rented friends' teams
 			{ "UIControl_Boss.Boss_Info_Text", 2 }, { "UIControl_Boss.Team_Friends", 2 },
+			// the colosseum's lists: the top players, the friends, the rewards
+			{ "UIControl_PVP.List_ScrollViews", 3 },
+			// the daily dungeon: its three levels, the reward of each
+			{ "UIControl_DailyDungeon.List_ButtonLevel", 3 }, { "UIControl_DailyDungeon.List_RewardTexture", 3 }, { "UIControl_DailyDungeon.List_RewardCount", 3 },
 		};
 
 		/// <summary>Scene lists whose entries sit in a UIGrid (the game repositions the grid it finds above an entry).</summary>
@@ -152,6 +157,8 @@ namespace Player
 			{ "UIControl_9300_GuildRaid.ScrollView_RaidInfo", new[] { typeof(UIScrollItem_SetBoss) } }, { "UIControl_9300_GuildRaid.ScrollView_GuildShop", new[] { typeof(UIScrollItem_GuildShop) } },
 			{ "UIControl_9300_GuildRaid.ScrollView_Ranking", new[] { typeof(UIScrollItem_GuildRaidRanking) } }, { "UIControl_9300_GuildRaid.ScrollView_Reward", new[] { typeof(UIScrollItem_GuildReward) } },
 			{ "UIControl_Boss.ScrollList_Friends", new[] { typeof(UIScrollItem_BossFriend) } },
+			{ "UIControl_PVP.List_ScrollViews", new[] { typeof(UIScrollItem_RankFriend), typeof(UIScrollItem_RankFriend), typeof(UIScrollItem_RankingReward) } },
+			{ "UIControl_TimeAttack.ScrollView_Ranking", new[] { typeof(UIScrollItem_RankFriend) } }, { "UIControl_TimeAttack.ScrollView_Reward", new[] { typeof(UIScrollItem_RankingReward) } },
 		};
 
 		/// <summary>Buttons the scene wired to their owner ("Class.Field" → the owner's method a tap sends; an input's Enter sends it;
@@ -180,6 +187,7 @@ namespace Player
 			{ "UIScrollItem_SetBoss.Btn_This", "OnClick_This" }, { "UIScrollItem_GuildShop.Btn_This", "OnClick_This" }, { "UIControl_9201_Tap_Main.Btn_StartGame", "OnClick_StartGame" },
 			{ "UIControl_TowerItem.Btn_Tower", "OnClick_This" }, { "UIScrollItem_BossFriend.Btn_This", "OnClick_This" },
 			{ "UIControl_Boss.Btn_RaidFriend", "OnClick_Show_Friend" }, { "UIControl_Boss.Btn_RaidStart", "OnClick_StartGame" },
+			{ "UIControl_DailyDungeon.List_ButtonLevel", "OnClick_Leveling" }, { "UIControl_DailyDungeon.Btn_StartGame", "OnClick_StartGame" },
 			{ "UIPopup_Contents_Setting_Nickname.Input_Nickname", "OnSummit_Nickname" }, { "UIPopup_Contents_Setting_Nickname.Btn_SetNick", "OnClick_Setting" },
 			{ "ContorlUI_Tutorial_Unit_Select.Btn_Hero_Select", "OnClick_SelectHero" }, { "ContorlUI_Tutorial_Unit_Select.Btn_OK", "OnClick_Setting_OK" },
 		};
@@ -272,9 +280,13 @@ namespace Player
 
 		// The effect test screen: its manager, the main camera that follows a unit, and the units placed in
 		// the scene, one of each unit prefab (Manager_ResourceUnit's, which the battle's units are made from).
+		// The stage manager is there switched off (no battle starts): the units' start and the camera read it.
 		static void TestEffect(List<GameObject> roots)
 		{
 			Make(typeof(Manager_TestEffect), Root("Manager_TestEffect", roots));
+			GameObject stage = Root("Manager_Stage", roots);
+			foreach (string name in new[] { "02_Button_MainMenu", "03_Button_Chat" }) Make(typeof(UIButton), Child(name, stage));
+			Make(typeof(Manager_Stage), stage, c => ((Manager_Stage)c).enabled = false);
 			GameObject cam = Root("Main Camera", roots);
 			cam.AddComponent<Camera>();
 			Make(typeof(FollowTrackingCameraSimple), cam);
@@ -335,6 +347,8 @@ namespace Player
 			Make(typeof(Control_Camera), cam);
 			Make(typeof(FollowTrackingCameraSimple), cam);
 			foreach (string name in new[] { "01_Team_Hero", "02_Team_Enemy", "Start", "xo_00" }) Root(name, roots);
+			// The wave map's spawn points (Stage_Spawnner takes Respawn_Position_00, _01, ...).
+			for (int i = 0; scene == "Scene_Battle_Daily" && i < 2; i++) Root(string.Format("Respawn_Position_{0:00}", i), roots).transform.position = new Vector3(i * 4 - 2, 0, 8);
 			Make(typeof(ControlUI_Result_Battle), Child("ControlUI_Result_Battle", ui));
 			GameObject zones = Root("Zones", roots);
 			for (int i = 0; i < BattleZones; i++) Make(typeof(Control_Zone), Child(string.Format("zone_{0:000}", i), zones));
@@ -457,6 +471,21 @@ namespace Player
 			towerEnter.Parents = Relink(towerEnter.Parents, g.Control_Tower);
 			FillLists(towerEnter);
 			foreach (UIControl_TowerItem floor in g.Control_Tower.Tower_Items) floor.Parents_Control = Relink(floor.Parents_Control, g.Control_Tower);
+			Object.DestroyImmediate(g.Control_PVP.gameObject);
+			g.Control_PVP = (UIControl_PVP)Make(typeof(UIControl_PVP), Child("Control_PVP", g.gameObject));
+			for (int i = 0; i < 2; i++)
+			{
+				var row = g.Control_PVP.List_ScrollViews[i].ItemPrefab.GetComponent<UIScrollItem_RankFriend>();
+				row.Parents_Control_PVP = Relink(row.Parents_Control_PVP, g.Control_PVP);
+				row.Parent_Control_TimeAttack = Relink(row.Parent_Control_TimeAttack, null);
+			}
+			Object.DestroyImmediate(g.Control_TimeAttack.gameObject);
+			g.Control_TimeAttack = (UIControl_TimeAttack)Make(typeof(UIControl_TimeAttack), Child("Control_TimeAttack", g.gameObject));
+			var ranker = g.Control_TimeAttack.ScrollView_Ranking.ItemPrefab.GetComponent<UIScrollItem_RankFriend>();
+			ranker.Parent_Control_TimeAttack = Relink(ranker.Parent_Control_TimeAttack, g.Control_TimeAttack);
+			ranker.Parents_Control_PVP = Relink(ranker.Parents_Control_PVP, g.Control_PVP);
+			FillLists(g.Control_DailyDungeon);
+			Wire(g.Control_DailyDungeon);
 			g.List_ObjModes = new[] { map, g.Control_WorldStage.gameObject, g.Control_Boss.gameObject, g.Control_PVP.gameObject, g.Control_Tower.gameObject,
 				g.Control_Tour.gameObject, g.Control_TimeAttack.gameObject, g.Control_DailyDungeon.gameObject, g.Control_GuildRaid.gameObject, g.Control_GuildBattle.gameObject };
 			foreach (GameObject mode in g.List_ObjModes) mode.SetActive(false);
@@ -805,6 +834,7 @@ namespace Player
 				if (Buttons.TryGetValue(c.GetType().Name + "." + f.Name, out method))
 				{
 					object wired = f.GetValue(c);
+					if (wired is List<UIButton> list) wired = list.ToArray();   // a list of buttons as an array of them
 					if (wired is UIInput input && s_PrefabNesting > 0)
 					{
 						// a prefab's input: its clone wires itself (MessageSubmit), as the clone keeps no delegate
@@ -840,7 +870,7 @@ namespace Player
 					}
 				}
 				if (!ListRows.TryGetValue(c.GetType().Name + "." + f.Name, out rows)) continue;
-				var lists = f.GetValue(c) as UIDraggablePanel2[] ?? new[] { (UIDraggablePanel2)f.GetValue(c) };
+				var lists = f.GetValue(c) as UIDraggablePanel2[] ?? (f.GetValue(c) as List<UIDraggablePanel2>)?.ToArray() ?? new[] { (UIDraggablePanel2)f.GetValue(c) };
 				for (int i = 0; i < lists.Length; i++)
 				{
 					Component row = Make(rows[Math.Min(i, rows.Length - 1)], lists[i].ItemPrefab, false, null);

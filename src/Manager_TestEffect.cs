@@ -21,6 +21,7 @@ public class Manager_TestEffect : MonoBehaviour {
     //------------------------------------------------------------------------------------//
     void Start()
     {
+        DB.Instance.Load_MPData();
         Manager_Game.Set_State(Game_State.Test_Effect);
         Unit[] units = GameObject.FindObjectsOfType<Unit>();
         if( units.Length > 0 )

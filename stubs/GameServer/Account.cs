@@ -121,6 +121,7 @@ namespace GameServerStandIn
         public SortedSet<int> InviteIds = new SortedSet<int>();    // GET_FRIEND_REQUEST_ARR invitelist
         public SortedSet<int> RequestIds = new SortedSet<int>();   // GET_FRIEND_REQUEST_ARR requestlist
         public Dictionary<int, DateTime> EnergySent = new Dictionary<int, DateTime>();   // friend's useridx → when energy was last sent (SET_ENERGY_SEND)
+        public Dictionary<int, int> TimeAttackBest = new Dictionary<int, int>();   // time-attack stage → best clear time in ms (Handlers_Modes)
         public Dictionary<int, DateTime> RentedUntil = new Dictionary<int, DateTime>();   // friend's useridx → until when the boss raid has their team (Handlers_Modes)
         public SortedSet<int> OwnedHeroIndexes = new SortedSet<int>();   // every Hero_Index ever owned (illustrated book)
         public List<KeyValuePair<DateTime, int>> CashSpent = new List<KeyValuePair<DateTime, int>>();   // gems spent: when, how many (payment events)

@@ -50,7 +50,8 @@ namespace GameServerStandIn
             if (mode) Handlers_Modes.Cost(r, play, out payment, out cost);
             if (a.Int(payment) < cost) throw new GameError((int)(payment == "LeftTicket" ? ResultCode.Error_Not_Enough_Ticket : ResultCode.Error_Not_Enough_Energy), "not enough " + payment);
             bool guildRaid = r.Int("battletype") == (int)Battle_Type.Guild_Raid;   // a guild raid's useitem is the raid's ID (Handlers_Guild)
-            int gold = guildRaid ? 0 : Enumerable.Range(0, ItemCosts.Length).Where(i => (r.Int("useitem") & (1 << i)) != 0).Sum(i => ItemCosts[i]);
+            // battle items are bought on the world stage screen only (a guild raid's useitem is its raid ID, the other modes send -1)
+            int gold = r.Int("battletype") != (int)Battle_Type.Stage ? 0 : Enumerable.Range(0, ItemCosts.Length).Where(i => (r.Int("useitem") & (1 << i)) != 0).Sum(i => ItemCosts[i]);
             if (a.Int("Gold") < gold) throw new GameError((int)ResultCode.Error_Not_Enough_Gold, "not enough gold");
             Handlers_Modes.Enter(r, play);
 
@@ -80,7 +81,9 @@ namespace GameServerStandIn
             a.Set("Last_Play_Leveing", (int)play["Leveling"]);
             a.Set("Last_Play_World", (int)play["World_Index"]);
             a.Set("Last_Play_Stage", (int)play["Stage_Index"]);
-            return new JObject { ["refreshlist"] = new JObject { ["refreshstageplayinfo"] = PlayRecord(play), ["refreshuserinfo"] = a.User.DeepClone() } };
+            var refresh = new JObject { ["refreshstageplayinfo"] = PlayRecord(play), ["refreshuserinfo"] = a.User.DeepClone() };
+            Handlers_Modes.Refresh(r, play, refresh);
+            return new JObject { ["refreshlist"] = refresh };
         }
 
         /// <summary>The play as refreshstageplayinfo sends it: the hero lists under heroidxlist/heroexplist.</summary>
@@ -152,6 +155,7 @@ namespace GameServerStandIn
                 Advance(a, (int)play["Leveling"], (int)play["World_Index"], (int)play["Stage_Index"]);
             }
             if (play["GuildRaidID"] != null) Handlers_Guild.RaidEnd(r, play, refresh);
+            Handlers_Modes.Ended(r, play, status, refresh);
             a.Set("Current_StagePlayID", -1);
             refresh["refreshrewardlist"] = rewards;
             refresh["refreshrewardidx"] = play["Reward_Indexes"].DeepClone();

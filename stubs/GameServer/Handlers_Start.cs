@@ -247,6 +247,7 @@ namespace GameServerStandIn
                 a.Charge(now);
                 var refresh = new JObject { ["refreshuserinfo"] = a.User.DeepClone() };
                 if (mails.Count > 0) refresh["refreshmaillist"] = Keyed(mails);
+                if (dayFirst) refresh["refreshdowinfo"] = Handlers_Modes.DowInfo(a);   // the new day's dungeon and its plays
                 d["refreshlist"] = refresh;
                 d["isdayfirst"] = dayFirst ? 1 : 0;
                 d["HasOpenPopup"] = -1;

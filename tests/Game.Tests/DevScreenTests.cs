@@ -22,12 +22,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void The_effect_test_lays_its_units_out_on_a_grid_with_the_camera_on_the_first()
+		public void The_effect_test_lays_its_units_out_on_a_grid_with_the_camera_on_the_first_and_plays_their_attacks()
 		{
 			using var play = new Play(firstScene: "Scene_TestEffect");
 			string screen = play.Run("wait 0.5", "show");
 
 			Assert.Contains("state: Test_Effect / Scene_TestEffect", screen);
+			Assert.DoesNotContain("exception:", screen);
+			Assert.DoesNotContain("popup:", screen);
 			Unit[] units = UnityEngine.Object.FindObjectsOfType<Unit>();
 			Assert.Equal(Manager_ResourceUnit.Instance.List_Prefab_Units.Count(u => u != null), units.Length);
 			for (int i = 0; i < units.Length; i++)
@@ -36,6 +38,13 @@ namespace Game.Tests
 				Assert.Equal(new UnityEngine.Vector3(i % 12 * 2, 0, i / 12 * 2), units[i].transform.position);
 			}
 			Assert.Same(units[0].transform, UnityEngine.Camera.main.GetComponent<FollowTrackingCameraSimple>().Target);
+
+			// Each unit plays its normal attack, then its skills in turn (a unit without skills its attack again), each to the end of its clip.
+			Assert.All(units, u => Assert.True(u.Avatar.GetCurrentAnimatorStateInfo(0).IsName("atk"), u.name));
+			screen = play.Run("wait 1", "show");
+			Assert.All(units, u => Assert.True(u.Avatar.GetCurrentAnimatorStateInfo(0).IsName(u.BattleData.List_SkillData.Count > 0 ? "skill_01" : "atk"), u.name));
+			Assert.Contains(units, u => u.BattleData.List_SkillData.Count > 0);
+			Assert.DoesNotContain("exception:", screen);
 		}
 
 		[Fact]

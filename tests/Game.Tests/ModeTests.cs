@@ -60,7 +60,12 @@ namespace Game.Tests
 		[Fact]
 		public void A_boss_raid_with_a_friends_team_beats_the_boss_and_rents_the_team()
 		{
-			using var play = new Play(server => server.Store.Create("Mina").User["UserName"] = "Mina");
+			// full teams of four: the raid groups the heroes it places four a team
+			using var play = new Play(server =>
+			{
+				server.Store.Seed["account"]["teams"][0]["heroidlist"] = new JArray(0, 1, 2, 3);
+				server.Store.Create("Mina").User["UserName"] = "Mina";
+			});
 			play.Run(LogIn);
 			Account tester = Named(play, "Tester"), mina = Named(play, "Mina");
 			tester.FriendIds.Add(mina.UserIdx);
@@ -93,6 +98,98 @@ namespace Game.Tests
 				"call UIControl_0700_Game_Single_New.OnClick_Boss 0", "wait 1", "tap Btn_RaidFriend", "wait 1", "tap Btn_RaidStart", "wait 1", "show");
 			Assert.Contains(TranslateMessage.Write(Message_Translate.질답_티켓부족_보스_용병단0_진행), screen);
 			Assert.Empty(Account(play).StagePlays);
+		}
+
+		[Fact]
+		public void A_time_attack_clear_is_timed_and_ranked()
+		{
+			using var play = new Play();
+			play.Run(LogIn);
+			string stages = play.Run(OpenMode(6)) + play.Run("show");
+			Assert.Contains("Control_TimeAttack/Text_Title: 숲의 질주", stages);
+			Assert.Contains("Control_TimeAttack/Text_BestRecord: " + TranslateMessage.Write(Message_Translate.표시_클리어기록없음), stages);
+			string screen = Battle(play, "call UIControl_TimeAttack.OnClick_StartGame");
+
+			Account a = Account(play);
+			JObject last = LastPlay(play);
+			Assert.Equal((int)StagePlay_Status.Clear, (int)last["PlayStatus"]);
+			Assert.Equal((int)Battle_Type.Time_Attack, (int)last["BattleType"]);
+			Assert.Contains("ControlUI_Result_Battle/Text_Reward_Gold: 200", screen);
+			int time = a.TimeAttackBest[0];
+			Assert.Equal((int)last["Clear_Time"], time);
+			Assert.Equal(5 - 1, a.Int("LeftTicket"));
+
+			// the stage's ranking has the account first with its time
+			string rank = play.Run("call Manager_Stage.OnClick_GoWorldMap", "wait 8") + play.Run(OpenMode(6)) + play.Run("call UIControl_TimeAttack.OnClick_RankTab", "wait 1", "show");
+			Assert.Contains("Control_TimeAttack/Text_BestRecord: " + Util.MiSecondToString(time), rank);
+			Assert.Contains("ScrollView_Ranking/ItemPrefab 0/Text_Name: Tester", rank);
+			Assert.Contains("ScrollView_Ranking/ItemPrefab 0/Text_Point: " + Util.MiSecondToString(time), rank);
+		}
+
+		[Fact]
+		public void The_daily_dungeon_of_the_day_spawns_its_waves_and_gives_the_levels_reward_once_a_play()
+		{
+			using var play = new Play(server => server.Store.Seed["server_value"]["Max_DailyDungenPlay"] = 1);
+			play.Run(LogIn);
+			string day = TranslateMessage.Format(Message_Translate.표시_요일던전요일, Util.Get_DayOfWeek(-1));
+			string dungeon = play.Run(OpenMode(7)) + play.Run("show");
+			Assert.Contains("Control_DailyDungeon/Text_Title: " + day, dungeon);
+			Assert.Contains("Control_DailyDungeon/Text_LeftCount: 1/1", dungeon);
+			Assert.Contains("Control_DailyDungeon/List_RewardCount_1: x600", dungeon);
+			string screen = Battle(play, "tap Btn_StartGame");
+
+			Account a = Account(play);
+			JObject last = LastPlay(play);
+			Assert.Equal((int)StagePlay_Status.Clear, (int)last["PlayStatus"]);
+			Assert.Equal((int)Battle_Type.Daily_Dungeon, (int)last["BattleType"]);
+			Assert.Equal((int)System.DateTime.Now.DayOfWeek, (int)last["Stage_Index"]);
+			Assert.Contains("state: Battle / Scene_Battle_Daily", screen);
+			Assert.Equal(3, (int)Manager_Stage.Instance.User_Monster_Kill_Count);   // two waves: two monsters, then one
+			Assert.Contains("ControlUI_Result_Battle/Text_Reward_Gold: 600", screen);
+			Assert.Equal(10000 + 600, a.Int("Gold"));
+			Assert.Equal(0, a.LeftDailyDungeonPlay);
+			Assert.Equal(0, Document.PlayingData.Left_DailyDungeonPlay);
+
+			// no play left today: the server refuses the next
+			string left = play.Run("call Manager_Stage.OnClick_GoWorldMap", "wait 8") + play.Run(OpenMode(7)) + play.Run("show");
+			Assert.Contains("Control_DailyDungeon/Text_LeftCount: 0/1", left);
+			string again = play.Run("tap Btn_StartGame", "wait 2", "show");
+			Assert.Contains("Label_MainDescription: no daily dungeon plays left today", again);
+			Assert.Single(a.StagePlays);
+		}
+
+		[Fact]
+		public void A_colosseum_fight_against_another_players_team_moves_the_points_and_the_rank()
+		{
+			using var play = new Play(server =>
+			{
+				Account mina = server.Store.Create("Mina");
+				mina.User["UserName"] = "Mina";
+				mina.Set("PVP_Point", 1010);
+			});
+			play.Run(LogIn);
+			Account a = Account(play), mina = Named(play, "Mina");
+			string arena = play.Run(OpenMode(3)) + play.Run("wait 1", "show");
+			Assert.Contains("Control_PVP/Text_Ranking: " + TranslateMessage.Format(Message_Translate.표시_PVP_순위, 2, 1f), arena);
+			Assert.Contains("Control_PVP/Text_RankPoint: 1,000", arena);
+			Assert.Contains("List_ScrollViews_0/ItemPrefab 0/Text_Name: Mina", arena);
+			Assert.Contains("List_ScrollViews_0/ItemPrefab 1/Text_Name: Tester", arena);
+			string screen = Battle(play, "call UIControl_0700_Game_Single_New.OnClick_StartGame");
+
+			JObject last = LastPlay(play);
+			Assert.Equal((int)Battle_Type.Colosseum, (int)last["BattleType"]);
+			Assert.Equal(mina.UserIdx, (int)last["MatchUserID"]);
+			Assert.Contains("state: Battle / Scene_Battle_PVP", screen);
+			Assert.Equal(5 - 2, a.Int("LeftTicket"));
+			bool won = (int)last["PlayStatus"] == (int)StagePlay_Status.Clear;
+			Assert.Equal(won ? 1020 : 990, a.Int("PVP_Point"));
+			Assert.Equal(won ? 1 : 2, a.Int("PVP_Rank"));
+			Assert.Equal(won ? 1 : 0, a.Int("PVP_Win"));
+			Assert.Equal(Document.PlayingData.UserDB.PVP_Point, a.Int("PVP_Point"));
+			// the result shows the rank, the points and their change
+			Assert.Contains("List_Obj_RootView_0/List_Text_Datas_0: " + a.Int("PVP_Rank"), screen);
+			Assert.Contains("List_Obj_RootView_0/List_Text_Datas_1: " + string.Format("{0:#,###,##0}", a.Int("PVP_Point")), screen);
+			Assert.Contains("List_Obj_RootView_0/List_Text_Datas_2: " + (won ? 20 : -10), screen);
 		}
 
 		[Fact]

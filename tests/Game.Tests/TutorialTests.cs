@@ -1,0 +1,95 @@
+// Jobs 2 and 3: setting the nickname, and a new account's tutorial (the nickname, the scripted raid battle, the choice of two heroes).
+using System.Linq;
+using GameServerStandIn;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class TutorialTests
+	{
+		static Account Account(Play play) { return play.Server.Store.Accounts.Values.Single(); }
+
+		// A new account: no name, its tutorial and story script not begun.
+		static Play NewAccount()
+		{
+			return new Play(server =>
+			{
+				server.Store.Seed["account"]["user"]["Main_TutorialStep"] = 0;
+				server.Store.Seed["account"]["user"]["Script_Step"] = 0;
+				server.Store.Seed["account"]["user"]["UserName"] = "";
+			});
+		}
+
+		// The name typed, the set button, and yes to the question.
+		static string[] SetName(string name) { return new[] { "type Input_Nickname " + name, "tap Btn_SetNick", "wait 1", "tap Button_Yes", "wait 2" }; }
+
+		[Fact]
+		public void A_new_name_from_the_main_menu_is_stored_and_the_settings_show_it()
+		{
+			using var play = new Play();
+			play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 10", "call Manager_MainMenu.OnClick_ShowNickname", "wait 1");
+			play.Run(SetName("NewName"));
+			string screen = play.Run("call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Setting, "wait 1", "show");
+
+			Assert.Equal("NewName", Account(play).Name);
+			Assert.Contains("Setting/Text_UserName: " + TranslateMessage.Format(Message_Translate.표시_닉네임, "NewName"), screen);
+			Assert.DoesNotContain("popup: SetNickname", screen);
+			Assert.DoesNotContain("exception:", screen);
+		}
+
+		[Theory]
+		[InlineData("", Message_Translate.Info_Nickname_Fail_Length)]
+		[InlineData("gmHero", Message_Translate.Info_Nickname_Fail_Word)]
+		[InlineData("abcdefghijklm", Message_Translate.Info_Nickname_Fail_Length)]
+		public void An_empty_banned_or_too_long_name_brings_the_games_message_and_is_not_sent(string name, Message_Translate message)
+		{
+			using var play = NewAccount();
+			play.Run("wait 15");
+			string screen = play.Run("type Input_Nickname " + name, "tap Btn_SetNick", "wait 1", "show");
+
+			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(message), screen);
+			Assert.Contains("popup: SetNickname", screen);
+			Assert.Equal("", Account(play).Name);
+			Assert.Equal(0, Account(play).Int("Main_TutorialStep"));
+		}
+
+		[Fact]
+		public void A_new_account_names_itself_wins_the_tutorial_battle_picks_two_heroes_and_reaches_the_main_menu()
+		{
+			using var play = NewAccount();
+			play.Run("wait 15");
+			int heroes = Account(play).Heroes.Count;
+			play.Run(SetName("Hero01"));
+			Assert.Equal("Hero01", Account(play).Name);
+
+			// the raid battle of twelve heroes against the boss, then the main menu's story script
+			Assert.True(play.WaitFor(() => Application.loadedLevelName == "Scene_Battle_00_00"));
+			string battle = play.Run("wait 1", "show");
+			Assert.Contains("state: Tutorial / Scene_Battle_00_00", battle);
+			Assert.Equal(12, Manager_Stage.Instance.List_CheckHeroUnits.Count);
+			Unit_Boss boss = Object.FindObjectOfType<Unit_Boss>();
+			Assert.True(play.WaitFor(() => boss.IsDead, 120f));
+			Assert.True(play.WaitFor(() => Object.FindObjectOfType<UIObject_Script>() != null));
+			string story = play.Run("wait 2", "show");
+			Assert.Contains("txtTalk: 전투는 끝났다.", story);
+
+			// the choice: the first and the third hero offered, then yes
+			play.Run("tap btnSkip", "wait 2", "tap Btn_Hero_Select_0", "tap Btn_Hero_Select_2", "tap Btn_OK", "wait 1", "tap Button_Yes", "wait 2", "tap btnSkip");
+			Assert.True(play.WaitFor(() => Object.FindObjectOfType<UIObject_Script>() == null));
+			string menu = play.Run("wait 3", "show");
+
+			Account a = Account(play);
+			Assert.Contains("state: MainMenu / Scene_MainMenu", menu);
+			Assert.Contains("Main/Text_UserName: Hero01", menu);
+			Assert.Contains("Hero_Infomations_1/Text_Name: " + Document.Get_HashText_Name(Document.Data.Get_UnitData(480)), menu);
+			Assert.Contains("Hero_Infomations_2/Text_Name: " + Document.Get_HashText_Name(Document.Data.Get_UnitData(40)), menu);
+			Assert.Equal(heroes + 2, a.Heroes.Count);
+			Assert.Equal(new[] { 480, 40 }, a.Heroes.Values.Skip(heroes).Select(h => (int)h["Hero_Index"]));
+			Assert.Equal((int)MainTutorial_Step.Step_Tutorial_02, a.Int("Main_TutorialStep"));
+			Assert.Equal(1, a.Int("Script_Step"));
+			Assert.DoesNotContain("exception:", battle + story + menu);
+		}
+	}
+}
