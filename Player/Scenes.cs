@@ -125,6 +125,9 @@ namespace Player
 			{ "UIControl_9200_GuildInfo.List_Buttons", 7 }, { "UIControl_9204_Tap_Skill.List_GuildSkill_Controls", 4 }, { "UIControl_9205_Admin.List_Toggle_UserGrade", 4 },
 			// the guild raid: its tabs (Set_Tap: 0 main, 1 bosses, 2 shop, 3 ranking, 4 rewards); the figures of a raid's or a time attack's result (six) and its new-record mark
 			{ "UIControl_9300_GuildRaid.Obj_Taps", 5 }, { "ControlUI_Result_DetailView.List_Text_Datas", 6 }, { "ControlUI_Result_DetailView.List_Objects", 1 },
+			// the guild battle: its tabs (as the raid's), a toggle and an owner mark a battle (seed.json's two)
+			{ "UIControl_9400_GuildBattle.Obj_Taps", 5 }, { "UIControl_9400_GuildBattle.List_Toggle_Battle", 2 },
+			{ "UIControl_9400_GuildBattle.List_Spr_Owners", 2 }, { "UIControl_9400_GuildBattle.List_Text_Owners", 2 },
 			// the battle's skill panels: the two of Game_SkillPlayType and the raids' one
 			{ "Manager_Stage.Object_GameSkill_TypeUI", 3 },
 			// the tutorial's hero choice: four places in the team row, four heroes offered
@@ -156,6 +159,8 @@ namespace Player
 			{ "UIControl_9201_Tap_Main.ScrollView_GuildUser", new[] { typeof(UIScrollItem_GuildUser) } }, { "UIControl_9205_Admin.ScrollView_GuildUser", new[] { typeof(UIScrollItem_GuildUser) } },
 			{ "UIControl_9300_GuildRaid.ScrollView_RaidInfo", new[] { typeof(UIScrollItem_SetBoss) } }, { "UIControl_9300_GuildRaid.ScrollView_GuildShop", new[] { typeof(UIScrollItem_GuildShop) } },
 			{ "UIControl_9300_GuildRaid.ScrollView_Ranking", new[] { typeof(UIScrollItem_GuildRaidRanking) } }, { "UIControl_9300_GuildRaid.ScrollView_Reward", new[] { typeof(UIScrollItem_GuildReward) } },
+			{ "UIControl_9400_GuildBattle.ScrollView_RankingMyGuild", new[] { typeof(UIScrollItem_GuildRaidRanking) } }, { "UIControl_9400_GuildBattle.ScrollView_GuildShop", new[] { typeof(UIScrollItem_GuildShop) } },
+			{ "UIControl_9400_GuildBattle.ScrollView_RankingGuild", new[] { typeof(UIScrollItem_GuildBattle_Ranking) } }, { "UIControl_9400_GuildBattle.ScrollView_Reward", new[] { typeof(UIScrollItem_GuildReward) } },
 			{ "UIControl_Boss.ScrollList_Friends", new[] { typeof(UIScrollItem_BossFriend) } },
 			{ "UIControl_PVP.List_ScrollViews", new[] { typeof(UIScrollItem_RankFriend), typeof(UIScrollItem_RankFriend), typeof(UIScrollItem_RankingReward) } },
 			{ "UIControl_TimeAttack.ScrollView_Ranking", new[] { typeof(UIScrollItem_RankFriend) } }, { "UIControl_TimeAttack.ScrollView_Reward", new[] { typeof(UIScrollItem_RankingReward) } },
@@ -184,6 +189,8 @@ namespace Player
 			{ "UIControl_9300_GuildRaid.Btn_Set_Boss", "OnClick_SetBoss" }, { "UIControl_9300_GuildRaid.Btn_Guild_Shop", "OnClick_GuildShop" },
 			{ "UIControl_9300_GuildRaid.Btn_GetReward", "OnClick_GetReward" }, { "UIControl_9300_GuildRaid.Btn_RankingView", "OnClick_RankingTap" },
 			{ "UIControl_9300_GuildRaid.Btn_RewardView", "OnClick_RewardTap" }, { "UIControl_9300_GuildRaid.Btn_StartGame", "OnClick_StartGame" },
+			{ "UIControl_9400_GuildBattle.Btn_GetReward", "OnClick_GetReward" }, { "UIControl_9400_GuildBattle.Btn_StartGame", "OnClick_StartGame" },
+			{ "UIControl_9400_GuildBattle.List_Toggle_Battle", "OnClick_Battle" },
 			{ "UIScrollItem_SetBoss.Btn_This", "OnClick_This" }, { "UIScrollItem_GuildShop.Btn_This", "OnClick_This" }, { "UIControl_9201_Tap_Main.Btn_StartGame", "OnClick_StartGame" },
 			{ "UIControl_TowerItem.Btn_Tower", "OnClick_This" }, { "UIScrollItem_BossFriend.Btn_This", "OnClick_This" },
 			{ "UIControl_Boss.Btn_RaidFriend", "OnClick_Show_Friend" }, { "UIControl_Boss.Btn_RaidStart", "OnClick_StartGame" },
@@ -486,13 +493,15 @@ namespace Player
 			ranker.Parents_Control_PVP = Relink(ranker.Parents_Control_PVP, g.Control_PVP);
 			FillLists(g.Control_DailyDungeon);
 			Wire(g.Control_DailyDungeon);
+			Object.DestroyImmediate(g.Control_GuildBattle.gameObject);   // the guild battle's screen, made as a screen of its own (its lists and rows)
+			g.Control_GuildBattle = (UIControl_9400_GuildBattle)Make(typeof(UIControl_9400_GuildBattle), Child("Control_GuildBattle", g.gameObject));
 			g.List_ObjModes = new[] { map, g.Control_WorldStage.gameObject, g.Control_Boss.gameObject, g.Control_PVP.gameObject, g.Control_Tower.gameObject,
 				g.Control_Tour.gameObject, g.Control_TimeAttack.gameObject, g.Control_DailyDungeon.gameObject, g.Control_GuildRaid.gameObject, g.Control_GuildBattle.gameObject };
 			foreach (GameObject mode in g.List_ObjModes) mode.SetActive(false);
 			FillLists(g.Control_Tour);
 			// Each mode's team button shows the team's name.
 			foreach (UIControl_Select_Team picker in new[] { g.Control_WorldStage.Control_SelectTeam, g.Control_Boss.Control_SelectTeam, g.Control_PVP.Control_SelectTeam,
-				towerEnter.Control_SelectTeam, g.Control_TimeAttack.Control_SelectTeam, g.Control_DailyDungeon.Control_SelectTeam })
+				towerEnter.Control_SelectTeam, g.Control_TimeAttack.Control_SelectTeam, g.Control_DailyDungeon.Control_SelectTeam, g.Control_GuildBattle.Control_SelectTeam })
 				picker.Btn_Team.Label = Child("Label", picker.Btn_Team.gameObject).AddComponent<UILabel>();
 			for (int i = 0; i < 6; i++)
 			{
@@ -835,6 +844,7 @@ namespace Player
 				{
 					object wired = f.GetValue(c);
 					if (wired is List<UIButton> list) wired = list.ToArray();   // a list of buttons as an array of them
+					if (wired is List<UIToggle> toggles) wired = toggles.ToArray();
 					if (wired is UIInput input && s_PrefabNesting > 0)
 					{
 						// a prefab's input: its clone wires itself (MessageSubmit), as the clone keeps no delegate

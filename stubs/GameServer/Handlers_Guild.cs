@@ -1,4 +1,4 @@
-// Stand-in for the game server: guilds (recommend, search, create, join, members, ranking, skills, admin).
+// Stand-in for the game server: guilds (recommend, search, create, join, members, ranking, skills, admin, raid, battle).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -565,6 +565,189 @@ namespace GameServerStandIn
             a.Set("Order", a.Int("Order") - (int)shop["CostOrder"]);
             a.Set(field, a.Int(field) + (int)shop["Count"]);
             return new JObject { ["refreshlist"] = new JObject { ["refreshuserinfo"] = a.User.DeepClone() }, ["newidx"] = -1 };
+        }
+
+        // ---- job 32: the guild battle --------------------------------------------------------
+        // g["battle"] = this season's points of g in each battle (by Battle_ID); a member row's "battle" = the member's plays and
+        // ticket resets this season and points and plays in each battle; "battle_rewards"/"battle_medals" = a closed season's
+        // rewards not taken yet (battles, medals). The battle screens do not make the seed's guilds (at login, before a guild screen).
+
+        static JObject BattleSetting(Request r) { return (JObject)r.Store.Seed["guild_battle"]; }
+
+        /// <summary>The season now: seasons of season_minutes follow each other from 2000-01-01.</summary>
+        static int Season(Request r, out DateTime start, out DateTime end)
+        {
+            int minutes = (int)BattleSetting(r)["season_minutes"];
+            var epoch = new DateTime(2000, 1, 1);
+            int n = (int)((DateTime.Now - epoch).TotalMinutes / minutes);
+            start = epoch.AddMinutes((double)n * minutes);
+            end = start.AddMinutes(minutes);
+            return n;
+        }
+
+        static int Points(JObject g, string id) { return g["battle"] == null ? 0 : (int?)g["battle"]["points"][id] ?? 0; }
+
+        static JObject BattleRow(JObject row)
+        {
+            if (row["battle"] == null) row["battle"] = new JObject { ["plays"] = 0, ["resets"] = 0, ["points"] = new JObject(), ["counts"] = new JObject() };
+            return (JObject)row["battle"];
+        }
+
+        static int PlayUsers(Request r, JObject g, string id) { return Rows(r.Store, g).Count(x => x.Value["battle"] != null && x.Value["battle"]["counts"][id] != null); }
+
+        /// <summary>The guilds with points in a battle: the most points first, then the most members who played, then the older guild.</summary>
+        static List<JObject> BattleRanked(Request r, IEnumerable<JObject> guilds, string id)
+        {
+            return guilds.Where(g => Points(g, id) > 0).OrderByDescending(g => Points(g, id)).ThenByDescending(g => PlayUsers(r, g, id)).ThenBy(g => (int)g["ID"]).ToList();
+        }
+
+        /// <summary>Brings the guilds to this season: an ended season's ranks give each member who played a battle the medals
+        /// of the guild's rank in it (refreshguildbattlerewardlist rows of TargetBattleID -1), and the points start again.</summary>
+        static void BattleSeason(Request r)
+        {
+            DateTime start, end;
+            int season = Season(r, out start, out end);
+            List<JObject> old = r.Store.Guilds.Values.Where(g => g["battle"] != null && (int)g["battle"]["season"] < season).ToList();
+            foreach (JToken b in BattleSetting(r)["battles"])
+            {
+                string id = b["Battle_ID"].ToString();
+                List<JObject> ranked = BattleRanked(r, old, id);
+                for (int i = 0; i < ranked.Count; i++)
+                {
+                    JToken reward = BattleSetting(r)["refreshlist"]["refreshguildbattlerewardlist"].Values()
+                        .FirstOrDefault(x => (int)x["TargetBattleID"] == -1 && (int)x["StartRank"] <= i + 1 && i + 1 <= (int)x["EndRank"]);
+                    foreach (var x in Rows(r.Store, ranked[i]).Where(x => x.Value["battle"] != null && x.Value["battle"]["counts"][id] != null))
+                    {
+                        x.Value["battle_rewards"] = ((int?)x.Value["battle_rewards"] ?? 0) + 1;
+                        x.Value["battle_medals"] = ((int?)x.Value["battle_medals"] ?? 0) + (reward != null ? (int)reward["RewardOrder"] : 0);
+                    }
+                }
+            }
+            foreach (JObject g in r.Store.Guilds.Values.Where(g => g["battle"] == null || (int)g["battle"]["season"] < season))
+            {
+                g["battle"] = new JObject { ["season"] = season, ["points"] = new JObject() };
+                foreach (var x in Rows(r.Store, g)) x.Value.Remove("battle");
+            }
+        }
+
+        /// <summary>The season as member a sees it (PlayData_GuildBattle): a's plays left and ticket resets, the rewards to take.</summary>
+        static JObject BattleInfo(Request r, Account a)
+        {
+            DateTime start, end;
+            int season = Season(r, out start, out end);
+            JObject g = GuildOf(r.Store, a);
+            JObject row = g == null ? null : Row(g, a.UserIdx);
+            JObject mine = row == null ? null : BattleRow(row);
+            int max = (int)BattleSetting(r)["max_play_count"];
+            return new JObject { ["ID"] = season, ["StartTime"] = Server.Time(start), ["EndTime"] = Server.Time(end), ["Max_Play_Count"] = max,
+                ["Left_Play_Count"] = mine == null ? 0 : Math.Max(0, max - (int)mine["plays"]), ["Is_CanGetReward"] = row == null ? 0 : (int?)row["battle_rewards"] ?? 0,
+                ["Play_Reset_Count"] = mine == null ? 0 : (int)mine["resets"], ["Reset_Cost"] = BattleSetting(r)["reset_cost"] };
+        }
+
+        /// <summary>The battles, their state, the guilds' ranks and a's guild members' points, as the guild battle screen reads them.</summary>
+        static JObject BattleRefresh(Request r, Account a)
+        {
+            JObject mine = GuildOf(r.Store, a);
+            var list = new JObject();
+            var ranks = new JObject();
+            var users = new JObject();
+            foreach (JToken b in BattleSetting(r)["battles"])
+            {
+                string id = b["Battle_ID"].ToString();
+                List<JObject> ranked = BattleRanked(r, r.Store.Guilds.Values, id);
+                list[id] = new JObject { ["BattleName"] = b["BattleName"], ["Battle_ID"] = b["Battle_ID"], ["Ranking"] = ranked.IndexOf(mine) + 1,
+                    ["Total_BattlePoint"] = mine == null ? 0 : Points(mine, id), ["OnwerGuildName"] = ranked.Count > 0 ? ranked[0]["Guild_Name"] : "" };
+                var guilds = new JObject();
+                foreach (JObject g in ranked.Concat(mine != null && !ranked.Contains(mine) ? new[] { mine } : new JObject[0]))
+                    guilds[g["ID"].ToString()] = new JObject { ["ID"] = g["ID"], ["Ranking"] = ranked.IndexOf(g) + 1, ["Guild_BattlePoint"] = Points(g, id),
+                        ["Count_Play_User"] = PlayUsers(r, g, id), ["Continuos_Win_Count"] = 0, ["GuildName"] = g["Guild_Name"] };
+                ranks[id] = guilds;
+                if (mine == null) continue;
+                foreach (var x in Rows(r.Store, mine).Where(x => x.Value["battle"] != null && x.Value["battle"]["counts"][id] != null))
+                    users[x.Key.UserIdx + "_" + id] = new JObject { ["UserID"] = x.Key.UserIdx, ["Battle_ID"] = b["Battle_ID"], ["Battle_Ranking"] = 0,
+                        ["Battle_PlayCount"] = x.Value["battle"]["counts"][id], ["Battle_Point"] = x.Value["battle"]["points"][id] };
+            }
+            return new JObject { ["refreshguildbattleinfo"] = BattleInfo(r, a), ["refreshguildbattlelist"] = list,
+                ["refreshguildbattleguildranklist"] = ranks, ["refreshguildbattleuserlist"] = users };
+        }
+
+        [Mode("GET_GUILD_BATTLE_INFO")]
+        static JToken GetGuildBattleInfo(Request r)
+        {
+            BattleSeason(r);
+            return new JObject { ["refreshlist"] = BattleRefresh(r, r.Acc), ["lastrefreshtime"] = Server.Time(DateTime.Now) };
+        }
+
+        /// <summary>Gems for another max_play_count plays this season.</summary>
+        [Mode("SET_GUILD_BATTLE_BUY_TICKET")]
+        static JToken SetGuildBattleBuyTicket(Request r)
+        {
+            Account a = r.Acc;
+            BattleSeason(r);
+            JObject mine = BattleRow(Row(MyGuild(r), a.UserIdx));
+            int cost = (int)BattleSetting(r)["reset_cost"];
+            if (a.Int("Cash") < cost) throw new GameError((int)ResultCode.Error_Not_Enough_Cash, "not enough gems");
+            a.Set("Cash", a.Int("Cash") - cost);
+            a.CashSpent.Add(new KeyValuePair<DateTime, int>(DateTime.Now, cost));
+            mine["plays"] = 0;
+            mine["resets"] = (int)mine["resets"] + 1;
+            return Refreshed(new JObject { ["refreshuserinfo"] = a.User.DeepClone(), ["refreshguildbattleinfo"] = BattleInfo(r, a) });
+        }
+
+        /// <summary>The medals (the user's Order) of the ended seasons' battles.</summary>
+        [Mode("SET_GUILD_BATTLE_RECV_REWARD")]
+        static JToken SetGuildBattleRecvReward(Request r)
+        {
+            Account a = r.Acc;
+            BattleSeason(r);
+            JObject row = Row(MyGuild(r), a.UserIdx);
+            if (((int?)row["battle_rewards"] ?? 0) <= 0) throw new GameError((int)ResultCode.Error_Not_Found_Reward, "no guild battle reward to take");
+            int medals = (int)row["battle_medals"];
+            row.Remove("battle_rewards");
+            row.Remove("battle_medals");
+            a.Set("Order", a.Int("Order") + medals);
+            return new JObject { ["refreshlist"] = new JObject { ["refreshuserinfo"] = a.User.DeepClone(), ["refreshguildbattleinfo"] = BattleInfo(r, a) }, ["medalcount"] = medals };
+        }
+
+        /// <summary>SET_START_GAME of a guild battle (stage = Battle_ID): one of the member's plays, against a member of another
+        /// guild (the one leading that battle first) whose team the colosseum's matchuserinfo sends.</summary>
+        internal static void BattleEnter(Request r, JObject play)
+        {
+            Account a = r.Acc;
+            BattleSeason(r);
+            JObject g = MyGuild(r), mine = BattleRow(Row(g, a.UserIdx));
+            string id = play["Stage_Index"].ToString();
+            if (!BattleSetting(r)["battles"].Any(b => b["Battle_ID"].ToString() == id)) throw new GameError((int)ResultCode.Error_Null, "no such guild battle");
+            if ((int)mine["plays"] >= (int)BattleSetting(r)["max_play_count"]) throw new GameError((int)ResultCode.Error_DontKnow, "no guild battle plays left");
+            Account match = r.Store.Guilds.Values.Where(o => o != g).OrderByDescending(o => Points(o, id)).ThenBy(o => (int)o["ID"])
+                .SelectMany(o => Members(r.Store, o)).FirstOrDefault(m => m.Teams.Count > 0);
+            if (match == null) throw new GameError((int)ResultCode.Error_Not_Found_Team, "no other guild to fight");
+            mine["plays"] = (int)mine["plays"] + 1;
+            play["GuildBattleID"] = int.Parse(id);
+            play["MatchUserID"] = match.UserIdx;
+        }
+
+        /// <summary>SET_END_GAME of a guild battle: a win (Clear) gives win_points and continue_bonus for each win in a row
+        /// before it, a loss lose_points; they count for the member and the guild in that battle.</summary>
+        internal static void BattleEnd(Request r, JObject play, StagePlay_Status status, JObject refresh)
+        {
+            Account a = r.Acc;
+            BattleSeason(r);
+            JObject g = GuildOf(r.Store, a);
+            if (g == null) return;
+            JObject s = BattleSetting(r), mine = BattleRow(Row(g, a.UserIdx));
+            string id = play["GuildBattleID"].ToString();
+            bool win = status == StagePlay_Status.Clear;
+            int bonus = win ? (int)s["continue_bonus"] * a.Int("GB_Continuos_Win_Count") : 0;
+            int points = win ? (int)s["win_points"] + bonus : (int)s["lose_points"];
+            a.Set("GB_Continuos_Win_Count", win ? a.Int("GB_Continuos_Win_Count") + 1 : 0);
+            a.Set("GB_Point", points);
+            a.Set("GB_Continuos_Point", bonus);
+            mine["points"][id] = ((int?)mine["points"][id] ?? 0) + points;
+            mine["counts"][id] = ((int?)mine["counts"][id] ?? 0) + 1;
+            g["battle"]["points"][id] = Points(g, id) + points;
+            foreach (var p in BattleRefresh(r, a)) refresh[p.Key] = p.Value;
+            refresh["refreshgbrankinfo"] = new JObject { ["cWin"] = a.Int("GB_Continuos_Win_Count"), ["changepoint"] = points, ["cpoint"] = bonus };
         }
     }
 }

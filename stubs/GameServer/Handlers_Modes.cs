@@ -105,11 +105,11 @@ namespace GameServerStandIn
             return day == null || level < 0 || level >= day.Count() ? null : day.Values().ElementAt(level);
         }
 
-        /// <summary>What the mode's start and end refresh besides the play: the daily dungeon's day and plays left, the colosseum's opponent.</summary>
+        /// <summary>What the mode's start and end refresh besides the play: the daily dungeon's day and plays left, the colosseum's (or a guild battle's) opponent.</summary>
         internal static void Refresh(Request r, JObject play, JObject refresh)
         {
             if ((int)play["BattleType"] == (int)Battle_Type.Daily_Dungeon) refresh["refreshdowinfo"] = DowInfo(r.Acc);
-            if ((int)play["BattleType"] == (int)Battle_Type.Colosseum && (int)play["PlayStatus"] == (int)StagePlay_Status.Start)
+            if (play["MatchUserID"] != null && (int)play["PlayStatus"] == (int)StagePlay_Status.Start)   // the colosseum's or a guild battle's
             {
                 // the opponent: their record, the heroes of their team and what those heroes wear
                 Account match = r.Store.ById((int)play["MatchUserID"]);
@@ -205,8 +205,12 @@ namespace GameServerStandIn
         static JToken GetRankTopList(Request r)
         {
             var o = new JObject();
-            foreach (Account player in Ranked(r.Store).Take((int)r.Store.Seed["time_attack"]["rank_list_size"]))
+            List<Account> ranked = Ranked(r.Store);
+            foreach (Account player in ranked.Take((int)r.Store.Seed["time_attack"]["rank_list_size"]))
+            {
+                player.Set("PVP_Rank", ranked.IndexOf(player) + 1);
                 o[player.UserIdx.ToString()] = RankRecord(r.Acc, player);
+            }
             return o;
         }
 

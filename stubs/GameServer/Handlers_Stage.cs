@@ -75,6 +75,7 @@ namespace GameServerStandIn
             play["Reward_Indexes"] = new JArray(-1, -1, -1, -1);
             play["Reward_Count"] = 0;
             if (guildRaid) Handlers_Guild.RaidEnter(r, play);
+            if (r.Int("battletype") == (int)Battle_Type.Guild_Battle) Handlers_Guild.BattleEnter(r, play);   // its opponent as the colosseum's (MatchUserID)
             a.StagePlays[id] = play;
 
             a.Set("Current_StagePlayID", id);
@@ -155,8 +156,9 @@ namespace GameServerStandIn
                 Advance(a, (int)play["Leveling"], (int)play["World_Index"], (int)play["Stage_Index"]);
             }
             if (play["GuildRaidID"] != null) Handlers_Guild.RaidEnd(r, play, refresh);
+            if (play["GuildBattleID"] != null) Handlers_Guild.BattleEnd(r, play, status, refresh);
             Handlers_Modes.Ended(r, play, status, refresh);
-            a.Set("Current_StagePlayID", -1);
+            // Current_StagePlayID stays: the login sends the last play (laststageplayinfo), which the guild battle screen reads
             refresh["refreshrewardlist"] = rewards;
             refresh["refreshrewardidx"] = play["Reward_Indexes"].DeepClone();
             refresh["refreshstageplayinfo"] = PlayRecord(play);

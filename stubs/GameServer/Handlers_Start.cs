@@ -166,13 +166,6 @@ namespace GameServerStandIn
         [Mode("GET_GUILD_RAID_LIST")]
         static JToken GetGuildRaidList(Request r) { return Versioned(r, "version", "guild_raid"); }
 
-        [Mode("GET_GUILD_BATTLE_INFO")]
-        static JToken GetGuildBattleInfo(Request r)
-        {
-            // no guild battle held: nothing to refresh
-            return new JObject { ["refreshlist"] = null, ["lastrefreshtime"] = Server.Time(DateTime.Now) };
-        }
-
         [Mode("GET_GUILD_BATTLE_LIST")]
         static JToken GetGuildBattleList(Request r) { return Versioned(r, "version", "guild_battle"); }
 

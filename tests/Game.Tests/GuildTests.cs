@@ -1,6 +1,7 @@
-// Jobs 28-31, the guild: without a guild (recommended guilds, search, join request and its cancel, create), in a
+// Jobs 28-32, the guild: without a guild (recommended guilds, search, join request and its cancel, create), in a
 // guild (info, members, ranking, skills, leave), the master's admin tab (a request from another player accepted,
-// notice, join type, grade, dismiss, delete), the guild raid (open a boss, fight it, its reward, the guild shop);
+// notice, join type, grade, dismiss, delete), the guild raid (open a boss, fight it, its reward, the guild shop),
+// the guild battle (fight another guild's player, buy plays, the season's medals);
 // and the mistakes the create popup checks (name length and letters, gold) and the one the server refuses (a name too long).
 using System.Linq;
 using GameServerStandIn;
@@ -238,6 +239,71 @@ namespace Game.Tests
 			Assert.Equal(30, tester.Int("Order"));
 			Assert.Equal(10000 + 1000, tester.Int("Gold"));
 			Assert.DoesNotContain("exception:", none + opened + reward + bought);
+		}
+
+		[Fact]
+		public void A_member_fights_a_guild_battle_on_auto_against_another_guild_buys_plays_and_takes_the_seasons_medals()
+		{
+			// The guild battle opens from contents version 1007 on.
+			using var play = new Play(server => server.Version = 1009);
+			play.Run(LogIn);
+			play.Run(OpenGuild);
+			play.Run("tap " + GuildRow + "0/Btn_Action", "wait 0.5", "tap Button_Yes", "wait 1", "tap Button_Yes");
+			Account tester = Named(play, "Tester");
+			JObject dawnguard = Guild(play, "Dawnguard");
+			// The player has fought before (the battle screen reads the last play, sent at login): a cleared first stage.
+			int last = play.Server.Store.NewId();
+			tester.StagePlays[last] = new JObject { ["ID"] = last, ["UserID"] = tester.UserIdx, ["Status"] = (int)Status_TableItem.Enable, ["PlayStatus"] = (int)StagePlay_Status.Clear,
+				["World_Index"] = 0, ["Stage_Index"] = 0, ["Leveling"] = 0, ["BattleType"] = (int)Battle_Type.Stage };
+			tester.Set("Current_StagePlayID", last);
+			string[] openBattle = { "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Game_Single, "wait 2", "call UIControl_0700_Game_Single_New.OnClick_OtherMode 9", "wait 1", "show" };
+			play.Restart();
+			play.Run(LogIn);
+			string screen = play.Run(openBattle);
+			Assert.Contains("Control_GuildBattle/Text_RaidTitle: " + TranslateMessage.Format(Message_Translate.표시_점령전명, "North Fort"), screen);
+			Assert.Contains("Control_GuildBattle/Text_GuildRanking: " + TranslateMessage.Write(Message_Translate.표시_참여한길드원없음), screen);
+			Assert.Contains("Control_GuildBattle/Text_LeftPlayCount: 5 / 5", screen);
+
+			string battle = play.Run("tap Control_GuildBattle/Btn_StartGame");
+			Assert.True(play.WaitFor(() => tester.StagePlays.Count > 1 && (int)tester.StagePlays.Values.Last()["PlayStatus"] != (int)StagePlay_Status.Start, 240f));
+			battle += play.Run("wait 10", "show");
+			JObject fought = tester.StagePlays.Values.Last();
+			int points = (int)fought["PlayStatus"] == (int)StagePlay_Status.Clear ? 30 : 10;
+			Assert.Equal((int)Battle_Type.Guild_Battle, (int)fought["BattleType"]);
+			Assert.Equal((int)Guild(play, "Ironwall")["ID"], Named(play, "Dana").Int("Guild_ID"));
+			Assert.Equal(Named(play, "Dana").UserIdx, (int)fought["MatchUserID"]);
+			Assert.Contains("state: Battle / Scene_Battle_PVP", battle);
+			// the result: the guild's rank in the battle, its points and the player's, the points this fight gave
+			Assert.Contains("List_Obj_RootView_5/List_Text_Datas_0: 1", battle);
+			Assert.Contains("List_Obj_RootView_5/List_Text_Datas_1: " + TranslateMessage.Format(Message_Translate.표시_기여점수, points, points), battle);
+			Assert.Contains("List_Obj_RootView_5/List_Text_Datas_2: " + points, battle);
+			Assert.Equal(points, (int)dawnguard["battle"]["points"]["1"]);
+			Assert.Equal(points, (int)Row(dawnguard, tester)["battle"]["points"]["1"]);
+
+			// Four more fights later no play is left: five more for 50 gems.
+			Row(dawnguard, tester)["battle"]["plays"] = 5;
+			play.Restart();
+			play.Run(LogIn);
+			string spent = play.Run(openBattle);
+			Assert.Contains("Control_GuildBattle/Text_GuildRanking: " + TranslateMessage.Format(Message_Translate.표시_점령전순위, 1, points), spent);
+			Assert.Contains("Control_GuildBattle/Text_MyPoint: " + TranslateMessage.Format(Message_Translate.표시_점령전점수, points), spent);
+			Assert.Contains("Control_GuildBattle/Text_LeftPlayCount: 0 / 5", spent);
+			string bought = play.Run("tap Control_GuildBattle/Btn_StartGame", "wait 0.5", "show", "tap Button_Yes", "wait 1", "show");
+			Assert.Contains("Label_MainDescription: " + TranslateMessage.Format(Message_Translate.알림_점령전플레이소진, 50, 0), bought);
+			Assert.Contains("Control_GuildBattle/Text_LeftPlayCount: 5 / 5", bought);
+			Assert.Equal(100 - 50, tester.Int("Cash"));
+
+			// The season is over: Dawnguard led the battle, its players take the first rank's medals.
+			foreach (JObject g in play.Server.Store.Guilds.Values) g["battle"]["season"] = -1;
+			play.Restart();
+			play.Run(LogIn);
+			play.Run(openBattle);
+			string reward = play.Run("tap Control_GuildBattle/Btn_GetReward", "wait 1", "show");
+			Assert.Contains("Label_MainDescription: " + TranslateMessage.Format(Message_Translate.알림_점령전보상, 40), reward);
+			Assert.Contains("Control_GuildBattle/Text_MyOrder: 40", reward);
+			Assert.Contains("Control_GuildBattle/Text_LeftPlayCount: 5 / 5", reward);
+			Assert.Equal(40, tester.Int("Order"));
+			Assert.DoesNotContain("exception:", screen + battle + spent + bought + reward);
 		}
 	}
 }

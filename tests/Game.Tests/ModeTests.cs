@@ -158,6 +158,12 @@ namespace Game.Tests
 			Assert.Single(a.StagePlays);
 		}
 
+		// A player's colosseum rank: one more than the players with more points (the earlier account first on a tie).
+		static int Rank(Play play, Account x)
+		{
+			return 1 + play.Server.Store.Accounts.Values.Count(o => o.Int("PVP_Point") > x.Int("PVP_Point") || (o.Int("PVP_Point") == x.Int("PVP_Point") && o.UserIdx < x.UserIdx));
+		}
+
 		[Fact]
 		public void A_colosseum_fight_against_another_players_team_moves_the_points_and_the_rank()
 		{
@@ -165,29 +171,32 @@ namespace Game.Tests
 			{
 				Account mina = server.Store.Create("Mina");
 				mina.User["UserName"] = "Mina";
-				mina.Set("PVP_Point", 1010);
+				mina.Set("PVP_Point", 5000);
 			});
 			play.Run(LogIn);
-			Account a = Account(play), mina = Named(play, "Mina");
+			Account a = Account(play);
+			int users = play.Server.Store.Accounts.Count, rank = Rank(play, a);
 			string arena = play.Run(OpenMode(3)) + play.Run("wait 1", "show");
-			Assert.Contains("Control_PVP/Text_Ranking: " + TranslateMessage.Format(Message_Translate.표시_PVP_순위, 2, 1f), arena);
+			Assert.Contains("Control_PVP/Text_Ranking: " + TranslateMessage.Format(Message_Translate.표시_PVP_순위, rank, (float)rank / users), arena);
 			Assert.Contains("Control_PVP/Text_RankPoint: 1,000", arena);
 			Assert.Contains("List_ScrollViews_0/ItemPrefab 0/Text_Name: Mina", arena);
-			Assert.Contains("List_ScrollViews_0/ItemPrefab 1/Text_Name: Tester", arena);
-			string screen = Battle(play, "call UIControl_0700_Game_Single_New.OnClick_StartGame");
+			Assert.Contains("List_ScrollViews_0/ItemPrefab 0/Text_Point: 5,000", arena);
+			string screen = Battle(play, "call UIControl_0700_Game_Single_New.OnClick_StartGame") + play.Run("wait 4", "show");   // the result counts up three figures
 
 			JObject last = LastPlay(play);
+			Account match = play.Server.Store.ById((int)last["MatchUserID"]);
 			Assert.Equal((int)Battle_Type.Colosseum, (int)last["BattleType"]);
-			Assert.Equal(mina.UserIdx, (int)last["MatchUserID"]);
+			Assert.NotEqual(a, match);
 			Assert.Contains("state: Battle / Scene_Battle_PVP", screen);
+			Assert.Contains("Manager_BattleUI/List_UserNames_1: " + match.Name, screen);
 			Assert.Equal(5 - 2, a.Int("LeftTicket"));
 			bool won = (int)last["PlayStatus"] == (int)StagePlay_Status.Clear;
 			Assert.Equal(won ? 1020 : 990, a.Int("PVP_Point"));
-			Assert.Equal(won ? 1 : 2, a.Int("PVP_Rank"));
+			Assert.Equal(Rank(play, a), a.Int("PVP_Rank"));
 			Assert.Equal(won ? 1 : 0, a.Int("PVP_Win"));
 			Assert.Equal(Document.PlayingData.UserDB.PVP_Point, a.Int("PVP_Point"));
 			// the result shows the rank, the points and their change
-			Assert.Contains("List_Obj_RootView_0/List_Text_Datas_0: " + a.Int("PVP_Rank"), screen);
+			Assert.Contains("List_Obj_RootView_0/List_Text_Datas_0: " + string.Format("{0:#,###,##0}", a.Int("PVP_Rank")), screen);
 			Assert.Contains("List_Obj_RootView_0/List_Text_Datas_1: " + string.Format("{0:#,###,##0}", a.Int("PVP_Point")), screen);
 			Assert.Contains("List_Obj_RootView_0/List_Text_Datas_2: " + (won ? 20 : -10), screen);
 		}
