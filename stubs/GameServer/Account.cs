@@ -108,6 +108,7 @@ namespace GameServerStandIn
         public int MaxClearTower;
         public int BurnPoint;                // world-ranking points (GET_BURN_LIST totalPoint)
         public int LeftDailyDungeonPlay;
+        public int OpenPopup = -1;           // OpenPopup_Type a clear opened, for the next GET_REFRESH_LIST (-2: reported, the next one clears it)
 
         public JObject User;                 // TableItem_User fields
         public SortedDictionary<int, JObject> Heroes = new SortedDictionary<int, JObject>();

@@ -153,7 +153,9 @@ namespace GameServerStandIn
                 play["Reward_Indexes"] = indexes;
                 play["Reward_Count"] = count;
                 if (items.Count > 0) refresh["refreshitemlist"] = items;
+                int before = Progress(a);
                 Advance(a, (int)play["Leveling"], (int)play["World_Index"], (int)play["Stage_Index"]);
+                Opened(a, before);
             }
             if (play["GuildRaidID"] != null) Handlers_Guild.RaidEnd(r, play, refresh);
             if (play["GuildBattleID"] != null) Handlers_Guild.BattleEnd(r, play, status, refresh);
@@ -169,6 +171,27 @@ namespace GameServerStandIn
         /// <summary>The battle reports its weakest enemy's HP (scenario = value * 3) while it runs; the client discards the reply.</summary>
         [Mode("GET_SCENARIO")]
         static JToken GetScenario(Request r) { return new JObject(); }
+
+        /// <summary>The client's Get_MaxLevelWorldStage: leveling, world and stage in one number.</summary>
+        static int Progress(Account a) { return a.Int("Max_Leveling") * 10000 + a.Int("Max_Clear_World") * 100 + a.Int("Max_Clear_Stage"); }
+
+        /// <summary>
+        /// The progress each content opens at, as the client locks it: the promotion hall below 4 and the guild below 104
+        /// (UIControl_0000_Main), the tour below 6, the colosseum below 8 and the tower below 101 (UIControl_0700_Game_Single_New),
+        /// world k's boss while Max_Clear_World is k or less (from world k+1, stage -1).
+        /// </summary>
+        static readonly Dictionary<OpenPopup_Type, int> Opens = new Dictionary<OpenPopup_Type, int> {
+            [OpenPopup_Type.Upgrade] = 4, [OpenPopup_Type.Tour] = 6, [OpenPopup_Type.Colosseum] = 8,
+            [OpenPopup_Type.Boss_1] = 99, [OpenPopup_Type.Tower] = 101, [OpenPopup_Type.Guild] = 104,
+            [OpenPopup_Type.Boss_2] = 199, [OpenPopup_Type.Boss_3] = 299, [OpenPopup_Type.Boss_4] = 399 };
+
+        /// <summary>A clear that moves the progress past a content's mark keeps that content for the next refresh (HasOpenPopup).</summary>
+        static void Opened(Account a, int before)
+        {
+            int after = Progress(a);
+            foreach (var open in Opens)
+                if (before < open.Value && after >= open.Value) a.OpenPopup = (int)open.Key;
+        }
 
         /// <summary>Max_Clear_Stage is the last stage cleared in the frontier world (-1: none); past stage 9 the next world opens, past world 5 the next leveling.</summary>
         static void Advance(Account a, int leveling, int world, int stage)

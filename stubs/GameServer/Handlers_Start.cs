@@ -235,7 +235,7 @@ namespace GameServerStandIn
             }
             var mails = a.Mails.Where(m => DateTime.Parse((string)m.Value["CreateTime"]) > since).ToList();
             var d = new JObject { ["refreshlist"] = null, ["lastrefreshtime"] = Server.Time(now) };
-            if (dayFirst || mails.Count > 0)
+            if (dayFirst || mails.Count > 0 || a.OpenPopup != -1)
             {
                 a.Charge(now);
                 var refresh = new JObject { ["refreshuserinfo"] = a.User.DeepClone() };
@@ -243,9 +243,10 @@ namespace GameServerStandIn
                 if (dayFirst) refresh["refreshdowinfo"] = Handlers_Modes.DowInfo(a);   // the new day's dungeon and its plays
                 d["refreshlist"] = refresh;
                 d["isdayfirst"] = dayFirst ? 1 : 0;
-                d["HasOpenPopup"] = -1;
+                d["HasOpenPopup"] = Math.Max(a.OpenPopup, -1);   // a content a clear opened, once (Handlers_Stage.Opened); the next refresh clears the client's copy
                 d["HasCompletedTour"] = Handlers_Tour.HasCompleted(a, r.Server.Now) ? 1 : 0;
             }
+            if (!dayFirst) a.OpenPopup = a.OpenPopup >= 0 ? -2 : -1;   // a first entry of the day shows the calendar instead
             return d;
         }
     }

@@ -70,6 +70,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void Clearing_the_stage_that_opens_the_promotion_hall_shows_it_on_the_next_main_menu()
+		{
+			// stages 0-3 cleared; no notices to show first
+			using var play = new Play(server =>
+			{
+				server.Store.Seed["account"]["user"]["Max_Clear_Stage"] = 3;
+				server.Store.Seed["notices"] = new JObject();
+				server.Store.Seed["new_notices"] = new JObject();
+			});
+			play.Run(LogIn);
+			string menu = play.Run(ChooseStage(4)) + Battle(play) + play.Run("call Manager_Stage.OnClick_GoMainMenu", "wait 8", "show");
+			Assert.Contains("popup: OpenContents", menu);
+			Assert.Equal(4, Account(play).Int("Max_Clear_Stage"));
+			Assert.Equal((int)OpenPopup_Type.Upgrade, Document.PlayingData.HasOpenPopup);
+		}
+
+		[Fact]
 		public void A_weak_team_loses_the_stage_and_the_result_shows_the_failure_without_rewards()
 		{
 			// the shield-bearer alone against the second stage (the first one cleared)
