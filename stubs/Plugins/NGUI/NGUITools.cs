@@ -61,7 +61,7 @@ public static class NGUITools
 	}
 }
 
-/// <summary>A callback the widgets run: onClick, onSubmit, onChange, onFinished.</summary>
+/// <summary>A callback the widgets run: onClick, onSubmit, onChange.</summary>
 public class EventDelegate
 {
 	public delegate void Callback();

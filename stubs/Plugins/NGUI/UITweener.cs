@@ -1,5 +1,4 @@
 // Stand-in for NGUI: tweens (UITweener, TweenAlpha, TweenColor, TweenScale, TweenPosition, TweenTransform), AnimatedAlpha and UIPlayTween; each reaches its end value.
-using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
@@ -10,14 +9,6 @@ public abstract class UITweener : MonoBehaviour
 	/// <summary>Seconds waited before moving.</summary>
 	public float delay;
 
-	public List<EventDelegate> onFinished = new List<EventDelegate>();
-
-	/// <summary>With callWhenFinished: the object told when the tween ends (its own object unless set).</summary>
-	public GameObject eventReceiver { get { return mReceiver != null ? mReceiver : gameObject; } set { mReceiver = value; } }
-
-	public string callWhenFinished;
-
-	GameObject mReceiver;
 	[SerializeField] float mFactor;
 	float mWaited;
 	bool mForward = true;
@@ -64,11 +55,7 @@ public abstract class UITweener : MonoBehaviour
 		mFactor = Mathf.Clamp(mFactor + (mForward ? delta : -delta), 0f, 1f);
 		Sample(mFactor);
 		if ((mForward && mFactor >= 1f) || (!mForward && mFactor <= 0f))
-		{
 			enabled = false;
-			EventDelegate.Execute(onFinished);
-			if (!string.IsNullOrEmpty(callWhenFinished)) eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
-		}
 	}
 
 	/// <summary>Gets or adds the tween T on go, set to run forward from its current value over duration.</summary>
@@ -143,15 +130,6 @@ public class TweenScale : UITweener
 	public Vector3 to = Vector3.one;
 
 	protected override void Sample(float f) { transform.localScale = Vector3.Lerp(from, to, f); }
-
-	public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
-	{
-		TweenScale tween = Prepare<TweenScale>(go, duration);
-		tween.from = go.transform.localScale;
-		tween.to = scale;
-		tween.Play(true);
-		return tween;
-	}
 }
 
 public class TweenPosition : UITweener
@@ -160,15 +138,6 @@ public class TweenPosition : UITweener
 	public Vector3 to;
 
 	protected override void Sample(float f) { transform.localPosition = Vector3.Lerp(from, to, f); }
-
-	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
-	{
-		TweenPosition tween = Prepare<TweenPosition>(go, duration);
-		tween.from = go.transform.localPosition;
-		tween.to = pos;
-		tween.Play(true);
-		return tween;
-	}
 }
 
 /// <summary>Moves an object from one transform's place, turn and size to another's.</summary>
