@@ -129,6 +129,35 @@ namespace GameServerStandIn
 
         public int Int(string field) { return (int)User[field]; }
         public void Set(string field, int value) { User[field] = value; }
+
+        /// <summary>Gives a resource that is a user field (gems given are free gems); false for any other type.</summary>
+        public bool GiveResource(Item_Type type, int count)
+        {
+            switch (type)
+            {
+                case Item_Type.Gold: Set("Gold", Int("Gold") + count); return true;
+                case Item_Type.Cash:
+                case Item_Type.FreeCash:
+                    Set("Cash", Int("Cash") + count);
+                    Set("FreeCash", Int("FreeCash") + count);
+                    return true;
+                case Item_Type.Energy: Set("LeftEnergy", Int("LeftEnergy") + count); return true;
+                case Item_Type.Ticket: Set("LeftTicket", Int("LeftTicket") + count); return true;
+                case Item_Type.Honor: Set("HonorPoint", Int("HonorPoint") + count); return true;
+                default: return false;
+            }
+        }
+
+        /// <summary>Spends gems, free ones first, and logs the spending (payment events count it).</summary>
+        public void SpendCash(int cost)
+        {
+            if (Int("Cash") < cost) throw new GameError((int)ResultCode.Error_Not_Enough_Cash, "Not enough gems.");
+            int free = Math.Min(cost, Int("FreeCash"));
+            Set("FreeCash", Int("FreeCash") - free);
+            Set("ChargedCash", Int("ChargedCash") - (cost - free));
+            Set("Cash", Int("Cash") - cost);
+            CashSpent.Add(new KeyValuePair<DateTime, int>(DateTime.Now, cost));
+        }
         public string Name { get { return (string)User["UserName"]; } }
 
         public JObject AddHero(int heroIndex, int level, int totalExp)

@@ -686,9 +686,7 @@ namespace GameServerStandIn
             BattleSeason(r);
             JObject mine = BattleRow(Row(MyGuild(r), a.UserIdx));
             int cost = (int)BattleSetting(r)["reset_cost"];
-            if (a.Int("Cash") < cost) throw new GameError((int)ResultCode.Error_Not_Enough_Cash, "not enough gems");
-            a.Set("Cash", a.Int("Cash") - cost);
-            a.CashSpent.Add(new KeyValuePair<DateTime, int>(DateTime.Now, cost));
+            a.SpendCash(cost);
             mine["plays"] = 0;
             mine["resets"] = (int)mine["resets"] + 1;
             return Refreshed(new JObject { ["refreshuserinfo"] = a.User.DeepClone(), ["refreshguildbattleinfo"] = BattleInfo(r, a) });

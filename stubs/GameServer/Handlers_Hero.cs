@@ -69,7 +69,6 @@ namespace GameServerStandIn
         {
             if (a.Int(field) < cost) throw new GameError((int)shortage, "not enough " + field);
             a.Set(field, a.Int(field) - cost);
-            if (field == "Cash") a.CashSpent.Add(new KeyValuePair<DateTime, int>(DateTime.Now, cost));
         }
 
         static void CheckRoom(Account a, int count)
@@ -122,7 +121,7 @@ namespace GameServerStandIn
             CheckRoom(a, 1);
             int cost = (int)package["Cost"];
             if (pay == Item_Type.Cash && r.Int("continuecount") > 0) cost = (int)(cost * ContinuousDiscount);
-            if (pay == Item_Type.Cash) Spend(a, "Cash", cost, ResultCode.Error_Not_Enough_Cash);
+            if (pay == Item_Type.Cash) a.SpendCash(cost);
             else Spend(a, "HonorPoint", cost, ResultCode.Error_Not_Enough_Honor);
             var heroes = new JObject();
             JObject h = Add(a, Draw(u => true), heroes);
@@ -135,7 +134,7 @@ namespace GameServerStandIn
         {
             Account a = r.Acc;
             CheckRoom(a, 10);
-            Spend(a, "Cash", Gacha10Cost, ResultCode.Error_Not_Enough_Cash);
+            a.SpendCash(Gacha10Cost);
             var heroes = new JObject();
             var drawn = new JObject();
             for (int i = 0; i < 10; i++)
@@ -275,7 +274,7 @@ namespace GameServerStandIn
             Unit_Type type = UnitType(Unit((int)h1["Hero_Index"]));
             if (premium && (grade < 4 || UnitType(Unit((int)h2["Hero_Index"])) != type))
                 throw new GameError((int)ResultCode.Error_Cannot_Combine_NotMatch_Grade, "no premium combine for these heroes");
-            if (premium) Spend(a, "Cash", CombineCash[grade], ResultCode.Error_Not_Enough_Cash);
+            if (premium) a.SpendCash(CombineCash[grade]);
             else Spend(a, "Gold", CombineGold[grade], ResultCode.Error_Not_Enough_Gold);
             var heroes = new JObject();
             var items = new JObject();

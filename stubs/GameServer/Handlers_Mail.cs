@@ -43,18 +43,10 @@ namespace GameServerStandIn
         {
             var type = (Item_Type)(int)mail["PacakageType"];
             int index = (int)mail["ItemIndex"], count = (int)mail["Count"];
+            // gems from mail are given, not bought
+            if (a.GiveResource(type, count)) return 0;
             switch (type)
             {
-                case Item_Type.Gold: a.Set("Gold", a.Int("Gold") + count); return 0;
-                case Item_Type.Cash:
-                case Item_Type.FreeCash:
-                    // gems from mail are given, not bought
-                    a.Set("Cash", a.Int("Cash") + count);
-                    a.Set("FreeCash", a.Int("FreeCash") + count);
-                    return 0;
-                case Item_Type.Energy: a.Set("LeftEnergy", a.Int("LeftEnergy") + count); return 0;
-                case Item_Type.Ticket: a.Set("LeftTicket", a.Int("LeftTicket") + count); return 0;
-                case Item_Type.Honor: a.Set("HonorPoint", a.Int("HonorPoint") + count); return 0;
                 case Item_Type.Hero:
                 {
                     JObject hero = a.AddHero(index, 1, 0);

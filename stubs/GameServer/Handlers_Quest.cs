@@ -197,28 +197,16 @@ namespace GameServerStandIn
         /// <summary>Goods given at once (quest rewards paid at once, time-sale goods), with the hero or item for the refresh list.</summary>
         static void Give(Account a, Item_Type type, int index, int count, JObject refresh)
         {
-            switch (type)
+            if (type == Item_Type.Hero)
             {
-                case Item_Type.Gold: a.Set("Gold", a.Int("Gold") + count); break;
-                case Item_Type.Cash:
-                case Item_Type.FreeCash:
-                    // given, not bought: free gems
-                    a.Set("Cash", a.Int("Cash") + count);
-                    a.Set("FreeCash", a.Int("FreeCash") + count);
-                    break;
-                case Item_Type.Energy: a.Set("LeftEnergy", a.Int("LeftEnergy") + count); break;
-                case Item_Type.Ticket: a.Set("LeftTicket", a.Int("LeftTicket") + count); break;
-                case Item_Type.Honor: a.Set("HonorPoint", a.Int("HonorPoint") + count); break;
-                case Item_Type.Hero:
-                    for (int i = 0; i < count; i++)
-                    {
-                        JObject hero = a.AddHero(index, 1, 0);
-                        List(refresh, "refreshherolist")[hero["ID"].ToString()] = a.HeroRecord(hero);
-                    }
-                    break;
-                default:
-                    throw new GameError((int)ResultCode.Error_Not_Enabled_Item, "The stand-in cannot give " + type + ".");
+                for (int i = 0; i < count; i++)
+                {
+                    JObject hero = a.AddHero(index, 1, 0);
+                    List(refresh, "refreshherolist")[hero["ID"].ToString()] = a.HeroRecord(hero);
+                }
             }
+            else if (!a.GiveResource(type, count))    // given, not bought: free gems
+                throw new GameError((int)ResultCode.Error_Not_Enabled_Item, "The stand-in cannot give " + type + ".");
             refresh["refreshuserinfo"] = a.User.DeepClone();
         }
 
@@ -331,12 +319,7 @@ namespace GameServerStandIn
             Of(a).SaleBought.TryGetValue(idx, out bought);
             if (bought >= (int)sale["maxbuyCnt"]) throw new GameError((int)ResultCode.Error_Not_Enabled_Item, "This sale is sold out.");
             int deal = (int)sale["deal"];
-            if (a.Int("Cash") < deal) throw new GameError((int)ResultCode.Error_Not_Enough_Cash, "Not enough gems.");
-            int free = Math.Min(deal, a.Int("FreeCash"));
-            a.Set("FreeCash", a.Int("FreeCash") - free);
-            a.Set("ChargedCash", a.Int("ChargedCash") - (deal - free));
-            a.Set("Cash", a.Int("Cash") - deal);
-            a.CashSpent.Add(new KeyValuePair<DateTime, int>(DateTime.Now, deal));
+            a.SpendCash(deal);
             Of(a).SaleBought[idx] = bought + 1;
             var refresh = new JObject();
             Give(a, (Item_Type)(int)sale["packageType"], (int)sale["itemIdx"], (int)sale["cnt"], refresh);

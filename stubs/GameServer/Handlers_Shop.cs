@@ -105,12 +105,7 @@ namespace GameServerStandIn
             switch (payType)
             {
                 case Item_Type.Cash:
-                    if (a.Int("Cash") < cost) throw new GameError((int)ResultCode.Error_Not_Enough_Cash, "Not enough gems.");
-                    int free = Math.Min(cost, a.Int("FreeCash"));
-                    a.Set("FreeCash", a.Int("FreeCash") - free);
-                    a.Set("ChargedCash", a.Int("ChargedCash") - (cost - free));
-                    a.Set("Cash", a.Int("Cash") - cost);
-                    a.CashSpent.Add(new KeyValuePair<DateTime, int>(DateTime.Now, cost));
+                    a.SpendCash(cost);
                     break;
                 case Item_Type.Gold:
                     if (a.Int("Gold") < cost) throw new GameError((int)ResultCode.Error_Not_Enough_Gold, "Not enough gold.");
