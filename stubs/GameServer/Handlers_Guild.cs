@@ -237,8 +237,7 @@ namespace GameServerStandIn
             string name = (r.Str("guildname") ?? "").Trim();
             int cost = r.Store.ServerInt("Cost_Guild_Create");
             if (GuildOf(r.Store, a) != null || Pending(r.Store, a) != null) throw new GameError((int)ResultCode.Error_DontKnow, "you are in a guild or wait for one");
-            if (name.Length == 0 || name.Length > (int)Setting(r)["max_name_length"])
-                throw new GameError((int)ResultCode.Error_DontKnow, "a guild name has 1 to " + Setting(r)["max_name_length"] + " letters");
+            if (name.Length == 0) throw new GameError((int)ResultCode.Error_DontKnow, "a guild has a name");
             if (Guilds(r).Values.Any(g => string.Equals((string)g["Guild_Name"], name, StringComparison.OrdinalIgnoreCase)))
                 throw new GameError((int)ResultCode.Error_DontKnow, "that guild name is taken");
             if (a.Int("Gold") < cost) throw new GameError((int)ResultCode.Error_Not_Enough_Gold, "not enough gold");
@@ -475,12 +474,11 @@ namespace GameServerStandIn
             return d;
         }
 
-        /// <summary>A master or sub-master spends the guild's AP on a raid boss; the members' raid counts start again.</summary>
+        /// <summary>A member spends the guild's AP on a raid boss; the members' raid counts start again.</summary>
         [Mode("SET_GUILD_RAID_OPEN")]
         static JToken SetGuildRaidOpen(Request r)
         {
             JObject g = MyGuild(r);
-            if (!IsAdmin(g, r.Acc)) throw new GameError((int)ResultCode.Error_DontKnow, "only the master and sub-masters open a raid");
             JObject info = RaidInfo(r, r.Int("guildraididx"));
             if (info == null) throw new GameError((int)ResultCode.Error_Null, "no such raid boss");
             JObject raid = Raid(r, g);
@@ -496,6 +494,20 @@ namespace GameServerStandIn
                 x.Value.Remove("raid_rewarded");
             }
             return Refreshed(new JObject { ["refreshguildraidinfo"] = RaidRecord(r, g, r.Acc), ["refreshmyguildinfo"] = GuildRecord(r.Store, g) });
+        }
+
+        /// <summary>SET_END_GAME of a play cleared by a member: the guild earns clear_point Point (and TotalPoint) and clear_ap AP, and the member's row as many.</summary>
+        internal static void Cleared(Request r)
+        {
+            JObject g = GuildOf(r.Store, r.Acc);
+            if (g == null) return;
+            JObject row = Row(g, r.Acc.UserIdx);
+            int point = (int)Setting(r)["clear_point"], ap = (int)Setting(r)["clear_ap"];
+            g["Point"] = (int)g["Point"] + point;
+            g["TotalPoint"] = (int)g["TotalPoint"] + point;
+            g["AP"] = (int)g["AP"] + ap;
+            row["Point"] = (int)row["Point"] + point;
+            row["AP"] = (int)row["AP"] + ap;
         }
 
         /// <summary>SET_START_GAME of a guild raid (useitem = the raid's ID): one of the member's plays.</summary>
@@ -550,7 +562,7 @@ namespace GameServerStandIn
             return new JObject { ["refreshlist"] = new JObject { ["refreshuserinfo"] = a.User.DeepClone(), ["refreshguildraidinfo"] = RaidRecord(r, g, a) }, ["medalcount"] = medals };
         }
 
-        /// <summary>A guild shop row bought with medals (the user's Order): gold, cash, energy or tickets.</summary>
+        /// <summary>A guild shop row bought with medals (the user's Order): a resource that is a user field (Account.GiveResource).</summary>
         [Mode("SET_GUILD_RAID_BUY_SHOP_ITEM")]
         static JToken SetGuildRaidBuyShopItem(Request r)
         {
@@ -558,12 +570,9 @@ namespace GameServerStandIn
             var shop = (JObject)r.Store.Seed["guild_raid"]["guildraidshoplist"][r.Int("shopid").ToString()];
             if (shop == null) throw new GameError((int)ResultCode.Error_Null, "no such guild shop item");
             Data_Item item = Handlers_Item.Tables.Find_ItemByIndex((int)shop["Item_Index"]);
-            var fields = new Dictionary<Item_Type, string> { { Item_Type.Gold, "Gold" }, { Item_Type.Cash, "Cash" }, { Item_Type.Energy, "LeftEnergy" }, { Item_Type.Ticket, "LeftTicket" } };
-            string field;
-            if (item == null || !fields.TryGetValue(item.Type, out field)) throw new GameError((int)ResultCode.Error_Null, "the guild shop does not sell that");
             if (a.Int("Order") < (int)shop["CostOrder"]) throw new GameError((int)ResultCode.Error_DontKnow, "not enough medals");
+            if (item == null || !a.GiveResource(item.Type, (int)shop["Count"])) throw new GameError((int)ResultCode.Error_Null, "the guild shop does not sell that");
             a.Set("Order", a.Int("Order") - (int)shop["CostOrder"]);
-            a.Set(field, a.Int(field) + (int)shop["Count"]);
             return new JObject { ["refreshlist"] = new JObject { ["refreshuserinfo"] = a.User.DeepClone() }, ["newidx"] = -1 };
         }
 

@@ -44,6 +44,9 @@ namespace GameServerStandIn
             return pool[pool.Count - 1];
         }
 
+        /// <summary>A recruit's pool as its preview shows it (UIControl_0300_Collection.SetCallTypeMenu): premium grades 2-6, honour grades 1-5.</summary>
+        static Func<Data_Unit, bool> Pool(bool premium) { return u => premium ? u.Grade >= 2 : u.Grade <= 5; }
+
         static JObject MyHero(Account a, int id)
         {
             JObject h;
@@ -124,7 +127,7 @@ namespace GameServerStandIn
             if (pay == Item_Type.Cash) a.SpendCash(cost);
             else Spend(a, "HonorPoint", cost, ResultCode.Error_Not_Enough_Honor);
             var heroes = new JObject();
-            JObject h = Add(a, Draw(u => true), heroes);
+            JObject h = Add(a, Draw(Pool(pay == Item_Type.Cash)), heroes);
             return new JObject { ["refreshlist"] = Refresh(a, heroes), ["refreshhero"] = h["ID"] };
         }
 
@@ -139,7 +142,7 @@ namespace GameServerStandIn
             var drawn = new JObject();
             for (int i = 0; i < 10; i++)
             {
-                JObject h = Add(a, Draw(u => true), heroes);
+                JObject h = Add(a, Draw(Pool(true)), heroes);
                 drawn[h["ID"].ToString()] = new JObject { ["userHeroIdx"] = h["ID"], ["heroNo"] = h["Hero_Index"] };
             }
             return new JObject { ["refreshlist"] = Refresh(a, heroes), ["refreshherolist"] = drawn };
@@ -173,7 +176,7 @@ namespace GameServerStandIn
                 throw new GameError((int)ResultCode.Error_DontKnow, "the free draw is not ready");
             CheckRoom(a, 1);
             used[type] = DateTime.Now;
-            JObject h = a.AddHero(Draw(u => true).Hero_Index, 1, 0);
+            JObject h = a.AddHero(Draw(Pool(type == 1)).Hero_Index, 1, 0);
             return new JObject { ["userHeroIdx"] = h["ID"], ["UserID"] = a.UserIdx, ["Status"] = h["Status"], ["CreateType"] = type,
                 ["heroNo"] = h["Hero_Index"], ["forceCount"] = h["Force_Count"], ["forceChance"] = h["Force_Chance"], ["isTeamSetting"] = 0 };
         }

@@ -318,7 +318,7 @@ namespace GameServerStandIn
                     play["Clear_Gold"] = (int)play["Clear_Gold"] + count;
                     break;
                 case Item_Type.Cash:
-                    a.Set("Cash", a.Int("Cash") + count);
+                    a.GiveResource(type, count);
                     break;
                 default:
                     JObject item = a.AddItem((int)type, itemIndex, count, 1);

@@ -157,6 +157,7 @@ namespace GameServerStandIn
                 Advance(a, (int)play["Leveling"], (int)play["World_Index"], (int)play["Stage_Index"]);
                 Opened(a, before);
             }
+            if (status == StagePlay_Status.Clear) Handlers_Guild.Cleared(r);
             if (play["GuildRaidID"] != null) Handlers_Guild.RaidEnd(r, play, refresh);
             if (play["GuildBattleID"] != null) Handlers_Guild.BattleEnd(r, play, status, refresh);
             Handlers_Modes.Ended(r, play, status, refresh);

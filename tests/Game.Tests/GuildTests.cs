@@ -1,8 +1,9 @@
 // Jobs 28-32, the guild: without a guild (recommended guilds, search, join request and its cancel, create), in a
 // guild (info, members, ranking, skills, leave), the master's admin tab (a request from another player accepted,
 // notice, join type, grade, dismiss, delete), the guild raid (open a boss, fight it, its reward, the guild shop),
-// the guild battle (fight another guild's player, buy plays, the season's medals);
-// and the mistakes the create popup checks (name length and letters, gold) and the one the server refuses (a name too long).
+// the guild battle (fight another guild's player, buy plays, the season's medals), the points and AP a guild earns by its
+// members' play; and the mistakes the create popup checks (name length and letters, gold).
+using System;
 using System.Linq;
 using GameServerStandIn;
 using Newtonsoft.Json.Linq;
@@ -69,7 +70,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void A_guild_name_too_short_with_other_letters_or_too_long_or_too_little_gold_makes_no_guild()
+		public void A_guild_name_too_short_or_with_other_letters_or_too_little_gold_makes_no_guild()
 		{
 			using var play = new Play(server => server.Store.Seed["account"]["user"]["Gold"] = 60000);
 			play.Run(LogIn);
@@ -78,8 +79,6 @@ namespace Game.Tests
 			Assert.Contains(Alert(Message_Translate.알림_길드명입력_실패_길이), empty);
 			string letters = play.Run(Create("Star*fall"));
 			Assert.Contains(Alert(Message_Translate.알림_길드명입력_실패_문자), letters);
-			string tooLong = play.Run(Create("Starfallknightsofthenorth").Concat(new[] { "tap Button_Yes", "wait 1", "show" }).ToArray());
-			Assert.Contains("Label_MainDescription: a guild name has 1 to 16 letters", tooLong);
 			Assert.Equal(60000, Named(play, "Tester").Int("Gold"));
 
 			Named(play, "Tester").Set("Gold", 49999);
@@ -89,7 +88,41 @@ namespace Game.Tests
 			Assert.Contains(Alert(Message_Translate.알림_길드생성_실패_골드), poor);
 			Assert.DoesNotContain("Input_Create_GuildName", poor);
 			Assert.Equal(2, play.Server.Store.Guilds.Count);
-			Assert.DoesNotContain("exception:", empty + letters + tooLong + poor);
+			Assert.DoesNotContain("exception:", empty + letters + poor);
+		}
+
+		[Fact]
+		public void A_guild_earns_points_and_AP_by_its_members_clears_and_its_master_spends_them_on_a_skill_and_a_raid()
+		{
+			using var play = new Play(server => server.Store.Seed["account"]["user"]["Gold"] = 60000);
+			play.Run(LogIn);
+			play.Run(OpenGuild);
+			play.Run(Create("Starfall").Concat(new[] { "tap Button_Yes", "wait 1", "tap Button_Yes" }).ToArray());
+			Account tester = Named(play, "Tester");
+			JObject starfall = Guild(play, "Starfall");
+			Func<int> cleared = () => tester.StagePlays.Values.Count(p => (int)p["PlayStatus"] == (int)StagePlay_Status.Clear);
+
+			// The first stage of world 0 cleared on auto, and again from its result.
+			play.Run("call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Game_Single, "wait 2", "call UIControl_0700_Game_Single_New.OnClick_World 0", "wait 1",
+				"tap Toggle_Stage_00", "wait 1", "call UIControl_WorldStage.OnClick_PlayGame");
+			Assert.True(play.WaitFor(() => cleared() == 1, 240f));
+			play.Run("wait 8", "call ControlUI_Result_Battle.OnClick_ResultButton 0");
+			Assert.True(play.WaitFor(() => cleared() == 2, 240f));
+			string earned = play.Run(new[] { "wait 8", "call Manager_Stage.OnClick_GoMainMenu", "wait 10" }.Concat(OpenGuild).ToArray());
+			Assert.Contains("Control_GuildInfo/Text_Point: " + TranslateMessage.Format(Message_Translate.표시_길드누적정보, 100, 100), earned);
+			Assert.Contains("Control_GuildInfo/Text_AP: 300 AP", earned);
+			Assert.Equal(100, (int)Row(starfall, tester)["Point"]);
+
+			string skill = play.Run("call UIControl_9200_HaveGuild.OnClick_Button_Index 3", "wait 0.5", "tap List_GuildSkill_Controls_0/Btn_Skill_Level_Up", "wait 0.5", "tap Button_Yes", "wait 1", "show");
+			Assert.Contains("List_GuildSkill_Controls_0/Text_Skill_Level: Lv.1", skill);
+			Assert.Equal(0, (int)starfall["Point"]);
+
+			string raid = play.Run("call UIControl_9200_HaveGuild.OnClick_Button_Index 0", "wait 1", "call UIControl_9200_HaveGuild.OnClick_Button_Index 2", "wait 1",
+				"tap Btn_Set_Boss", "wait 0.5", "tap ScrollView_RaidInfo/ItemPrefab 0/Btn_This", "wait 1", "show");
+			Assert.Contains(Alert(Message_Translate.알림_보스레이드_오픈), raid);
+			Assert.Contains("Control_GuildRaid/Text_RaidTitle: Stone Guardian", raid);
+			Assert.Equal(0, (int)starfall["AP"]);
+			Assert.DoesNotContain("exception:", earned + skill + raid);
 		}
 
 		[Fact]
@@ -191,16 +224,14 @@ namespace Game.Tests
 			Assert.DoesNotContain("exception:", asked + requests + accepted + notice + joinType + members + grade + dismissed + deleted);
 		}
 			[Fact]
-		public void A_sub_master_opens_a_raid_boss_the_battle_takes_its_hit_points_and_the_won_raid_pays_medals_for_the_guild_shop()
+		public void A_member_opens_a_raid_boss_the_battle_takes_its_hit_points_and_the_won_raid_pays_medals_for_the_guild_shop()
 		{
-			// The raid screen opens from contents version 1004 on (Version_Application).
-			using var play = new Play(server => server.Version = 1009);
+			using var play = new Play();
 			play.Run(LogIn);
 			play.Run(OpenGuild);
 			play.Run("tap " + GuildRow + "0/Btn_Action", "wait 0.5", "tap Button_Yes", "wait 1");
 			Account tester = Named(play, "Tester");
 			JObject dawnguard = Guild(play, "Dawnguard");
-			Row(dawnguard, tester)["User_Grade"] = (int)Guild_User_Grade.Sub_Master;   // made sub-master by the master Aria
 			string none = play.Run("call UIControl_9200_HaveGuild.OnClick_Button_Index 0", "wait 1", "call UIControl_9200_HaveGuild.OnClick_Button_Index 2", "wait 1", "show");
 			Assert.Contains("Control_GuildRaid/Text_RaidTitle: " + TranslateMessage.Write(Message_Translate.알림_진행레이드없음), none);
 			Assert.Contains("Control_GuildRaid/Text_GuildAP: 500 AP", none);
@@ -244,8 +275,7 @@ namespace Game.Tests
 		[Fact]
 		public void A_member_fights_a_guild_battle_on_auto_against_another_guild_buys_plays_and_takes_the_seasons_medals()
 		{
-			// The guild battle opens from contents version 1007 on.
-			using var play = new Play(server => server.Version = 1009);
+			using var play = new Play();
 			play.Run(LogIn);
 			play.Run(OpenGuild);
 			play.Run("tap " + GuildRow + "0/Btn_Action", "wait 0.5", "tap Button_Yes", "wait 1", "tap Button_Yes");
