@@ -68,6 +68,7 @@ namespace Game.Tests
 			Assert.Equal(n + 12, Account(play).Heroes.Count);
 			Assert.Equal(10, Enumerable.Range(0, 10).Count(i => ten.Contains("HeroPos_" + i + "/Text_HeroName: ")));
 			Assert.Equal(1623, Account(play).Int("Cash"));
+			Assert.All(NewHeroes(play, start), h => Assert.True(Document.Data.Get_UnitData((int)h["Hero_Index"]).Grade >= 2));   // the premium pool: grades 2-6
 		}
 
 		[Fact]

@@ -125,7 +125,6 @@ namespace Game.Tests
 			{
 				var notices = (JObject)server.Store.Seed["notices"];
 				notices["50"] = Notice(50, "Second event", "Another event.", Notice_Type.Main_Popup);
-				notices["51"] = Notice(51, "Shop event", ((JObject)server.Store.Seed["shop_packages"]).Properties().First().Name, Notice_Type.Event_Shop);
 			});
 			play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 10", "call UIPopup_Contents_Notice.OnClick_Close", "wait 1");
 			int banners = UnityEngine.Object.FindObjectOfType<UIPopup_Contents_Event>().List_Notices.Count;
@@ -140,6 +139,7 @@ namespace Game.Tests
 			string shop = play.Run("call UIPopup_Contents_Event.OnClick_Close", "wait 2", "call UIPopup_Contents_EventShop.OnClick_DontShow",
 				"call UIPopup_Contents_EventShop.OnClick_Close", "wait 1", "show");
 			Assert.Contains("popup: EventShop", shop);
+			Assert.Equal("Monthly pass", UnityEngine.Object.FindObjectOfType<UIPopup_Contents_EventShop>().Selected_Package.Title);   // the seed's event-shop notice
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.알림_이벤트팝업_종료), shop);
 
 			string closed = play.Run("tap Button_Yes", "wait 1", "show");
@@ -180,6 +180,10 @@ namespace Game.Tests
 			Assert.Contains("Label_VipIndex: 1", vip);
 			Assert.Contains("Label_VipInfo: " + TranslateMessage.Format(Message_Translate.VIP_GoldAdd, 5), vip);
 			Assert.Contains("List_UI_VipReward_0/Label_RewardCount: x50", vip);
+			string last = play.Run(Enumerable.Repeat("call UIPopup_Contents_VipInfo.OnClick_Next", 7).Concat(new[] { "wait 1", "show" }).ToArray());
+			Assert.Contains("Label_VipIndex: 8", last);
+			Assert.Contains("Label_VipExp: 0 / 10000", last);
+			Assert.Contains("List_UI_VipReward_0/Label_RewardCount: x400", last);
 
 			string events = play.Run("call UIPopup_Contents_VipInfo.OnClick_Close", "wait 1", "call UIControl_0000_Main.OnClick_DailyEvent", "wait 1", "show");
 			Assert.Contains("popup: DailyEvent", events);
@@ -188,7 +192,7 @@ namespace Game.Tests
 
 			string buff = play.Run("call UIControl_0000_Main.OnClick_ShowBuff", "wait 1", "show");
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.Info_NoBuff), buff);
-			Assert.DoesNotContain("exception:", vip + events + buff);
+			Assert.DoesNotContain("exception:", vip + last + events + buff);
 		}
 	}
 }

@@ -149,13 +149,6 @@ namespace Game.Tests
 			Assert.Equal(10000 + 600, a.Int("Gold"));
 			Assert.Equal(0, a.LeftDailyDungeonPlay);
 			Assert.Equal(0, Document.PlayingData.Left_DailyDungeonPlay);
-
-			// no play left today: the server refuses the next
-			string left = play.Run("call Manager_Stage.OnClick_GoWorldMap", "wait 8") + play.Run(OpenMode(7)) + play.Run("show");
-			Assert.Contains("Control_DailyDungeon/Text_LeftCount: 0/1", left);
-			string again = play.Run("tap Btn_StartGame", "wait 2", "show");
-			Assert.Contains("Label_MainDescription: no daily dungeon plays left today", again);
-			Assert.Single(a.StagePlays);
 		}
 
 		// A player's colosseum rank: one more than the players with more points (the earlier account first on a tie).

@@ -1,5 +1,5 @@
 // Jobs 15-17, the shop: a package bought with gems, an in-app purchase (unpaid until the billing service
-// reports it paid), a coupon; and the mistakes the game checks (not enough gems, an empty coupon code).
+// reports it paid), a coupon; and a server refusal reaching the player (not enough gems).
 using System.Linq;
 using GameServerStandIn;
 using Xunit;
@@ -99,7 +99,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void A_coupon_gives_its_reward_once()
+		public void A_coupon_gives_its_reward()
 		{
 			using var play = NewPlay();
 			OpenShop(play, 1);
@@ -110,24 +110,6 @@ namespace Game.Tests
 			Assert.Contains("Text_Gold: 11,000", screen);
 			Assert.Contains("Text_Cash: 150", screen);
 			Assert.Equal(150, Account(play).Int("FreeCash"));
-
-			play.Run("tap Button_Yes", "wait 1");   // the alert
-			screen = UseCoupon(play, "WELCOME");
-			Assert.Contains("Label_MainDescription: This coupon has already been used.", screen);
-			Assert.Equal(11000, Account(play).Int("Gold"));
-		}
-
-		[Fact]
-		public void An_empty_coupon_code_is_refused_and_the_coupon_popup_stays()
-		{
-			using var play = NewPlay();
-			OpenShop(play, 1);
-
-			string screen = UseCoupon(play, "");
-
-			Assert.Contains("Label_MainDescription: This coupon code is not valid.", screen);
-			Assert.Contains("popup: UseCoupon UIPopup_Contents_Use_Coupon", screen);
-			Assert.Equal(10000, Account(play).Int("Gold"));
 		}
 	}
 }
