@@ -82,11 +82,12 @@ public enum Boss_Control
 }
 
 /// <summary>
-/// Stored in the item option and guild skill records as mOperation (-1 when unset).
+/// Stored in the item option and guild skill records as mOperation (-1 when unset). The guild
+/// skill tab shows None as a plain value where the battle adds 더하기, so the two are one number.
 /// </summary>
 public enum Buff_Operation
 {
-	None = -1,
+	None = 0,
 	더하기 = 0,
 	퍼센트 = 1,
 	절대값 = 2,

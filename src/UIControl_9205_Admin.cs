@@ -241,6 +241,7 @@ public class UIControl_9205_Admin : UIControl_Guild
 				Manager_Popup.Create_Alert ( TranslateMessage.Write(Message_Translate.알림_길드공지수정완료) );
 				Obj_Edit_Notice.gameObject.SetActive ( false );
 				Parents_Control.Control_GuildInfo.Set_Data ( Document.PlayingData.MyGuild );
+				strNotice = string.Empty;
 			}
 			else
 				Manager_Popup.Create_Alert ( TranslateMessage.Write(Message_Translate.알림_수정완료) );

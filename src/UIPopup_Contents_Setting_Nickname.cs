@@ -26,6 +26,7 @@ public class UIPopup_Contents_Setting_Nickname : UIPopup_Contents
   public void OnSummit_Nickname()
   {
     Str_Nick = Input_Nickname.value.Trim();
+    Btn_SetNick.isEnabled = false;
     Input_Nickname.isSelected = false;
     // Checks run in order (banned words, leading digit, space, special characters, length) and
     // only the first failure is reported; each failure clears the input.

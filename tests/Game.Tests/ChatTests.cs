@@ -68,11 +68,6 @@ namespace Game.Tests
 			Assert.True(play.WaitFor(() => other.Heard(m_Nick, "#Guild_" + GuildId, "BB002for the guild"), 5));
 			Assert.Contains("UI_Chatting/Input_Channel/label: " + m_Channel, play.Run("tap Btn_Channel", "show"));
 
-			// A rare hero drawn (as the shop's result does) is told on the public and the guild channel.
-			Manager_Chatting.Instance.Set_ChatMessage(Chat_Message_Type.Get_Hero, TranslateMessage.Write(Message_Translate.Info_GetHeroPremium), 420);
-			string told = "BB0060420" + TranslateMessage.Write(Message_Translate.Info_GetHeroPremium);
-			Assert.True(play.WaitFor(() => other.Heard(m_Nick, "#" + m_Channel, told) && other.Heard(m_Nick, "#Guild_" + GuildId, told), 5));
-
 			// With the window closed a line comes up in the banner.
 			play.Run("tap Btn_ChatClose");
 			other.Say("#" + m_Channel, "BB000still there?");

@@ -165,11 +165,11 @@ namespace Game.Tests
 			Assert.Contains("UIControl_9205_Admin/Text_Description: " + TranslateMessage.Write(Message_Translate.표시_새가입신청없음), accepted);
 			Assert.Equal((int)starfall["ID"], tester.Int("Guild_ID"));
 
-			string joinType = play.Run("tap List_Toggle_JoinType_0", "call UIControl_9200_HaveGuild.OnClick_Button_Index 8", "wait 1", "show");
-			Assert.Contains(Alert(Message_Translate.알림_수정완료), joinType);
 			string notice = play.Run("call UIControl_9200_HaveGuild.OnClick_Button_Index 1", "type Input_Notice Welcome all", "call UIControl_9200_HaveGuild.OnClick_Button_Index 9", "wait 1", "show");
 			Assert.Contains(Alert(Message_Translate.알림_길드공지수정완료), notice);
 			Assert.Contains("Control_GuildInfo/Text_Notice: Welcome all", notice);
+			string joinType = play.Run("tap Button_Yes", "tap List_Toggle_JoinType_0", "call UIControl_9200_HaveGuild.OnClick_Button_Index 8", "wait 1", "show");
+			Assert.Contains(Alert(Message_Translate.알림_수정완료), joinType);
 			Assert.Equal("Welcome all", (string)starfall["Announce"]);
 			Assert.Equal((int)Guild_Join_Type.Immediately, (int)starfall["Join_Type"]);
 
@@ -304,6 +304,24 @@ namespace Game.Tests
 			Assert.Contains("Control_GuildBattle/Text_LeftPlayCount: 5 / 5", reward);
 			Assert.Equal(40, tester.Int("Order"));
 			Assert.DoesNotContain("exception:", screen + battle + spent + bought + reward);
+		}
+
+		[Fact]
+		public void A_guild_skill_of_plain_attack_shows_as_a_value_and_the_battle_adds_that_value()
+		{
+			using var play = new Play();
+			play.Run(LogIn);
+			play.Run(OpenGuild);
+			Guild(play, "Dawnguard")["skill_levels"] = new JArray(1, 0, 1, 0);
+			play.Run("tap " + GuildRow + "0/Btn_Action", "wait 0.5", "tap Button_Yes", "wait 1");
+			string skills = play.Run("call UIControl_9200_HaveGuild.OnClick_Button_Index 3", "wait 0.5", "show");
+			Assert.Contains("List_GuildSkill_Controls_0/Text_Skill_Value: +10", skills);
+			Assert.Contains("List_GuildSkill_Controls_2/Text_Skill_Value: +0.5%", skills);
+
+			play.Run("call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Game_Single, "wait 2", "call UIControl_0700_Game_Single_New.OnClick_World 0", "wait 1",
+				"tap Toggle_Stage_00", "wait 1", "call UIControl_WorldStage.OnClick_PlayGame");
+			Assert.True(play.WaitFor(() => Manager_Stage.Instance != null && Manager_Stage.Instance.List_CheckHeroUnits.Count > 0));
+			Assert.All(Manager_Stage.Instance.List_CheckHeroUnits, h => Assert.Equal(10, (int)h.BattleData.MapBuff_Stat.ATK));
 		}
 	}
 }

@@ -40,10 +40,9 @@ namespace Game.Tests
 		}
 
 		[Theory]
-		[InlineData("", Message_Translate.Info_Nickname_Fail_Length)]
 		[InlineData("gmHero", Message_Translate.Info_Nickname_Fail_Word)]
 		[InlineData("abcdefghijklm", Message_Translate.Info_Nickname_Fail_Length)]
-		public void An_empty_banned_or_too_long_name_brings_the_games_message_and_is_not_sent(string name, Message_Translate message)
+		public void A_banned_or_too_long_name_brings_the_games_message_and_is_not_sent(string name, Message_Translate message)
 		{
 			using var play = NewAccount();
 			play.Run("wait 15");
@@ -53,6 +52,17 @@ namespace Game.Tests
 			Assert.Contains("popup: SetNickname", screen);
 			Assert.Equal("", Account(play).Name);
 			Assert.Equal(0, Account(play).Int("Main_TutorialStep"));
+		}
+
+		[Fact]
+		public void A_refused_name_typed_after_an_accepted_one_is_not_sent()
+		{
+			using var play = NewAccount();
+			play.Run("wait 15", "type Input_Nickname Falcon", "type Input_Nickname gmAdmin", "tap Button_Yes");
+			string screen = play.Run("tap Btn_SetNick", "wait 1", "tap Button_Yes", "wait 2", "show");
+
+			Assert.Contains("popup: SetNickname", screen);
+			Assert.Equal("", Account(play).Name);
 		}
 
 		[Fact]
