@@ -1,7 +1,6 @@
-//열거형 (Game_Enum.cs 에 없던 것들)//
-// Each enum holds exactly the members the code names. Where a value is stored in the tables,
-// crosses the wire (server JSON takes an enum as its int) or indexes a list, its number is given
-// explicitly and the reason is noted.
+//열거형 (계속)//
+// Where a value is stored in the tables, crosses the wire (server JSON takes an enum as its int)
+// or indexes a list, its number is given explicitly and the reason is noted.
 
 public enum Application_Play_Mode
 {
@@ -38,7 +37,7 @@ public enum Attack_Type
 
 /// <summary>
 /// Sent to the server as an int (SET_START_GAME / SET_END_GAME "battletype") and read back in
-/// TableItem_StagePlay.BattleType, so these numbers are shared with the server stand-in:
+/// TableItem_StagePlay.BattleType, so these numbers are shared with the server:
 /// None -1, Stage 0, Boss_Raid 1, Colosseum 2, Tower 3, Guild_Raid 4, Time_Attack 5,
 /// Daily_Dungeon 6, Guild_Battle 7, Infinity_Dungeon 8, Lobby 9.
 /// The order follows Manager_MainMenu's world check (Selected_World 0-5, 50, 60, 70, 80, 100, 110,
@@ -229,7 +228,7 @@ public enum Message_Value
 
 /// <summary>
 /// Shop package ids (SET_BUY_PACKAGE_ITEM "shoppackageidx"); HttpClientMgr.SetBuyPackageItem
-/// switches on them. Shared with the shop table and the server stand-in:
+/// switches on them. Shared with the shop table and the server:
 /// HERO_EXTEND 1, ITEM_EXTEND 2, ENERGY_001-006 3-8, TICKET_001-006 9-14, GOLD_001-006 15-20,
 /// MONTH_PAY 21.
 /// </summary>
@@ -305,7 +304,7 @@ public enum Show_Get_Hero_Type
 }
 
 /// <summary>
-/// SET_SIMPLE_VALUE "valuetype", shared with the server stand-in: ScriptStep 0, Push_Enable 1
+/// SET_SIMPLE_VALUE "valuetype", shared with the server: ScriptStep 0, Push_Enable 1
 /// (the order of Script_Step and Enable_Push in the user record).
 /// </summary>
 public enum Simple_Value_Type
@@ -397,7 +396,7 @@ public enum Stage_World
 }
 
 /// <summary>
-/// SET_END_GAME "status" and TableItem_StagePlay.PlayStatus, shared with the server stand-in:
+/// SET_END_GAME "status" and TableItem_StagePlay.PlayStatus, shared with the server:
 /// None -1, Start 0, Clear 1, Fail 2.
 /// </summary>
 public enum StagePlay_Status

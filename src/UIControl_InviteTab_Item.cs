@@ -11,12 +11,8 @@ public class UIControl_InviteTab_Item : MonoBehaviour
 	public UITexture Texture_Reward;
 	public GameObject Obj_Complete;
 
-	public PlayData_Invitation_Reward Data;
-
 	public void UpdateUIs(PlayData_Invitation_Reward reward)
 	{
-		Data = reward;
-
 		Text_InviteCount.text = string.Format("{0}", reward.Invitation_Count);
 		Text_RewardCount.text = string.Format("x{0:#,###,##0}", reward.Item_Count);
 

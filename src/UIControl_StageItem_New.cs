@@ -11,14 +11,12 @@ public class UIControl_StageItem_New : MonoBehaviour
 
 	public UIControl_WorldStage Parents_Control;
 	public Data_Stage Data;
-	public PlayData_StageLog StageLog;
 	public bool IsOpen;
 
 	public void Set_Data(UIControl_WorldStage parents, Data_Stage stage, PlayData_StageLog stageLog)
 	{
 		Parents_Control = parents;
 		Data = stage;
-		StageLog = stageLog;
 
 		// 현재 월드에서 도전 가능한 마지막 스테이지까지 열림.
 		IsOpen = stage.Stage_Index <= Document.PlayingData.Current_Max_Stage;

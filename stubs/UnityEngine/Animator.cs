@@ -86,11 +86,6 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) { m_Params[name] = value; }
 		public void SetInteger(string name, int value) { m_Params[name] = value; }
 		public void SetFloat(string name, float value) { m_Params[name] = value; }
-		public void SetTrigger(string name) { m_Params[name] = true; }
-		public void ResetTrigger(string name) { m_Params.Remove(name); }
-		public bool GetBool(string name) { return m_Params.TryGetValue(name, out object v) && v is bool b && b; }
-		public int GetInteger(string name) { return m_Params.TryGetValue(name, out object v) && v is int i ? i : 0; }
-		public float GetFloat(string name) { return m_Params.TryGetValue(name, out object v) && v is float f ? f : 0f; }
 
 		static bool IsAttackState(string fullName)
 		{

@@ -11,12 +11,10 @@ namespace UnityEngine
 		/// <summary>The folder the game saves to; set by the start and the tests.</summary>
 		public static string persistentDataPath { get; set; } = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "persistent");
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
 		public static int targetFrameRate { get; set; } = -1;
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static string loadedLevelName { get; private set; } = "";
-		public static int loadedLevel { get; private set; }
 
 		/// <summary>Set by Quit(); the start acts on it (the process is never exited here).</summary>
 		public static bool QuitRequested { get; set; }
@@ -30,7 +28,6 @@ namespace UnityEngine
 		public static readonly List<string> LevelNames = new List<string>();
 
 		static string s_PendingLevel;
-		static AsyncOperation s_PendingOp;
 
 		public static void Quit()
 		{
@@ -42,15 +39,6 @@ namespace UnityEngine
 
 		public static void LoadLevel(string name) { s_PendingLevel = name; }
 		public static void LoadLevel(int index) { LoadLevel(index >= 0 && index < LevelNames.Count ? LevelNames[index] : index.ToString()); }
-		public static AsyncOperation LoadLevelAsync(string name)
-		{
-			LoadLevel(name);
-			string wanted = name;
-			var op = new AsyncOperation();
-			op.m_Done = () => s_PendingLevel != wanted || s_PendingOp != op;
-			s_PendingOp = op;
-			return op;
-		}
 
 		internal static void RunPendingLoad()
 		{
@@ -60,16 +48,13 @@ namespace UnityEngine
 			foreach (GameObject go in GameObject.s_All.ToArray())
 				if (!go.m_Destroyed && go.transform.m_Parent == null && !go.m_DontDestroyOnLoad) go.DestroyTree();
 			loadedLevelName = name;
-			loadedLevel = LevelNames.IndexOf(name);
 			try { LevelLoader?.Invoke(name); }
 			catch (Exception e) { PlayerLoop.Report(e); }
-			s_PendingOp = null;
 		}
 
 		internal static void ResetState()
 		{
 			s_PendingLevel = null;
-			s_PendingOp = null;
 			QuitRequested = false;
 		}
 	}

@@ -36,7 +36,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public int layer { get; set; }
 		public string tag { get { return m_Tag; } set { m_Tag = value; } }
-		public bool CompareTag(string tag) { return m_Tag == tag; }
 		public bool activeSelf { get { return m_ActiveSelf; } }
 		public bool activeInHierarchy
 		{

@@ -100,7 +100,6 @@ namespace UnityEngine
 	public sealed class LightmapData
 	{
 		public Texture2D lightmapFar { get; set; }
-		public Texture2D lightmapNear { get; set; }
 	}
 	public static class LightmapSettings
 	{
@@ -173,7 +172,6 @@ namespace UnityEngine
 	{
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
 		public static bool multiTouchEnabled { get; set; }
-		public static int touchCount { get { return 0; } }
 		static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();
 		/// <summary>Holds the key down through the next frame (the start's `key NAME`); the frame's end lets it go.</summary>
 		public static void HoldKey(KeyCode key) { s_Held.Add(key); }

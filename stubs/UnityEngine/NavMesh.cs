@@ -42,8 +42,6 @@ namespace UnityEngine
 
 		public Vector3 destination { get { return m_Destination; } set { SetDestination(value); } }
 		public bool hasPath { get { return m_HasPath; } }
-		public bool pathPending { get { return false; } }
-		public float remainingDistance { get { return m_HasPath ? Flat(m_Destination - transform.position).magnitude : 0f; } }
 
 		public bool SetDestination(Vector3 target)
 		{
@@ -54,8 +52,6 @@ namespace UnityEngine
 		}
 		public void Stop() { Stop(false); }
 		public void Stop(bool stopUpdates) { m_Stopped = true; velocity = Vector3.zero; }
-		public void Resume() { m_Stopped = false; }
-		public void ResetPath() { m_HasPath = false; velocity = Vector3.zero; }
 
 		static Vector3 Flat(Vector3 v) { return new Vector3(v.x, 0f, v.z); }
 

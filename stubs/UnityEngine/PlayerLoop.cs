@@ -30,8 +30,7 @@ namespace UnityEngine
 
 	public class AsyncOperation : YieldInstruction
 	{
-		internal Func<bool> m_Done;
-		public bool isDone { get { return m_Done == null || m_Done(); } }
+		public bool isDone { get { return true; } }
 	}
 
 	public sealed class Coroutine : YieldInstruction
@@ -292,10 +291,6 @@ namespace UnityEngine
 		internal static void CancelInvokes(MonoBehaviour owner, string method)
 		{
 			s_Invokes.RemoveAll(e => e.Owner == (object)owner && (method == null || e.Method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return s_Invokes.Exists(e => e.Owner == (object)owner && e.Method == method);
 		}
 		static void RunInvokes()
 		{

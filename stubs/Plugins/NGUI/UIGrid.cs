@@ -5,7 +5,6 @@ using UnityEngine;
 public class UIGrid : MonoBehaviour
 {
 	public float cellWidth = 200f;
-	public float cellHeight = 200f;
 
 	/// <summary>Lays the active children out in a row, one cellWidth apart, in child order.</summary>
 	public void Reposition()
