@@ -329,6 +329,16 @@ namespace Player
 			}
 			var menu = (Manager_MainMenu)Make(typeof(Manager_MainMenu), Root("Manager_MainMenu", roots), c => ((Manager_MainMenu)c).List_MenuControls.AddRange(panels));
 			menu.Btn_TopChat.onClick.Add(new EventDelegate(menu.OnClick_ShowChat));
+			// The team's four places across the lower screen in front of the 2D camera, each with the box a press
+			// turns or taps its hero by (tagged "Drag", its slot after the name's ninth character).
+			for (int i = 0; i < menu.Hero_2D_Transform.Length; i++)
+			{
+				GameObject drag = Child("DragHero_" + i, menu.Hero_2D_Transform[i].gameObject);
+				menu.Hero_2D_Transform[i].localPosition = new Vector3(-1.2f + 0.8f * i, -0.6f, 1f);
+				drag.tag = "Drag";
+				drag.FilledStandIn = false;   // a box a press touches: no button or toggle there
+				drag.AddComponent<BoxCollider>().size = new Vector3(0.6f, 0.6f, 0.5f);
+			}
 			ChatUI(ui);
 			// The tour panel shows the main menu's one hero list.
 			foreach (UIControl_Tour tour in ui.GetComponentsInChildren<UIControl_Tour>(true)) tour.PartyView = menu.Party_View;
@@ -453,6 +463,7 @@ namespace Player
 				Unit unit = go.AddComponent<Unit>();
 				unit.Data_Index = d.Hero_Index;
 				unit.Avatar = model;   // the prefab's model link (the result popups play "win" before the clone's Start)
+				model.Play("idle");   // its controller's first state
 				units.List_Prefab_Units[d.Prefab_Index] = unit;
 				units.List_Prefab_UnitNames[d.Prefab_Index] = d.Name;
 			}

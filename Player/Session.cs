@@ -22,7 +22,7 @@ namespace Player
 	}
 
 	/// <summary>
-	/// One running game. Commands, one a line: tap NAME | call TYPE.METHOD [VALUE] | type NAME TEXT |
+	/// One running game. Commands, one a line: tap NAME | drag NAME DX DY | call TYPE.METHOD [VALUE] | type NAME TEXT |
 	/// key NAME | wait SECONDS | show | quit. Frames run only inside commands (1/30 s each).
 	/// </summary>
 	public class Session
@@ -63,6 +63,7 @@ namespace Player
 			switch (parts[0])
 			{
 				case "tap": Act(output, () => Tap(rest)); break;
+				case "drag": Act(output, () => Drag(rest)); break;
 				case "call": Act(output, () => Call(rest)); break;
 				case "type": Act(output, () => Type(rest)); break;
 				case "key": Act(output, () => Key(rest)); break;
@@ -109,10 +110,39 @@ namespace Player
 		{
 			GameObject go = FindActive(name);
 			if (go == null) return "no active object " + name;
-			// a tap is a touch too (mouse button 0 held through the frame)
+			// a tap is a touch too (mouse button 0 held through the frame), at the object's collider where it has one
+			Input.mousePosition = ScreenPoint(go);
 			Input.HoldMouseButton();
 			NGUITools.Click(go);
 			return null;
+		}
+
+		// A press on the object's collider moved by DX, DY screen pixels over half a second, then let go (the frame after).
+		string Drag(string rest)
+		{
+			string[] p = rest.Split(' ');
+			GameObject go = p.Length == 3 ? FindActive(p[0]) : null;
+			if (go == null) return p.Length == 3 ? "no active object " + p[0] : "use drag NAME DX DY";
+			Vector3 from = ScreenPoint(go), by = new Vector3(float.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(p[2], System.Globalization.CultureInfo.InvariantCulture), 0f);
+			for (int i = 0; i <= 15; i++)
+			{
+				Input.mousePosition = from + by * (i / 15f);
+				Input.HoldMouseButton();
+				PlayerLoop.RunFrame(FrameTime);
+			}
+			return null;
+		}
+
+		// Where the object's collider is on the screen: its box's middle as the first enabled camera that has it in view sees it; else the screen's corner.
+		static Vector3 ScreenPoint(GameObject go)
+		{
+			Collider c = go.GetComponent<Collider>();
+			foreach (Camera cam in c == null ? new Camera[0] : Object.FindObjectsOfType<Camera>())
+			{
+				Vector3 p = cam.WorldToScreenPoint(c.bounds.center);
+				if (cam.enabled && p.z > 0f && cam.pixelRect.Contains(p)) return new Vector3(p.x, p.y, 0f);
+			}
+			return Vector3.zero;
 		}
 
 		// A keyboard key (KeyCode name, e.g. Escape) held down for one frame.

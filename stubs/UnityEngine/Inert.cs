@@ -1,4 +1,4 @@
-// Stand-in for the UnityEngine engine: inert parts (rendering, camera, art, physics, audio, input except keys the start holds down, screen, device, bundles, JNI).
+// Stand-in for the UnityEngine engine: inert parts (rendering, art, audio, screen, device, bundles, JNI), the camera's projection, raycasts against colliders' boxes, the input the start gives.
 using System;
 using System.Collections.Generic;
 
@@ -24,9 +24,22 @@ namespace UnityEngine
 		public Rect pixelRect { get; set; } = new Rect(0, 0, Screen.width, Screen.height);
 		public float nearClipPlane { get; set; } = 0.3f;
 		public float farClipPlane { get; set; } = 1000f;
-		// Nothing is drawn: every point is at the middle of the screen, in front of the camera.
-		public Vector3 WorldToScreenPoint(Vector3 position) { return new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 1f); }
-		public Ray ScreenPointToRay(Vector3 position) { return new Ray(transform.position, transform.forward); }
+		// Every camera projects as an orthographic one (as NGUI's 2D cameras do): orthographicSize world units
+		// from the middle of pixelRect to its top, along the camera's right and up; the depth along its forward.
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			Vector3 p = position - transform.position;
+			float scale = pixelRect.height * 0.5f / orthographicSize;
+			return new Vector3(pixelRect.x + pixelRect.width * 0.5f + Vector3.Dot(p, transform.right) * scale,
+				pixelRect.y + pixelRect.height * 0.5f + Vector3.Dot(p, transform.up) * scale, Vector3.Dot(p, transform.forward));
+		}
+		public Ray ScreenPointToRay(Vector3 position)
+		{
+			float scale = orthographicSize / (pixelRect.height * 0.5f);
+			Vector3 o = transform.position + transform.right * ((position.x - pixelRect.x - pixelRect.width * 0.5f) * scale)
+				+ transform.up * ((position.y - pixelRect.y - pixelRect.height * 0.5f) * scale);
+			return new Ray(o + transform.forward * nearClipPlane, transform.forward);
+		}
 	}
 
 	// ---- rendering and art (blank placeholders) ----
@@ -127,29 +140,72 @@ namespace UnityEngine
 		public static bool Button(Rect position, string text) { return false; }
 	}
 
-	// ---- physics (no colliders are tested) ----
+	// ---- physics (raycasts against the colliders' boxes; layer masks are not kept, their casts hit nothing) ----
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
+		internal virtual Bounds LocalBounds { get { return new Bounds(); } }
+		/// <summary>The world box around the collider's own box as its transform places it.</summary>
+		public Bounds bounds
+		{
+			get
+			{
+				Bounds local = LocalBounds;
+				Vector3 min = Vector3.zero, max = Vector3.zero;
+				for (int i = 0; i < 8; i++)
+				{
+					Vector3 p = transform.TransformPoint(local.center + Vector3.Scale(local.extents, new Vector3((i & 1) * 2 - 1, (i & 2) - 1, (i & 4) / 2 - 1)));
+					min = i == 0 ? p : new Vector3(Mathf.Min(min.x, p.x), Mathf.Min(min.y, p.y), Mathf.Min(min.z, p.z));
+					max = i == 0 ? p : new Vector3(Mathf.Max(max.x, p.x), Mathf.Max(max.y, p.y), Mathf.Max(max.z, p.z));
+				}
+				return new Bounds((min + max) * 0.5f, max - min);
+			}
+		}
 	}
 	public class BoxCollider : Collider
 	{
 		public Vector3 size { get; set; } = Vector3.one;
 		public Vector3 center { get; set; }
+		internal override Bounds LocalBounds { get { return new Bounds(center, size); } }
 	}
 	public class SphereCollider : Collider
 	{
 		public Vector3 center { get; set; }
 		public float radius { get; set; } = 0.5f;
+		internal override Bounds LocalBounds { get { return new Bounds(center, Vector3.one * radius * 2f); } }
 	}
 
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { hitInfo = new RaycastHit(); return false; }
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Cast(ray, out hitInfo, distance); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = new RaycastHit(); return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Cast(new Ray(origin, direction), out hitInfo, float.PositiveInfinity); }
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance, int layerMask) { return new RaycastHit[0]; }
+
+		// The nearest enabled collider on an active object whose world box the ray enters within distance.
+		static bool Cast(Ray ray, out RaycastHit hitInfo, float distance)
+		{
+			hitInfo = new RaycastHit();
+			float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
+			foreach (Collider c in Object.FindObjectsOfType<Collider>())
+			{
+				Bounds b = c.bounds;
+				float[] lo = { b.min.x, b.min.y, b.min.z }, hi = { b.max.x, b.max.y, b.max.z };
+				float enter = 0f, exit = distance;
+				for (int a = 0; a < 3; a++)
+				{
+					if (d[a] == 0f) { if (o[a] < lo[a] || o[a] > hi[a]) exit = -1f; continue; }
+					float t1 = (lo[a] - o[a]) / d[a], t2 = (hi[a] - o[a]) / d[a];
+					enter = Mathf.Max(enter, Mathf.Min(t1, t2));
+					exit = Mathf.Min(exit, Mathf.Max(t1, t2));
+				}
+				if (!c.enabled || enter > exit) continue;
+				distance = enter;
+				hitInfo = new RaycastHit { collider = c, point = ray.origin + ray.direction * enter };
+			}
+			return hitInfo.collider != null;
+		}
 	}
 
 	// ---- audio (play flags only) ----
@@ -171,7 +227,8 @@ namespace UnityEngine
 	// ---- input, screen, device ----
 	public static class Input
 	{
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		/// <summary>Where the start's last tap or drag pressed (screen pixels from the bottom left).</summary>
+		public static Vector3 mousePosition { get; set; }
 		public static bool multiTouchEnabled { get; set; }
 		public static int touchCount { get { return 0; } }
 		static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();

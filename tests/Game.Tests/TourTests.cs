@@ -1,6 +1,6 @@
 // Jobs 26, 27, 38, 39: the tour (a hero sent exploring, its reward collected when the time is over),
-// the world ranking, the hero collection and the heroes of the main screen; and the mistakes the tour
-// checks (collecting before the time is over, a hero already on tour).
+// the world ranking, the hero collection and the heroes of the main screen (tapped, dragged); and the
+// mistakes the tour checks (collecting before the time is over, a hero already on tour).
 using System.Linq;
 using GameServerStandIn;
 using Newtonsoft.Json.Linq;
@@ -150,7 +150,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void The_main_screen_shows_the_team_and_a_tapped_hero_says_one_of_its_lines()
+		public void The_main_screen_shows_the_team_and_a_tapped_hero_plays_and_says_one_of_its_lines_a_dragged_one_turns()
 		{
 			using var play = new Play();
 			string main = play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 10", "show");
@@ -160,12 +160,16 @@ namespace Game.Tests
 			UIControl_0000_Main screen = UIControl_0000_Main.Instance;
 			Assert.All(screen.Hero_Items.Take(team.Count), h => Assert.NotNull(h.MyUnit.Avatar));
 
-			// A tap is a press on the hero's collider (a physics raycast the stand-in has not) let go within 12 frames.
-			screen.DragHero = 1;
-			string tapped = play.Run("wait 0.5", "show");
+			// A tap on the hero's box (let go within 12 frames) plays one of its animations and shows one of its lines.
+			string tapped = play.Run("tap DragHero_1", "wait 0.5", "show");
 			int key = (int)Account(play).Heroes[team[1]]["Hero_Index"] / 10;
 			Assert.Contains(HeroSpeechManager.SpeechMap[key], line => tapped.Contains("Text_Talk: " + line));
-			Assert.Equal(-1, screen.DragHero);
+			Assert.Contains(new[] { "skill_00", "skill_01", "atk" }, s => screen.Hero_Items[1].MyUnit.Avatar.GetCurrentAnimatorStateInfo(0).IsName(s));
+			Assert.DoesNotContain("exception:", tapped);
+
+			// A drag 40 pixels to the left turns it 20 degrees.
+			play.Run("drag DragHero_1 -40 0");
+			Assert.Equal(20f, screen.Hero_Items[1].Hero_Transform.eulerAngles.y, 2);
 		}
 	}
 }
