@@ -1,12 +1,12 @@
 #!/usr/bin/env bash
-# Starts the game: the chat server where ngircd is installed, the game-server stand-in, then Player on
+# Starts the game: the chat server where inspircd is installed, the game-server stand-in, then Player on
 # this terminal (its commands on standard input: tap, call, type, wait, show, quit). PORT sets the port.
 set -euo pipefail
 cd "$(dirname "$0")"
 PORT="${PORT:-8080}"
 dotnet build Game.slnx -v quiet -nologo > /dev/null
-if command -v ngircd > /dev/null && [ -f stubs/irc/ngircd.conf ]; then
-	ngircd -n -f stubs/irc/ngircd.conf > /dev/null 2>&1 &
+if command -v inspircd > /dev/null && [ -f stubs/irc/inspircd.conf ]; then
+	inspircd --nofork --runasroot --config="$PWD/stubs/irc/inspircd.conf" > /dev/null 2>&1 &
 	IRC=$!
 fi
 dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll --port "$PORT" --quiet > /dev/null &

@@ -1,4 +1,4 @@
-// Job 33, chat: the game talks IRC to the chat server (ngircd with stubs/irc/ngircd.conf on 127.0.0.1:6697,
+// Job 33, chat: the game talks IRC to the chat server (inspircd with stubs/irc/inspircd.conf on 127.0.0.1:6697,
 // started by .ci/run); the other player is a plain IRC client in the channels. And the mistakes the game checks.
 using System.Collections.Generic;
 using System.Linq;
@@ -14,9 +14,9 @@ namespace Game.Tests
 	{
 		const int GuildId = 7;
 
-		// Nicknames of each test's own and a public channel of this run's own (3..17 are the channels games pick at random).
+		// Korean nicknames (the game accepts them) of each test's own and a public channel of this run's own (3..17 are the channels games pick at random).
 		static int s_Tests;
-		readonly string m_Nick = "Talker" + System.Environment.ProcessId % 10000 + "_" + Interlocked.Increment(ref s_Tests);
+		readonly string m_Nick = "바다고래" + System.Environment.ProcessId % 10000 + "_" + Interlocked.Increment(ref s_Tests);
 		readonly string m_Channel = (100 + System.Environment.ProcessId % 900).ToString();
 
 		Play LogIn(bool guild)
@@ -33,14 +33,17 @@ namespace Game.Tests
 					["TotalPoint"] = 0, ["AP"] = 0, ["Level"] = 1, ["Max_User"] = 20, ["Guild_Status"] = (int)Guild_Status.Enable,
 					["Join_Type"] = (int)Guild_Join_Type.Immediately, ["members"] = new JObject { ["1"] = row }, ["skill_levels"] = new JArray(server.Store.Seed["guild"]["skills"].Select(x => 0)) };
 			});
-			play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 10", "tap Btn_TopChat", "type Input_Channel " + m_Channel, "wait 1");
+			play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 10", "tap Btn_TopChat");
+			// the server welcomes a login within a second: the player picks a channel once in the first one
+			Assert.True(play.WaitFor(() => play.Run("show").Contains("Enter channel ")));
+			play.Run("type Input_Channel " + m_Channel, "wait 1");
 			return play;
 		}
 
 		[Fact]
 		public void Lines_go_both_ways_through_the_chat_server_on_the_public_channel_the_guild_tab_and_a_rare_hero_broadcast()
 		{
-			using var other = new IrcPlayer("Pal" + m_Nick.Substring(6), "#" + m_Channel, "#Guild_" + GuildId);
+			using var other = new IrcPlayer("Pal" + m_Nick.Substring(4), "#" + m_Channel, "#Guild_" + GuildId);
 			using var play = LogIn(true);
 
 			string screen = play.Run("type Input_Chat hello pal", "show");
@@ -83,7 +86,7 @@ namespace Game.Tests
 		[Fact]
 		public void An_empty_line_a_banned_word_and_lines_sent_too_fast_are_not_sent()
 		{
-			using var other = new IrcPlayer("Pal" + m_Nick.Substring(6), "#" + m_Channel);
+			using var other = new IrcPlayer("Pal" + m_Nick.Substring(4), "#" + m_Channel);
 			using var play = LogIn(false);
 
 			Assert.DoesNotContain("chat_23", play.Run("type Input_Chat ", "show"));
@@ -110,13 +113,15 @@ namespace Game.Tests
 			{
 				Nick = nick;
 				try { m_Tcp.Connect("127.0.0.1", 6697); }
-				catch (SocketException e) { throw new Xunit.Sdk.XunitException("The chat server is not listening on 127.0.0.1:6697 (start ngircd -n -f stubs/irc/ngircd.conf, as .ci/run does): " + e.Message); }
+				catch (SocketException e) { throw new Xunit.Sdk.XunitException("The chat server is not listening on 127.0.0.1:6697 (start inspircd --nofork --runasroot --config=stubs/irc/inspircd.conf, as .ci/run does): " + e.Message); }
 				m_Stream = m_Tcp.GetStream();
 				m_Reader = new Thread(Read) { IsBackground = true };
 				m_Reader.Start();
 				Send("PASS IRC_SERVER_PASSWORD");
 				Send("NICK " + nick);
 				Send("USER " + nick + " 0 * :" + nick);
+				// joins after the server's welcome (001): before it the server refuses them
+				SpinWait.SpinUntil(() => Lines().Any(l => l.Contains(" 001 " + nick + " ")), 5000);
 				foreach (string channel in channels) Send("JOIN " + channel);
 				foreach (string channel in channels)
 					Assert.True(SpinWait.SpinUntil(() => Has(":" + nick + "!", " JOIN :" + channel), 5000), nick + " could not join " + channel + ": " + string.Join(" | ", Lines()));

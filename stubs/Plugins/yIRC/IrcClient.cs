@@ -54,6 +54,9 @@ namespace yIRC
 		TcpClient m_Tcp;
 		NetworkStream m_Stream;
 		readonly List<byte> m_Pending = new List<byte>();
+		// Join, Part and chat lines wait for the server's welcome (001) after Login: a server may refuse them before it (451).
+		readonly List<string> m_Held = new List<string>();
+		bool m_Welcomed;
 
 		public Encoding Encoding { get; set; }
 		// 보관만 한다 (줄은 바로 보낸다)
@@ -108,17 +111,17 @@ namespace yIRC
 
 		public void Join(string channel)
 		{
-			WriteLine("JOIN " + channel, false);
+			Send("JOIN " + channel);
 		}
 
 		public void Part(string channel)
 		{
-			WriteLine("PART " + channel, false);
+			Send("PART " + channel);
 		}
 
 		public void SendMessage(SendType type, string destination, string message)
 		{
-			WriteLine((type == SendType.Notice ? "NOTICE " : "PRIVMSG ") + destination + " :" + message, false);
+			Send((type == SendType.Notice ? "NOTICE " : "PRIVMSG ") + destination + " :" + message);
 		}
 
 		public void Quit(string message)
@@ -143,6 +146,16 @@ namespace yIRC
 			m_Tcp = null;
 			m_Stream = null;
 			m_Pending.Clear();
+			m_Held.Clear();
+			m_Welcomed = false;
+		}
+
+		void Send(string line)
+		{
+			if (m_Welcomed)
+				WriteLine(line, false);
+			else if (IsConnected)
+				m_Held.Add(line);
 		}
 
 		// Login throws when there is no connection (the caller retries on it); the other lines are
@@ -290,6 +303,13 @@ namespace yIRC
 					break;
 				case "ERROR":
 					Lost(trailing ?? line);
+					break;
+				case "001":
+					m_Welcomed = true;
+					string[] held = m_Held.ToArray();
+					m_Held.Clear();
+					foreach (string h in held)
+						WriteLine(h, false);
 					break;
 			}
 		}
