@@ -6,7 +6,7 @@ cd "$(dirname "$0")"
 PORT="${PORT:-8080}"
 dotnet build Game.slnx -v quiet -nologo > /dev/null
 if command -v inspircd > /dev/null && [ -f stubs/irc/inspircd.conf ]; then
-	inspircd --nofork --runasroot --config="$PWD/stubs/irc/inspircd.conf" > /dev/null 2>&1 &
+	inspircd --nofork --nopid --runasroot --config="$PWD/stubs/irc/inspircd.conf" > /dev/null 2>&1 &
 	IRC=$!
 fi
 dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll --port "$PORT" --quiet > /dev/null &

@@ -113,7 +113,7 @@ namespace Game.Tests
 			{
 				Nick = nick;
 				try { m_Tcp.Connect("127.0.0.1", 6697); }
-				catch (SocketException e) { throw new Xunit.Sdk.XunitException("The chat server is not listening on 127.0.0.1:6697 (start inspircd --nofork --runasroot --config=stubs/irc/inspircd.conf, as .ci/run does): " + e.Message); }
+				catch (SocketException e) { throw new Xunit.Sdk.XunitException("The chat server is not listening on 127.0.0.1:6697 (start inspircd --nofork --nopid --runasroot --config=stubs/irc/inspircd.conf, as .ci/run does): " + e.Message); }
 				m_Stream = m_Tcp.GetStream();
 				m_Reader = new Thread(Read) { IsBackground = true };
 				m_Reader.Start();
