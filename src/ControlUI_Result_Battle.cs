@@ -618,11 +618,9 @@ public class ControlUI_Result_Battle : UIControl
             }
         }
 
-        // 4 result units; a team of fewer heroes leaves the last ones empty.
+        // This assumes exactly 4 result units and 4 checked hero units.
         for (int i = 0; i < 4; i++)
         {
-            List_ResultUnits[i].gameObject.SetActive(i < Manager_Stage.Instance.List_CheckHeroUnits.Count);
-            if (i < Manager_Stage.Instance.List_CheckHeroUnits.Count)
             List_ResultUnits[i].Set_Data(
                 Manager_Stage.Instance.List_CheckHeroUnits[i].PlayData,
                 Manager_Stage.Instance.List_CheckHeroUnits[i].BattleData, true);
@@ -672,7 +670,7 @@ public class ControlUI_Result_Battle : UIControl
         // These waits line up the damage animation and the outcome processing with the show tween.
         yield return new WaitForSeconds(1.0f);
 
-        for (int i = 0; i < 4 && i < Manager_Stage.Instance.List_CheckHeroUnits.Count; i++)
+        for (int i = 0; i < 4; i++)
         {
             StartCoroutine(List_ResultUnits[i].Damage_Process());
         }
@@ -861,10 +859,9 @@ public class ControlUI_Result_Battle : UIControl
         {
             PlayData_Hero hero = Document.PlayingData.Get_MYHero(PlayStage.Play_HeroIDs[i]);
             int nStartExp = PlayStage.Play_HeroTotalExps[i];
-            int nStartLevel = hero == null ? 30 :
+            int nStartLevel =
                 Document.Instance.Calc_UnitLevel(hero.Data.Grade, 1, nStartExp);
 
-            // An empty team slot has no bar to fill.
             if (nStartLevel >= 30)
             {
                 isExpProgressEnd[i] = true;

@@ -4033,11 +4033,11 @@ public class Manager_Stage : MonoBehaviour {
         }
         bool checkHack = false;
         List<Battle_Data_Unit> stats = new List<Battle_Data_Unit>();
-        // Only the first four heroes (one team) are rebuilt; a team of fewer heroes leaves null
-        // entries, and stats index j matches hero list index j.
+        // Only the first four heroes (one team) are rebuilt. This assumes List_CheckHeroUnits has
+        // at least four entries, and stats index j matches hero list index j.
         for (int i = 0; i < 4; i++)
         {
-            Unit unit = i < Instance.List_CheckHeroUnits.Count ? Instance.List_CheckHeroUnits[i] : null;
+            Unit unit = Instance.List_CheckHeroUnits[i];
             if(unit == null)
             {
                 stats.Add(null);
@@ -4140,7 +4140,7 @@ public class Manager_Stage : MonoBehaviour {
         // 1. 공격력 체크
         for (int j = 0; j < 4; j++)
         {
-            Unit unit = j < Instance.List_CheckHeroUnits.Count ? Instance.List_CheckHeroUnits[j] : null;
+            Unit unit = Instance.List_CheckHeroUnits[j];
             if (unit == null)
             {
                 Debug.Log("hero null : " + j);

@@ -46,10 +46,7 @@ public class UIControl_Select_Team : UIControl
 	{
 		for(int i = 0; i < List_MyUnits.Count; i++)
 		{
-			// An empty slot (-1) shows no hero.
-			PlayData_Hero hero = Document.PlayingData.Find_AllHero(Document.PlayingData.Current_Team.List_HeroID[i]);
-			List_MyUnits[i].gameObject.SetActive(hero != null);
-			if (hero != null) List_MyUnits[i].Set_Data(this, hero, false, false);
+			List_MyUnits[i].Set_Data(this, Document.PlayingData.Find_AllHero(Document.PlayingData.Current_Team.List_HeroID[i]), false, false);
 		}
 		// The team index starts at 0 but is shown starting at 1.
 		Btn_Team.Label.text = string.Format("{0}", Document.PlayingData.Current_Team_Index + 1);

@@ -25,9 +25,7 @@ public class UIPopup_Contents_Select_Team : UIPopup_Contents
 				UIScrollItem_Unit item = obj.GetComponent<UIScrollItem_Unit>();
 				item.name = string.Format("UIScrollItem_Unit_{0:00}", j);
 				PlayData_Hero hero = Document.PlayingData.Find_AllHero(Document.PlayingData.List_HeroTeams[i].List_HeroID[j]);
-				// An empty slot (-1) shows no hero.
-				obj.SetActive(hero != null);
-				if (hero != null) item.Set_Data(this, hero, false, false);
+				item.Set_Data(this, hero, false, false);
 			}
 			
 			List_Table_HeroItem[i].Reposition();

@@ -8,10 +8,6 @@ namespace GameServerStandIn
     {
         public const int TeamSize = 4;   // UIPopup_Contents_Party: four slots a team
 
-        // The first slot holds the team's leader, whom the main menu and the battle show for the team
-        // (Get_CurrentTeam_Heroes()[0] in UIControl_0000_Main.Awake, Manager_BattleUI): never empty.
-        const string LeaderNeeded = "The first slot of a team needs a hero.";
-
         static JObject MyTeam(Account a, int id)
         {
             JObject t;
@@ -33,7 +29,7 @@ namespace GameServerStandIn
         }
 
         /// <summary>Puts the hero into the slot of the team. A hero already in that team moves there and the
-        /// slot's hero takes its old place; otherwise the slot's hero leaves the team. The leader's slot stays filled.</summary>
+        /// slot's hero takes its old place; otherwise the slot's hero leaves the team.</summary>
         [Mode("SET_TEAM_HERO")]
         static JToken SetTeamHero(Request r)
         {
@@ -50,7 +46,6 @@ namespace GameServerStandIn
             if (from == position) throw new GameError((int)ResultCode.Error_IsSettingTeamHero, "the hero is in that slot already");
             if (from >= 0) list[from] = old;
             list[position] = heroId;
-            if (list[0] <= 0) throw new GameError((int)ResultCode.Error_Not_Found_Hero, LeaderNeeded);
             team["heroidlist"] = new JArray(list);
 
             var heroes = new JObject();
@@ -61,13 +56,12 @@ namespace GameServerStandIn
                 ["refreshherolist"] = heroes } };
         }
 
-        /// <summary>Makes the team the active one (User.Current_HeroTeamID), if it has its leader.</summary>
+        /// <summary>Makes the team the active one (User.Current_HeroTeamID).</summary>
         [Mode("SET_TEAM_SELECT")]
         static JToken SetTeamSelect(Request r)
         {
             Account a = r.Acc;
             JObject team = MyTeam(a, r.Int("userteamidx"));
-            if (!a.Heroes.ContainsKey((int)team["heroidlist"][0])) throw new GameError((int)ResultCode.Error_Not_Found_Hero, LeaderNeeded);
             a.Set("Current_HeroTeamID", (int)team["ID"]);
             return new JObject { ["refreshlist"] = new JObject { ["refreshuserinfo"] = a.User.DeepClone() } };
         }

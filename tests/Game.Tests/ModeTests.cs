@@ -60,12 +60,8 @@ namespace Game.Tests
 		[Fact]
 		public void A_boss_raid_with_a_friends_team_beats_the_boss_and_rents_the_team()
 		{
-			// full teams of four: the raid groups the heroes it places four a team
-			using var play = new Play(server =>
-			{
-				server.Store.Seed["account"]["teams"][0]["heroidlist"] = new JArray(0, 1, 2, 3);
-				server.Store.Create("Mina").User["UserName"] = "Mina";
-			});
+			// the raid makes a team of each four heroes it places: the player's, then the friend's
+			using var play = new Play(server => server.Store.Create("Mina").User["UserName"] = "Mina");
 			play.Run(LogIn);
 			Account tester = Named(play, "Tester"), mina = Named(play, "Mina");
 			tester.FriendIds.Add(mina.UserIdx);
@@ -87,6 +83,8 @@ namespace Game.Tests
 			Assert.Contains("ControlUI_Result_Battle/Text_Reward_Gold: 500", screen);
 			Assert.Equal(5 - 2, tester.Int("LeftTicket"));
 			Assert.Equal(10000 + 500, tester.Int("Gold"));
+			Assert.DoesNotContain(TranslateMessage.Write(Message_Translate.알림_메모리변조), screen);
+			Assert.DoesNotContain("exception:", screen);
 		}
 
 		[Fact]

@@ -11,13 +11,13 @@ namespace Game.Tests
 		static readonly string[] LogIn = { "wait 15", "call Control_Title.OnClick_MainMenu", "wait 10" };
 		static readonly string OpenParty = "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Party;
 
-		// Four heroes (rows partyview_item_000..003 in this order): the first three in team A (slots 0-2),
-		// the fourth in no team; team B holds the same three in another order, team C none.
+		// Five heroes (rows partyview_item_000..004 in this order): team A holds the first three and the fifth,
+		// team B the same in another order, team C all but the fourth; the fourth is in no team.
 		static void Heroes(Server server)
 		{
 			JToken account = server.Store.Seed["account"];
-			account["heroes"] = new JArray(new[] { 420, 430, 440, 450 }.Select(i => new JObject { ["Hero_Index"] = i, ["Hero_Level"] = 1, ["TotalExp"] = 0 }));
-			account["teams"] = JArray.Parse("[{'TeamName':'A','heroidlist':[0,1,2,-1]},{'TeamName':'B','heroidlist':[2,1,0,-1]},{'TeamName':'C','heroidlist':[-1,-1,-1,-1]}]");
+			account["heroes"] = new JArray(new[] { 420, 430, 440, 450, 400 }.Select(i => new JObject { ["Hero_Index"] = i, ["Hero_Level"] = 1, ["TotalExp"] = 0 }));
+			account["teams"] = JArray.Parse("[{'TeamName':'A','heroidlist':[0,1,2,4]},{'TeamName':'B','heroidlist':[2,1,0,4]},{'TeamName':'C','heroidlist':[4,1,2,0]}]");
 			account["current_team"] = 0;
 			account["user"]["Gold"] = 10000;
 		}
@@ -52,7 +52,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void A_hero_put_on_its_own_slot_is_only_unselected_and_no_active_team_is_left_without_its_first_hero()
+		public void A_hero_put_on_its_own_slot_is_only_unselected()
 		{
 			using var play = new Play(Heroes);
 			play.Run(LogIn);
@@ -61,21 +61,7 @@ namespace Game.Tests
 			string screen = play.Run(OpenParty, "wait 2", "tap partyview_item_001", "wait 1", "call UIPopup_Contents_Unit_Info.OnClick_button 0", "wait 1",
 				"call UIPopup_Contents_Party.OnClick_TeamHero 1", "wait 1", "show");
 			Assert.Contains("Popup_013_PopupContents_Party(Clone)/Label_Title: " + TranslateMessage.Write(Message_Translate.Info_HeroInfo), screen);
-
-			screen = play.Run("tap partyview_item_000", "wait 1", "call UIPopup_Contents_Unit_Info.OnClick_button 0", "wait 1",
-				"call UIPopup_Contents_Party.OnClick_TeamHero 3", "wait 2", "show");
-			Assert.Contains("Label_MainDescription: The first slot of a team needs a hero.", screen);
-			Assert.Contains("Hero_Infomations_0/Text_Name: 방패병", screen);
 			Assert.Equal(before, Team(Account(play), 0));
-
-			// team C, empty, cannot become the active team
-			screen = play.Run("tap Button_Yes", "call UIPopup_Contents_Party.OnClick_Close", "call UIPopup_Contents_Party.OnClick_Close", "wait 1",
-				"call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Game_Single, "wait 2",
-				"call UIControl_0700_Game_Single_New.OnClick_World 0", "wait 2", "call UIControl_StageItem_New.OnClick_Stage", "wait 1",
-				"call UIControl_Select_Team.OnClick_Select_Team", "wait 1", "call UIPopup_Contents_Select_Team.OnClick_Team 2",
-				"call UIPopup_Contents_Select_Team.OnClick_SetTeam", "wait 2", "show");
-			Assert.Contains("Label_MainDescription: The first slot of a team needs a hero.", screen);
-			Assert.Equal((int)Account(play).Teams.Values.ElementAt(0)["ID"], Account(play).Int("Current_HeroTeamID"));
 		}
 
 		[Fact]
@@ -95,9 +81,9 @@ namespace Game.Tests
 			screen = play.Run("tap Button_Yes", "wait 2", "show");
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.Info_Dismiss_Success), screen);
 			Assert.Contains("Text_Gold: 10,400", screen);
-			Assert.DoesNotContain("partyview_item_003", screen);
+			Assert.DoesNotContain("partyview_item_004", screen);
 			Assert.Equal(10400, Account(play).Int("Gold"));
-			Assert.Equal(3, Account(play).Heroes.Count);
+			Assert.Equal(4, Account(play).Heroes.Count);
 		}
 
 		[Fact]
@@ -108,7 +94,7 @@ namespace Game.Tests
 
 			string screen = play.Run(OpenParty, "wait 2", "tap partyview_item_000", "wait 1", "call UIPopup_Contents_Unit_Info.OnClick_button 4", "wait 1", "show");
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.Info_Dismiss_Fail_Party), screen);
-			Assert.Equal(4, Account(play).Heroes.Count);
+			Assert.Equal(5, Account(play).Heroes.Count);
 			Assert.Equal(10000, Account(play).Int("Gold"));
 		}
 	}

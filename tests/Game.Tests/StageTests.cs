@@ -89,13 +89,10 @@ namespace Game.Tests
 		[Fact]
 		public void A_weak_team_loses_the_stage_and_the_result_shows_the_failure_without_rewards()
 		{
-			// the shield-bearer alone against the second stage (the first one cleared)
-			using var play = new Play(server =>
-			{
-				server.Store.Seed["account"]["teams"][0]["heroidlist"] = new JArray(0, -1, -1, -1);
-				server.Store.Seed["account"]["user"]["Max_Clear_Stage"] = 0;
-			});
+			// the team against the second stage (the first one cleared), its monsters at five times their power
+			using var play = new Play(server => server.Store.Seed["account"]["user"]["Max_Clear_Stage"] = 0);
 			play.Run(LogIn);
+			Document.Data.Find_Stage(0, 0, 1).StatFactor = 5f;
 			string screen = play.Run(ChooseStage(1)) + Battle(play);
 
 			Account a = Account(play);
