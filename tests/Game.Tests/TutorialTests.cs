@@ -80,13 +80,15 @@ namespace Game.Tests
 			Assert.True(play.WaitFor(() => Object.FindObjectOfType<UIObject_Script>() == null));
 			string menu = play.Run("wait 3", "show");
 
+			// the team the choice showed: the two fixed heroes, the picks between them
 			Account a = Account(play);
+			int[] team = { 400, 480, 40, 410 };
 			Assert.Contains("state: MainMenu / Scene_MainMenu", menu);
 			Assert.Contains("Main/Text_UserName: Hero01", menu);
-			Assert.Contains("Hero_Infomations_1/Text_Name: " + Document.Get_HashText_Name(Document.Data.Get_UnitData(480)), menu);
-			Assert.Contains("Hero_Infomations_2/Text_Name: " + Document.Get_HashText_Name(Document.Data.Get_UnitData(40)), menu);
-			Assert.Equal(heroes + 2, a.Heroes.Count);
-			Assert.Equal(new[] { 480, 40 }, a.Heroes.Values.Skip(heroes).Select(h => (int)h["Hero_Index"]));
+			for (int i = 0; i < 4; i++)
+				Assert.Contains("Hero_Infomations_" + i + "/Text_Name: " + Document.Get_HashText_Name(Document.Data.Get_UnitData(team[i])), menu);
+			Assert.Equal(heroes + 4, a.Heroes.Count);
+			Assert.Equal(team, a.Teams[a.Int("Current_HeroTeamID")]["heroidlist"].Select(id => (int)a.Heroes[(int)id]["Hero_Index"]));
 			Assert.Equal((int)MainTutorial_Step.Step_Tutorial_02, a.Int("Main_TutorialStep"));
 			Assert.Equal(1, a.Int("Script_Step"));
 			Assert.DoesNotContain("exception:", battle + story + menu);
