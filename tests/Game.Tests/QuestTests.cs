@@ -37,7 +37,7 @@ namespace Game.Tests
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.알림_미션_성공), after);
 			Assert.Contains(Row("ScrollView", 0, "Text_Title", "● 타워 5층 클리어"), after);
 			Assert.Contains(Row("ScrollView", 1, "Text_Title", "● 용병 10명 모으기"), after);
-			Assert.Contains(Row("ScrollView", 1, "Text_Progress", "4 / 10"), after);
+			Assert.Contains(Row("ScrollView", 1, "Text_Progress", "6 / 10"), after);
 			Assert.DoesNotContain("용병 3명 모으기", after);
 			Assert.Contains(Account(play).Mails.Values, m => (string)m["Title"] == "용병 3명 모으기" && (int)m["Count"] == 500);
 

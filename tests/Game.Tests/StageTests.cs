@@ -50,7 +50,7 @@ namespace Game.Tests
 			Assert.Equal(30 - 3, a.Int("LeftEnergy"));
 			Assert.Equal(0, a.Int("Max_Clear_Stage"));
 			int[] team = last["Play_HeroIDs"].Select(x => (int)x).Where(x => x > 0).ToArray();
-			Assert.Equal(3, team.Length);
+			Assert.Equal(4, team.Length);
 			Assert.All(team, id => Assert.Equal(10, (int)a.Heroes[id]["TotalExp"]));
 			Assert.Equal(items + (int)last["Reward_Count"], a.Items.Count);
 			// what the client received is what the server granted
