@@ -50,7 +50,7 @@ namespace Game.Tests
 			Assert.Equal(30 - 3, a.Int("LeftEnergy"));
 			Assert.Equal(0, a.Int("Max_Clear_Stage"));
 			int[] team = last["Play_HeroIDs"].Select(x => (int)x).Where(x => x > 0).ToArray();
-			Assert.Equal(3, team.Length);
+			Assert.Equal(4, team.Length);
 			Assert.All(team, id => Assert.Equal(10, (int)a.Heroes[id]["TotalExp"]));
 			Assert.Equal(items + (int)last["Reward_Count"], a.Items.Count);
 			// what the client received is what the server granted
@@ -89,13 +89,10 @@ namespace Game.Tests
 		[Fact]
 		public void A_weak_team_loses_the_stage_and_the_result_shows_the_failure_without_rewards()
 		{
-			// the shield-bearer alone against the second stage (the first one cleared)
-			using var play = new Play(server =>
-			{
-				server.Store.Seed["account"]["teams"][0]["heroidlist"] = new JArray(0, -1, -1, -1);
-				server.Store.Seed["account"]["user"]["Max_Clear_Stage"] = 0;
-			});
+			// the team against the second stage (the first one cleared), its monsters at five times their power
+			using var play = new Play(server => server.Store.Seed["account"]["user"]["Max_Clear_Stage"] = 0);
 			play.Run(LogIn);
+			Document.Data.Find_Stage(0, 0, 1).StatFactor = 5f;
 			string screen = play.Run(ChooseStage(1)) + Battle(play);
 
 			Account a = Account(play);
