@@ -28,6 +28,8 @@ namespace UnityEngine
 	/// 1 second. Animation clips are art, except one event the battle needs: the attack clips
 	/// ("atk", "atk_N", "skill_NN") send OnEvent_Attack_Instance (via SendMessage, read by
 	/// Control_Unit_EventReciver, which deals the unit's damage) once, at the middle of the clip.
+	/// The attack clips and "hit" do not loop: once played to their end the state goes back to
+	/// "idle", as the units' controllers do; the other states loop or stay.
 	/// Parameters (bool, int, float, trigger) are stored and read back.
 	/// </summary>
 	public class Animator : Behaviour
@@ -98,6 +100,8 @@ namespace UnityEngine
 			return n == "atk" || n.StartsWith("atk_") || n.StartsWith("skill_");
 		}
 
+		static bool ReturnsToIdle(string fullName) { return IsAttackState(fullName) || fullName.EndsWith(".hit"); }
+
 		internal void Tick(float dt)
 		{
 			if (m_Destroyed) { s_Animators.Remove(this); return; }
@@ -109,6 +113,7 @@ namespace UnityEngine
 				if (s_Names.TryGetValue(m_State, out string full) && IsAttackState(full))
 					gameObject.SendMessage("OnEvent_Attack_Instance", null, SendMessageOptions.DontRequireReceiver);
 			}
+			if (m_Time >= ClipLength && s_Names.TryGetValue(m_State, out string name) && ReturnsToIdle(name)) Enter(FullHash("idle"));
 		}
 	}
 

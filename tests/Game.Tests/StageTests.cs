@@ -109,6 +109,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void A_one_hero_team_fights_on_after_each_kill_and_clears_the_stage()
+		{
+			// the archer alone at level 30: each kill leaves it mid-swing, its clip ends and it takes the next
+			using var play = new Play(server =>
+			{
+				server.Store.Seed["account"]["teams"][0]["heroidlist"] = new JArray(1, -1, -1, -1);
+				server.Store.Seed["account"]["heroes"][1]["Hero_Level"] = 30;
+			});
+			play.Run(LogIn);
+			string screen = play.Run(ChooseStage()) + Battle(play);
+			Assert.Equal((int)StagePlay_Status.Clear, (int)LastPlay(play)["PlayStatus"]);
+			Assert.Contains("ControlUI_Result_Battle/Text_Reward_Gold: 100", screen);
+			Assert.DoesNotContain("exception:", screen);
+		}
+
+		[Fact]
 		public void Attacks_take_hit_points_a_unit_at_none_dies_and_the_kills_go_to_the_server()
 		{
 			using var play = new Play();
