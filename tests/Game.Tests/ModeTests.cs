@@ -90,6 +90,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void A_boss_raid_lost_to_the_boss_ends_failed_without_rewards()
+		{
+			// the shield-bearer alone, level 1, goes on without a friend's team: the boss's hits end it
+			using var play = new Play(server => server.Store.Seed["account"]["teams"][0]["heroidlist"] = new JArray(0, -1, -1, -1));
+			play.Run(LogIn);
+			string screen = Battle(play, "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Game_Single, "wait 2",
+				"call UIControl_0700_Game_Single_New.OnClick_Boss 0", "wait 1", "tap Btn_RaidFriend", "wait 1", "tap Btn_RaidStart", "wait 1", "tap Button_Yes");
+
+			Assert.Equal((int)StagePlay_Status.Fail, (int)LastPlay(play)["PlayStatus"]);
+			Assert.Equal((int)Battle_Type.Boss_Raid, (int)LastPlay(play)["BattleType"]);
+			Assert.All(Manager_Stage.Instance.List_CheckHeroUnits, h => Assert.True(h.IsDead));
+			Assert.Contains("ControlUI_Result_Battle/Text_Reward_Gold: 0", screen);
+			Assert.Equal(10000, Account(play).Int("Gold"));
+			Assert.DoesNotContain("exception:", screen);
+		}
+
+		[Fact]
 		public void A_boss_raid_without_a_friends_team_asks_before_it_starts()
 		{
 			using var play = new Play();
