@@ -51,7 +51,7 @@ namespace GameServerStandIn
         public const string DefaultKey = "SESSION_KEY_PLACEHOLDER";
         public const string TimeFormat = "yyyy-MM-dd HH:mm:ss";
 
-        public int Version = 1000;                      // Manager_Game.AppVersion / APIVersion default
+        public int Version = 1009;                      // the app version the start gives Manager_Game.AppVersion (Player/Scenes.cs)
         public string ApiPath = "__api_100/request.php"; // relative to Global.BaseRootUrl, as GET_VERSION hands it out
         public string DataDir;                          // holds seed.json and cdn/
         public bool Log;
