@@ -1899,6 +1899,7 @@ public class Manager_Stage : MonoBehaviour {
         if(BattleType == Battle_Type.Infinity_Dungeon || BattleType == Battle_Type.Daily_Dungeon)
         {
             List_CheckEnemyUnits.Add(enemyUnit);
+            enemyUnit.Init(false);   // its info rows, which the units on the check list read by its Team_Position this frame
             Manager_Effect.Create_Effect_Position(Effect_Type.Effect_065_몬스터생성, enemyUnit.transform.position);
         }
         Live_MonsterCount++;

@@ -162,6 +162,7 @@ namespace Game.Tests
 			Assert.Equal((int)System.DateTime.Now.DayOfWeek, (int)last["Stage_Index"]);
 			Assert.Contains("state: Battle / Scene_Battle_Daily", screen);
 			Assert.Equal(3, (int)Manager_Stage.Instance.User_Monster_Kill_Count);   // two waves: two monsters, then one
+			Assert.DoesNotContain("exception:", screen);
 			Assert.Contains("ControlUI_Result_Battle/Text_Reward_Gold: 600", screen);
 			Assert.Equal(10000 + 600, a.Int("Gold"));
 			Assert.Equal(0, a.LeftDailyDungeonPlay);
