@@ -22,7 +22,8 @@ public class Control_TestEffect : MonoBehaviour
 
 	void Update()
 	{
-		if (Attack_Index >= 0 && unit.Avatar.GetCurrentAnimatorStateInfo(0).normalizedTime < 1f)
+		// A clip played to its end has gone back to idle.
+		if (Attack_Index >= 0 && !unit.Avatar.GetCurrentAnimatorStateInfo(0).IsName("idle"))
 			return;
 
 		Attack_Index = (Attack_Index + 1) % (unit.BattleData.List_SkillData.Count + 1);
