@@ -778,7 +778,7 @@ public class Control_Unit_EventReciver : MonoBehaviour
             return;
 
         // While paused, path time does not advance, so the path resumes where it stopped.
-        if ((Manager_Stage.Instance == null) || (Manager_Stage.IsPause == true) || (Manager_Stage.Instance.IsStart == false))
+        if ((Manager_Stage.IsPause == true) || (Manager_Stage.Instance.IsStart == false))
             return;
 
         // Time only advances while a path is active: -1 means no path, and a process equal to the
@@ -803,7 +803,7 @@ public class Control_Unit_EventReciver : MonoBehaviour
         if (Manager_Game.Instance.IsAnimationUpdate == false)
             return;
 
-        if ((Manager_Stage.Instance == null) || (Manager_Stage.IsPause == true) || (Manager_Stage.Instance.IsStart == false))
+        if ((Manager_Stage.IsPause == true) || (Manager_Stage.Instance.IsStart == false))
             return;
 
         //물리 데이터 값이 존재하면 진행.

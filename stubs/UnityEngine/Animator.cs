@@ -30,7 +30,7 @@ namespace UnityEngine
 	/// Control_Unit_EventReciver, which deals the unit's damage) once, at the middle of the clip.
 	/// The attack clips and "hit" do not loop: once played to their end the state goes back to
 	/// "idle", as the units' controllers do; the other states loop or stay.
-	/// Parameters (bool, int, float, trigger) are stored and read back.
+	/// Parameters (bool, int, float) are stored.
 	/// </summary>
 	public class Animator : Behaviour
 	{

@@ -90,8 +90,8 @@ namespace Game.Tests
 		[Fact]
 		public void A_boss_raid_lost_to_the_boss_ends_failed_without_rewards()
 		{
-			// the shield-bearer alone, level 1, goes on without a friend's team: the boss's hits end it
-			using var play = new Play(server => server.Store.Seed["account"]["teams"][0]["heroidlist"] = new JArray(0, -1, -1, -1));
+			// the team alone goes on without a friend's team: the boss's hits end it
+			using var play = new Play();
 			play.Run(LogIn);
 			string screen = Battle(play, "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Game_Single, "wait 2",
 				"call UIControl_0700_Game_Single_New.OnClick_Boss 0", "wait 1", "tap Btn_RaidFriend", "wait 1", "tap Btn_RaidStart", "wait 1", "tap Button_Yes");

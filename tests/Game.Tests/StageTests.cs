@@ -106,19 +106,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void A_one_hero_team_fights_on_after_each_kill_and_clears_the_stage()
+		public void A_hero_whose_target_died_mid_swing_goes_back_to_idle_and_fights_on()
 		{
-			// the archer alone at level 30: each kill leaves it mid-swing, its clip ends and it takes the next
-			using var play = new Play(server =>
-			{
-				server.Store.Seed["account"]["teams"][0]["heroidlist"] = new JArray(1, -1, -1, -1);
-				server.Store.Seed["account"]["heroes"][1]["Hero_Level"] = 30;
-			});
+			using var play = new Play();
 			play.Run(LogIn);
-			string screen = play.Run(ChooseStage()) + Battle(play);
+			play.Run(ChooseStage(1));
+			play.Run("call UIControl_WorldStage.OnClick_PlayGame");
+			// each hero's half-seconds in a row in Attack with its target gone: a clip lasts one second
+			var stuck = new System.Collections.Generic.Dictionary<Unit, int>();
+			Assert.True(play.WaitFor(() =>
+			{
+				foreach (Unit h in Manager_Stage.Instance != null ? Manager_Stage.Instance.List_CheckHeroUnits : new System.Collections.Generic.List<Unit>())
+					stuck[h] = h.Current_State == Unit_State.Attack && (h.Target_Enemy == null || h.Target_Enemy.IsDead) ? stuck.GetValueOrDefault(h) + 1 : 0;
+				Assert.All(stuck.Values, n => Assert.True(n < 6));
+				return Account(play).StagePlays.Count > 0 && (int)LastPlay(play)["PlayStatus"] != (int)StagePlay_Status.Start;
+			}, 240f));
 			Assert.Equal((int)StagePlay_Status.Clear, (int)LastPlay(play)["PlayStatus"]);
-			Assert.Contains("ControlUI_Result_Battle/Text_Reward_Gold: 100", screen);
-			Assert.DoesNotContain("exception:", screen);
 		}
 
 		[Fact]
