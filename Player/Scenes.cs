@@ -1,6 +1,7 @@
 // The start's scene table and prefab mapping: what the scenes and prefabs held, given as game components.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -33,6 +34,13 @@ namespace Player
 			typeof(UIControl_0300_Collection), typeof(UIControl_0400_Friend), typeof(UIControl_0500_Shop),
 			typeof(UIControl_0600_Quest), typeof(UIControl_0700_Game_Single_New), typeof(UIControl_0500_Shop),
 			typeof(UIControl_0900_Guild), typeof(UIControl_9000_Setting), typeof(UIControl_0500_Shop), typeof(UIControl),
+		};
+
+		/// <summary>The menus of UIControl_0000_Main.List_Button_Menu, in order.</summary>
+		static readonly MainMenu_Menu[] MenuButtons =
+		{
+			MainMenu_Menu.Party, MainMenu_Menu.Mail, MainMenu_Menu.Guild, MainMenu_Menu.Collection, MainMenu_Menu.Friend, MainMenu_Menu.Shop,
+			MainMenu_Menu.Quest, MainMenu_Menu.Game_Single, MainMenu_Menu.ShopHero, MainMenu_Menu.UpgradeHero, MainMenu_Menu.Setting,
 		};
 
 		/// <summary>Persistent managers made as children of the Manager_Game object (jobs.md 1.2).</summary>
@@ -81,7 +89,7 @@ namespace Player
 		/// <summary>Lengths of the scene lists the start path indexes ("Class.Field" → entries; "A/B/Class.Field" for the object whose path ends A/B, before "Class.Field").</summary>
 		static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>
 		{
-			{ "UIControl_0000_Main.List_SprNew", 11 }, { "UIControl_0000_Main.List_Button_Menu", 10 },
+			{ "UIControl_0000_Main.List_SprNew", 11 }, { "UIControl_0000_Main.List_Button_Menu", 11 },
 			{ "UIControl_0200_Mail.ScrollView_Mails", 5 },
 			{ "UIPopup_Contents_Calendar.List_CalendarItem", 35 }, { "UIPopup_Contents_Calendar.List_DailyVipReward", 3 },
 			{ "UIPopup_Contents_VipInfo.List_UI_VipReward", 3 }, { "UIPopup_Contents_VipInfo.List_UI_DailyVipReward", 3 },
@@ -106,7 +114,7 @@ namespace Player
 			{ "UIControl_Item_UpgradeView.List_Option_Upgrade_Indicator", 4 },
 			// heroes: stats before/after a force, the ten recruits, the two heroes of a combine and of a decompose
 			{ "UIPopup_Contents_Get_Hero.Teext_HPs", 2 }, { "UIPopup_Contents_Get_Hero.Teext_ATKs", 2 }, { "UIPopup_Contents_Get_Hero.Teext_Defs", 2 },
-			{ "UIPopup_Contents_Get_Hero10.HeroPos", 10 },
+			{ "UIPopup_Contents_Get_Hero10.HeroPos", 10 }, { "UIPopup_Contents_Unit_Info.List_ControlButtons", 3 },
 			{ "UIPopup_Contents_Unit_Upgrade.UI_HeroInfos", 2 }, { "UIPopup_Contents_Unit_Upgrade.Dummy_UI_Chars", 2 },
 			{ "UIPopup_Contents_Unit_Upgrade.UI_Labels", 2 }, { "UIPopup_Contents_Unit_Upgrade.Obj_UIEffect_Upgrade", 2 },
 			{ "UIPopup_Contents_Unit_Recruit_Result.Heroes", 2 }, { "UIPopup_Contents_Unit_Recruit_Result.Transform_Heroes", 2 },
@@ -119,7 +127,7 @@ namespace Player
 			{ "UIControl_0300_Collection.ToggleClass", 6 }, { "UIControl_0300_Collection.ButtonBack", 3 },
 			{ "UIControl_0300_Collection.Toggle_obj", 6 }, { "UIControl_0300_Collection.checkmark", 6 },
 			// quests: a mark a Mission_Category; a payment-event term's four reward slots
-			{ "UIControl_0600_Quest.List_SprQuestMark", 6 }, { "UIScrollItem_NewEventInfo.ListReward", 4 },
+			{ "UIControl_0600_Quest.List_SprQuestMark", 6 }, { "UIControl_0600_Quest.Toggle_Taps", 6 }, { "UIScrollItem_NewEventInfo.ListReward", 4 },
 			// the guild: the join types (Guild_Join_Type), the info panel's seven buttons, a slot a guild skill (seed.json), the grades an admin picks
 			{ "UIControl_9100_NoGuild.List_Toggle_JoinTypes", 3 }, { "UIControl_9205_Admin.List_Toggle_JoinType", 3 },
 			{ "UIControl_9200_GuildInfo.List_Buttons", 7 }, { "UIControl_9204_Tap_Skill.List_GuildSkill_Controls", 4 }, { "UIControl_9205_Admin.List_Toggle_UserGrade", 4 },
@@ -197,6 +205,54 @@ namespace Player
 			{ "UIControl_DailyDungeon.List_ButtonLevel", "OnClick_Leveling" }, { "UIControl_DailyDungeon.Btn_StartGame", "OnClick_StartGame" },
 			{ "UIPopup_Contents_Setting_Nickname.Input_Nickname", "OnSummit_Nickname" }, { "UIPopup_Contents_Setting_Nickname.Btn_SetNick", "OnClick_Setting" },
 			{ "ContorlUI_Tutorial_Unit_Select.Btn_Hero_Select", "OnClick_SelectHero" }, { "ContorlUI_Tutorial_Unit_Select.Btn_OK", "OnClick_Setting_OK" },
+			// the title's start area; the main menu's info buttons, its name (the nickname) and the reset of the save
+			{ "Control_Title.Btn_Next", "OnClick_MainMenu" },
+			{ "UIControl_0000_Main.Btn_UserBuff", "OnClick_ShowBuff" }, { "UIControl_0000_Main.Btn_Calendar", "OnClick_ShowCalendar" },
+			{ "UIControl_0000_Main.Btn_Event", "OnClick_DailyEvent" }, { "UIControl_0000_Main.Btn_NewEvent", "OnClick_NewEvent 0" },
+			{ "UIControl_0000_Main.Btn_Monthly_Left", "OnClick_MonthlyDay" }, { "UIControl_0000_Main/Btn_VipInfo", "OnClick_VipInfo" },
+			{ "Manager_MainMenu/Btn_Nickname", "OnClick_ShowNickname" }, { "Manager_MainMenu/Btn_ResetGame", "OnClick_ResetGame 0" }, { "Manager_MainMenu/Btn_Back", "OnClick_Back" },
+			// the world map: worlds, bosses, levels, back; a stage's battle items and play; a mode's team; the arena's fight
+			{ "UIControl_0700_Game_Single_New.List_BtnWorlds", "OnClick_World" }, { "UIControl_0700_Game_Single_New.List_Btn_Boss", "OnClick_Boss" },
+			{ "UIControl_0700_Game_Single_New.List_Toggle_Leveling", "OnClick_Level" }, { "UIControl_0700_Game_Single_New/Btn_BackStep", "OnClick_BackStep" },
+			{ "UIControl_WorldStage.List_Btn_Selection", "OnClick_Item" }, { "UIControl_WorldStage/Btn_PlayGame", "OnClick_PlayGame" },
+			{ "UIControl_Select_Team.Btn_Team", "OnClick_Select_Team" },
+			{ "UIPopup_Contents_Select_Team.List_Button_Team", "OnClick_Team" }, { "UIPopup_Contents_Select_Team/Btn_SetTeam", "OnClick_SetTeam" },
+			{ "UIControl_TimeAttack/Btn_RankTab", "OnClick_RankTab" }, { "UIControl_TimeAttack/Btn_RewardTab", "OnClick_RewardTab" }, { "UIControl_TimeAttack/Btn_StartGame", "OnClick_StartGame" },
+			{ "UIPopup_Contents_Tower_Enter/Btn_PlayGame", "OnClick_PlayGame" },
+			// the battle's result panel: 0 again, 1 main menu, 2 next
+			{ "ControlUI_Result_Battle.List_Buttons", "OnClick_ResultButton" },
+			// settings: log out, delete the account
+			{ "UIControl_9000_Setting/Btn_Logout", "OnClick_Logout" }, { "UIControl_9000_Setting/Btn_DeleteAccount", "OnClick_DeleteAccount" },
+			// a popup's close button; the hero popups
+			{ "UIPopup_Contents/Btn_Close", "OnClick_Close" }, { "UIPopup_Contents_Get_Hero/Btn_ReGacha", "OnClick_ReGacha" },
+			{ "UIPopup_Contents_Unit_Info.List_ControlButtons", "OnClick_button 0 2 4" }, { "UIPopup_Contents_Unit_Info.Button_Special", "OnClick_button 3" },
+			{ "UIPopup_Contents_Unit_Force.Button_Action", "OnClick_Action" },
+			{ "UIPopup_Contents_Unit_Special_Force.Button_Force", "OnClick_Force" }, { "UIPopup_Contents_Unit_Special_Force.Button_Recruit", "OnClick_Recruit" },
+			{ "UIPopup_Contents_Unit_Special_Force/Tab_Force", "OnClick_Tab 0" }, { "UIPopup_Contents_Unit_Special_Force/Tab_Recruit", "OnClick_Tab 1" },
+			{ "UIPopup_Contents_Unit_Upgrade.Btn_Combine", "OnClick_Combine" }, { "UIPopup_Contents_Unit_Upgrade.Btn_Combine_Premium", "OnClick_Combine_Premium" },
+			{ "UIPopup_Contents_Party.Hero_SprBG", "OnClick_TeamHero" }, { "UIPopup_Contents_Party.PopupList", "OnChange_Value" },
+			{ "UIControl_0300_Collection.ToggleClass", "OnClick_ToggleTab" }, { "UIControl_0300_Collection.ButtonBack", "Onclick_Back" },
+			// items: the list's filter tabs (0 all, 1 weapons, 2 armour, 3 necklaces, 4 rings); the sell popup's two sales
+			{ "UIControl_EquipItemList/Filter_All", "OnClick_Filter 0" }, { "UIControl_EquipItemList/Filter_Weapon", "OnClick_Filter 1" },
+			{ "UIControl_EquipItemList/Filter_Armor", "OnClick_Filter 2" }, { "UIControl_EquipItemList/Filter_Necklace", "OnClick_Filter 3" }, { "UIControl_EquipItemList/Filter_Ring", "OnClick_Filter 4" },
+			{ "UIPopup_Contents_Sell_Equip/Btn_Sell_This", "OnClick_Sell_This" }, { "UIPopup_Contents_Sell_Equip/Btn_Sell_AllGrade", "OnClick_Sell_AllGrade" },
+			// the shop: its tabs, the payment list, the previews; the hero shop's ten-recruit package; the coupon's Enter
+			{ "UIPopup_Contents_Shop.Toggle_Taps", "OnClick_MainTap" }, { "UIPopup_Contents_Shop.Btn_PaymentList", "OnClick_ShowPaymentList" },
+			{ "UIPopup_Contents_Shop/Btn_PreviewPremium", "OnClick_PreviewPremium" }, { "UIPopup_Contents_Shop/Btn_PreviewHonor", "OnClick_PreviewHonor" },
+			{ "UIControl_ShopItem_Empty.Buy", "OnClick_This" }, { "UIPopup_Contents_Use_Coupon.Input_Coupon", "OnSubmit_Coupon" },
+			// quests' share popup, the notices' and the event shop's, the VIP info's pages
+			{ "UIPopup_Contents_FacebookShare/Btn_GetReward", "OnClick_GetReward" }, { "UIPopup_Contents_FacebookShare/Btn_Share", "OnClick_FacebookShare" },
+			{ "UIPopup_Contents_Event/Btn_Left", "OnClick_Left" }, { "UIPopup_Contents_Event/Btn_Right", "OnClick_Right" },
+			{ "UIPopup_Contents_EventShop/Btn_DontShow", "OnClick_DontShow" },
+			{ "UIPopup_Contents_VipInfo/Btn_Next", "OnClick_Next" }, { "UIPopup_Contents_VipInfo/Btn_Pre", "OnClick_Pre" },
+			// the guild: the create popup's button, the raid's tab close, the admin tab's buttons (UIControl_9205_Admin.OnClick_Button_Index 7 to 11) and grades
+			{ "UIControl_9100_NoGuild/Btn_Create", "OnClick_Create_Guild" }, { "UIControl_9300_GuildRaid/Btn_CloseTap", "OnClick_CloseTap" },
+			{ "UIControl_9205_Admin/Btn_Edit_Close", "OnClick_Button_Index 7" }, { "UIControl_9205_Admin/Btn_Save_JoinType", "OnClick_Button_Index 8" },
+			{ "UIControl_9205_Admin/Btn_Save_Notice", "OnClick_Button_Index 9" }, { "UIControl_9205_Admin/Btn_Save_Grade", "OnClick_Button_Index 10" },
+			{ "UIControl_9205_Admin/Btn_Dismiss", "OnClick_Button_Index 11" }, { "UIControl_9205_Admin.List_Toggle_UserGrade", "OnClick_SetUserGrade" },
+			// friends: a tab a Friend_List_Type (List 0, Request 2, Recommend 3, Find 4)
+			{ "UIControl_0400_Friend/Tab_List", "OnClick_Toggle_Tap 0" }, { "UIControl_0400_Friend/Tab_Request", "OnClick_Toggle_Tap 2" },
+			{ "UIControl_0400_Friend/Tab_Recommend", "OnClick_Toggle_Tap 3" }, { "UIControl_0400_Friend/Tab_Find", "OnClick_Toggle_Tap 4" },
 		};
 
 		/// <summary>Scene objects the scene held inactive ("Class.Field").</summary>
@@ -328,6 +384,13 @@ namespace Player
 				if (panel is UIControl_0600_Quest quest) QuestLists(quest);
 			}
 			var menu = (Manager_MainMenu)Make(typeof(Manager_MainMenu), Root("Manager_MainMenu", roots), c => ((Manager_MainMenu)c).List_MenuControls.AddRange(panels));
+			// The main panel's menu buttons open their menus (the game locks 2, 8 and 9: the guild, the pub, promotion).
+			List<UIButton> buttons = ((UIControl_0000_Main)panels[0]).List_Button_Menu;
+			for (int i = 0; i < buttons.Count; i++)
+			{
+				buttons[i].name = "Menu_" + MenuButtons[i];
+				Send(buttons[i], menu.gameObject, "OnClick_ChangeMenu " + (int)MenuButtons[i]);
+			}
 			menu.Btn_TopChat.onClick.Add(new EventDelegate(menu.OnClick_ShowChat));
 			ChatUI(ui);
 			// The tour panel shows the main menu's one hero list.
@@ -477,6 +540,7 @@ namespace Player
 			UIPopup_Contents_Tower_Enter towerEnter = g.Control_Tower.Popup_Tower_Enter;
 			towerEnter.Parents = Relink(towerEnter.Parents, g.Control_Tower);
 			FillLists(towerEnter);
+			WireNamed(towerEnter);
 			foreach (UIControl_TowerItem floor in g.Control_Tower.Tower_Items) floor.Parents_Control = Relink(floor.Parents_Control, g.Control_Tower);
 			Object.DestroyImmediate(g.Control_PVP.gameObject);
 			g.Control_PVP = (UIControl_PVP)Make(typeof(UIControl_PVP), Child("Control_PVP", g.gameObject));
@@ -493,6 +557,11 @@ namespace Player
 			ranker.Parents_Control_PVP = Relink(ranker.Parents_Control_PVP, g.Control_PVP);
 			FillLists(g.Control_DailyDungeon);
 			Wire(g.Control_DailyDungeon);
+			FillLists(g.Control_WorldStage);
+			Wire(g.Control_WorldStage);
+			WireNamed(g.Control_WorldStage);
+			// the arena's fight button starts the mode's battle (OnClick_StartGame of the world map)
+			Send(Child("Btn_StartGame", g.Control_PVP.gameObject).AddComponent<UIButton>(), g.gameObject, "OnClick_StartGame");
 			Object.DestroyImmediate(g.Control_GuildBattle.gameObject);   // the guild battle's screen, made as a screen of its own (its lists and rows)
 			g.Control_GuildBattle = (UIControl_9400_GuildBattle)Make(typeof(UIControl_9400_GuildBattle), Child("Control_GuildBattle", g.gameObject));
 			g.List_ObjModes = new[] { map, g.Control_WorldStage.gameObject, g.Control_Boss.gameObject, g.Control_PVP.gameObject, g.Control_Tower.gameObject,
@@ -502,7 +571,10 @@ namespace Player
 			// Each mode's team button shows the team's name.
 			foreach (UIControl_Select_Team picker in new[] { g.Control_WorldStage.Control_SelectTeam, g.Control_Boss.Control_SelectTeam, g.Control_PVP.Control_SelectTeam,
 				towerEnter.Control_SelectTeam, g.Control_TimeAttack.Control_SelectTeam, g.Control_DailyDungeon.Control_SelectTeam, g.Control_GuildBattle.Control_SelectTeam })
+			{
 				picker.Btn_Team.Label = Child("Label", picker.Btn_Team.gameObject).AddComponent<UILabel>();
+				Wire(picker);
+			}
 			for (int i = 0; i < 6; i++)
 			{
 				g.List_BtnWorlds.Add((UIButton)Make(typeof(UIButton), Child("Btn_World_" + i, map)));
@@ -515,8 +587,9 @@ namespace Player
 				Child("Spr_Boss", boss.gameObject).AddComponent<UISprite>();
 				g.List_Btn_Boss.Add(boss);
 			}
-			// The other modes' buttons: Btn_Mode_0..3 open the arena, the tower, the tour and the time attack (modes 3 to 6).
-			for (int i = 0; i < 4; i++)
+			// The other modes' buttons: Btn_Mode_0..6 open the arena, the tower, the tour, the time attack, the daily dungeon,
+			// the guild raid and the guild battle (modes 3 to 9).
+			for (int i = 0; i < 7; i++)
 			{
 				g.list_Btn_Mode.Add((UIButton)Make(typeof(UIButton), Child("Btn_Mode_" + i, map)));
 				g.list_Btn_Mode[i].gameObject.AddComponent<UIMessage>().Value = i + 3;
@@ -560,7 +633,10 @@ namespace Player
 				foreach (Type t in new[] { typeof(UIControl_9201_Tap_Main), typeof(UIControl_9202_Tap_GuildRanking), typeof(UIControl_Guild), typeof(UIControl_9204_Tap_Skill), typeof(UIControl_9205_Admin) })
 					have.List_Guild_Taps.Add((UIControl_Guild)Make(t, Child(t.Name, c.gameObject)));
 			});
+			// the info panel's buttons: OnClick_Button_Index of their index (0 main, 1 members, 2 raid, 3 skills, 4 admin, 6 leave)
+			Send(g.Control_HaveGuild.Control_GuildInfo.List_Buttons, g.Control_HaveGuild.gameObject, "OnClick_Button_Index");
 			g.Control_GuildRaid = (UIControl_9300_GuildRaid)Make(typeof(UIControl_9300_GuildRaid), Child("Control_GuildRaid", g.gameObject));
+			Wire(g.Control_GuildRaid.Control_SelectTeam);
 			UIButton team = g.Control_GuildRaid.Control_SelectTeam.Btn_Team;
 			team.Label = Child("Label", team.gameObject).AddComponent<UILabel>();
 			g.List_Main = new[] { g.Control_NoGuild.gameObject, g.Control_HaveGuild.gameObject, g.Control_GuildRaid.gameObject };
@@ -829,6 +905,9 @@ namespace Player
 			Unlink(go);
 			FillLists(c);
 			Wire(c);
+			foreach (MonoBehaviour part in go.GetComponentsInChildren<MonoBehaviour>(true)) WireNamed(part);
+			// The item view's pages lie a page apart in a list that centres one (the chosen item's).
+			if (c is UIControl_ItemDetailView view) { view.Grid.cellWidth = view.Scroll_Width; view.Grid.gameObject.AddComponent<UICenterOnChild>(); }
 			return c;
 		}
 
@@ -840,45 +919,7 @@ namespace Player
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 			{
 				if (Array.IndexOf(Hidden, c.GetType().Name + "." + f.Name) >= 0) (f.GetValue(c) as GameObject ?? ((Component)f.GetValue(c)).gameObject).SetActive(false);
-				if (Buttons.TryGetValue(c.GetType().Name + "." + f.Name, out method))
-				{
-					object wired = f.GetValue(c);
-					if (wired is List<UIButton> list) wired = list.ToArray();   // a list of buttons as an array of them
-					if (wired is List<UIToggle> toggles) wired = toggles.ToArray();
-					if (wired is UIInput input && s_PrefabNesting > 0)
-					{
-						// a prefab's input: its clone wires itself (MessageSubmit), as the clone keeps no delegate
-						var submit = input.gameObject.AddComponent<MessageSubmit>();
-						submit.Target = c.gameObject;
-						submit.Method = method;
-					}
-					else if (wired is UIInput sceneInput)
-					{
-						GameObject owner = c.gameObject;
-						string submit = method;
-						sceneInput.onSubmit.Add(new EventDelegate(() => owner.SendMessage(submit)));
-					}
-					else if (wired is Component[] || method.Contains(' '))
-					{
-						Component[] buttons = wired as Component[] ?? new[] { (Component)wired };
-						int group = ++s_ToggleGroups;
-						for (int i = 0; i < buttons.Length; i++)
-						{
-							// an array of toggles is a row of tabs, one on at a time
-							if (buttons[i] is UIToggle tab) tab.group = group;
-							buttons[i].gameObject.AddComponent<UIMessage>().Value = wired is Component[] ? i : int.Parse(method.Split(' ')[1]);
-							var click = buttons[i].gameObject.AddComponent<MessageClick>();
-							click.Target = c.gameObject;
-							click.Method = method.Split(' ')[0];
-						}
-					}
-					else
-					{
-						var message = ((Component)wired).gameObject.AddComponent<UIButtonMessage>();
-						message.target = c.gameObject;
-						message.functionName = method;
-					}
-				}
+				if (Buttons.TryGetValue(c.GetType().Name + "." + f.Name, out method)) Send(f.GetValue(c), c.gameObject, method);
 				if (!ListRows.TryGetValue(c.GetType().Name + "." + f.Name, out rows)) continue;
 				var lists = f.GetValue(c) as UIDraggablePanel2[] ?? (f.GetValue(c) as List<UIDraggablePanel2>)?.ToArray() ?? new[] { (UIDraggablePanel2)f.GetValue(c) };
 				for (int i = 0; i < lists.Length; i++)
@@ -895,6 +936,74 @@ namespace Player
 					term.Btn_Reward.Label.gameObject.AddComponent<TweenScale>();
 				}
 			}
+		}
+
+		// The controls of no field ("Class/Name" in Buttons, for the class or a class derived from it): the child of
+		// that name the filling made, or a new button; once.
+		static void WireNamed(Component c)
+		{
+			foreach (var kv in Buttons)
+			{
+				int slash = kv.Key.IndexOf('/');
+				Type owner = slash < 0 ? null : GameType(kv.Key.Substring(0, slash));
+				if (owner == null || !owner.IsInstanceOfType(c)) continue;
+				Transform made = c.transform.Find(kv.Key.Substring(slash + 1));
+				if (made != null && (Session.Own<UIButtonMessage>(made.gameObject) != null || Session.Own<MessageClick>(made.gameObject) != null)) continue;
+				Send(made != null ? made.gameObject : Child(kv.Key.Substring(slash + 1), c.gameObject).AddComponent<UIButton>().gameObject, c.gameObject, kv.Value);
+			}
+		}
+
+		// Wires a button, a row of them (values: their index, or "Method V0 V1 ..."), or an input's Enter to target's
+		// method ("Method N": with a UIMessage of value N; a method taking an int gets the value itself).
+		static void Send(object wired, GameObject target, string method)
+		{
+			if (wired is List<UIButton> list) wired = list.ToArray();   // a list of buttons as an array of them
+			if (wired is List<UIToggle> toggles) wired = toggles.ToArray();
+			if (wired is GameObject go) wired = go.transform;
+			string[] words = method.Split(' ');
+			if (wired is UIInput || wired is UIPopupList)
+			{
+				// Enter or a pick sends it (MessageSubmit: a prefab's clone keeps no delegate, so each wires itself)
+				var submit = ((Component)wired).gameObject.AddComponent<MessageSubmit>();
+				submit.Target = target;
+				submit.Method = method;
+			}
+			else if (wired is Component[] || words.Length > 1)
+			{
+				Component[] buttons = wired as Component[] ?? new[] { (Component)wired };
+				int group = ++s_ToggleGroups;
+				bool byValue = target.GetComponentsInChildren<MonoBehaviour>(true).Where(m => m.gameObject == target).Any(m => m.GetType().GetMethod(words[0], new[] { typeof(int) }) != null);
+				for (int i = 0; i < buttons.Length; i++)
+				{
+					// an array of toggles is a row of tabs, one on at a time
+					if (buttons[i] is UIToggle tab) tab.group = group;
+					buttons[i].gameObject.AddComponent<UIMessage>().Value = words.Length > 1 ? int.Parse(words[Math.Min(i + 1, words.Length - 1)]) : i;
+					var click = buttons[i].gameObject.AddComponent<MessageClick>();
+					click.Target = target;
+					click.Method = words[0];
+					click.ByValue = byValue;
+				}
+			}
+			else
+			{
+				var message = ((Component)wired).gameObject.AddComponent<UIButtonMessage>();
+				message.target = target;
+				message.functionName = method;
+			}
+		}
+
+		/// <summary>The controls the scene wired to send method to target's object (with that value, where one is given).</summary>
+		public static IEnumerable<Component> Wired(Component target, string method, string value)
+		{
+			foreach (GameObject root in Object.FindObjectsOfType<GameObject>().Select(g => g.transform.root.gameObject).Distinct())
+				foreach (Component c in root.GetComponentsInChildren<Component>(true))
+				{
+					bool sends = c is UIButtonMessage m ? m.target == target.gameObject && m.functionName == method
+						: c is MessageClick k ? k.Target == target.gameObject && k.Method == method && (value == null || k.GetComponent<UIMessage>().Value.ToString() == value)
+						: c is MessageSubmit s ? s.Target == target.gameObject && s.Method == method
+						: c is UIButton b && b.onClick.Any(d => d.target == target && d.methodName == method);
+					if (sends) yield return c;
+				}
 		}
 
 		static bool ListLength(Component c, FieldInfo f, out int length)
@@ -954,16 +1063,23 @@ namespace Player
 	{
 		public GameObject Target;
 		public string Method;
+		/// <summary>The handler takes the value itself (an int).</summary>
+		public bool ByValue;
 
-		void OnClick() { Target.SendMessage(Method, GetComponent<UIMessage>()); }
+		void OnClick() { Target.SendMessage(Method, ByValue ? (object)GetComponent<UIMessage>().Value : GetComponent<UIMessage>()); }
 	}
 
-	/// <summary>An inspector onSubmit entry of a prefab's input: Enter calls Method on Target.</summary>
+	/// <summary>An inspector onSubmit entry of an input (Enter calls Method on Target), or onChange entry of a popup list.</summary>
 	public class MessageSubmit : MonoBehaviour
 	{
 		public GameObject Target;
 		public string Method;
 
-		void Awake() { GetComponent<UIInput>().onSubmit.Add(new EventDelegate(() => Target.SendMessage(Method))); }
+		void Awake()
+		{
+			var call = new EventDelegate(() => Target.SendMessage(Method));
+			if (Session.Own<UIInput>(gameObject) != null) Session.Own<UIInput>(gameObject).onSubmit.Add(call);
+			else GetComponent<UIPopupList>().onChange.Add(call);
+		}
 	}
 }

@@ -133,17 +133,21 @@ namespace Player
 			return null;
 		}
 
-		// The public handler on the last-made active component of that type (or of a type derived from it).
+		// The public handler (On...) on the last-made active component of that type (or of a type derived from it),
+		// unless the scene wired controls to it (with that value) and none of them is active and enabled.
 		string Call(string rest)
 		{
 			string[] p = rest.Split(new[] { ' ' }, 2);
 			int dot = p[0].LastIndexOf('.');
 			if (dot < 0) return "use call TYPE.METHOD [VALUE]";
 			string typeName = p[0].Substring(0, dot), method = p[0].Substring(dot + 1);
+			if (!method.StartsWith("On")) return method + " is no control's handler";
 			MonoBehaviour target = Object.FindObjectsOfType<MonoBehaviour>().Where(c => IsA(c.GetType(), typeName)).LastOrDefault();
 			if (target == null) return "no active " + typeName;
 			MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(x => x.Name == method && x.GetParameters().Length <= 1);
 			if (m == null) return typeName + " has no public " + method;
+			var wired = Scenes.Wired(target, method, p.Length > 1 && m.GetParameters().Length == 1 ? p[1] : null).ToList();
+			if (wired.Count > 0 && !wired.Any(Usable)) return "the control for " + p[0] + " is off";
 			object[] args = null;
 			GameObject carrier = null;
 			if (m.GetParameters().Length == 1)
@@ -186,8 +190,38 @@ namespace Player
 
 		static IEnumerable<GameObject> Objects() { return Object.FindObjectsOfType<GameObject>(); }
 
-		// By name, or by a path A/B/C that ends the object's hierarchy path; the last made wins (popups are on top).
-		static GameObject FindActive(string name) { return Objects().Where(g => Matches(g, name)).LastOrDefault(); }
+		// By name, or by a path A/B/C that ends the object's hierarchy path; the last made of those the player
+		// sees wins (popups are on top).
+		static GameObject FindActive(string name)
+		{
+			var found = Objects().Where(g => Matches(g, name)).ToList();
+			return found.LastOrDefault(Seen) ?? found.LastOrDefault();
+		}
+
+		// Not on a page that a centring list (UICenterOnChild) holds off the screen.
+		static bool Seen(GameObject go)
+		{
+			for (Transform t = go.transform; t.parent != null; t = t.parent)
+			{
+				UICenterOnChild center = Own<UICenterOnChild>(t.parent.gameObject);
+				if (center != null && center.centeredObject != t.gameObject) return false;
+			}
+			return true;
+		}
+
+		/// <summary>The component of that type on go itself, if it has one (GetComponent would make one on a filled stand-in).</summary>
+		public static T Own<T>(GameObject go) where T : Component
+		{
+			T c = go.GetComponentInParent<T>();
+			return c != null && c.gameObject == go ? c : null;
+		}
+
+		// A wired control a player can press: active, its button enabled.
+		static bool Usable(Component control)
+		{
+			UIButton button = Own<UIButton>(control.gameObject);
+			return control.gameObject.activeInHierarchy && (button == null || button.isEnabled) && (!(control is Behaviour b) || b.enabled);
+		}
 
 		static bool Matches(GameObject go, string name)
 		{

@@ -33,7 +33,7 @@ namespace Game.Tests
 					["TotalPoint"] = 0, ["AP"] = 0, ["Level"] = 1, ["Max_User"] = 20, ["Guild_Status"] = (int)Guild_Status.Enable,
 					["Join_Type"] = (int)Guild_Join_Type.Immediately, ["members"] = new JObject { ["1"] = row }, ["skill_levels"] = new JArray(server.Store.Seed["guild"]["skills"].Select(x => 0)) };
 			});
-			play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 10", "tap Btn_TopChat", "type Input_Channel " + m_Channel, "wait 1");
+			play.Run("wait 15", "tap Btn_Next", "wait 10", "tap Btn_TopChat", "type Input_Channel " + m_Channel, "wait 1");
 			return play;
 		}
 

@@ -8,7 +8,7 @@ namespace Game.Tests
 {
 	public class FriendTests
 	{
-		static readonly string[] LogIn = { "wait 15", "call Control_Title.OnClick_MainMenu", "wait 10" };
+		static readonly string[] LogIn = { "wait 15", "tap Btn_Next", "wait 10" };
 
 		// Runs the lines, lets the friend screen's requests come back and its list be rebuilt, and shows the screen.
 		static string Do(Play play, params string[] lines)
@@ -18,12 +18,12 @@ namespace Game.Tests
 			return seen + play.Run("wait 0.5", "show");
 		}
 
-		static string Tab(Friend_List_Type tab) { return "call UIControl_0400_Friend.OnClick_Toggle_Tap " + (int)tab; }
+		static string Tab(Friend_List_Type tab) { return "tap Tab_" + tab; }
 
 		// Main menu → Friend, then the tab given (Friend_List_Type: 0 friends, 2 requests received, 3 recommended, 4 search).
 		static string OpenTab(Play play, Friend_List_Type tab)
 		{
-			return Do(play, "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Friend, "wait 0.5", Tab(tab));
+			return Do(play, "tap Menu_Friend", "wait 0.5", Tab(tab));
 		}
 
 		static string Row(Friend_List_Type tab, string part) { return "ScrollList_FriendList_" + (int)tab + "/ItemPrefab 0/" + part; }
@@ -95,12 +95,12 @@ namespace Game.Tests
 			Assert.Contains("Label_MainDescription: " + again, twice);
 			Assert.Single(mina.Mails.Values, m => (int)m["Send_UserID"] == tester.UserIdx);
 
-			string full = Do(play, "call UIPopup.OnClick_Yes", "wait 0.5", Tab(Friend_List_Type.Request)) + Do(play, "tap " + Row(Friend_List_Type.Request, "Btn_Friends_1"));
+			string full = Do(play, "tap Button_Yes", "wait 0.5", Tab(Friend_List_Type.Request)) + Do(play, "tap " + Row(Friend_List_Type.Request, "Btn_Friends_1"));
 			Assert.Contains("Label_MainDescription: your friend list is full", full);
 			Assert.Contains(Row(Friend_List_Type.Request, "Text_UserName: Jun"), full);
 			Assert.DoesNotContain(jun.UserIdx, tester.FriendIds);
 
-			string search = Do(play, "call UIPopup.OnClick_Yes", "wait 0.5", Tab(Friend_List_Type.Find), "wait 0.5", "type Input_Search Ju");
+			string search = Do(play, "tap Button_Yes", "wait 0.5", Tab(Friend_List_Type.Find), "wait 0.5", "type Input_Search Ju");
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.알림_친구검색조건), search);
 			Assert.DoesNotContain(Row(Friend_List_Type.Find, "Text_UserName"), search);
 			Assert.DoesNotContain("exception:", twice + full + search);

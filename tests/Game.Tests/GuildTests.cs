@@ -12,8 +12,8 @@ namespace Game.Tests
 {
 	public class GuildTests
 	{
-		static readonly string[] LogIn = { "wait 15", "call Control_Title.OnClick_MainMenu", "wait 10" };
-		static readonly string[] OpenGuild = { "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Guild, "wait 1", "show" };
+		static readonly string[] LogIn = { "wait 15", "tap Btn_Next", "wait 10" };
+		static readonly string[] OpenGuild = { "tap Menu_Guild", "wait 1", "show" };
 
 		const string GuildRow = "ScrollView_Guild/ItemPrefab ";
 		const string MemberRow = "UIControl_9201_Tap_Main/ScrollView_GuildUser/ItemPrefab ";
@@ -30,13 +30,13 @@ namespace Game.Tests
 		// The create popup with that name typed, confirmed.
 		static string[] Create(string name)
 		{
-			return new[] { "tap Button_CreateGuild", "wait 0.5", "type Input_Create_GuildName " + name, "call UIControl_9100_NoGuild.OnClick_Create_Guild", "wait 0.5", "show" };
+			return new[] { "tap Button_CreateGuild", "wait 0.5", "type Input_Create_GuildName " + name, "tap Btn_Create", "wait 0.5", "show" };
 		}
 
 		[Fact]
 		public void Without_a_guild_the_player_sees_recommended_guilds_searches_asks_to_join_cancels_and_creates_one()
 		{
-			using var play = new Play(server => server.Store.Seed["account"]["user"]["Gold"] = 60000);
+			using var play = new Play(server => { Play.Cleared(server); server.Store.Seed["account"]["user"]["Gold"] = 60000; });
 			play.Run(LogIn);
 			string recommended = play.Run(OpenGuild);
 			Assert.Contains(GuildRow + "0/Text_GuildName: [b]Dawnguard[/b]", recommended);
@@ -71,7 +71,7 @@ namespace Game.Tests
 		[Fact]
 		public void A_guild_name_too_short_with_other_letters_or_too_long_or_too_little_gold_makes_no_guild()
 		{
-			using var play = new Play(server => server.Store.Seed["account"]["user"]["Gold"] = 60000);
+			using var play = new Play(server => { Play.Cleared(server); server.Store.Seed["account"]["user"]["Gold"] = 60000; });
 			play.Run(LogIn);
 			play.Run(OpenGuild);
 			string empty = play.Run(Create(""));
@@ -95,7 +95,7 @@ namespace Game.Tests
 		[Fact]
 		public void A_member_sees_the_guild_its_members_and_the_ranking_raises_a_skill_as_sub_master_and_leaves()
 		{
-			using var play = new Play();
+			using var play = new Play(Play.Cleared);
 			play.Run(LogIn);
 			play.Run(OpenGuild);
 			string joined = play.Run("tap " + GuildRow + "0/Btn_Action", "wait 0.5", "tap Button_Yes", "wait 1", "show");
@@ -108,13 +108,13 @@ namespace Game.Tests
 			Assert.Contains(MemberRow + "3/Text_Name: Tester", joined);
 			Assert.Equal((int)dawnguard["ID"], tester.Int("Guild_ID"));
 
-			string ranking = play.Run("call UIControl_9200_HaveGuild.OnClick_Button_Index 1", "wait 1", "show");
+			string ranking = play.Run("tap Control_GuildInfo/List_Buttons_1", "wait 1", "show");
 			Assert.Contains("ScrollView_GuildRank/ItemPrefab 0/Text_GuildName: [b]Dawnguard[/b]", ranking);
 			Assert.Contains("ScrollView_GuildRank/ItemPrefab 1/Text_GuildName: [b]Ironwall[/b]", ranking);
 
 			// The master Aria makes Tester a sub-master; the main tab's member list brings the grade.
 			Row(dawnguard, tester)["User_Grade"] = (int)Guild_User_Grade.Sub_Master;
-			string skill = play.Run("call UIControl_9200_HaveGuild.OnClick_Button_Index 0", "wait 1", "call UIControl_9200_HaveGuild.OnClick_Button_Index 3", "wait 0.5",
+			string skill = play.Run("tap Control_GuildInfo/List_Buttons_0", "wait 1", "tap Control_GuildInfo/List_Buttons_3", "wait 0.5",
 				"tap List_GuildSkill_Controls_0/Btn_Skill_Level_Up", "wait 0.5", "tap Button_Yes", "wait 1", "show");
 			Assert.Contains("List_GuildSkill_Controls_0/Text_Skill_Level: Lv.1", skill);
 			Assert.Contains("List_GuildSkill_Controls_0/Text_LevelUp_Cost: pt 200", skill);
@@ -122,7 +122,7 @@ namespace Game.Tests
 			Assert.Equal(1, (int)dawnguard["skill_levels"][0]);
 			Assert.Equal(1100, (int)dawnguard["Point"]);
 
-			string left = play.Run("call UIControl_9200_HaveGuild.OnClick_Button_Index 0", "wait 1", "call UIControl_9200_HaveGuild.OnClick_Button_Index 6", "wait 0.5",
+			string left = play.Run("tap Control_GuildInfo/List_Buttons_0", "wait 1", "tap Control_GuildInfo/List_Buttons_6", "wait 0.5",
 				"tap Button_Yes", "wait 1", "show");
 			Assert.Contains(Alert(Message_Translate.알림_길드탈퇴), left);
 			Assert.Contains(GuildRow + "0/Text_GuildName: [b]Dawnguard[/b]", left);
@@ -137,13 +137,14 @@ namespace Game.Tests
 			// This device is Mina's, the master; the second device is the seed's Tester.
 			using var play = new Play(server =>
 			{
+				Play.Cleared(server);
 				server.Store.Seed["account"]["user"]["UserName"] = "Mina";
 				server.Store.Seed["account"]["user"]["Gold"] = 60000;
 			});
 			play.Run(LogIn);
 			play.Run(OpenGuild);
 			play.Run(new[] { "tap Button_CreateGuild", "wait 0.5", "tap List_Toggle_JoinTypes_1", "type Input_Create_GuildName Starfall",
-				"call UIControl_9100_NoGuild.OnClick_Create_Guild", "wait 0.5", "tap Button_Yes", "wait 1" });
+				"tap Btn_Create", "wait 0.5", "tap Button_Yes", "wait 1" });
 			JObject starfall = Guild(play, "Starfall");
 			Assert.Equal((int)Guild_Join_Type.Approval, (int)starfall["Join_Type"]);
 
@@ -158,33 +159,33 @@ namespace Game.Tests
 			play.Restart();
 			play.Run(LogIn);
 			play.Run(OpenGuild);
-			string requests = play.Run("call UIControl_9200_HaveGuild.OnClick_Button_Index 4", "wait 0.5", "call UIControl_9200_HaveGuild.OnClick_Button_Index 2", "wait 0.5", "show");
+			string requests = play.Run("tap Control_GuildInfo/List_Buttons_4", "wait 0.5", "tap Control_GuildInfo/List_Buttons_2", "wait 0.5", "show");
 			Assert.Contains(AdminRow + "0/Text_Name: Tester", requests);
 			Assert.Contains(AdminRow + "0/Btn_ShowParty/Label: " + TranslateMessage.Write(Message_Translate.표시_가입수락), requests);
 			string accepted = play.Run("tap " + AdminRow + "0/Btn_ShowParty", "wait 1", "show");
 			Assert.Contains("UIControl_9205_Admin/Text_Description: " + TranslateMessage.Write(Message_Translate.표시_새가입신청없음), accepted);
 			Assert.Equal((int)starfall["ID"], tester.Int("Guild_ID"));
 
-			string joinType = play.Run("tap List_Toggle_JoinType_0", "call UIControl_9200_HaveGuild.OnClick_Button_Index 8", "wait 1", "show");
+			string joinType = play.Run("tap List_Toggle_JoinType_0", "tap Btn_Save_JoinType", "wait 1", "show");
 			Assert.Contains(Alert(Message_Translate.알림_수정완료), joinType);
-			string notice = play.Run("call UIControl_9200_HaveGuild.OnClick_Button_Index 1", "type Input_Notice Welcome all", "call UIControl_9200_HaveGuild.OnClick_Button_Index 9", "wait 1", "show");
+			string notice = play.Run("tap Control_GuildInfo/List_Buttons_1", "type Input_Notice Welcome all", "tap Btn_Save_Notice", "wait 1", "show");
 			Assert.Contains(Alert(Message_Translate.알림_길드공지수정완료), notice);
 			Assert.Contains("Control_GuildInfo/Text_Notice: Welcome all", notice);
 			Assert.Equal("Welcome all", (string)starfall["Announce"]);
 			Assert.Equal((int)Guild_Join_Type.Immediately, (int)starfall["Join_Type"]);
 
-			string members = play.Run("call UIControl_9200_HaveGuild.OnClick_Button_Index 0", "wait 0.5", "show");
+			string members = play.Run("tap Control_GuildInfo/List_Buttons_0", "wait 0.5", "show");
 			int row = members.Contains(AdminRow + "0/Text_Name: Tester") ? 0 : 1;
-			string grade = play.Run("tap " + AdminRow + row + "/Btn_ShowParty", "call UIControl_9205_Admin.OnClick_SetUserGrade 0", "call UIControl_9200_HaveGuild.OnClick_Button_Index 10", "wait 1", "show");
+			string grade = play.Run("tap " + AdminRow + row + "/Btn_ShowParty", "tap List_Toggle_UserGrade_0", "tap Btn_Save_Grade", "wait 1", "show");
 			Assert.Contains(AdminRow + row + "/Text_Name: " + TranslateMessage.Format(Message_Translate.표시_길드_부대장, "Tester"), grade);
 			Assert.Equal((int)Guild_User_Grade.Sub_Master, (int)Row(starfall, tester)["User_Grade"]);
 
-			string dismissed = play.Run("tap " + AdminRow + row + "/Btn_ShowParty", "call UIControl_9200_HaveGuild.OnClick_Button_Index 11", "wait 0.5", "tap Button_Yes", "wait 1", "show");
+			string dismissed = play.Run("tap " + AdminRow + row + "/Btn_ShowParty", "tap Btn_Dismiss", "wait 0.5", "tap Button_Yes", "wait 1", "show");
 			Assert.Contains(Alert(Message_Translate.알림_길원추방), dismissed);
 			Assert.DoesNotContain("Text_Name: " + TranslateMessage.Format(Message_Translate.표시_길드_부대장, "Tester"), dismissed);
 			Assert.Equal(-1, tester.Int("Guild_ID"));
 
-			string deleted = play.Run("call UIControl_9200_HaveGuild.OnClick_Button_Index 3", "wait 0.5", "tap Button_Yes", "wait 0.5", "tap Button_Yes", "wait 1", "show");
+			string deleted = play.Run("tap Control_GuildInfo/List_Buttons_3", "wait 0.5", "tap Button_Yes", "wait 0.5", "tap Button_Yes", "wait 1", "show");
 			Assert.Contains(Alert(Message_Translate.알림_길드해체), deleted);
 			Assert.DoesNotContain(play.Server.Store.Guilds.Values, g => (string)g["Guild_Name"] == "Starfall");
 			Assert.Equal(-1, mina.Int("Guild_ID"));
@@ -194,14 +195,14 @@ namespace Game.Tests
 		public void A_sub_master_opens_a_raid_boss_the_battle_takes_its_hit_points_and_the_won_raid_pays_medals_for_the_guild_shop()
 		{
 			// The raid screen opens from contents version 1004 on (Version_Application).
-			using var play = new Play(server => server.Version = 1009);
+			using var play = new Play(server => { Play.Cleared(server); server.Version = 1009; });
 			play.Run(LogIn);
 			play.Run(OpenGuild);
 			play.Run("tap " + GuildRow + "0/Btn_Action", "wait 0.5", "tap Button_Yes", "wait 1");
 			Account tester = Named(play, "Tester");
 			JObject dawnguard = Guild(play, "Dawnguard");
 			Row(dawnguard, tester)["User_Grade"] = (int)Guild_User_Grade.Sub_Master;   // made sub-master by the master Aria
-			string none = play.Run("call UIControl_9200_HaveGuild.OnClick_Button_Index 0", "wait 1", "call UIControl_9200_HaveGuild.OnClick_Button_Index 2", "wait 1", "show");
+			string none = play.Run("tap Control_GuildInfo/List_Buttons_0", "wait 1", "tap Control_GuildInfo/List_Buttons_2", "wait 1", "show");
 			Assert.Contains("Control_GuildRaid/Text_RaidTitle: " + TranslateMessage.Write(Message_Translate.알림_진행레이드없음), none);
 			Assert.Contains("Control_GuildRaid/Text_GuildAP: 500 AP", none);
 
@@ -214,7 +215,7 @@ namespace Game.Tests
 
 			// The other members have fought: little is left of the boss.
 			dawnguard["raid"]["Left_BossHP"] = 300;
-			string battle = play.Run("call UIControl_9300_GuildRaid.OnClick_CloseTap", "tap Btn_StartGame");
+			string battle = play.Run("tap Btn_CloseTap", "tap Btn_StartGame");
 			Assert.True(play.WaitFor(() => tester.StagePlays.Count > 0 && (int)tester.StagePlays.Values.Last()["PlayStatus"] != (int)StagePlay_Status.Start, 120f));
 			// the result counts up its five figures (rank, total damage, this damage, boss HP left, medals)
 			Assert.True(play.WaitFor(() => play.Run("show").Contains("List_Obj_RootView_2/List_Text_Datas_4: 30"), 30f));
@@ -227,13 +228,13 @@ namespace Game.Tests
 			Assert.True((int)Row(dawnguard, tester)["Total_RaidDamage"] >= 300);
 			Assert.Equal(1, (int)Row(dawnguard, tester)["Raid_PlayCount"]);
 
-			string reward = play.Run("call Manager_Stage.OnClick_GoMainMenu", "wait 10", "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Guild, "wait 1",
-				"call UIControl_9200_HaveGuild.OnClick_Button_Index 2", "wait 1", "tap Btn_GetReward", "wait 1", "show");
+			string reward = play.Run("call Manager_Stage.OnClick_GoMainMenu", "wait 10", "tap Menu_Guild", "wait 1",
+				"tap Control_GuildInfo/List_Buttons_2", "wait 1", "tap Btn_GetReward", "wait 1", "show");
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Format(Message_Translate.알림_보스레이드_보상, 50), reward);
 			Assert.Contains("Control_GuildRaid/Text_MyOrderPoint2: 50", reward);
 			Assert.Equal(50, tester.Int("Order"));
 
-			string bought = play.Run("call UIControl_9300_GuildRaid.OnClick_GuildShop", "wait 0.5", "tap ScrollView_GuildShop/ItemPrefab 0/Btn_This", "wait 0.5", "tap Button_Yes", "wait 1", "show");
+			string bought = play.Run("tap Btn_Guild_Shop", "wait 0.5", "tap ScrollView_GuildShop/ItemPrefab 0/Btn_This", "wait 0.5", "tap Button_Yes", "wait 1", "show");
 			Assert.Contains("ScrollView_GuildShop/ItemPrefab 0/Text_Title: Gold pouch", bought);
 			Assert.Contains(Alert(Message_Translate.Info_CompletePurchasing), bought);
 			Assert.Equal(30, tester.Int("Order"));
@@ -245,7 +246,7 @@ namespace Game.Tests
 		public void A_member_fights_a_guild_battle_on_auto_against_another_guild_buys_plays_and_takes_the_seasons_medals()
 		{
 			// The guild battle opens from contents version 1007 on.
-			using var play = new Play(server => server.Version = 1009);
+			using var play = new Play(server => { Play.Cleared(server); server.Version = 1009; });
 			play.Run(LogIn);
 			play.Run(OpenGuild);
 			play.Run("tap " + GuildRow + "0/Btn_Action", "wait 0.5", "tap Button_Yes", "wait 1", "tap Button_Yes");
@@ -256,7 +257,7 @@ namespace Game.Tests
 			tester.StagePlays[last] = new JObject { ["ID"] = last, ["UserID"] = tester.UserIdx, ["Status"] = (int)Status_TableItem.Enable, ["PlayStatus"] = (int)StagePlay_Status.Clear,
 				["World_Index"] = 0, ["Stage_Index"] = 0, ["Leveling"] = 0, ["BattleType"] = (int)Battle_Type.Stage };
 			tester.Set("Current_StagePlayID", last);
-			string[] openBattle = { "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Game_Single, "wait 2", "call UIControl_0700_Game_Single_New.OnClick_OtherMode 9", "wait 1", "show" };
+			string[] openBattle = { "tap Menu_Game_Single", "wait 2", "tap Btn_Mode_6", "wait 1", "show" };
 			play.Restart();
 			play.Run(LogIn);
 			string screen = play.Run(openBattle);

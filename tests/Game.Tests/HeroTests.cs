@@ -15,6 +15,7 @@ namespace Game.Tests
 		{
 			return new Play(server =>
 			{
+				Play.Cleared(server);
 				JToken account = server.Store.Seed["account"];
 				account["user"]["Gold"] = gold;
 				account["user"]["Cash"] = account["user"]["FreeCash"] = cash;
@@ -27,7 +28,7 @@ namespace Game.Tests
 
 		static string Login(Play play, MainMenu_Menu menu)
 		{
-			return play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 10", "call Manager_MainMenu.OnClick_ChangeMenu " + (int)menu, "wait 2", "show");
+			return play.Run("wait 15", "tap Btn_Next", "wait 10", "tap Menu_" + menu, "wait 2", "show");
 		}
 
 		static Account Account(Play play) { return play.Server.Store.Accounts.Values.Single(); }
@@ -58,11 +59,11 @@ namespace Game.Tests
 			Assert.Contains("SlotIcon/Buy/1009/time: 47:59", free);
 
 			// Again from the result: a repeat costs 85 % of 150.
-			string again = play.Run("call UIPopup_Contents_Get_Hero.OnClick_ReGacha", "wait 3", "show");
+			string again = play.Run("tap Btn_ReGacha", "wait 3", "show");
 			Assert.Contains("Text_Cash: 2,873", again);
 			Assert.Equal(n + 2, Account(play).Heroes.Count);
 
-			string ten = play.Run("call UIPopup_Contents_Get_Hero.OnClick_Close", "call UIControl_ShopItem_Empty.OnClick_This", "wait 1", "tap Button_Yes", "wait 3", "show");
+			string ten = play.Run("tap Btn_Close", "tap Buy", "wait 1", "tap Button_Yes", "wait 3", "show");
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.알림_10회용병뽑기_성공), ten);
 			Assert.Contains("Text_Cash: 1,623", ten);
 			Assert.Equal(n + 12, Account(play).Heroes.Count);
@@ -77,7 +78,7 @@ namespace Game.Tests
 			Login(play, MainMenu_Menu.ShopHero);
 			int n = Account(play).Heroes.Count;
 
-			string screen = play.Run("call UIControl_ShopItem_Empty.OnClick_This", "wait 1", "show");
+			string screen = play.Run("tap Buy", "wait 1", "show");
 
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Format(Message_Translate.YesNo_GetHero_NotEnoughGem_Charge, 150), screen);
 			Assert.Equal(100, Account(play).Int("Cash"));
@@ -104,12 +105,12 @@ namespace Game.Tests
 			Login(play, MainMenu_Menu.Party);
 			int target = Account(play).Heroes.Keys.First(), material = Added(play, 1)[0];
 
-			play.Run("call UIPopup_Contents_Party.OnClick_TeamHero 0", "wait 2", "call UIPopup_Contents_Unit_Info.OnClick_button 2", "wait 2");
+			play.Run("tap Hero_SprBG_0", "wait 2", "tap List_ControlButtons_1", "wait 2");
 			string force = play.Run("tap " + Row(material), "wait 1", "show");
 			Assert.Contains("Text_ForceChance: 100%", force);
 			Assert.Contains("Text_Cost_Gold: 500", force);
 
-			string screen = play.Run("call UIPopup_Contents_Unit_Force.OnClick_Action", "wait 3", "show");
+			string screen = play.Run("tap Button_Action", "wait 3", "show");
 
 			Assert.Contains("Popup_008_PopupContents_GetHero(Clone)/Text_Title: " + TranslateMessage.Format(Message_Translate.Info_Force_Success, 1), screen);
 			Assert.Contains("Text_Gold: 9,500", screen);
@@ -125,14 +126,14 @@ namespace Game.Tests
 			int target = Added(play, 2)[0], material = Added(play, 2)[1];
 			var start = Account(play).Heroes.Keys.ToList();
 
-			play.Run("tap " + Row(target), "wait 2", "call UIPopup_Contents_Unit_Info.OnClick_button 3", "wait 2");
-			string special = play.Run("tap " + Row(material), "wait 1", "call UIPopup_Contents_Unit_Special_Force.OnClick_Force", "wait 3", "show");
+			play.Run("tap " + Row(target), "wait 2", "tap Button_Special", "wait 2");
+			string special = play.Run("tap " + Row(material), "wait 1", "tap Button_Force", "wait 3", "show");
 			Assert.Contains("Text_Title: " + string.Format(TranslateMessage.Write(Message_Translate.표시_특별수련_성공), 1), special);
 			Assert.Contains("Text_Gold: 90,000", special);
 			Assert.Equal(1, (int)Account(play).Heroes[target]["Special_Force_Count"]);
 
-			string screen = play.Run("call UIPopup_Contents_Get_Hero.OnClick_Close", "wait 1", "call UIPopup_Contents_Unit_Special_Force.OnClick_Tab 1", "wait 1",
-				"call UIPopup_Contents_Unit_Special_Force.OnClick_Recruit", "wait 1", "call UIPopup.OnClick_Yes", "wait 3", "show");
+			string screen = play.Run("tap Btn_Close", "wait 1", "tap Tab_Recruit", "wait 1",
+				"tap Button_Recruit", "wait 1", "tap Button_Yes", "wait 3", "show");
 
 			List<JObject> made = NewHeroes(play, start);
 			Assert.Equal(2, made.Count);
@@ -151,7 +152,7 @@ namespace Game.Tests
 			List<int> pair = Added(play, 2);
 
 			string screen = play.Run("tap " + Row(pair[0]), "wait 0.5", "tap " + Row(pair[1]), "wait 0.5",
-				"call UIPopup_Contents_Unit_Upgrade.OnClick_Combine", "wait 3", "show");
+				"tap Btn_Combine", "wait 3", "show");
 
 			JObject made = NewHeroes(play, start).Single();
 			Assert.Equal(2, Document.Data.Get_UnitData((int)made["Hero_Index"]).Grade);
@@ -171,7 +172,7 @@ namespace Game.Tests
 			List<int> pair = Added(play, 2);
 
 			string screen = play.Run("tap " + Row(pair[0]), "wait 0.5", "tap " + Row(pair[1]), "wait 0.5",
-				"call UIPopup_Contents_Unit_Upgrade.OnClick_Combine", "wait 1", "show");
+				"tap Btn_Combine", "wait 1", "show");
 
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.Info_Combine_NotEnoughGold), screen);
 			Assert.Equal(n, Account(play).Heroes.Count);

@@ -16,15 +16,15 @@ namespace Game.Tests
 		const string Equip = "tap Button_Equip", Sell = "tap Button_Sell", Upgrade = "tap Button_Force";
 		// A worn item's page hides its equip button; its confirm (Message_Value.Yes) takes the item off.
 		const string Release = "call UIScrollItem_Item_Detail.OnClick_Button 0";
-		const string Weapons = "call UIControl_EquipItemList.OnClick_Filter 1", Rings = "call UIControl_EquipItemList.OnClick_Filter 4";
+		const string Weapons = "tap Filter_Weapon", Rings = "tap Filter_Ring";
 		const string Slot0 = "tap Control_EquipItemList/Grid/ScrollItem_Item_00", Slot1 = "tap Control_EquipItemList/Grid/ScrollItem_Item_01";
 		const string Hero = "Control_HeroListView/Table/Hero_TeamItem_000/";
 
 		// Main menu → Party → the first hero's info.
 		static string OpenHero(Play play)
 		{
-			return play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 10",
-				"call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Party, "wait 1", "tap partyview_item_000", "wait 1", "show");
+			return play.Run("wait 15", "tap Btn_Next", "wait 10",
+				"tap Menu_Party", "wait 1", "tap partyview_item_000", "wait 1", "show");
 		}
 
 		static Account Account(Play play) { return play.Server.Store.Accounts.Values.Single(); }
@@ -67,7 +67,7 @@ namespace Game.Tests
 			Assert.Contains("popup: SellEquipment", screen);
 			Assert.Contains("PopupContents_SellEquipment(Clone)/Text_SellCost: 50", screen);
 
-			screen = play.Run("call UIPopup_Contents_Sell_Equip.OnClick_Sell_This", "wait 2", "show");
+			screen = play.Run("tap Btn_Sell_This", "wait 2", "show");
 
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.Info_SellEquip_Success), screen);
 			Assert.Contains("Text_Gold: 10,050", screen);
@@ -75,7 +75,7 @@ namespace Game.Tests
 
 			// Both swords are grade 1; the worn grade-2 armour stays.
 			screen = play.Run("tap Button_Yes", "wait 1", Weapons, "wait 1", Slot1, "wait 1", Sell, "wait 1",
-				"call UIPopup_Contents_Sell_Equip.OnClick_Sell_AllGrade", "wait 1", "tap Button_Yes", "wait 2", "show");
+				"tap Btn_Sell_AllGrade", "wait 1", "tap Button_Yes", "wait 2", "show");
 
 			Assert.Contains("Text_Gold: 10,150", screen);
 			Assert.Equal(10150, Account(play).Int("Gold"));

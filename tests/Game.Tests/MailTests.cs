@@ -30,8 +30,8 @@ namespace Game.Tests
 		// Log in, main menu → Mail, then the tab given (0 news, 1 energy and tickets, 2 gold and gems, 3 heroes and equipment, 4 the rest).
 		static string OpenMail(Play play, int tab)
 		{
-			return play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 10",
-				"call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Mail, "wait 1",
+			return play.Run("wait 15", "tap Btn_Next", "wait 10",
+				"tap Menu_Mail", "wait 1",
 				"tap Mail/Toggle_Taps_" + tab, "wait 1", "show");
 		}
 
@@ -74,7 +74,7 @@ namespace Game.Tests
 			Assert.Equal(honor + 25, Account(play).Int("HonorPoint"));
 
 			// Nothing left on the tab: the button is off and no request goes out.
-			string again = play.Run("call UIPopup.OnClick_Yes", "wait 1", "tap Mail/Btn_Read_All_Mail", "wait 2", "show");
+			string again = play.Run("tap Button_Yes", "wait 1", "tap Mail/Btn_Read_All_Mail", "wait 2", "show");
 
 			Assert.DoesNotContain("popup: Normal", again);
 			Assert.Equal(honor + 25, Account(play).Int("HonorPoint"));
@@ -127,18 +127,18 @@ namespace Game.Tests
 				notices["50"] = Notice(50, "Second event", "Another event.", Notice_Type.Main_Popup);
 				notices["51"] = Notice(51, "Shop event", ((JObject)server.Store.Seed["shop_packages"]).Properties().First().Name, Notice_Type.Event_Shop);
 			});
-			play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 10", "call UIPopup_Contents_Notice.OnClick_Close", "wait 1");
+			play.Run("wait 15", "tap Btn_Next", "wait 10", "tap Btn_Close", "wait 1");
 			int banners = UnityEngine.Object.FindObjectOfType<UIPopup_Contents_Event>().List_Notices.Count;
 			Assert.True(banners >= 2);
 
-			string last = play.Run(Enumerable.Repeat("call UIPopup_Contents_Event.OnClick_Right", banners - 1).Concat(new[] { "wait 1", "show" }).ToArray());
+			string last = play.Run(Enumerable.Repeat("tap Btn_Right", banners - 1).Concat(new[] { "wait 1", "show" }).ToArray());
 			Assert.Contains("popup: Notice", last);
 			Assert.Contains("Text_Title: Second event", last);
 			Assert.False(UnityEngine.Object.FindObjectOfType<UIPopup_Contents_Event>().Btn_Right.isEnabled);
-			Assert.DoesNotContain("Text_Title: Second event", play.Run("call UIPopup_Contents_Event.OnClick_Left", "wait 1", "show"));
+			Assert.DoesNotContain("Text_Title: Second event", play.Run("tap Btn_Left", "wait 1", "show"));
 
-			string shop = play.Run("call UIPopup_Contents_Event.OnClick_Close", "wait 2", "call UIPopup_Contents_EventShop.OnClick_DontShow",
-				"call UIPopup_Contents_EventShop.OnClick_Close", "wait 1", "show");
+			string shop = play.Run("tap Btn_Close", "wait 2", "tap Btn_DontShow",
+				"tap Btn_Close", "wait 1", "show");
 			Assert.Contains("popup: EventShop", shop);
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.알림_이벤트팝업_종료), shop);
 
@@ -151,8 +151,8 @@ namespace Game.Tests
 		public void The_calendar_shows_the_months_rewards_and_the_day_attended_whose_reward_came_by_mail()
 		{
 			using var play = NewPlay(new JArray());
-			string screen = play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 10",
-				"call UIControl_0000_Main.OnClick_ShowCalendar", "wait 2", "show");
+			string screen = play.Run("wait 15", "tap Btn_Next", "wait 10",
+				"tap Btn_Calendar", "wait 2", "show");
 
 			Assert.Contains("popup: Calendar", screen);
 			Assert.Contains("List_CalendarItem_0/Label_Day: " + TranslateMessage.Format(Message_Translate.Info_AttendanceCount, 1), screen);
@@ -173,20 +173,20 @@ namespace Game.Tests
 		public void The_main_screen_shows_vip_perks_the_daily_events_and_the_buffs()
 		{
 			using var play = NewPlay();
-			play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 10");
+			play.Run("wait 15", "tap Btn_Next", "wait 10");
 
-			string vip = play.Run("call UIControl_0000_Main.OnClick_VipInfo", "wait 1", "call UIPopup_Contents_VipInfo.OnClick_Next", "wait 1", "show");
+			string vip = play.Run("tap Btn_VipInfo", "wait 1", "tap Btn_Next", "wait 1", "show");
 			Assert.Contains("popup: VipInfo", vip);
 			Assert.Contains("Label_VipIndex: 1", vip);
 			Assert.Contains("Label_VipInfo: " + TranslateMessage.Format(Message_Translate.VIP_GoldAdd, 5), vip);
 			Assert.Contains("List_UI_VipReward_0/Label_RewardCount: x50", vip);
 
-			string events = play.Run("call UIPopup_Contents_VipInfo.OnClick_Close", "wait 1", "call UIControl_0000_Main.OnClick_DailyEvent", "wait 1", "show");
+			string events = play.Run("tap Btn_Close", "wait 1", "tap Btn_Event", "wait 1", "show");
 			Assert.Contains("popup: DailyEvent", events);
 			Assert.Contains("Text_Title: Gold weekend", events);
 			Assert.Contains("Text_Count: 50%", events);
 
-			string buff = play.Run("call UIControl_0000_Main.OnClick_ShowBuff", "wait 1", "show");
+			string buff = play.Run("tap Btn_UserBuff", "wait 1", "show");
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.Info_NoBuff), buff);
 			Assert.DoesNotContain("exception:", vip + events + buff);
 		}

@@ -8,13 +8,13 @@ namespace Game.Tests
 {
 	public class ModeTests
 	{
-		static readonly string[] LogIn = { "wait 15", "call Control_Title.OnClick_MainMenu", "wait 10" };
+		static readonly string[] LogIn = { "wait 15", "tap Btn_Next", "wait 10" };
 
 		// The Game_Single menu, then the mode n of Set_Mode.
 		static string[] OpenMode(int n)
 		{
-			return new[] { "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Game_Single, "wait 2",
-				"call UIControl_0700_Game_Single_New.OnClick_OtherMode " + n, "wait 1" };
+			return new[] { "tap Menu_Game_Single", "wait 2",
+				"tap Btn_Mode_" + (n - 3), "wait 1" };
 		}
 
 		static Account Account(Play play) { return Named(play, "Tester"); }
@@ -32,12 +32,12 @@ namespace Game.Tests
 		[Fact]
 		public void A_tower_floor_cleared_on_auto_gives_its_reward_and_opens_the_next_floor()
 		{
-			using var play = new Play();
+			using var play = new Play(Play.Cleared);
 			play.Run(LogIn);
 			string enter = play.Run(OpenMode(4)) + play.Run("tap Tower_Items_0/Btn_Tower", "wait 1", "show");
 			Assert.Contains("Popup_Tower_Enter/Text_Title: " + TranslateMessage.Format(Message_Translate.Info_TowerFloor, 1), enter);
 			Assert.Contains("Popup_Tower_Enter/Text_RewardCount: x100", enter);
-			string screen = Battle(play, "call UIPopup_Contents_Tower_Enter.OnClick_PlayGame");
+			string screen = Battle(play, "tap Btn_PlayGame");
 
 			Account a = Account(play);
 			Assert.Equal((int)StagePlay_Status.Clear, (int)LastPlay(play)["PlayStatus"]);
@@ -63,6 +63,7 @@ namespace Game.Tests
 			// full teams of four: the raid groups the heroes it places four a team
 			using var play = new Play(server =>
 			{
+				Play.Cleared(server);
 				server.Store.Seed["account"]["teams"][0]["heroidlist"] = new JArray(0, 1, 2, 3);
 				server.Store.Create("Mina").User["UserName"] = "Mina";
 			});
@@ -70,8 +71,8 @@ namespace Game.Tests
 			Account tester = Named(play, "Tester"), mina = Named(play, "Mina");
 			tester.FriendIds.Add(mina.UserIdx);
 			mina.FriendIds.Add(tester.UserIdx);
-			string boss = play.Run("call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Game_Single, "wait 2",
-				"call UIControl_0700_Game_Single_New.OnClick_Boss 0", "wait 1", "tap Btn_RaidFriend", "wait 1", "tap ScrollList_Friends/ItemPrefab 0/Btn_This", "wait 1", "show");
+			string boss = play.Run("tap Menu_Game_Single", "wait 2",
+				"tap Btn_Boss_8100", "wait 1", "tap Btn_RaidFriend", "wait 1", "tap ScrollList_Friends/ItemPrefab 0/Btn_This", "wait 1", "show");
 			Assert.Contains("Control_Boss/Boss_Info_Text_0: 숲의 거인", boss);
 			Assert.Contains("Control_Boss/Team_Friends_0/Text_UserName: Mina", boss);
 			// one friend's team: the raid asks before it goes on with it
@@ -92,10 +93,10 @@ namespace Game.Tests
 		[Fact]
 		public void A_boss_raid_without_a_friends_team_asks_before_it_starts()
 		{
-			using var play = new Play();
+			using var play = new Play(Play.Cleared);
 			play.Run(LogIn);
-			string screen = play.Run("call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Game_Single, "wait 2",
-				"call UIControl_0700_Game_Single_New.OnClick_Boss 0", "wait 1", "tap Btn_RaidFriend", "wait 1", "tap Btn_RaidStart", "wait 1", "show");
+			string screen = play.Run("tap Menu_Game_Single", "wait 2",
+				"tap Btn_Boss_8100", "wait 1", "tap Btn_RaidFriend", "wait 1", "tap Btn_RaidStart", "wait 1", "show");
 			Assert.Contains(TranslateMessage.Write(Message_Translate.질답_티켓부족_보스_용병단0_진행), screen);
 			Assert.Empty(Account(play).StagePlays);
 		}
@@ -103,12 +104,12 @@ namespace Game.Tests
 		[Fact]
 		public void A_time_attack_clear_is_timed_and_ranked()
 		{
-			using var play = new Play();
+			using var play = new Play(Play.Cleared);
 			play.Run(LogIn);
 			string stages = play.Run(OpenMode(6)) + play.Run("show");
 			Assert.Contains("Control_TimeAttack/Text_Title: 숲의 질주", stages);
 			Assert.Contains("Control_TimeAttack/Text_BestRecord: " + TranslateMessage.Write(Message_Translate.표시_클리어기록없음), stages);
-			string screen = Battle(play, "call UIControl_TimeAttack.OnClick_StartGame");
+			string screen = Battle(play, "tap Btn_StartGame");
 
 			Account a = Account(play);
 			JObject last = LastPlay(play);
@@ -120,7 +121,7 @@ namespace Game.Tests
 			Assert.Equal(5 - 1, a.Int("LeftTicket"));
 
 			// the stage's ranking has the account first with its time
-			string rank = play.Run("call Manager_Stage.OnClick_GoWorldMap", "wait 8") + play.Run(OpenMode(6)) + play.Run("call UIControl_TimeAttack.OnClick_RankTab", "wait 1", "show");
+			string rank = play.Run("call Manager_Stage.OnClick_GoWorldMap", "wait 8") + play.Run(OpenMode(6)) + play.Run("tap Btn_RankTab", "wait 1", "show");
 			Assert.Contains("Control_TimeAttack/Text_BestRecord: " + Util.MiSecondToString(time), rank);
 			Assert.Contains("ScrollView_Ranking/ItemPrefab 0/Text_Name: Tester", rank);
 			Assert.Contains("ScrollView_Ranking/ItemPrefab 0/Text_Point: " + Util.MiSecondToString(time), rank);
@@ -129,7 +130,7 @@ namespace Game.Tests
 		[Fact]
 		public void The_daily_dungeon_of_the_day_spawns_its_waves_and_gives_the_levels_reward_once_a_play()
 		{
-			using var play = new Play(server => server.Store.Seed["server_value"]["Max_DailyDungenPlay"] = 1);
+			using var play = new Play(server => { Play.Cleared(server); server.Store.Seed["server_value"]["Max_DailyDungenPlay"] = 1; });
 			play.Run(LogIn);
 			string day = TranslateMessage.Format(Message_Translate.표시_요일던전요일, Util.Get_DayOfWeek(-1));
 			string dungeon = play.Run(OpenMode(7)) + play.Run("show");
@@ -169,6 +170,7 @@ namespace Game.Tests
 		{
 			using var play = new Play(server =>
 			{
+				Play.Cleared(server);
 				Account mina = server.Store.Create("Mina");
 				mina.User["UserName"] = "Mina";
 				mina.Set("PVP_Point", 5000);
@@ -181,7 +183,7 @@ namespace Game.Tests
 			Assert.Contains("Control_PVP/Text_RankPoint: 1,000", arena);
 			Assert.Contains("List_ScrollViews_0/ItemPrefab 0/Text_Name: Mina", arena);
 			Assert.Contains("List_ScrollViews_0/ItemPrefab 0/Text_Point: 5,000", arena);
-			string screen = Battle(play, "call UIControl_0700_Game_Single_New.OnClick_StartGame") + play.Run("wait 4", "show");   // the result counts up three figures
+			string screen = Battle(play, "tap Btn_StartGame") + play.Run("wait 4", "show");   // the result counts up three figures
 
 			JObject last = LastPlay(play);
 			Account match = play.Server.Store.ById((int)last["MatchUserID"]);
@@ -206,11 +208,12 @@ namespace Game.Tests
 		{
 			using var play = new Play(server =>
 			{
+				Play.Cleared(server);
 				server.Store.Seed["account"]["user"]["LeftTicket"] = 0;
 				server.Store.Seed["server_value"]["Charge_Ticket_Time"] = 100000;
 			});
 			play.Run(LogIn);
-			string screen = play.Run(OpenMode(4)) + play.Run("tap Tower_Items_0/Btn_Tower", "wait 1", "call UIPopup_Contents_Tower_Enter.OnClick_PlayGame", "wait 2", "show");
+			string screen = play.Run(OpenMode(4)) + play.Run("tap Tower_Items_0/Btn_Tower", "wait 1", "tap Btn_PlayGame", "wait 2", "show");
 			Assert.Contains(TranslateMessage.Write(Message_Translate.질답_티켓부족_상점), screen);
 			Assert.Empty(Account(play).StagePlays);
 			Assert.Equal(0, Account(play).MaxClearTower);

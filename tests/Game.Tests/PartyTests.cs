@@ -8,8 +8,8 @@ namespace Game.Tests
 {
 	public class PartyTests
 	{
-		static readonly string[] LogIn = { "wait 15", "call Control_Title.OnClick_MainMenu", "wait 10" };
-		static readonly string OpenParty = "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Party;
+		static readonly string[] LogIn = { "wait 15", "tap Btn_Next", "wait 10" };
+		static readonly string OpenParty = "tap Menu_Party";
 
 		// Four heroes (rows partyview_item_000..003 in this order): the first three in team A (slots 0-2),
 		// the fourth in no team; team B holds the same three in another order, team C none.
@@ -33,15 +33,15 @@ namespace Game.Tests
 			play.Run(LogIn);
 			int[] ids = Account(play).Heroes.Keys.ToArray();
 
-			string party = play.Run(OpenParty, "wait 2", "tap partyview_item_003", "wait 1", "call UIPopup_Contents_Unit_Info.OnClick_button 0", "wait 1",
-				"call UIPopup_Contents_Party.OnClick_TeamHero 3", "wait 2", "show");
+			string party = play.Run(OpenParty, "wait 2", "tap partyview_item_003", "wait 1", "tap List_ControlButtons_0", "wait 1",
+				"tap Hero_SprBG_3", "wait 2", "show");
 			Assert.Contains("Hero_Infomations_3/Text_Name: 쌍검사", party);
 			Assert.Equal(new[] { ids[0], ids[1], ids[2], ids[3] }, Team(Account(play), 0));
 
-			string stage = play.Run("call UIPopup_Contents_Party.OnClick_Close", "wait 1", "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Game_Single, "wait 2",
-				"call UIControl_0700_Game_Single_New.OnClick_World 0", "wait 2", "call UIControl_StageItem_New.OnClick_Stage", "wait 1",
-				"call UIControl_Select_Team.OnClick_Select_Team", "wait 1", "call UIPopup_Contents_Select_Team.OnClick_Team 1",
-				"call UIPopup_Contents_Select_Team.OnClick_SetTeam", "wait 2", "show");
+			string stage = play.Run("tap Btn_Close", "wait 1", "tap Menu_Game_Single", "wait 2",
+				"tap Btn_World_0", "wait 2", "tap Toggle_Stage_00", "wait 1",
+				"tap Btn_Team", "wait 1", "tap List_Button_Team_1",
+				"tap Btn_SetTeam", "wait 2", "show");
 			Assert.Contains("Control_SelectTeam/Btn_Team/Label: 2", stage);
 			Assert.Equal((int)Account(play).Teams.Values.ElementAt(1)["ID"], Account(play).Int("Current_HeroTeamID"));
 
@@ -58,22 +58,22 @@ namespace Game.Tests
 			play.Run(LogIn);
 			int[] before = Team(Account(play), 0);
 
-			string screen = play.Run(OpenParty, "wait 2", "tap partyview_item_001", "wait 1", "call UIPopup_Contents_Unit_Info.OnClick_button 0", "wait 1",
-				"call UIPopup_Contents_Party.OnClick_TeamHero 1", "wait 1", "show");
+			string screen = play.Run(OpenParty, "wait 2", "tap partyview_item_001", "wait 1", "tap List_ControlButtons_0", "wait 1",
+				"tap Hero_SprBG_1", "wait 1", "show");
 			Assert.Contains("Popup_013_PopupContents_Party(Clone)/Label_Title: " + TranslateMessage.Write(Message_Translate.Info_HeroInfo), screen);
 
-			screen = play.Run("tap partyview_item_000", "wait 1", "call UIPopup_Contents_Unit_Info.OnClick_button 0", "wait 1",
-				"call UIPopup_Contents_Party.OnClick_TeamHero 3", "wait 2", "show");
+			screen = play.Run("tap partyview_item_000", "wait 1", "tap List_ControlButtons_0", "wait 1",
+				"tap Hero_SprBG_3", "wait 2", "show");
 			Assert.Contains("Label_MainDescription: The first slot of a team needs a hero.", screen);
 			Assert.Contains("Hero_Infomations_0/Text_Name: 방패병", screen);
 			Assert.Equal(before, Team(Account(play), 0));
 
 			// team C, empty, cannot become the active team
-			screen = play.Run("tap Button_Yes", "call UIPopup_Contents_Party.OnClick_Close", "call UIPopup_Contents_Party.OnClick_Close", "wait 1",
-				"call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Game_Single, "wait 2",
-				"call UIControl_0700_Game_Single_New.OnClick_World 0", "wait 2", "call UIControl_StageItem_New.OnClick_Stage", "wait 1",
-				"call UIControl_Select_Team.OnClick_Select_Team", "wait 1", "call UIPopup_Contents_Select_Team.OnClick_Team 2",
-				"call UIPopup_Contents_Select_Team.OnClick_SetTeam", "wait 2", "show");
+			screen = play.Run("tap Button_Yes", "tap Btn_Close", "tap Btn_Close", "wait 1",
+				"tap Menu_Game_Single", "wait 2",
+				"tap Btn_World_0", "wait 2", "tap Toggle_Stage_00", "wait 1",
+				"tap Btn_Team", "wait 1", "tap List_Button_Team_2",
+				"tap Btn_SetTeam", "wait 2", "show");
 			Assert.Contains("Label_MainDescription: The first slot of a team needs a hero.", screen);
 			Assert.Equal((int)Account(play).Teams.Values.ElementAt(0)["ID"], Account(play).Int("Current_HeroTeamID"));
 		}
@@ -89,7 +89,7 @@ namespace Game.Tests
 			Assert.Contains("Text_LevelName: [FFCC00]Lv.1 [FFFFFF]쌍검사", screen);
 			Assert.Contains("Text_ATK: 87", screen);
 
-			screen = play.Run("call UIPopup_Contents_Unit_Info.OnClick_button 4", "wait 1", "show");
+			screen = play.Run("tap List_ControlButtons_2", "wait 1", "show");
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Format(Message_Translate.YesNo_DismissHero, "쌍검사", 400), screen);
 
 			screen = play.Run("tap Button_Yes", "wait 2", "show");
@@ -106,7 +106,7 @@ namespace Game.Tests
 			using var play = new Play(Heroes);
 			play.Run(LogIn);
 
-			string screen = play.Run(OpenParty, "wait 2", "tap partyview_item_000", "wait 1", "call UIPopup_Contents_Unit_Info.OnClick_button 4", "wait 1", "show");
+			string screen = play.Run(OpenParty, "wait 2", "tap partyview_item_000", "wait 1", "tap List_ControlButtons_2", "wait 1", "show");
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.Info_Dismiss_Fail_Party), screen);
 			Assert.Equal(4, Account(play).Heroes.Count);
 			Assert.Equal(10000, Account(play).Int("Gold"));

@@ -24,6 +24,14 @@ namespace Game.Tests
 			Session.Boot(new Settings { ServerUrl = Server.Url, DataPath = m_DataPath, Quiet = true, FirstScene = firstScene });
 		}
 
+		/// <summary>Seeds the account as having cleared world 1's stage 4 (Get_MaxLevelWorldStage 104), which opens the menus and
+		/// modes the game locks below it: the guild, the pub, promotion, the tour, the arena, the tower, the time attack.</summary>
+		public static void Cleared(Server server)
+		{
+			server.Store.Seed["account"]["user"]["Max_Clear_World"] = 1;
+			server.Store.Seed["account"]["user"]["Max_Clear_Stage"] = 4;
+		}
+
 		/// <summary>Ends the game and starts it again on the same server: on the same device (data folder), or on the device named.</summary>
 		public void Restart(string device = null)
 		{

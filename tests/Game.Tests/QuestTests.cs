@@ -14,8 +14,8 @@ namespace Game.Tests
 		// Log in, main menu → Quest (it opens on tab 3, the quests kept over time).
 		static string OpenQuests(Play play)
 		{
-			return play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 10",
-				"call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Quest, "wait 1", "show");
+			return play.Run("wait 15", "tap Btn_Next", "wait 10",
+				"tap Menu_Quest", "wait 1", "show");
 		}
 
 		static string Row(string list, int i, string label, string text) { return list + "/ItemPrefab " + i + "/" + label + ": " + text; }
@@ -33,7 +33,7 @@ namespace Game.Tests
 			string share = play.Run("tap ScrollView/ItemPrefab 0/Btn_GetReward", "wait 1", "show");
 			Assert.Contains("popup: FacebookShare", share);
 
-			string after = play.Run("call UIPopup_Contents_FacebookShare.OnClick_GetReward", "wait 2", "show");
+			string after = play.Run("tap Btn_GetReward", "wait 2", "show");
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.알림_미션_성공), after);
 			Assert.Contains(Row("ScrollView", 0, "Text_Title", "● 타워 5층 클리어"), after);
 			Assert.Contains(Row("ScrollView", 1, "Text_Title", "● 용병 10명 모으기"), after);
@@ -41,9 +41,10 @@ namespace Game.Tests
 			Assert.DoesNotContain("용병 3명 모으기", after);
 			Assert.Contains(Account(play).Mails.Values, m => (string)m["Title"] == "용병 3명 모으기" && (int)m["Count"] == 500);
 
-			// Shared on Facebook: the platform (not rebuilt) reports the share done, as this call delivers it.
-			string shared = play.Run("call UIPopup.OnClick_Yes", "tap ScrollView/ItemPrefab 0/Btn_GetReward", "wait 1",
-				"call UIPopup_Contents_FacebookShare.OnClick_FacebookShare", "call Manager_Platform.afterFacebook_Share_Request true", "wait 2", "show");
+			// Shared on Facebook: the platform (not rebuilt) reports the share done, as this test's call delivers it.
+			play.Run("tap Button_Yes", "tap ScrollView/ItemPrefab 0/Btn_GetReward", "wait 1", "tap Btn_Share");
+			Manager_Platform.Instance.afterFacebook_Share_Request("true");
+			string shared = play.Run("wait 2", "show");
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.알림_미션_성공_2배), shared);
 			Assert.DoesNotContain("타워 5층 클리어", shared);
 			Assert.Contains(Account(play).Mails.Values, m => (string)m["Title"] == "타워 5층 클리어" && (int)m["Count"] == 100);
@@ -70,7 +71,7 @@ namespace Game.Tests
 		{
 			using var play = new Play();
 			OpenQuests(play);
-			string sale = play.Run("call UIControl_0600_Quest.OnClick_Toggle_Tap 5", "wait 1", "show");
+			string sale = play.Run("tap Toggle_Taps_5", "wait 1", "show");
 			Assert.Contains(Row("ScrollViewEventSale", 0, "Text_Title", "● Gold chest"), sale);
 			Assert.Contains(Row("ScrollViewEventSale", 0, "Text_LeftCount", TranslateMessage.Format(Message_Translate.표시_신비의상점_구매가능횟수, 0, 2)), sale);
 			int gold = Account(play).Int("Gold"), cash = Account(play).Int("Cash");
@@ -108,12 +109,13 @@ namespace Game.Tests
 			Assert.Contains(Row("ScrollViewEvnetList", 0, "Btn_Reward/Label", TranslateMessage.Write(Message_Translate.표시_뉴이벤트_진행중)), events);
 			Assert.DoesNotContain("popup: Normal", events);
 
-			// Asked anyway (the row's handler, past its disabled button): the server refuses, the game says so.
-			string refused = play.Run("call UIScrollItem_NewEventInfo.OnClick_This", "wait 2", "show");
+			// Asked anyway (the row's handler, past its disabled button, which no player command reaches): the server refuses, the game says so.
+			UnityEngine.Object.FindObjectsOfType<UIScrollItem_NewEventInfo>().Last().OnClick_This();
+			string refused = play.Run("wait 2", "show");
 			Assert.Contains("Label_MainDescription: " + string.Format(TranslateMessage.Write(Message_Translate.알림_뉴이벤트_보상실패), -2), refused);
 
 			int mails = Account(play).Mails.Count;
-			string sale = play.Run("call UIPopup.OnClick_Yes", "call UIControl_0600_Quest.OnClick_Toggle_Tap 5", "wait 1",
+			string sale = play.Run("tap Button_Yes", "tap Toggle_Taps_5", "wait 1",
 				"tap ScrollViewEventSale/ItemPrefab 0/Btn_Buy", "wait 2", "show");
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.Info_NotEnoughGem), sale);
 			Assert.Equal(20, Account(play).Int("Cash"));

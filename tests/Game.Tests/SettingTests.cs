@@ -7,15 +7,15 @@ namespace Game.Tests
 {
 	public class SettingTests
 	{
-		static readonly string[] LogIn = { "wait 15", "call Control_Title.OnClick_MainMenu", "wait 15" };
-		static readonly string OpenSettings = "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Setting;
+		static readonly string[] LogIn = { "wait 15", "tap Btn_Next", "wait 15" };
+		static readonly string OpenSettings = "tap Menu_Setting";
 
 		[Fact]
 		public void Toggles_turned_off_stay_off_after_a_restart_and_push_off_reaches_the_server()
 		{
 			using var play = new Play();
 			play.Run(LogIn);
-			play.Run(OpenSettings, "wait 0.5", "tap Toggle_BGM_1", "tap Toggle_Alarm_1", "call Manager_MainMenu.OnClick_Back", "wait 2");
+			play.Run(OpenSettings, "wait 0.5", "tap Toggle_BGM_1", "tap Toggle_Alarm_1", "tap Btn_Back", "wait 2");
 			Assert.Equal(0, play.Server.Store.Accounts.Values.Single().Int("Enable_Push"));
 
 			play.Restart();
@@ -32,18 +32,18 @@ namespace Game.Tests
 		{
 			using var play = new Play();
 			play.Run(LogIn);
-			string screen = play.Run(OpenSettings, "wait 0.5", "call UIControl_9000_Setting.OnClick_Logout", "wait 5", "show");
+			string screen = play.Run(OpenSettings, "wait 0.5", "tap Btn_Logout", "wait 5", "show");
 			Assert.Contains("state: Title / Scene_Title", screen);
 
 			play.Run(LogIn);
-			screen = play.Run(OpenSettings, "wait 0.5", "call UIControl_9000_Setting.OnClick_DeleteAccount", "show", "tap Button_Yes", "wait 5");
+			screen = play.Run(OpenSettings, "wait 0.5", "tap Btn_DeleteAccount", "show", "tap Button_Yes", "wait 5");
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.YesNo_Unregist), screen);
 			Assert.Contains("quit: the game quit", screen);
 			Assert.Empty(play.Server.Store.Accounts);
 
 			play.Restart();
 			Assert.Contains("state: Logo / Scene_Title_Mini", play.Run("wait 15", "show"));
-			play.Run("call Control_Title.OnClick_MainMenu", "wait 15");
+			play.Run("tap Btn_Next", "wait 15");
 			Assert.Equal(2, play.Server.Store.Accounts.Values.Single().UserIdx);
 		}
 
@@ -65,7 +65,7 @@ namespace Game.Tests
 			play.Run(LogIn);
 			string save = Path.Combine(UnityEngine.Application.persistentDataPath, "userdata.dat");
 			Assert.True(File.Exists(save));
-			string screen = play.Run("call Manager_MainMenu.OnClick_ResetGame", "tap Button_Yes");
+			string screen = play.Run("tap Btn_ResetGame", "tap Button_Yes");
 
 			Assert.Contains("quit: the game quit", screen);
 			Assert.False(File.Exists(save));

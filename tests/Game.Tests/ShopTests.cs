@@ -11,9 +11,9 @@ namespace Game.Tests
 		// Main menu → Shop (the menu opens on the inventory tab), then the tab given.
 		static string OpenShop(Play play, int tab)
 		{
-			return play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 10",
-				"call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Shop, "wait 1",
-				"call UIPopup_Contents_Shop.OnClick_MainTap " + tab, "wait 1", "show");
+			return play.Run("wait 15", "tap Btn_Next", "wait 10",
+				"tap Menu_Shop", "wait 1",
+				"tap Toggle_Taps_" + tab, "wait 1", "show");
 		}
 
 		static string Buy(Play play, int tab, int slot)
@@ -84,7 +84,8 @@ namespace Game.Tests
 
 			// The platform's billing service tells the server, and its app plug-in tells the game.
 			Assert.True(Handlers_Shop.Pay(play.Server.Store, reserved.Hashcode));
-			screen = play.Run("call Manager_Platform.afterPurchase ok", "wait 3", "show");
+			Manager_Platform.Instance.afterPurchase("ok");
+			screen = play.Run("wait 3", "show");
 
 			Assert.Contains("Text_Cash: 160", screen);
 			Assert.Equal(60, Account(play).Int("ChargedCash"));
@@ -94,7 +95,7 @@ namespace Game.Tests
 		static string UseCoupon(Play play, string code)
 		{
 			return play.Run("tap Btn_Coupon", "wait 1", "type Input_Coupon " + code,
-				"call UIPopup_Contents_Use_Coupon.OnSubmit_Coupon", "tap Btn_Submit", "wait 1",
+				"tap Btn_Submit", "wait 1",
 				"tap Button_Yes", "wait 3", "show");
 		}
 

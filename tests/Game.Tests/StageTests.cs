@@ -10,13 +10,13 @@ namespace Game.Tests
 {
 	public class StageTests
 	{
-		static readonly string[] LogIn = { "wait 15", "call Control_Title.OnClick_MainMenu", "wait 10" };
+		static readonly string[] LogIn = { "wait 15", "tap Btn_Next", "wait 10" };
 
 		// World 0 on the world map, its first stage (or the one given) chosen.
 		static string[] ChooseStage(int stage = 0)
 		{
-			return new[] { "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Game_Single, "wait 2",
-				"call UIControl_0700_Game_Single_New.OnClick_World 0", "wait 1", string.Format("tap Toggle_Stage_{0:00}", stage), "wait 1" };
+			return new[] { "tap Menu_Game_Single", "wait 2",
+				"tap Btn_World_0", "wait 1", string.Format("tap Toggle_Stage_{0:00}", stage), "wait 1" };
 		}
 
 		static Account Account(Play play) { return play.Server.Store.Accounts.Values.Single(); }
@@ -26,7 +26,7 @@ namespace Game.Tests
 		// Runs the battle until the server has its result and the result panel has counted up.
 		static string Battle(Play play)
 		{
-			string output = play.Run("call UIControl_WorldStage.OnClick_PlayGame");
+			string output = play.Run("tap Btn_PlayGame");
 			Assert.True(play.WaitFor(() => Account(play).StagePlays.Count > 0 && (int)LastPlay(play)["PlayStatus"] != (int)StagePlay_Status.Start, 240f));
 			return output + play.Run("wait 8", "show");
 		}
@@ -59,7 +59,7 @@ namespace Game.Tests
 			Assert.DoesNotContain("exception:", screen);
 
 			// the next stage starts from the result panel; the world map is back from its battle
-			string next = play.Run("call ControlUI_Result_Battle.OnClick_ResultButton 2", "wait 6", "show");
+			string next = play.Run("tap List_Buttons_2", "wait 6", "show");
 			Assert.Contains("Manager_Stage/Text_MapInfo: 고요한 숲-2", next);
 			Assert.Equal(1, (int)LastPlay(play)["Stage_Index"]);
 			string map = play.Run("call Manager_Stage.OnClick_GoWorldMap", "wait 8", "show");
@@ -114,7 +114,7 @@ namespace Game.Tests
 			using var play = new Play();
 			play.Run(LogIn);
 			play.Run(ChooseStage());
-			play.Run("call UIControl_WorldStage.OnClick_PlayGame");
+			play.Run("tap Btn_PlayGame");
 			Unit first = null;
 			Assert.True(play.WaitFor(() => (first = Object.FindObjectsOfType<Unit_Enemy>().FirstOrDefault(u => u.IsDead)) != null, 120f));
 
@@ -138,7 +138,7 @@ namespace Game.Tests
 			}))
 			{
 				play.Run(LogIn);
-				string screen = play.Run(ChooseStage()) + play.Run("call UIControl_WorldStage.OnClick_PlayGame", "wait 2", "show");
+				string screen = play.Run(ChooseStage()) + play.Run("tap Btn_PlayGame", "wait 2", "show");
 				Assert.Contains(TranslateMessage.Write(Message_Translate.경고_에너지부족_상점), screen);
 				Assert.Empty(Account(play).StagePlays);
 			}
@@ -146,7 +146,7 @@ namespace Game.Tests
 			using (var play = new Play(server => server.Store.Seed["account"]["user"]["Default_HeroInventorySize"] = 4))
 			{
 				play.Run(LogIn);
-				string screen = play.Run(ChooseStage()) + play.Run("call UIControl_WorldStage.OnClick_PlayGame", "wait 2", "show");
+				string screen = play.Run(ChooseStage()) + play.Run("tap Btn_PlayGame", "wait 2", "show");
 				Assert.Contains(TranslateMessage.Write(Message_Translate.YesNo_NotEnoughHeroInven_Expand), screen);
 				Assert.Empty(Account(play).StagePlays);
 				Assert.Contains("state: MainMenu / Scene_MainMenu", screen);

@@ -9,7 +9,7 @@ namespace Game.Tests
 		public void Log_in_shows_the_main_menu_with_the_accounts_values_the_notices_and_the_ranking()
 		{
 			using var play = new Play(server => server.Store.Seed["account"]["user"]["Gold"] = 12345);
-			string screen = play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 15", "show");
+			string screen = play.Run("wait 15", "tap Btn_Next", "wait 15", "show");
 
 			Assert.Contains("state: MainMenu / Scene_MainMenu", screen);
 			Assert.Contains("Text_UserName: Tester", screen);
@@ -45,7 +45,7 @@ namespace Game.Tests
 			string screen = play.Run("wait 10", "show");
 
 			Assert.Contains("Txt_Infomation: " + TranslateMessage.Write(Message_Translate.알림_새버전출시), screen);
-			Assert.Contains("quit: the game quit", play.Run("call Control_Title.OnClick_MainMenu"));
+			Assert.Contains("quit: the game quit", play.Run("tap Btn_Next"));
 			Assert.Empty(play.Server.Store.Accounts);
 		}
 	}

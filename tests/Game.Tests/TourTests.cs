@@ -28,7 +28,7 @@ namespace Game.Tests
 		// Logs in, opens the world map and its tour button, picks the fourth hero for the first slot and sends it.
 		static string SendHero(Play play)
 		{
-			play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 10", "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Game_Single, "wait 2");
+			play.Run("wait 15", "tap Btn_Next", "wait 10", "tap Menu_Game_Single", "wait 2");
 			return play.Run("tap Btn_Mode_2", "wait 3", "tap partyview_item_003", "tap List_Tours_0/Btn_Tour", "wait 3", "show");
 		}
 
@@ -48,7 +48,7 @@ namespace Game.Tests
 
 			// Four hours on, the tour screen shows the slot done; its button collects.
 			play.Server.TimeOffset = System.TimeSpan.FromMinutes(241);
-			string done = play.Run("call UIControl_0700_Game_Single_New.OnClick_BackStep", "tap Btn_Mode_2", "wait 3", "show");
+			string done = play.Run("tap Btn_BackStep", "tap Btn_Mode_2", "wait 3", "show");
 			Assert.Contains("List_Tours_0/Btn_Tour/Label: " + TranslateMessage.Write(Message_Translate.표시_탐험_완료), done);
 			string result = play.Run("tap List_Tours_0/Btn_Tour", "wait 3", "show");
 
@@ -61,7 +61,7 @@ namespace Game.Tests
 			Assert.DoesNotContain("exception:", result);
 
 			// Back from the result the slot takes a hero again.
-			string again = play.Run("call UIPopup_Contents_Tour_Result.OnClick_Close", "wait 1", "show");
+			string again = play.Run("tap Btn_Close", "wait 1", "show");
 			Assert.Contains("List_Tours_0/Btn_Tour/Label: " + TranslateMessage.Write(Message_Translate.표시_탐험), again);
 		}
 
@@ -99,7 +99,7 @@ namespace Game.Tests
 				rival.User["UserName"] = "Rival";
 				rival.BurnPoint = 1500;
 			});
-			string entry = play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 10", "show");
+			string entry = play.Run("wait 15", "tap Btn_Next", "wait 10", "show");
 
 			Assert.Contains("popup: WorldRanking", entry);
 			Assert.Contains("Text_MyRankingInfo: " + TranslateMessage.Format(Message_Translate.표시_월드랭킹_내정보, 2, 700), entry);
@@ -111,7 +111,7 @@ namespace Game.Tests
 			Assert.Contains("ScrollView_Reward/ItemPrefab 1/Text_Count: x 200", entry);
 
 			// Closed, it opens again from the main screen's button with the ranking of now.
-			play.Run("call UIControl_WorldRanking.OnClick_Close", "wait 1");
+			play.Run("tap Btn_Close", "wait 1");
 			Assert.DoesNotContain("popup: WorldRanking", play.Run("show"));
 			play.Server.Store.ById(play.Server.Store.Accounts.Keys.Max()).BurnPoint = 2000;
 			string again = play.Run("tap Btn_WorldRanking", "wait 2", "show");
@@ -123,8 +123,8 @@ namespace Game.Tests
 		[Fact]
 		public void The_collection_shows_every_hero_of_a_grade_owned_or_not_with_its_skills_and_the_recruit_shops_previews()
 		{
-			using var play = new Play();
-			string grade1 = play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 10", "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Collection, "wait 2", "show");
+			using var play = new Play(Play.Cleared);
+			string grade1 = play.Run("wait 15", "tap Btn_Next", "wait 10", "tap Menu_Collection", "wait 2", "show");
 			var heroes = Document.Data.List_DataUnits.Where(u => u.Grade == 1 && u.Hero_Index < 8000 && u.UseVersion <= Document.ServerData.Version_Hero).ToList();
 			for (int i = 0; i < heroes.Count; i++)
 				Assert.Contains(string.Format("ScrollList_Collection/ItemPrefab {0}/UnitName: {1}", i, Document.Get_HashText_Name(heroes[i])), grade1);
@@ -141,8 +141,8 @@ namespace Game.Tests
 			Assert.Contains("Text_SkillName: " + Document.Get_HashText_Name(shield.Get_SkillList()[0]), face);
 
 			// The recruit shop's premium preview shows the grade-6 heroes.
-			play.Run("call UIControl_0300_Collection.Onclick_Back", "wait 1", "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.ShopHero, "wait 2");
-			string premium = play.Run("call UIPopup_Contents_Shop.OnClick_PreviewPremium", "wait 2", "show");
+			play.Run("tap ButtonBack_0", "wait 1", "tap Menu_ShopHero", "wait 2");
+			string premium = play.Run("tap Btn_PreviewPremium", "wait 2", "show");
 			foreach (Data_Unit u in Document.Data.List_DataUnits.Where(u => u.Grade == 6 && u.Hero_Index < 8000 && u.UseVersion <= Document.ServerData.Version_Hero))
 				Assert.Contains("UnitName: " + Document.Get_HashText_Name(u), premium);
 			Assert.DoesNotContain("UnitName: " + Document.Get_HashText_Name(shield), premium);
@@ -153,7 +153,7 @@ namespace Game.Tests
 		public void The_main_screen_shows_the_team_and_a_tapped_hero_says_one_of_its_lines()
 		{
 			using var play = new Play();
-			string main = play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 10", "show");
+			string main = play.Run("wait 15", "tap Btn_Next", "wait 10", "show");
 			var team = Account(play).Teams[Account(play).Int("Current_HeroTeamID")]["heroidlist"].Select(id => (int)id).Where(id => id > 0).ToList();
 			for (int i = 0; i < team.Count; i++)
 				Assert.Contains(string.Format("Hero_Infomations_{0}/Text_Name: {1}", i, Document.Get_HashText_Name(Document.Data.Get_UnitData((int)Account(play).Heroes[team[i]]["Hero_Index"]))), main);

@@ -29,9 +29,9 @@ namespace Game.Tests
 		public void A_new_name_from_the_main_menu_is_stored_and_the_settings_show_it()
 		{
 			using var play = new Play();
-			play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 10", "call Manager_MainMenu.OnClick_ShowNickname", "wait 1");
+			play.Run("wait 15", "tap Btn_Next", "wait 10", "tap Btn_Nickname", "wait 1");
 			play.Run(SetName("NewName"));
-			string screen = play.Run("call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Setting, "wait 1", "show");
+			string screen = play.Run("tap Menu_Setting", "wait 1", "show");
 
 			Assert.Equal("NewName", Account(play).Name);
 			Assert.Contains("Setting/Text_UserName: " + TranslateMessage.Format(Message_Translate.표시_닉네임, "NewName"), screen);

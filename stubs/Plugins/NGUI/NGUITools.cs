@@ -70,6 +70,10 @@ public class EventDelegate
 
 	public EventDelegate(Callback call) { mCallback = call; }
 
+	/// <summary>The component whose method it calls, and that method's name.</summary>
+	public MonoBehaviour target { get { return mCallback == null ? null : mCallback.Target as MonoBehaviour; } }
+	public string methodName { get { return mCallback == null ? null : mCallback.Method.Name; } }
+
 	public void Execute()
 	{
 		if (mCallback != null) mCallback();

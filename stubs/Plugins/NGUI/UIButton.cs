@@ -253,6 +253,34 @@ public class UIPopupList : MonoBehaviour
 			EventDelegate.Execute(onChange);
 		}
 	}
+
+	/// <summary>A click opens the drop-down list (a label an item, named as the item) or closes it.</summary>
+	void OnClick()
+	{
+		Transform open = transform.Find("Drop-down List");
+		if (open != null) { Object.Destroy(open.gameObject); return; }
+		var list = new GameObject("Drop-down List");
+		list.transform.parent = transform;
+		foreach (string item in items)
+		{
+			var label = new GameObject(item);
+			label.transform.parent = list.transform;
+			label.AddComponent<UILabel>().text = item;
+			label.AddComponent<Item>().List = this;
+		}
+	}
+
+	/// <summary>A drop-down entry: a click picks its item and closes the list.</summary>
+	public class Item : MonoBehaviour
+	{
+		public UIPopupList List;
+
+		void OnClick()
+		{
+			List.value = name;
+			Object.Destroy(transform.parent.gameObject);
+		}
+	}
 }
 
 public class UITextList : MonoBehaviour

@@ -68,6 +68,22 @@ public class UIScrollView : MonoBehaviour
 public class UICenterOnChild : MonoBehaviour
 {
 	public void Recenter() { }
+
+	/// <summary>The child nearest the panel's centre (where the spring brings the chosen one at once).</summary>
+	public GameObject centeredObject
+	{
+		get
+		{
+			GameObject best = null;
+			float min = float.MaxValue;
+			foreach (Transform child in UITable.ActiveChildren(transform))
+			{
+				float d = Mathf.Abs(transform.localPosition.x + child.localPosition.x) + Mathf.Abs(transform.localPosition.y + child.localPosition.y);
+				if (d < min) { min = d; best = child.gameObject; }
+			}
+			return best;
+		}
+	}
 }
 
 /// <summary>Springs a panel towards a position; a drag effect, target stored only.</summary>
