@@ -211,9 +211,8 @@ namespace Player
 			{ "UIControl_0000_Main.Btn_Event", "OnClick_DailyEvent" }, { "UIControl_0000_Main.Btn_NewEvent", "OnClick_NewEvent 0" },
 			{ "UIControl_0000_Main.Btn_Monthly_Left", "OnClick_MonthlyDay" }, { "UIControl_0000_Main/Btn_VipInfo", "OnClick_VipInfo" },
 			{ "Manager_MainMenu/Btn_Nickname", "OnClick_ShowNickname" }, { "Manager_MainMenu/Btn_ResetGame", "OnClick_ResetGame 0" }, { "Manager_MainMenu/Btn_Back", "OnClick_Back" },
-			// the world map: worlds, bosses, levels, back; a stage's battle items and play; a mode's team; the arena's fight
-			{ "UIControl_0700_Game_Single_New.List_BtnWorlds", "OnClick_World" }, { "UIControl_0700_Game_Single_New.List_Btn_Boss", "OnClick_Boss" },
-			{ "UIControl_0700_Game_Single_New.List_Toggle_Leveling", "OnClick_Level" }, { "UIControl_0700_Game_Single_New/Btn_BackStep", "OnClick_BackStep" },
+			// the world map's back (its worlds, bosses, levels and modes: WorldMap); a stage's battle items and play; a mode's team
+			{ "UIControl_0700_Game_Single_New/Btn_BackStep", "OnClick_BackStep" },
 			{ "UIControl_WorldStage.List_Btn_Selection", "OnClick_Item" }, { "UIControl_WorldStage/Btn_PlayGame", "OnClick_PlayGame" },
 			{ "UIControl_Select_Team.Btn_Team", "OnClick_Select_Team" },
 			{ "UIPopup_Contents_Select_Team.List_Button_Team", "OnClick_Team" }, { "UIPopup_Contents_Select_Team/Btn_SetTeam", "OnClick_SetTeam" },
@@ -239,7 +238,7 @@ namespace Player
 			// the shop: its tabs, the payment list, the previews; the hero shop's ten-recruit package; the coupon's Enter
 			{ "UIPopup_Contents_Shop.Toggle_Taps", "OnClick_MainTap" }, { "UIPopup_Contents_Shop.Btn_PaymentList", "OnClick_ShowPaymentList" },
 			{ "UIPopup_Contents_Shop/Btn_PreviewPremium", "OnClick_PreviewPremium" }, { "UIPopup_Contents_Shop/Btn_PreviewHonor", "OnClick_PreviewHonor" },
-			{ "UIControl_ShopItem_Empty.Buy", "OnClick_This" }, { "UIPopup_Contents_Use_Coupon.Input_Coupon", "OnSubmit_Coupon" },
+			{ "UIControl_ShopItem_Empty.Buy", "OnClick_This" }, { "UIControl_ShopItem_Empty.Free", "OnClick_This" }, { "UIPopup_Contents_Use_Coupon.Input_Coupon", "OnSubmit_Coupon" },
 			// quests' share popup, the notices' and the event shop's, the VIP info's pages
 			{ "UIPopup_Contents_FacebookShare/Btn_GetReward", "OnClick_GetReward" }, { "UIPopup_Contents_FacebookShare/Btn_Share", "OnClick_FacebookShare" },
 			{ "UIPopup_Contents_Event/Btn_Left", "OnClick_Left" }, { "UIPopup_Contents_Event/Btn_Right", "OnClick_Right" },
@@ -260,6 +259,7 @@ namespace Player
 
 		static GameObject s_PrefabRoot;
 		static int s_ToggleGroups = 100;
+		static readonly HashSet<(Component, string)> s_Wired = new HashSet<(Component, string)>();   // the Buttons fields wired
 		static int s_PrefabNesting;     // prefabs made inside a prefab's making (a bound for prefabs that name each other)
 		static readonly Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
 
@@ -282,6 +282,7 @@ namespace Player
 		{
 			s_PrefabRoot = null;
 			s_Prefabs.Clear();
+			s_Wired.Clear();
 		}
 
 		// ---- scenes ----
@@ -589,14 +590,7 @@ namespace Player
 			}
 			// The other modes' buttons: Btn_Mode_0..6 open the arena, the tower, the tour, the time attack, the daily dungeon,
 			// the guild raid and the guild battle (modes 3 to 9).
-			for (int i = 0; i < 7; i++)
-			{
-				g.list_Btn_Mode.Add((UIButton)Make(typeof(UIButton), Child("Btn_Mode_" + i, map)));
-				g.list_Btn_Mode[i].gameObject.AddComponent<UIMessage>().Value = i + 3;
-				var click = g.list_Btn_Mode[i].gameObject.AddComponent<MessageClick>();
-				click.Target = g.gameObject;
-				click.Method = "OnClick_OtherMode";
-			}
+			for (int i = 0; i < 7; i++) g.list_Btn_Mode.Add((UIButton)Make(typeof(UIButton), Child("Btn_Mode_" + i, map)));
 			for (int i = 0; i < 3; i++)
 			{
 				GameObject go = Child("Toggle_Leveling_" + i, map);
@@ -604,6 +598,11 @@ namespace Player
 				Child("Spr_Lock", go);
 				g.List_Toggle_Leveling.Add((UIToggle)Make(typeof(UIToggle), go));
 			}
+			// a world's, a boss's and a level's button sends its index
+			Send(g.list_Btn_Mode, g.gameObject, "OnClick_OtherMode 3 4 5 6 7 8 9");
+			Send(g.List_BtnWorlds, g.gameObject, "OnClick_World");
+			Send(g.List_Btn_Boss, g.gameObject, "OnClick_Boss");
+			Send(g.List_Toggle_Leveling, g.gameObject, "OnClick_Level");
 			for (int i = 0; i < 10; i++)
 			{
 				GameObject go = Child(string.Format("Toggle_Stage_{0:00}", i), g.Control_WorldStage.gameObject);
@@ -905,7 +904,8 @@ namespace Player
 			Unlink(go);
 			FillLists(c);
 			Wire(c);
-			foreach (MonoBehaviour part in go.GetComponentsInChildren<MonoBehaviour>(true)) WireNamed(part);
+			// the filling's parts too (a screen's own controls, deeper than the scene's wiring of c)
+			foreach (MonoBehaviour part in go.GetComponentsInChildren<MonoBehaviour>(true)) { WireButtons(part); WireNamed(part); }
 			// The item view's pages lie a page apart in a list that centres one (the chosen item's).
 			if (c is UIControl_ItemDetailView view) { view.Grid.cellWidth = view.Scroll_Width; view.Grid.gameObject.AddComponent<UICenterOnChild>(); }
 			return c;
@@ -915,11 +915,10 @@ namespace Player
 		static void Wire(Component c)
 		{
 			Type[] rows;
-			string method;
+			WireButtons(c);
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 			{
 				if (Array.IndexOf(Hidden, c.GetType().Name + "." + f.Name) >= 0) (f.GetValue(c) as GameObject ?? ((Component)f.GetValue(c)).gameObject).SetActive(false);
-				if (Buttons.TryGetValue(c.GetType().Name + "." + f.Name, out method)) Send(f.GetValue(c), c.gameObject, method);
 				if (!ListRows.TryGetValue(c.GetType().Name + "." + f.Name, out rows)) continue;
 				var lists = f.GetValue(c) as UIDraggablePanel2[] ?? (f.GetValue(c) as List<UIDraggablePanel2>)?.ToArray() ?? new[] { (UIDraggablePanel2)f.GetValue(c) };
 				for (int i = 0; i < lists.Length; i++)
@@ -935,6 +934,19 @@ namespace Player
 					term.Btn_Reward.Label = Child("Label", term.Btn_Reward.gameObject).AddComponent<UILabel>();
 					term.Btn_Reward.Label.gameObject.AddComponent<TweenScale>();
 				}
+			}
+		}
+
+		// The Buttons fields of c that hold their controls, each once (a list the scene fills later is wired when filled).
+		static void WireButtons(Component c)
+		{
+			string method;
+			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+			{
+				object wired = f.GetValue(c);
+				if (!Buttons.TryGetValue(c.GetType().Name + "." + f.Name, out method) || (wired as Object) == null && (wired as System.Collections.ICollection)?.Count > 0 != true
+					|| !s_Wired.Add((c, f.Name))) continue;
+				Send(wired, c.gameObject, method);
 			}
 		}
 

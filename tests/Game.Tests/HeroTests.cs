@@ -63,7 +63,7 @@ namespace Game.Tests
 			Assert.Contains("Text_Cash: 2,873", again);
 			Assert.Equal(n + 2, Account(play).Heroes.Count);
 
-			string ten = play.Run("tap Btn_Close", "tap Buy", "wait 1", "tap Button_Yes", "wait 3", "show");
+			string ten = play.Run("tap Btn_Close", "tap SlotIcon/Buy", "wait 1", "tap Button_Yes", "wait 3", "show");
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.알림_10회용병뽑기_성공), ten);
 			Assert.Contains("Text_Cash: 1,623", ten);
 			Assert.Equal(n + 12, Account(play).Heroes.Count);
@@ -78,7 +78,7 @@ namespace Game.Tests
 			Login(play, MainMenu_Menu.ShopHero);
 			int n = Account(play).Heroes.Count;
 
-			string screen = play.Run("tap Buy", "wait 1", "show");
+			string screen = play.Run("tap SlotIcon/Free", "wait 1", "show");
 
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Format(Message_Translate.YesNo_GetHero_NotEnoughGem_Charge, 150), screen);
 			Assert.Equal(100, Account(play).Int("Cash"));
@@ -133,7 +133,7 @@ namespace Game.Tests
 			Assert.Equal(1, (int)Account(play).Heroes[target]["Special_Force_Count"]);
 
 			string screen = play.Run("tap Btn_Close", "wait 1", "tap Tab_Recruit", "wait 1",
-				"tap Button_Recruit", "wait 1", "tap Button_Yes", "wait 3", "show");
+				"tap Button_Recruit", "wait 1", "tap Btn_Close", "wait 3", "show");
 
 			List<JObject> made = NewHeroes(play, start);
 			Assert.Equal(2, made.Count);

@@ -45,7 +45,7 @@ namespace Game.Tests
 			Assert.Contains("Control_SelectTeam/Btn_Team/Label: 2", stage);
 			Assert.Equal((int)Account(play).Teams.Values.ElementAt(1)["ID"], Account(play).Int("Current_HeroTeamID"));
 
-			party = play.Run(OpenParty, "wait 2", "show");
+			party = play.Run("tap Btn_BackStep", "tap Btn_BackStep", "wait 1", OpenParty, "wait 2", "show");
 			Assert.Contains("Hero_Infomations_0/Text_Name: 치유사", party);
 			Assert.Contains("Hero_Infomations_2/Text_Name: 방패병", party);
 			Assert.DoesNotContain("exception:", party + stage);

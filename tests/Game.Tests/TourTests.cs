@@ -111,7 +111,7 @@ namespace Game.Tests
 			Assert.Contains("ScrollView_Reward/ItemPrefab 1/Text_Count: x 200", entry);
 
 			// Closed, it opens again from the main screen's button with the ranking of now.
-			play.Run("tap Btn_Close", "wait 1");
+			play.Run("tap Popup_003_PopupContents_WorldRanking(Clone)/Btn_Close", "wait 1");
 			Assert.DoesNotContain("popup: WorldRanking", play.Run("show"));
 			play.Server.Store.ById(play.Server.Store.Accounts.Keys.Max()).BurnPoint = 2000;
 			string again = play.Run("tap Btn_WorldRanking", "wait 2", "show");
