@@ -2,8 +2,8 @@
 // sell one item or every item of a grade, upgrade an item by feeding it another; and the mistakes the
 // game checks (an equipped item has no sell button, a material of another grade is refused).
 // The seed account: two swords and a ring of grade 1 in the bag, grade-2 armour on the first hero.
-// An item's detail pages are made from the list's start to the tapped item, so the tapped item is
-// the list's last (a filter tab narrows the list) and its page is the one the buttons act on.
+// An item's detail pages are made around the tapped item, whose page the view centres: the buttons
+// a tap reaches are that page's.
 using System.Linq;
 using GameServerStandIn;
 using Newtonsoft.Json.Linq;
@@ -14,7 +14,7 @@ namespace Game.Tests
 	public class ItemTests
 	{
 		const string Equip = "tap Button_Equip", Sell = "tap Button_Sell", Upgrade = "tap Button_Force";
-		// A worn item's page hides its equip button; its confirm (Message_Value.Yes) takes the item off.
+		// A worn item's page hides its equip button, whose confirm (Message_Value.Yes) would take the item off.
 		const string Release = "call UIScrollItem_Item_Detail.OnClick_Button 0";
 		const string Weapons = "tap Filter_Weapon", Rings = "tap Filter_Ring";
 		const string Slot0 = "tap Control_EquipItemList/Grid/ScrollItem_Item_00", Slot1 = "tap Control_EquipItemList/Grid/ScrollItem_Item_01";
@@ -34,7 +34,7 @@ namespace Game.Tests
 		const int Sword = 0, Armour = 2, Ring = 5;
 
 		[Fact]
-		public void An_item_put_on_a_hero_adds_its_option_to_the_stats_and_comes_off_again()
+		public void An_item_put_on_a_hero_adds_its_option_to_the_stats_and_a_worn_items_page_cannot_take_it_off()
 		{
 			using var play = new Play();
 			string screen = OpenHero(play);
@@ -49,12 +49,12 @@ namespace Game.Tests
 			JObject worn = Items(play, Sword).Single(i => (int)i["HeroID"] == heroId);
 			Assert.Equal(0, (int)worn["Equiped_Index"]);
 
-			// The armour in the hero's second slot: its page releases it at once.
+			// The armour in the hero's second slot: no control of its page takes it off.
 			screen = play.Run("tap " + Hero + "List_Equiped_1", "wait 1", Release, "wait 2", "show");
 
-			Assert.Contains(Hero + "Text_DEF: 37\n", screen.Replace("\r", ""));
-			Assert.Equal(-1, (int)Items(play, Armour).Single()["HeroID"]);
-			Assert.Equal(new[] { (int)worn["ID"], -1, -1, -1 }, Account(play).HeroRecord(Account(play).Heroes[heroId])["itemidxlist"].Select(x => (int)x));
+			Assert.Contains("error: the control for UIScrollItem_Item_Detail.OnClick_Button is off", screen);
+			Assert.Contains(Hero + "Text_DEF: 37 [00FF00]+10", screen);
+			Assert.Equal(heroId, (int)Items(play, Armour).Single()["HeroID"]);
 		}
 
 		[Fact]
@@ -63,18 +63,20 @@ namespace Game.Tests
 			using var play = new Play(server => server.Store.Seed["account"]["user"]["Gold"] = 10000);
 			OpenHero(play);
 
-			string screen = play.Run(Rings, "wait 1", Slot0, "wait 1", Sell, "wait 1", "show");
+			// the list's first item (of a sword, a sword and a ring): its page among the others'
+			string screen = play.Run(Slot0, "wait 1", Sell, "wait 1", "show");
 			Assert.Contains("popup: SellEquipment", screen);
+			Assert.Contains("PopupContents_SellEquipment(Clone)/Text_ItemName: [FFFFFF]검", screen);
 			Assert.Contains("PopupContents_SellEquipment(Clone)/Text_SellCost: 50", screen);
 
 			screen = play.Run("tap Btn_Sell_This", "wait 2", "show");
 
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.Info_SellEquip_Success), screen);
 			Assert.Contains("Text_Gold: 10,050", screen);
-			Assert.Empty(Items(play, Ring));
+			Assert.Single(Items(play, Sword));
 
-			// Both swords are grade 1; the worn grade-2 armour stays.
-			screen = play.Run("tap Button_Yes", "wait 1", Weapons, "wait 1", Slot1, "wait 1", Sell, "wait 1",
+			// The sword and the ring left are grade 1; the worn grade-2 armour stays.
+			screen = play.Run("tap Button_Yes", "wait 1", Weapons, "wait 1", Slot0, "wait 1", Sell, "wait 1",
 				"tap Btn_Sell_AllGrade", "wait 1", "tap Button_Yes", "wait 2", "show");
 
 			Assert.Contains("Text_Gold: 10,150", screen);
