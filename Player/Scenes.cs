@@ -218,8 +218,9 @@ namespace Player
 			{ "UIPopup_Contents_Select_Team.List_Button_Team", "OnClick_Team" }, { "UIPopup_Contents_Select_Team/Btn_SetTeam", "OnClick_SetTeam" },
 			{ "UIControl_TimeAttack/Btn_RankTab", "OnClick_RankTab" }, { "UIControl_TimeAttack/Btn_RewardTab", "OnClick_RewardTab" }, { "UIControl_TimeAttack/Btn_StartGame", "OnClick_StartGame" },
 			{ "UIPopup_Contents_Tower_Enter/Btn_PlayGame", "OnClick_PlayGame" },
-			// the battle's result panel: 0 again, 1 main menu, 2 next
-			{ "ControlUI_Result_Battle.List_Buttons", "OnClick_ResultButton" },
+			// the battle's result panel (a stage's: 0 again, 1 main menu, 2 next); its pause popup
+			{ "ControlUI_Result_Battle.List_Buttons", "OnClick_ResultButton" }, { "PopupContents_BattlePause/Btn_Resume", "OnClick_Resume" },
+			{ "PopupContents_BattlePause/Btn_MainMenu", "OnClick_MainMenu" }, { "PopupContents_BattlePause/Btn_WorldMap", "OnClick_WorldMap" },
 			// settings: log out, delete the account
 			{ "UIControl_9000_Setting/Btn_Logout", "OnClick_Logout" }, { "UIControl_9000_Setting/Btn_DeleteAccount", "OnClick_DeleteAccount" },
 			// a popup's close button; the hero popups
@@ -445,6 +446,8 @@ namespace Player
 			// the tutorial's raid intro with the speech its inspector held.
 			GameObject stageObj = made.Find(x => x is Manager_Stage).gameObject;
 			foreach (string name in new[] { "02_Button_MainMenu", "03_Button_Chat" }) Child(name, stageObj);
+			// the menu button pauses the battle (its popup goes on, or to the main menu or the world map)
+			Send(stageObj.transform.Find("02_Button_MainMenu").gameObject.AddComponent<UIButton>(), stageObj, "OnClick_Pause");
 			Child("Texture_Tutorial_Character", stageObj).AddComponent<UITexture>();
 			Make(typeof(PopupContents_Tutorial_BossRaid), Child("PopupContents_Tutorial_BossRaid", ui), c => ((PopupContents_Tutorial_BossRaid)c).Str_Talk = TutorialTalk);
 			ChatUI(ui);

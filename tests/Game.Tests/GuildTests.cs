@@ -228,7 +228,7 @@ namespace Game.Tests
 			Assert.True((int)Row(dawnguard, tester)["Total_RaidDamage"] >= 300);
 			Assert.Equal(1, (int)Row(dawnguard, tester)["Raid_PlayCount"]);
 
-			string reward = play.Run("call Manager_Stage.OnClick_GoMainMenu", "wait 10", "tap Menu_Guild", "wait 1",
+			string reward = play.Run("tap List_Buttons_1", "wait 10", "tap Menu_Guild", "wait 1",
 				"tap Control_GuildInfo/List_Buttons_2", "wait 1", "tap Btn_GetReward", "wait 1", "show");
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Format(Message_Translate.알림_보스레이드_보상, 50), reward);
 			Assert.Contains("Control_GuildRaid/Text_MyOrderPoint2: 50", reward);

@@ -51,7 +51,7 @@ namespace Game.Tests
 			Assert.DoesNotContain("exception:", screen);
 
 			// back on the menu the first floor shows cleared and the second is open
-			string tower = play.Run("call Manager_Stage.OnClick_GoWorldMap", "wait 8") + play.Run(OpenMode(4)) + play.Run("show");
+			string tower = play.Run("tap List_Buttons_1", "wait 8") + play.Run(OpenMode(4)) + play.Run("show");
 			Assert.Contains("Control_Tower/Tower_Items_1/Text_Floor: " + string.Format(TranslateMessage.Write(Message_Translate.표시_층), 2), tower);
 		}
 
@@ -121,7 +121,7 @@ namespace Game.Tests
 			Assert.Equal(5 - 1, a.Int("LeftTicket"));
 
 			// the stage's ranking has the account first with its time
-			string rank = play.Run("call Manager_Stage.OnClick_GoWorldMap", "wait 8") + play.Run(OpenMode(6)) + play.Run("tap Btn_RankTab", "wait 1", "show");
+			string rank = play.Run("wait 4", "tap List_Buttons_1", "wait 8") + play.Run(OpenMode(6)) + play.Run("tap Btn_RankTab", "wait 1", "show");
 			Assert.Contains("Control_TimeAttack/Text_BestRecord: " + Util.MiSecondToString(time), rank);
 			Assert.Contains("ScrollView_Ranking/ItemPrefab 0/Text_Name: Tester", rank);
 			Assert.Contains("ScrollView_Ranking/ItemPrefab 0/Text_Point: " + Util.MiSecondToString(time), rank);
@@ -152,7 +152,7 @@ namespace Game.Tests
 			Assert.Equal(0, Document.PlayingData.Left_DailyDungeonPlay);
 
 			// no play left today: the server refuses the next
-			string left = play.Run("call Manager_Stage.OnClick_GoWorldMap", "wait 8") + play.Run(OpenMode(7)) + play.Run("show");
+			string left = play.Run("tap List_Buttons_1", "wait 8") + play.Run(OpenMode(7)) + play.Run("show");
 			Assert.Contains("Control_DailyDungeon/Text_LeftCount: 0/1", left);
 			string again = play.Run("tap Btn_StartGame", "wait 2", "show");
 			Assert.Contains("Label_MainDescription: no daily dungeon plays left today", again);

@@ -62,7 +62,7 @@ namespace Game.Tests
 			string next = play.Run("tap List_Buttons_2", "wait 6", "show");
 			Assert.Contains("Manager_Stage/Text_MapInfo: 고요한 숲-2", next);
 			Assert.Equal(1, (int)LastPlay(play)["Stage_Index"]);
-			string map = play.Run("call Manager_Stage.OnClick_GoWorldMap", "wait 8", "show");
+			string map = play.Run("tap 02_Button_MainMenu", "tap Btn_WorldMap", "tap Button_Yes", "wait 8", "show");
 			Assert.Contains("state: MainMenu / Scene_MainMenu", map);
 			Assert.Contains("UI Root/Game_Single/Text_Title: " + TranslateMessage.Write(Message_Translate.표시_월드맵), map);
 			// leaving in the middle of a battle reports it lost
@@ -80,7 +80,7 @@ namespace Game.Tests
 				server.Store.Seed["new_notices"] = new JObject();
 			});
 			play.Run(LogIn);
-			string menu = play.Run(ChooseStage(4)) + Battle(play) + play.Run("call Manager_Stage.OnClick_GoMainMenu", "wait 8", "show");
+			string menu = play.Run(ChooseStage(4)) + Battle(play) + play.Run("tap List_Buttons_1", "wait 8", "show");
 			Assert.Contains("popup: OpenContents", menu);
 			Assert.Equal(4, Account(play).Int("Max_Clear_Stage"));
 			Assert.Equal((int)OpenPopup_Type.Upgrade, Document.PlayingData.HasOpenPopup);
