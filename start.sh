@@ -13,4 +13,4 @@ dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll --port "$PORT" --quiet 
 SERVER=$!
 trap 'kill $SERVER ${IRC:-} 2> /dev/null || true' EXIT
 sleep 2
-dotnet Player/bin/Debug/net10.0/Player.dll --server "http://127.0.0.1:$PORT/" --quiet "$@"
+dotnet Player/bin/Debug/net10.0/Player.dll --server "http://127.0.0.1:$PORT/" "$@"
