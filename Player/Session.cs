@@ -127,7 +127,7 @@ namespace Player
 		string Type(string rest)
 		{
 			string[] p = rest.Split(new[] { ' ' }, 2);
-			GameObject go = Objects().Where(g => Matches(g, p[0]) && g.GetComponent<UIInput>() != null).LastOrDefault();
+			GameObject go = Objects().Where(g => Matches(g, p[0]) && Own<UIInput>(g) != null).LastOrDefault();
 			if (go == null) return "no active input " + p[0];
 			NGUITools.Submit(go, p.Length > 1 ? p[1] : "");
 			return null;
