@@ -10,13 +10,13 @@ namespace Game.Tests
 {
 	public class StageTests
 	{
-		static readonly string[] LogIn = { "wait 15", "call Control_Title.OnClick_MainMenu", "wait 10" };
+		static readonly string[] LogIn = { "wait 15", "tap Btn_Next", "wait 10" };
 
 		// World 0 on the world map, its first stage (or the one given) chosen.
 		static string[] ChooseStage(int stage = 0)
 		{
-			return new[] { "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Game_Single, "wait 2",
-				"call UIControl_0700_Game_Single_New.OnClick_World 0", "wait 1", string.Format("tap Toggle_Stage_{0:00}", stage), "wait 1" };
+			return new[] { "tap Menu_Game_Single", "wait 2",
+				"tap Btn_World_0", "wait 1", string.Format("tap Toggle_Stage_{0:00}", stage), "wait 1" };
 		}
 
 		static Account Account(Play play) { return play.Server.Store.Accounts.Values.Single(); }
@@ -26,7 +26,7 @@ namespace Game.Tests
 		// Runs the battle until the server has its result and the result panel has counted up.
 		static string Battle(Play play)
 		{
-			string output = play.Run("call UIControl_WorldStage.OnClick_PlayGame");
+			string output = play.Run("tap Btn_PlayGame");
 			Assert.True(play.WaitFor(() => Account(play).StagePlays.Count > 0 && (int)LastPlay(play)["PlayStatus"] != (int)StagePlay_Status.Start, 240f));
 			return output + play.Run("wait 8", "show");
 		}
@@ -59,10 +59,10 @@ namespace Game.Tests
 			Assert.DoesNotContain("exception:", screen);
 
 			// the next stage starts from the result panel; the world map is back from its battle
-			string next = play.Run("call ControlUI_Result_Battle.OnClick_ResultButton 2", "wait 6", "show");
+			string next = play.Run("tap List_Buttons_2", "wait 6", "show");
 			Assert.Contains("Manager_Stage/Text_MapInfo: 고요한 숲-2", next);
 			Assert.Equal(1, (int)LastPlay(play)["Stage_Index"]);
-			string map = play.Run("call Manager_Stage.OnClick_GoWorldMap", "wait 8", "show");
+			string map = play.Run("tap 02_Button_MainMenu", "tap Btn_WorldMap", "tap Button_Yes", "wait 8", "show");
 			Assert.Contains("state: MainMenu / Scene_MainMenu", map);
 			Assert.Contains("UI Root/Game_Single/Text_Title: " + TranslateMessage.Write(Message_Translate.표시_월드맵), map);
 			// leaving in the middle of a battle reports it lost
@@ -80,7 +80,7 @@ namespace Game.Tests
 				server.Store.Seed["new_notices"] = new JObject();
 			});
 			play.Run(LogIn);
-			string menu = play.Run(ChooseStage(4)) + Battle(play) + play.Run("call Manager_Stage.OnClick_GoMainMenu", "wait 8", "show");
+			string menu = play.Run(ChooseStage(4)) + Battle(play) + play.Run("tap List_Buttons_1", "wait 8", "show");
 			Assert.Contains("popup: OpenContents", menu);
 			Assert.Equal(4, Account(play).Int("Max_Clear_Stage"));
 			Assert.Equal((int)OpenPopup_Type.Upgrade, Document.PlayingData.HasOpenPopup);
@@ -111,7 +111,7 @@ namespace Game.Tests
 			using var play = new Play();
 			play.Run(LogIn);
 			play.Run(ChooseStage(1));
-			play.Run("call UIControl_WorldStage.OnClick_PlayGame");
+			play.Run("tap Btn_PlayGame");
 			// each hero's half-seconds in a row in Attack with its target gone: a clip lasts one second
 			var stuck = new System.Collections.Generic.Dictionary<Unit, int>();
 			Assert.True(play.WaitFor(() =>
@@ -130,7 +130,7 @@ namespace Game.Tests
 			using var play = new Play();
 			play.Run(LogIn);
 			play.Run(ChooseStage());
-			play.Run("call UIControl_WorldStage.OnClick_PlayGame");
+			play.Run("tap Btn_PlayGame");
 			Unit first = null;
 			Assert.True(play.WaitFor(() => (first = Object.FindObjectsOfType<Unit_Enemy>().FirstOrDefault(u => u.IsDead)) != null, 120f));
 
@@ -154,7 +154,7 @@ namespace Game.Tests
 			}))
 			{
 				play.Run(LogIn);
-				string screen = play.Run(ChooseStage()) + play.Run("call UIControl_WorldStage.OnClick_PlayGame", "wait 2", "show");
+				string screen = play.Run(ChooseStage()) + play.Run("tap Btn_PlayGame", "wait 2", "show");
 				Assert.Contains(TranslateMessage.Write(Message_Translate.경고_에너지부족_상점), screen);
 				Assert.Empty(Account(play).StagePlays);
 			}
@@ -162,7 +162,7 @@ namespace Game.Tests
 			using (var play = new Play(server => server.Store.Seed["account"]["user"]["Default_HeroInventorySize"] = 4))
 			{
 				play.Run(LogIn);
-				string screen = play.Run(ChooseStage()) + play.Run("call UIControl_WorldStage.OnClick_PlayGame", "wait 2", "show");
+				string screen = play.Run(ChooseStage()) + play.Run("tap Btn_PlayGame", "wait 2", "show");
 				Assert.Contains(TranslateMessage.Write(Message_Translate.YesNo_NotEnoughHeroInven_Expand), screen);
 				Assert.Empty(Account(play).StagePlays);
 				Assert.Contains("state: MainMenu / Scene_MainMenu", screen);

@@ -9,7 +9,7 @@ namespace Game.Tests
 		public void Log_in_shows_the_main_menu_with_the_accounts_values_the_notices_and_the_ranking()
 		{
 			using var play = new Play(server => server.Store.Seed["account"]["user"]["Gold"] = 12345);
-			string screen = play.Run("wait 15", "call Control_Title.OnClick_MainMenu", "wait 15", "show");
+			string screen = play.Run("wait 15", "tap Btn_Next", "wait 15", "show");
 
 			Assert.Contains("state: MainMenu / Scene_MainMenu", screen);
 			Assert.Contains("Text_UserName: Tester", screen);
@@ -22,6 +22,19 @@ namespace Game.Tests
 			Assert.Contains("Server open", screen);
 			Assert.DoesNotContain("exception:", screen);
 			Assert.Single(play.Server.Store.Accounts);
+		}
+
+		[Fact]
+		public void A_locked_menu_opens_neither_from_its_button_nor_from_a_call_and_a_platform_callback_is_no_command()
+		{
+			using var play = new Play();
+			play.Run("wait 15", "tap Btn_Next", "wait 10");
+			string screen = play.Run("tap Menu_Guild", "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Guild, "wait 1", "show");
+
+			Assert.Contains("error: the control for Manager_MainMenu.OnClick_ChangeMenu is off", screen);
+			Assert.Contains("Text_BtnLock_Guild: " + TranslateMessage.Write(Message_Translate.표시_길드_오픈_목표), screen);
+			Assert.Equal(MainMenu_Menu.Main, Manager_MainMenu.Instance.Menu);
+			Assert.Contains("error: afterFacebook_Share_Request is no control's handler", play.Run("call Manager_Platform.afterFacebook_Share_Request true"));
 		}
 
 		[Fact]
@@ -45,7 +58,7 @@ namespace Game.Tests
 			string screen = play.Run("wait 10", "show");
 
 			Assert.Contains("Txt_Infomation: " + TranslateMessage.Write(Message_Translate.알림_새버전출시), screen);
-			Assert.Contains("quit: the game quit", play.Run("call Control_Title.OnClick_MainMenu"));
+			Assert.Contains("quit: the game quit", play.Run("tap Btn_Next"));
 			Assert.Empty(play.Server.Store.Accounts);
 		}
 	}
