@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Starts the game: the chat server where inspircd is installed, the game-server stand-in, then Player on
-# this terminal (its commands on standard input: tap, call, type, wait, show, quit). PORT sets the port.
+# this terminal (its commands on standard input: tap, drag, call, type, key, wait, show, quit). PORT sets the port.
 set -euo pipefail
 cd "$(dirname "$0")"
 PORT="${PORT:-8080}"
