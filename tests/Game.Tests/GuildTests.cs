@@ -105,9 +105,9 @@ namespace Game.Tests
 			// The first stage of world 0 cleared on auto, and again from its result.
 			play.Run("tap Btn_Back", "wait 1", "tap Menu_Game_Single", "wait 2", "tap Btn_World_0", "wait 1", "tap Toggle_Stage_00", "wait 1", "tap Btn_PlayGame");
 			Assert.True(play.WaitFor(() => cleared() == 1, 240f));
-			play.Run("wait 8", "tap List_Buttons_0");
+			play.Run("wait 12", "tap List_Buttons_0");
 			Assert.True(play.WaitFor(() => cleared() == 2, 240f));
-			string earned = play.Run(new[] { "wait 8", "tap List_Buttons_1", "wait 10" }.Concat(OpenGuild).ToArray());
+			string earned = play.Run(new[] { "wait 12", "tap List_Buttons_1", "wait 10" }.Concat(OpenGuild).ToArray());
 			Assert.Contains("Control_GuildInfo/Text_Point: " + TranslateMessage.Format(Message_Translate.표시_길드누적정보, 100, 100), earned);
 			Assert.Contains("Control_GuildInfo/Text_AP: 300 AP", earned);
 			Assert.Equal(100, (int)Row(starfall, tester)["Point"]);

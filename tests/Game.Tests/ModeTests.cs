@@ -26,7 +26,8 @@ namespace Game.Tests
 		{
 			string output = play.Run(start);
 			Assert.True(play.WaitFor(() => Account(play).StagePlays.Count > 0 && (int)LastPlay(play)["PlayStatus"] != (int)StagePlay_Status.Start, 240f));
-			return output + play.Run("wait 8", "show");
+			// the result panel's buttons are on once it has counted up
+			return output + play.Run("wait 12", "show");
 		}
 
 		[Fact]
