@@ -136,7 +136,7 @@ namespace Player
 		// Where the object's collider is on the screen: its box's middle as the first enabled camera that has it in view sees it; else the screen's corner.
 		static Vector3 ScreenPoint(GameObject go)
 		{
-			Collider c = Object.FindObjectsOfType<Collider>().FirstOrDefault(x => x.gameObject == go);   // GetComponent would add one to a stand-in
+			Collider c = Own<Collider>(go);
 			foreach (Camera cam in c == null ? new Camera[0] : Object.FindObjectsOfType<Camera>())
 			{
 				Vector3 p = cam.WorldToScreenPoint(c.bounds.center);
