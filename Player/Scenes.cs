@@ -407,6 +407,13 @@ namespace Player
 			ChatUI(ui);
 			// The tour panel shows the main menu's one hero list.
 			foreach (UIControl_Tour tour in ui.GetComponentsInChildren<UIControl_Tour>(true)) tour.PartyView = menu.Party_View;
+			// The hero choice's labels (its prefab is made before the text data comes) name the heroes its class lists.
+			ContorlUI_Tutorial_Unit_Select select = Manager_Resource.Instance.Prefab_Tutorial_Select;
+			for (int i = 0; i < 4; i++)
+			{
+				select.Bottom_HeroNames[i].text = Document.Get_HashText_Name(Document.Data.Get_UnitData(select.BottomHeroIndexes[i]));
+				select.Top_HeroNames[i].text = Document.Get_HashText_Name(Document.Data.Get_UnitData(select.TopHeroIndexes[i]));
+			}
 		}
 
 		// A world's battle map Scene_Battle_WW_00 says its world in MapInfo; the modes' own maps say the mode's world (Start_BattleScene).
