@@ -6,9 +6,9 @@ namespace GameServerStandIn
 {
     static class Handlers_Tutorial
     {
-        /// <summary>The team the choice screen shows joins the account as its current team: the fixed heroes of
-        /// ContorlUI_Tutorial_Unit_Select.TopHeroIndexes, the two picks (_heronum1/2 = their places in its
-        /// BottomHeroIndexes) in its empty places, in turn; the tutorial moves past its battle.</summary>
+        /// <summary>The two picks (_heronum1/2 = their places in ContorlUI_Tutorial_Unit_Select.BottomHeroIndexes) join
+        /// the account's current team in the places its TopHeroIndexes leaves empty, in turn, beside the fixed heroes
+        /// the new account holds there (seed.json); the tutorial moves past its battle.</summary>
         [Mode("SET_FIRST_HERO_SELECT")]
         static JToken SetFirstHeroSelect(Request r)
         {
@@ -19,17 +19,13 @@ namespace GameServerStandIn
             if (picks.Any(p => p < 0 || p >= screen.BottomHeroIndexes.Length) || picks[0] == picks[1]) throw new GameError((int)ResultCode.Error_Cannot_Create_Hero, "no such hero offered");
 
             JObject team = a.Teams[a.Int("Current_HeroTeamID")];
-            var changed = team["heroidlist"].Select(x => (int)x).ToList();
-            var list = new JArray();
             int pick = 0;
-            foreach (int index in screen.TopHeroIndexes)
-                list.Add(a.AddHero(index == -1 ? screen.BottomHeroIndexes[picks[pick++]] : index, 1, 0)["ID"]);
-            team["heroidlist"] = list;
-            changed.AddRange(list.Select(x => (int)x));
+            for (int i = 0; i < screen.TopHeroIndexes.Length; i++)
+                if (screen.TopHeroIndexes[i] == -1) team["heroidlist"][i] = a.AddHero(screen.BottomHeroIndexes[picks[pick++]], 1, 0)["ID"];
 
-            // the new heroes and the ones they replaced in the team (its flag changed)
+            // the team's heroes, the new ones among them
             var heroes = new JObject();
-            foreach (int id in changed) if (a.Heroes.ContainsKey(id)) heroes[id.ToString()] = a.HeroRecord(a.Heroes[id]);
+            foreach (int id in team["heroidlist"].Select(x => (int)x)) if (a.Heroes.ContainsKey(id)) heroes[id.ToString()] = a.HeroRecord(a.Heroes[id]);
             a.Set("Main_TutorialStep", (int)MainTutorial_Step.Step_Tutorial_02);
             return new JObject { ["refreshlist"] = new JObject { ["refreshherolist"] = heroes,
                 ["refreshteamlist"] = new JObject { [team["ID"].ToString()] = team.DeepClone() },

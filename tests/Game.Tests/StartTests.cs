@@ -40,11 +40,7 @@ namespace Game.Tests
 		[Fact]
 		public void A_new_account_whose_tutorial_is_not_done_is_asked_for_a_nickname()
 		{
-			using var play = new Play(server =>
-			{
-				server.Store.Seed["account"]["user"]["Main_TutorialStep"] = 0;
-				server.Store.Seed["account"]["user"]["UserName"] = "";
-			});
+			using var play = new Play(newAccount: true);
 			string screen = play.Run("wait 15", "show");
 
 			Assert.Contains("popup: SetNickname", screen);

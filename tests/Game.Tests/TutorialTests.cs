@@ -11,17 +11,6 @@ namespace Game.Tests
 	{
 		static Account Account(Play play) { return play.Server.Store.Accounts.Values.Single(); }
 
-		// A new account: no name, its tutorial and story script not begun.
-		static Play NewAccount()
-		{
-			return new Play(server =>
-			{
-				server.Store.Seed["account"]["user"]["Main_TutorialStep"] = 0;
-				server.Store.Seed["account"]["user"]["Script_Step"] = 0;
-				server.Store.Seed["account"]["user"]["UserName"] = "";
-			});
-		}
-
 		// The name typed, the set button, and yes to the question.
 		static string[] SetName(string name) { return new[] { "type Input_Nickname " + name, "tap Btn_SetNick", "wait 1", "tap Button_Yes", "wait 2" }; }
 
@@ -44,7 +33,7 @@ namespace Game.Tests
 		[InlineData("abcdefghijklm", Message_Translate.Info_Nickname_Fail_Length)]
 		public void A_banned_or_too_long_name_brings_the_games_message_and_is_not_sent(string name, Message_Translate message)
 		{
-			using var play = NewAccount();
+			using var play = new Play(newAccount: true);
 			play.Run("wait 15");
 			string screen = play.Run("type Input_Nickname " + name, "tap Btn_SetNick", "wait 1", "show");
 
@@ -57,7 +46,7 @@ namespace Game.Tests
 		[Fact]
 		public void A_refused_name_typed_after_an_accepted_one_is_not_sent()
 		{
-			using var play = NewAccount();
+			using var play = new Play(newAccount: true);
 			play.Run("wait 15", "type Input_Nickname Falcon", "type Input_Nickname gmAdmin", "tap Button_Yes");
 			string screen = play.Run("tap Btn_SetNick", "wait 1", "tap Button_Yes", "wait 2", "show");
 
@@ -68,9 +57,8 @@ namespace Game.Tests
 		[Fact]
 		public void A_new_account_names_itself_wins_the_tutorial_battle_picks_two_heroes_and_reaches_the_main_menu()
 		{
-			using var play = NewAccount();
+			using var play = new Play(newAccount: true);
 			play.Run("wait 15");
-			int heroes = Account(play).Heroes.Count;
 			play.Run(SetName("Hero01"));
 			Assert.Equal("Hero01", Account(play).Name);
 
@@ -85,8 +73,9 @@ namespace Game.Tests
 			string story = play.Run("wait 2", "show");
 			Assert.Contains("txtTalk: 전투는 끝났다.", story);
 
-			// the choice: the first and the third hero offered, then yes
-			play.Run("tap btnSkip", "wait 2", "tap Btn_Hero_Select_0", "tap Btn_Hero_Select_2", "tap Btn_OK", "wait 1", "tap Button_Yes", "wait 2", "tap btnSkip");
+			// the choice, which names the heroes offered: the first and the third, then yes
+			string choice = play.Run("tap btnSkip", "wait 2", "show");
+			play.Run("tap Btn_Hero_Select_0", "tap Btn_Hero_Select_2", "tap Btn_OK", "wait 1", "tap Button_Yes", "wait 2", "tap btnSkip");
 			Assert.True(play.WaitFor(() => Object.FindObjectOfType<UIObject_Script>() == null));
 			string menu = play.Run("wait 3", "show");
 
@@ -97,11 +86,16 @@ namespace Game.Tests
 			Assert.Contains("Main/Text_UserName: Hero01", menu);
 			for (int i = 0; i < 4; i++)
 				Assert.Contains("Hero_Infomations_" + i + "/Text_Name: " + Document.Get_HashText_Name(Document.Data.Get_UnitData(team[i])), menu);
-			Assert.Equal(heroes + 4, a.Heroes.Count);
+			Assert.Contains("Bottom_HeroNames_2: " + Document.Get_HashText_Name(Document.Data.Get_UnitData(40)), choice);
+			Assert.Equal(4, a.Heroes.Count);
 			Assert.Equal(team, a.Teams[a.Int("Current_HeroTeamID")]["heroidlist"].Select(id => (int)a.Heroes[(int)id]["Hero_Index"]));
 			Assert.Equal((int)MainTutorial_Step.Step_Tutorial_02, a.Int("Main_TutorialStep"));
 			Assert.Equal(1, a.Int("Script_Step"));
 			Assert.DoesNotContain("exception:", battle + story + menu);
+
+			// the same device's next start goes straight to the main menu
+			play.Restart();
+			Assert.Contains("Main/Text_UserName: Hero01", play.Run("wait 15", "tap Btn_Next", "wait 10", "show"));
 		}
 	}
 }
