@@ -546,8 +546,6 @@ namespace Player
 			// filled (deeper than the filling reached); a row of the boss's friend list picks a team, a team slot releases it.
 			Object.DestroyImmediate(g.Control_Boss.gameObject);
 			g.Control_Boss = (UIControl_Boss)Make(typeof(UIControl_Boss), Child("Control_Boss", g.gameObject));
-			// the boss's model is part of the boss's info, hidden with it while the friend list (and the start button) shows
-			g.Control_Boss.monster_transform.transform.parent = g.Control_Boss.ObjRoot_BossInfo.transform;
 			var friendRow = g.Control_Boss.ScrollList_Friends.ItemPrefab.GetComponent<UIScrollItem_BossFriend>();
 			friendRow.IsList = true;
 			foreach (UIScrollItem_BossFriend slot in new List<UIScrollItem_BossFriend>(g.Control_Boss.Team_Friends) { friendRow })

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Loading screen added by Manager_Game.Load_Scene under the persistent Loading_Camera. It sets the
-/// next game state at once, loads the scene on the next frame, waits for the new scene's downloaded
+/// Loading screen added by Manager_Game.Load_Scene under the persistent Loading_Camera. It loads the
+/// scene on the next frame and sets the next game state with the load, waits for the new scene's downloaded
 /// prefabs when there are any, then clears Manager_Game.IsLoading and destroys itself.
 /// </summary>
 public class UIControl_Loading : MonoBehaviour
@@ -15,20 +15,22 @@ public class UIControl_Loading : MonoBehaviour
 	/// </summary>
 	public string Scene_Prefab;
 
-	/// <summary>
-	/// The state changes before the load, so the new scene's Awake can overwrite it (the main menu
-	/// sets MainMenu itself), and a caller can still set another state for the frames left in the
-	/// old scene.
-	/// </summary>
 	public void Set_Loading(string sceneName, Game_State state, string scenePrefab)
 	{
 		Scene_Name = sceneName;
 		Next_State = state;
 		Scene_Prefab = scenePrefab;
 
-		Manager_Game.Set_State(state);
-
 		StartCoroutine(Loading_Process());
+	}
+
+	/// <summary>
+	/// The state changes with the load, after the new scene's Awake and before its Start, so the old
+	/// scene's objects never run in the next scene's state.
+	/// </summary>
+	void OnLevelWasLoaded(int level)
+	{
+		Manager_Game.Set_State(Next_State);
 	}
 
 	IEnumerator Loading_Process()

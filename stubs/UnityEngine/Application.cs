@@ -1,4 +1,4 @@
-// Stand-in for the UnityEngine engine: Application (paths, level loads through a hook, Quit flag) and Debug logging.
+// Stand-in for the UnityEngine engine: Application (paths, level loads through a hook with OnLevelWasLoaded, Quit flag) and Debug logging.
 using System;
 using System.Collections.Generic;
 
@@ -21,7 +21,8 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Creates a scene's objects; set by the start. Called at the end of the frame in which
-		/// LoadLevel was asked, after every root object not marked DontDestroyOnLoad is destroyed.
+		/// LoadLevel was asked, after every root object not marked DontDestroyOnLoad is destroyed;
+		/// then every active script hears OnLevelWasLoaded(level), before any Start of the new scene.
 		/// </summary>
 		public static Action<string> LevelLoader;
 		/// <summary>Scene names by build index, for LoadLevel(int).</summary>
@@ -50,6 +51,8 @@ namespace UnityEngine
 			loadedLevelName = name;
 			try { LevelLoader?.Invoke(name); }
 			catch (Exception e) { PlayerLoop.Report(e); }
+			foreach (GameObject go in GameObject.s_All.ToArray())
+				if (go.activeInHierarchy && !go.m_Destroyed) go.Deliver("OnLevelWasLoaded", LevelNames.IndexOf(name));
 		}
 
 		internal static void ResetState()

@@ -248,7 +248,8 @@ namespace Game.Tests
 			string battle = play.Run("tap Btn_CloseTap", "tap Btn_StartGame");
 			Assert.True(play.WaitFor(() => tester.StagePlays.Count > 0 && (int)tester.StagePlays.Values.Last()["PlayStatus"] != (int)StagePlay_Status.Start, 120f));
 			// the result counts up its five figures (rank, total damage, this damage, boss HP left, medals)
-			Assert.True(play.WaitFor(() => play.Run("show").Contains("List_Obj_RootView_2/List_Text_Datas_4: 30"), 30f));
+			string counting = "";
+			Assert.True(play.WaitFor(() => (counting += play.Run("show")).Contains("List_Obj_RootView_2/List_Text_Datas_4: 30"), 30f));
 			battle += play.Run("show");
 			Assert.Contains("state: Battle / Scene_Battle_00_00", battle);
 			Assert.Contains("Manager_Stage/Text_MapInfo: " + TranslateMessage.Format(Message_Translate.표시_길드레이드명, "Stone Guardian"), battle);
@@ -269,7 +270,7 @@ namespace Game.Tests
 			Assert.Contains(Alert(Message_Translate.Info_CompletePurchasing), bought);
 			Assert.Equal(30, tester.Int("Order"));
 			Assert.Equal(10000 + 1000, tester.Int("Gold"));
-			Assert.DoesNotContain("exception:", none + opened + reward + bought);
+			Assert.DoesNotContain("exception:", none + opened + battle + counting + reward + bought);
 		}
 
 		[Fact]
