@@ -97,7 +97,7 @@ namespace Player
 			{ "UIPopup_Contents_Select_Team.List_Table_HeroItem", 3 }, { "UIPopup_Contents_Select_Team.List_Button_Team", 3 },
 			{ "UIControl_WorldStage.List_Btn_Selection", 3 }, { "UIControl_WorldStage.List_Spr_Selection", 3 },
 			{ "ControlUI_Result_Battle.List_ResultUnits", 4 }, { "ControlUI_Result_Battle.List_RewardItems", 4 },
-			{ "ControlUI_Result_Battle.List_Buttons", 3 }, { "ControlUI_Result_Battle.List_Obj_RootView", 6 },
+			{ "ControlUI_Result_Battle.List_Buttons", 3 }, { "ControlUI_Result_Battle.List_Toggle_Button_Team", 2 }, { "ControlUI_Result_Battle.List_Obj_RootView", 6 },
 			{ "Manager_BattleUI.TW_KillMonster_Ani", 1 }, { "Manager_BattleUI.List_UserNames", 2 }, { "Manager_BattleUI.List_UserRankPoint", 2 },
 			{ "Manager_BattleUI.List_RankWinContinuos", 2 }, { "Manager_BattleUI.List_RankFaces", 2 }, { "Manager_BattleUI.List_HeroUI", 4 }, { "Manager_BattleUI.List_EnemyUI", 4 }, { "Manager_BattleUI.List_SprStageItem", 3 },
 			{ "UIControl_9000_Setting.List_Panels", 1 }, { "UIControl_9000_Setting.List_ToggleTaps", 1 },
@@ -175,7 +175,7 @@ namespace Player
 		};
 
 		/// <summary>Buttons the scene wired to their owner ("Class.Field" → the owner's method a tap sends; an input's Enter sends it;
-		/// an array's buttons send it with a UIMessage of their index, "Method N" with a UIMessage of value N).</summary>
+		/// an array's buttons send it with a UIMessage of their index, "Method N" with a UIMessage of value N; "A,B": each, OnPress_/OnRelease_ on a press/release).</summary>
 		static readonly Dictionary<string, string> Buttons = new Dictionary<string, string>
 		{
 			{ "UIControl_0400_Friend.Input_Search", "OnSummit_Find" }, { "UIScrollItem_FriendList.Btn_Friends", "OnClick_This" },
@@ -218,8 +218,12 @@ namespace Player
 			{ "UIPopup_Contents_Select_Team.List_Button_Team", "OnClick_Team" }, { "UIPopup_Contents_Select_Team/Btn_SetTeam", "OnClick_SetTeam" },
 			{ "UIControl_TimeAttack/Btn_RankTab", "OnClick_RankTab" }, { "UIControl_TimeAttack/Btn_RewardTab", "OnClick_RewardTab" }, { "UIControl_TimeAttack/Btn_StartGame", "OnClick_StartGame" },
 			{ "UIPopup_Contents_Tower_Enter/Btn_PlayGame", "OnClick_PlayGame" },
-			// the battle's result panel (a stage's: 0 again, 1 main menu, 2 next); its pause popup
-			{ "ControlUI_Result_Battle.List_Buttons", "OnClick_ResultButton" }, { "PopupContents_BattlePause/Btn_Resume", "OnClick_Resume" },
+			// the battle's controls: the party, the jog pad, the attack button, the auto and skill-auto buttons (Manager_BattleUI.Set_SkillTypeSystem finds the skill buttons)
+			{ "Manager_BattleUI.Toggle_SetParty", "OnClick_SetParty" }, { "Manager_BattleUI.Btn_JogPad", "OnPress_JogPad,OnRelease_JogPad" },
+			{ "Manager_BattleUI/Btn_Attack", "OnClick_Attack,OnPress_Attack,OnRelease_Attack" },
+			{ "Manager_Stage/Btn_Auto", "OnClick_Auto" }, { "Manager_Stage/Btn_SkillAuto", "OnClick_SkillAuto 0" },
+			// the battle's result panel (a stage's: 0 again, 1 main menu, 2 next; the arena's teams: 0 own, 1 the opponent's); its pause popup
+			{ "ControlUI_Result_Battle.List_Buttons", "OnClick_ResultButton" }, { "ControlUI_Result_Battle.List_Toggle_Button_Team", "OnClick_PVP_Toggle_Team" }, { "PopupContents_BattlePause/Btn_Resume", "OnClick_Resume" },
 			{ "PopupContents_BattlePause/Btn_MainMenu", "OnClick_MainMenu" }, { "PopupContents_BattlePause/Btn_WorldMap", "OnClick_WorldMap" },
 			// settings: log out, delete the account
 			{ "UIControl_9000_Setting/Btn_Logout", "OnClick_Logout" }, { "UIControl_9000_Setting/Btn_DeleteAccount", "OnClick_DeleteAccount" },
@@ -255,8 +259,8 @@ namespace Player
 			{ "UIControl_0400_Friend/Tab_Recommend", "OnClick_Toggle_Tap 3" }, { "UIControl_0400_Friend/Tab_Find", "OnClick_Toggle_Tap 4" },
 		};
 
-		/// <summary>Scene objects the scene held inactive ("Class.Field").</summary>
-		static readonly string[] Hidden = { "UIPopup_Contents_EventShop.Spr_CheckMark", "UIControl_Tower.Popup_Tower_Enter" };
+		/// <summary>Scene objects the scene held inactive ("Class.Field"; the raids' UI, which Manager_BattleUI.Init shows in a raid).</summary>
+		static readonly string[] Hidden = { "UIPopup_Contents_EventShop.Spr_CheckMark", "UIControl_Tower.Popup_Tower_Enter", "Manager_BattleUI.BossRaid_UI" };
 
 		static GameObject s_PrefabRoot;
 		static int s_ToggleGroups = 100;
@@ -420,10 +424,11 @@ namespace Player
 			foreach (Type t in BattleRoots)
 			{
 				Component c = Make(t, Root(t.Name, roots), x => { if (x is MapInfo map && (int.TryParse(scene.Substring("Scene_Battle_".Length).Split('_')[0], out world) || ModeMaps.TryGetValue(scene, out world))) map.World_Index = world; });
-				if (c is Manager_Stage stage) SkillPanels(stage);
 				made.Add(c);
 			}
 			LinkRoots(made);
+			var battleUI = (Manager_BattleUI)made.Find(x => x is Manager_BattleUI);
+			SkillPanels((Manager_Stage)made[0], battleUI);
 			GameObject cam = Root("Main Camera", roots);
 			cam.AddComponent<Camera>();
 			Make(typeof(Control_Camera), cam);
@@ -438,23 +443,24 @@ namespace Player
 			// the raid boss's bar (Unit_Boss finds Control_BossUI).
 			foreach (Transform zone in zones.transform) for (int j = 0; j < 12; j++) Child(string.Format("Hero_Position_{0:00}", j), zone.gameObject);
 			Child("Progress Bar", Make(typeof(Control_HeroUI), Child("Control_BossUI", ui)).gameObject).AddComponent<UIProgressBar>();
-			foreach (Component c in made)
-				for (int i = 0; c is Manager_BattleUI battleUI && i < 3; i++)
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject team = Child(string.Format("UI_Team_{0:00}", i), battleUI.BossRaid_UI);
+				Child("01_Text_TeamName", team).AddComponent<UILabel>();
+				for (int j = 0; j < 4; j++)
 				{
-					GameObject team = Child(string.Format("UI_Team_{0:00}", i), battleUI.BossRaid_UI);
-					Child("01_Text_TeamName", team).AddComponent<UILabel>();
-					for (int j = 0; j < 4; j++)
-					{
-						GameObject slot = Make(typeof(Control_HeroUI), Child(string.Format("Hero_{0:00}", j), team)).gameObject;
-						Child("Text_HeroName", slot).AddComponent<UILabel>();
-						Child("Progress Bar", slot).AddComponent<UIProgressBar>();
-						Child("Texture", slot).AddComponent<UITexture>();
-					}
+					GameObject slot = Make(typeof(Control_HeroUI), Child(string.Format("Hero_{0:00}", j), team)).gameObject;
+					Child("Text_HeroName", slot).AddComponent<UILabel>();
+					Child("Progress Bar", slot).AddComponent<UIProgressBar>();
+					Child("Texture", slot).AddComponent<UITexture>();
 				}
+			}
 			foreach (string name in new[] { "MainPanel", "Panel_HUD" }) Child(name, ui);
 			// The stage manager's own buttons and the tutorial guide's face (Set_Tutorial finds them below it);
 			// the tutorial's raid intro with the speech its inspector held.
-			GameObject stageObj = made.Find(x => x is Manager_Stage).gameObject;
+			GameObject stageObj = made[0].gameObject;
+			// a hero's slot makes that hero the leader (the one the jog pad and the attack button steer)
+			Send(battleUI.List_HeroUI.ToArray(), stageObj, "OnClick_Selected_Hero");
 			foreach (string name in new[] { "02_Button_MainMenu", "03_Button_Chat" }) Child(name, stageObj);
 			// the menu button pauses the battle (its popup goes on, or to the main menu or the world map)
 			Send(stageObj.transform.Find("02_Button_MainMenu").gameObject.AddComponent<UIButton>(), stageObj, "OnClick_Pause");
@@ -494,22 +500,37 @@ namespace Player
 					}
 		}
 
-		// The battle screen's skill panels (Manager_Stage.Object_GameSkill_TypeUI), a slot a hero:
-		// Button_skill_NN with its icon and marks, Cooltime_NN, Text_cooltime_NN and Label_NN (the raids' panel: Toggle_Stance_NN).
-		static void SkillPanels(Manager_Stage stage)
+		// The battle screen's skill panels (Manager_Stage.Object_GameSkill_TypeUI), a slot a hero: Button_skill_NN with its
+		// icon and marks, Cooltime_NN, Text_cooltime_NN and Label_NN; a button uses skill NN (OnClick_SkillButton NN).
+		// The raids' panel (shown with the raid's UI) holds the stances instead: Toggle_Stance_NN chooses Boss_Control NN.
+		static void SkillPanels(Manager_Stage stage, Manager_BattleUI battleUI)
 		{
-			foreach (GameObject panel in stage.Object_GameSkill_TypeUI)
+			stage.Object_GameSkill_TypeUI[2].transform.parent = battleUI.BossRaid_UI.transform;
+			battleUI.Toggle_Control_Raid = new UIToggle[4];
+			for (int p = 0; p < 3; p++)
+			{
+				GameObject panel = stage.Object_GameSkill_TypeUI[p];
+				var buttons = new UIButton[4];
 				for (int i = 0; i < 4; i++)
 				{
-					GameObject button = Make(typeof(UIButton), Child(string.Format("Button_skill_{0:00}", i), panel)).gameObject;
+					Child(string.Format("Cooltime_{0:00}", i), panel).AddComponent<UISprite>();
+					Child(string.Format("Text_cooltime_{0:00}", i), panel).AddComponent<UILabel>();
+					if (p == 2)
+					{
+						GameObject stance = Make(typeof(UIButton), Child(string.Format("Toggle_Stance_{0:00}", i), panel)).gameObject;
+						battleUI.Toggle_Control_Raid[i] = stance.AddComponent<UIToggle>();
+						continue;
+					}
+					GameObject button = (buttons[i] = (UIButton)Make(typeof(UIButton), Child(string.Format("Button_skill_{0:00}", i), panel))).gameObject;
 					Child("skill_icon", button).AddComponent<UITexture>();
 					Child("Spr_Usable_Skill", button).AddComponent<UISprite>();
 					Child("Spr_Skill_Dead", button).AddComponent<UISprite>();
-					Child(string.Format("Cooltime_{0:00}", i), panel).AddComponent<UISprite>();
-					Child(string.Format("Text_cooltime_{0:00}", i), panel).AddComponent<UILabel>();
 					Child(string.Format("Label_{0:00}", i), panel).AddComponent<UILabel>();
-					Make(typeof(UIButton), Child(string.Format("Toggle_Stance_{0:00}", i), panel));
 				}
+				if (p < 2) Send(buttons, stage.gameObject, "OnClick_SkillButton");
+			}
+			Send(battleUI.Toggle_Control_Raid, battleUI.gameObject, "OnClick_Toggle_Control_Raid");
+			battleUI.Toggle_Control_Raid[0].value = true;   // the stance a raid starts in (Boss_Control.Attack)
 		}
 
 		// Manager_ResourceUnit's unit prefabs, one a Data_Unit.Prefab_Index of the game tables: the model
@@ -1011,11 +1032,13 @@ namespace Player
 				}
 			}
 			else
-			{
-				var message = ((Component)wired).gameObject.AddComponent<UIButtonMessage>();
-				message.target = target;
-				message.functionName = method;
-			}
+				foreach (string name in method.Split(','))
+				{
+					var message = ((Component)wired).gameObject.AddComponent<UIButtonMessage>();
+					message.target = target;
+					message.functionName = name;
+					message.trigger = name.StartsWith("OnPress_") ? UIButtonMessage.Trigger.OnPress : name.StartsWith("OnRelease_") ? UIButtonMessage.Trigger.OnRelease : UIButtonMessage.Trigger.OnClick;
+				}
 		}
 
 		/// <summary>The controls the scene wired to send method to target's object (with that value, where one is given).</summary>

@@ -124,12 +124,14 @@ namespace Player
 			GameObject go = p.Length == 3 ? FindActive(p[0]) : null;
 			if (go == null) return p.Length == 3 ? "no active object " + p[0] : "use drag NAME DX DY";
 			Vector3 from = ScreenPoint(go), by = new Vector3(float.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(p[2], System.Globalization.CultureInfo.InvariantCulture), 0f);
+			go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 			for (int i = 0; i <= 15; i++)
 			{
 				Input.mousePosition = from + by * (i / 15f);
 				Input.HoldMouseButton();
 				PlayerLoop.RunFrame(FrameTime);
 			}
+			go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 			return null;
 		}
 

@@ -3024,7 +3024,8 @@ public class Manager_Stage : MonoBehaviour {
 
         MyLeader = unit;
         MyLeader.IsControl = true;
-        MyLeader.IsLeader = true;
+        // The team's one leader: the old leader follows again (two leaders call each other's Set_SpeedDown without end).
+        MyLeader.SetLeader();
 
 
         Set_CameraTargetChange();

@@ -126,6 +126,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void A_skill_tapped_in_battle_is_used_and_its_cool_time_counts()
+		{
+			using var play = new Play();
+			play.Run(LogIn);
+			play.Run(ChooseStage());
+			play.Run("tap Btn_PlayGame");
+			Assert.True(play.WaitFor(() => Manager_Stage.Instance != null && Manager_Stage.Instance.IsStart, 60f));
+			// the first skill is the player's own: the heroes' AI never uses it
+			string before = play.Run("wait 1", "show");
+			string after = play.Run("tap Button_skill_00", "wait 1", "show");
+
+			Assert.DoesNotContain("Object_GameSkill_TypeUI_0/Text_cooltime_00: ", before);
+			Assert.Contains("Object_GameSkill_TypeUI_0/Text_cooltime_00: ", after);
+			Assert.True(Manager_Stage.Instance.List_CheckHeroUnits[0].BattleData.List_Skill_CoolTime[0] > 0f);
+			Assert.DoesNotContain("exception:", after);
+		}
+
+		[Fact]
 		public void Attacks_take_hit_points_a_unit_at_none_dies_and_the_kills_go_to_the_server()
 		{
 			using var play = new Play();

@@ -38,15 +38,18 @@ public static class NGUITools
 	}
 
 	/// <summary>
-	/// Delivers a click to go as a touch on its collider would: nothing if a UIButton on it is disabled;
-	/// otherwise its UIToggle flips, then "OnClick" is sent to every script on it (UIButton runs its onClick
-	/// delegates with UIButton.current set, UIButtonMessage sends its functionName, the game's own OnClick runs).
+	/// Delivers a tap to go as a touch on its collider would: nothing if a UIButton on it is disabled;
+	/// otherwise "OnPress" true then false (the press and the release), its UIToggle flips, then "OnClick" is
+	/// sent to every script on it (UIButton runs its onClick delegates with UIButton.current set, UIButtonMessage
+	/// sends its functionName, the game's own OnClick runs).
 	/// </summary>
 	public static void Click(GameObject go)
 	{
 		if (go == null) return;
 		UIButton button = go.GetComponent<UIButton>();
 		if (button != null && !button.isEnabled) return;
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		UIToggle toggle = go.GetComponent<UIToggle>();
 		if (toggle != null) toggle.ClickToggle();
 		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);

@@ -1,4 +1,4 @@
-// Stand-in for NGUI: buttons, toggles, inputs and value controls (UIButtonColor, UIButton, UIButtonMessage, UIToggle, UIInput, UIProgressBar, UISlider, UIPopupList, UITextList, UILocalize).
+// Stand-in for NGUI: buttons, toggles, inputs and value controls (UIButtonColor, UIButton, UIButtonMessage on a click, press or release, UIToggle, UIInput, UIProgressBar, UISlider, UIPopupList, UITextList, UILocalize).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -97,8 +97,17 @@ public class UIButtonMessage : MonoBehaviour
 
 	public string functionName;
 
-	/// <summary>On a click, sends functionName to the target with the clicked object as the argument.</summary>
-	void OnClick()
+	public enum Trigger { OnClick, OnPress, OnRelease }
+
+	/// <summary>The event that sends functionName: a click, a press or a release.</summary>
+	public Trigger trigger = Trigger.OnClick;
+
+	void OnClick() { if (trigger == Trigger.OnClick) Send(); }
+
+	void OnPress(bool isPressed) { if (trigger == (isPressed ? Trigger.OnPress : Trigger.OnRelease)) Send(); }
+
+	/// <summary>Sends functionName to the target with this object as the argument.</summary>
+	void Send()
 	{
 		if (!enabled || string.IsNullOrEmpty(functionName)) return;
 		target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
