@@ -88,21 +88,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void A_weak_team_loses_the_stage_and_the_result_shows_the_failure_without_rewards()
+		public void A_level_one_team_loses_the_first_hard_stage_and_the_result_shows_the_failure_without_rewards()
 		{
-			// the team against the second stage (the first one cleared), its monsters at five times their power
-			using var play = new Play(server => server.Store.Seed["account"]["user"]["Max_Clear_Stage"] = 0);
+			// the progress that clearing world 5 gives: Hard open at its first world; the team still at level 1
+			using var play = new Play(server => server.Store.Seed["account"]["user"]["Max_Leveling"] = 1);
 			play.Run(LogIn);
-			Document.Data.Find_Stage(0, 0, 1).StatFactor = 5f;
-			string screen = play.Run(ChooseStage(1)) + Battle(play);
+			string screen = play.Run("tap Menu_Game_Single", "wait 2", "tap Toggle_Leveling_1", "wait 1",
+				"tap Btn_World_0", "wait 1", "tap Toggle_Stage_00", "wait 1") + Battle(play);
 
 			Account a = Account(play);
 			Assert.Equal((int)StagePlay_Status.Fail, (int)LastPlay(play)["PlayStatus"]);
+			Assert.Equal((int)Stage_Level.Hard, (int)LastPlay(play)["Leveling"]);
 			Assert.Contains("ControlUI_Result_Battle/Text_Reward_Exp: 0", screen);
 			Assert.Contains("ControlUI_Result_Battle/Text_Reward_Gold: 0", screen);
 			Assert.Equal(10000, a.Int("Gold"));
 			Assert.Equal(30 - 3, a.Int("LeftEnergy"));
-			Assert.Equal(0, a.Int("Max_Clear_Stage"));
+			Assert.Equal(-1, a.Int("Max_Clear_Stage"));
 			Assert.All(a.Heroes.Values, h => Assert.Equal(0, (int)h["TotalExp"]));
 		}
 
