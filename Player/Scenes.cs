@@ -213,7 +213,7 @@ namespace Player
 			{ "Manager_MainMenu/Btn_Nickname", "OnClick_ShowNickname" }, { "Manager_MainMenu/Btn_ResetGame", "OnClick_ResetGame 0" }, { "Manager_MainMenu/Btn_Back", "OnClick_Back" },
 			// the world map's back (its worlds, bosses, levels and modes: WorldMap); a stage's battle items and play; a mode's team
 			{ "UIControl_0700_Game_Single_New/Btn_BackStep", "OnClick_BackStep" },
-			{ "UIControl_WorldStage.List_Btn_Selection", "OnClick_Item" }, { "UIControl_WorldStage/Btn_PlayGame", "OnClick_PlayGame" },
+			{ "UIControl_WorldStage.List_Btn_Selection", "OnClick_Item" }, { "UIControl_WorldStage/Root_StageEnter/Btn_PlayGame", "OnClick_PlayGame" },
 			{ "UIControl_Select_Team.Btn_Team", "OnClick_Select_Team" },
 			{ "UIPopup_Contents_Select_Team.List_Button_Team", "OnClick_Team" }, { "UIPopup_Contents_Select_Team/Btn_SetTeam", "OnClick_SetTeam" },
 			{ "UIControl_TimeAttack/Btn_RankTab", "OnClick_RankTab" }, { "UIControl_TimeAttack/Btn_RewardTab", "OnClick_RewardTab" }, { "UIControl_TimeAttack/Btn_StartGame", "OnClick_StartGame" },
@@ -224,7 +224,7 @@ namespace Player
 			// settings: log out, delete the account
 			{ "UIControl_9000_Setting/Btn_Logout", "OnClick_Logout" }, { "UIControl_9000_Setting/Btn_DeleteAccount", "OnClick_DeleteAccount" },
 			// a popup's close button; the hero popups
-			{ "UIPopup_Contents/Btn_Close", "OnClick_Close" }, { "UIPopup_Contents_Get_Hero/Btn_ReGacha", "OnClick_ReGacha" },
+			{ "UIPopup_Contents/Btn_Close", "OnClick_Close" }, { "UIPopup_Contents_Get_Hero.Btn_Regacha", "OnClick_ReGacha" },
 			{ "UIPopup_Contents_Unit_Info.List_ControlButtons", "OnClick_button 0 2 4" }, { "UIPopup_Contents_Unit_Info.Button_Special", "OnClick_button 3" },
 			{ "UIPopup_Contents_Unit_Force.Button_Action", "OnClick_Action" },
 			{ "UIPopup_Contents_Unit_Special_Force.Button_Force", "OnClick_Force" }, { "UIPopup_Contents_Unit_Special_Force.Button_Recruit", "OnClick_Recruit" },
@@ -245,18 +245,20 @@ namespace Player
 			{ "UIPopup_Contents_Event/Btn_Left", "OnClick_Left" }, { "UIPopup_Contents_Event/Btn_Right", "OnClick_Right" },
 			{ "UIPopup_Contents_EventShop/Btn_DontShow", "OnClick_DontShow" },
 			{ "UIPopup_Contents_VipInfo/Btn_Next", "OnClick_Next" }, { "UIPopup_Contents_VipInfo/Btn_Pre", "OnClick_Pre" },
-			// the guild: the create popup's button, the raid's tab close, the admin tab's buttons (UIControl_9205_Admin.OnClick_Button_Index 7 to 11) and grades
-			{ "UIControl_9100_NoGuild/Btn_Create", "OnClick_Create_Guild" }, { "UIControl_9300_GuildRaid/Btn_CloseTap", "OnClick_CloseTap" },
-			{ "UIControl_9205_Admin/Btn_Edit_Close", "OnClick_Button_Index 7" }, { "UIControl_9205_Admin/Btn_Save_JoinType", "OnClick_Button_Index 8" },
-			{ "UIControl_9205_Admin/Btn_Save_Notice", "OnClick_Button_Index 9" }, { "UIControl_9205_Admin/Btn_Save_Grade", "OnClick_Button_Index 10" },
-			{ "UIControl_9205_Admin/Btn_Dismiss", "OnClick_Button_Index 11" }, { "UIControl_9205_Admin.List_Toggle_UserGrade", "OnClick_SetUserGrade" },
+			// the guild: the create popup's button, the raid's tab close, the admin tab's buttons (UIControl_9205_Admin.OnClick_Button_Index 7 to 11:
+			// the notice's and a chosen member's in their edit panels) and grades
+			{ "UIControl_9100_NoGuild/Obj_CreateGuild/Btn_Create", "OnClick_Create_Guild" },
+			{ "UIControl_9300_GuildRaid/Btn_CloseTap", "OnClick_CloseTap" }, { "UIControl_9205_Admin/Btn_Save_JoinType", "OnClick_Button_Index 8" },
+			{ "UIControl_9205_Admin/Obj_Edit_Notice/Btn_Edit_Close", "OnClick_Button_Index 7" }, { "UIControl_9205_Admin/Obj_Edit_Notice/Btn_Save_Notice", "OnClick_Button_Index 9" },
+			{ "UIControl_9205_Admin/Obj_Edit_User/Btn_Edit_Close", "OnClick_Button_Index 7" }, { "UIControl_9205_Admin/Obj_Edit_User/Btn_Save_Grade", "OnClick_Button_Index 10" },
+			{ "UIControl_9205_Admin/Obj_Edit_User/Btn_Dismiss", "OnClick_Button_Index 11" }, { "UIControl_9205_Admin.List_Toggle_UserGrade", "OnClick_SetUserGrade" },
 			// friends: a tab a Friend_List_Type (List 0, Request 2, Recommend 3, Find 4)
 			{ "UIControl_0400_Friend/Tab_List", "OnClick_Toggle_Tap 0" }, { "UIControl_0400_Friend/Tab_Request", "OnClick_Toggle_Tap 2" },
 			{ "UIControl_0400_Friend/Tab_Recommend", "OnClick_Toggle_Tap 3" }, { "UIControl_0400_Friend/Tab_Find", "OnClick_Toggle_Tap 4" },
 		};
 
 		/// <summary>Scene objects the scene held inactive ("Class.Field").</summary>
-		static readonly string[] Hidden = { "UIPopup_Contents_EventShop.Spr_CheckMark", "UIControl_Tower.Popup_Tower_Enter" };
+		static readonly string[] Hidden = { "UIPopup_Contents_EventShop.Spr_CheckMark", "UIControl_Tower.Popup_Tower_Enter", "UIControl_9205_Admin.Obj_Edit_User", "UIControl_9100_NoGuild.Obj_CreateGuild" };
 
 		static GameObject s_PrefabRoot;
 		static int s_ToggleGroups = 100;
@@ -966,18 +968,18 @@ namespace Player
 			}
 		}
 
-		// The controls of no field ("Class/Name" in Buttons, for the class or a class derived from it): the child of
-		// that name the filling made, or a new button; once.
+		// The controls of no field ("Class/Name" in Buttons, for the class or a class derived from it; "Class/Panel/Name"
+		// inside the panel the game shows and hides with it): the child of that name the filling made, or a new button; once.
 		static void WireNamed(Component c)
 		{
 			foreach (var kv in Buttons)
 			{
-				int slash = kv.Key.IndexOf('/');
+				int slash = kv.Key.IndexOf('/'), last = kv.Key.LastIndexOf('/');
 				Type owner = slash < 0 ? null : GameType(kv.Key.Substring(0, slash));
 				if (owner == null || !owner.IsInstanceOfType(c)) continue;
-				Transform made = c.transform.Find(kv.Key.Substring(slash + 1));
-				if (made != null && (Session.Own<UIButtonMessage>(made.gameObject) != null || Session.Own<MessageClick>(made.gameObject) != null)) continue;
-				Send(made != null ? made.gameObject : Child(kv.Key.Substring(slash + 1), c.gameObject).AddComponent<UIButton>().gameObject, c.gameObject, kv.Value);
+				Transform made = c.transform.Find(kv.Key.Substring(slash + 1)), panel = last == slash ? c.transform : c.transform.Find(kv.Key.Substring(slash + 1, last - slash - 1));
+				if (made != null && (Session.Own<UIButtonMessage>(made.gameObject) != null || Session.Own<MessageClick>(made.gameObject) != null) || panel == null) continue;
+				Send(made != null ? made.gameObject : Child(kv.Key.Substring(last + 1), panel.gameObject).AddComponent<UIButton>().gameObject, c.gameObject, kv.Value);
 			}
 		}
 

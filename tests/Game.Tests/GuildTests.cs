@@ -206,7 +206,7 @@ namespace Game.Tests
 			Assert.Equal("Welcome all", (string)starfall["Announce"]);
 			Assert.Equal((int)Guild_Join_Type.Immediately, (int)starfall["Join_Type"]);
 
-			string members = play.Run("tap Control_GuildInfo/List_Buttons_0", "wait 0.5", "show");
+			string members = play.Run("tap Control_GuildInfo/List_Buttons_0", "wait 0.5", "tap Btn_Dismiss", "wait 0.5", "show");   // no member chosen: no dismiss
 			int row = members.Contains(AdminRow + "0/Text_Name: Tester") ? 0 : 1;
 			string grade = play.Run("tap " + AdminRow + row + "/Btn_ShowParty", "tap List_Toggle_UserGrade_0", "tap Btn_Save_Grade", "wait 1", "show");
 			Assert.Contains(AdminRow + row + "/Text_Name: " + TranslateMessage.Format(Message_Translate.표시_길드_부대장, "Tester"), grade);

@@ -59,7 +59,7 @@ namespace Game.Tests
 			Assert.Contains("SlotIcon/Buy/1009/time: 47:59", free);
 
 			// Again from the result: a repeat costs 85 % of 150.
-			string again = play.Run("tap Btn_ReGacha", "wait 3", "show");
+			string again = play.Run("tap Btn_Regacha", "wait 3", "show");
 			Assert.Contains("Text_Cash: 2,873", again);
 			Assert.Equal(n + 2, Account(play).Heroes.Count);
 

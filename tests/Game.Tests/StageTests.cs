@@ -111,7 +111,7 @@ namespace Game.Tests
 		{
 			using var play = new Play();
 			play.Run(LogIn);
-			play.Run(ChooseStage(1));
+			play.Run(ChooseStage());
 			play.Run("tap Btn_PlayGame");
 			// each hero's half-seconds in a row in Attack with its target gone: a clip lasts one second
 			var stuck = new System.Collections.Generic.Dictionary<Unit, int>();
