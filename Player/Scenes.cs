@@ -148,6 +148,8 @@ namespace Player
 			{ "UIControl_Boss.Boss_Info_Text", 2 }, { "UIControl_Boss.Team_Friends", 2 },
 			// the colosseum's lists: the top players, the friends, the rewards
 			{ "UIControl_PVP.List_ScrollViews", 3 },
+			// the top bar's energy and ticket buttons; a hero's skills (its passive and five) on the hero info and the chat's hero card
+			{ "Manager_MainMenu.Btn_Hides", 2 }, { "UIControl_HeroInformation.List_ControlSkills", 6 }, { "UIControl_HeroDataInfo.Toggle_Skills", 6 }, { "UIControl_HeroDataInfo.skill_texture", 6 },
 			// the daily dungeon: its three levels, the reward of each
 			{ "UIControl_DailyDungeon.List_ButtonLevel", 3 }, { "UIControl_DailyDungeon.List_RewardTexture", 3 }, { "UIControl_DailyDungeon.List_RewardCount", 3 },
 		};
@@ -187,21 +189,26 @@ namespace Player
 			{ "UIControl_Item_UpgradeView.Btn_Upgrade", "OnClick_Upgrade" },
 			{ "UIItem_Tour.Btn_Tour", "OnClick_Tour" }, { "UIItem_Tour.Btn_This", "OnClick_This" },
 			{ "UIControl_0300_Collection.Toggle_obj", "OnClick_HeroSkill" }, { "UIControl_0000_Main.Btn_WorldRanking", "OnClick_WorldRanking" },
+			{ "UIControl_0000_Main.Btn_GuildRewardBox", "OnClick_GuildBox" }, { "UIControl_0200_Mail/Btn_GoCafe", "OnClick_GoCafe" },
 			{ "UIControl_0600_Quest.Toggle_Taps", "OnClick_Toggle_Tap" }, { "UIScrollItem_Quest.Btn_GetReward", "OnClick_This" },
 			{ "UIScrollItem_NewEventButton.Btn_GetReward", "OnClick_This" }, { "UIScrollItem_NewEventInfo.Btn_Reward", "OnClick_This" },
 			{ "UIScrollItem_EventSale.Btn_Buy", "OnClick_This" },
 			{ "UIControl_9100_NoGuild.Input_Search", "OnSummit_Search" }, { "UIControl_9100_NoGuild.Button_CreateGuild", "OnClick_Show_CreateGuild_Popup" },
-			{ "UIControl_9100_NoGuild.List_Toggle_JoinTypes", "OnClick_JoinType" }, { "UIScrollItem_GuildInfo.Btn_Action", "OnClick_Button" },
+			{ "UIControl_9100_NoGuild.List_Toggle_JoinTypes", "OnClick_JoinType" }, { "UIScrollItem_RankFriend.Btn_PartyView", "OnClick_This" }, { "UIScrollItem_GuildInfo.Btn_Action", "OnClick_Button" },
 			{ "UIScrollItem_GuildUser.Btn_Friend", "OnClick_ShakeFriend" }, { "UIScrollItem_GuildUser.Btn_ShowParty", "OnClick_ShowParty" },
 			{ "UIControl_Item_GuildSkill.Btn_Skill_Level_Up", "OnClick_Skill_Level_Up" }, { "UIControl_9205_Admin.Input_Notice", "OnSummit_Input_Notice" },
 			{ "UIControl_9300_GuildRaid.Btn_Set_Boss", "OnClick_SetBoss" }, { "UIControl_9300_GuildRaid.Btn_Guild_Shop", "OnClick_GuildShop" },
 			{ "UIControl_9300_GuildRaid.Btn_GetReward", "OnClick_GetReward" }, { "UIControl_9300_GuildRaid.Btn_RankingView", "OnClick_RankingTap" },
 			{ "UIControl_9300_GuildRaid.Btn_RewardView", "OnClick_RewardTap" }, { "UIControl_9300_GuildRaid.Btn_StartGame", "OnClick_StartGame" },
 			{ "UIControl_9400_GuildBattle.Btn_GetReward", "OnClick_GetReward" }, { "UIControl_9400_GuildBattle.Btn_StartGame", "OnClick_StartGame" },
-			{ "UIControl_9400_GuildBattle.List_Toggle_Battle", "OnClick_Battle" },
+			{ "UIControl_9400_GuildBattle.List_Toggle_Battle", "OnClick_Battle" }, { "UIControl_9400_GuildBattle.Btn_Guild_Info", "OnClick_SetBoss" },
+			{ "UIControl_9400_GuildBattle.Btn_Guild_Shop", "OnClick_GuildShop" }, { "UIControl_9400_GuildBattle.Btn_RankingView", "OnClick_RankingTap" },
+			{ "UIControl_9400_GuildBattle.Btn_RewardView", "OnClick_RewardTap" }, { "UIControl_9400_GuildBattle/Btn_CloseTap", "OnClick_CloseTap" },
 			{ "UIScrollItem_SetBoss.Btn_This", "OnClick_This" }, { "UIScrollItem_GuildShop.Btn_This", "OnClick_This" }, { "UIControl_9201_Tap_Main.Btn_StartGame", "OnClick_StartGame" },
 			{ "UIControl_TowerItem.Btn_Tower", "OnClick_This" }, { "UIScrollItem_BossFriend.Btn_This", "OnClick_This" },
 			{ "UIControl_Boss.Btn_RaidFriend", "OnClick_Show_Friend" }, { "UIControl_Boss.Btn_RaidStart", "OnClick_StartGame" },
+			{ "UIControl_Boss/Btn_Change_Team", "OnClick_Change_Team 0" }, { "UIControl_Boss/Btn_Party", "OnClick_Party" },
+			{ "UIControl_Boss/ObjRoot_BossFriend/Btn_PopupClose", "OnClick_PopupClose" }, { "UIControl_DailyDungeon/Btn_Close", "OnClick_Close" },
 			{ "UIControl_DailyDungeon.List_ButtonLevel", "OnClick_Leveling" }, { "UIControl_DailyDungeon.Btn_StartGame", "OnClick_StartGame" },
 			{ "UIPopup_Contents_Setting_Nickname.Input_Nickname", "OnSummit_Nickname" }, { "UIPopup_Contents_Setting_Nickname.Btn_SetNick", "OnClick_Setting" },
 			{ "ContorlUI_Tutorial_Unit_Select.Btn_Hero_Select", "OnClick_SelectHero" }, { "ContorlUI_Tutorial_Unit_Select.Btn_OK", "OnClick_Setting_OK" },
@@ -210,44 +217,64 @@ namespace Player
 			{ "UIControl_0000_Main.Btn_UserBuff", "OnClick_ShowBuff" }, { "UIControl_0000_Main.Btn_Calendar", "OnClick_ShowCalendar" },
 			{ "UIControl_0000_Main.Btn_Event", "OnClick_DailyEvent" }, { "UIControl_0000_Main.Btn_NewEvent", "OnClick_NewEvent 0" },
 			{ "UIControl_0000_Main.Btn_Monthly_Left", "OnClick_MonthlyDay" }, { "UIControl_0000_Main/Btn_VipInfo", "OnClick_VipInfo" },
-			{ "Manager_MainMenu/Btn_Nickname", "OnClick_ShowNickname" }, { "Manager_MainMenu/Btn_ResetGame", "OnClick_ResetGame 0" }, { "Manager_MainMenu/Btn_Back", "OnClick_Back" },
-			// the world map's back (its worlds, bosses, levels and modes: WorldMap); a stage's battle items and play; a mode's team
-			{ "UIControl_0700_Game_Single_New/Btn_BackStep", "OnClick_BackStep" },
+			{ "Manager_MainMenu.Btn_Hides", "OnClick_GoShop 2 3" }, { "Manager_MainMenu/Btn_Nickname", "OnClick_ShowNickname" }, { "Manager_MainMenu/Btn_ResetGame", "OnClick_ResetGame 0" }, { "Manager_MainMenu/Btn_Back", "OnClick_Back" },
+			// the world map's back and party (its worlds, bosses, levels and modes: WorldMap); a stage's battle items, play and close; a mode's team
+			{ "UIControl_0700_Game_Single_New/Btn_BackStep", "OnClick_BackStep" }, { "UIControl_0700_Game_Single_New/Btn_HeroParty", "OnClick_HeroParty" },
 			{ "UIControl_WorldStage.List_Btn_Selection", "OnClick_Item" }, { "UIControl_WorldStage/Root_StageEnter/Btn_PlayGame", "OnClick_PlayGame" },
+			{ "UIControl_WorldStage/Root_StageEnter/Btn_Close_StageMonster", "OnClick_Close_StageMonster" },
 			{ "UIControl_Select_Team.Btn_Team", "OnClick_Select_Team" },
 			{ "UIPopup_Contents_Select_Team.List_Button_Team", "OnClick_Team" }, { "UIPopup_Contents_Select_Team/Btn_SetTeam", "OnClick_SetTeam" },
 			{ "UIControl_TimeAttack/Btn_RankTab", "OnClick_RankTab" }, { "UIControl_TimeAttack/Btn_RewardTab", "OnClick_RewardTab" }, { "UIControl_TimeAttack/Btn_StartGame", "OnClick_StartGame" },
+			{ "UIControl_TimeAttack/Ranking/Btn_ClosePopup", "OnClick_ClosePopup" }, { "UIControl_TimeAttack/Reward/Btn_ClosePopup", "OnClick_ClosePopup" },
+			// the colosseum's tabs (0 top players, 1 friends, 2 rewards), its rewards' tabs (PVP_Reward_Type) and team
+			{ "UIControl_PVP/Btn_RankTab", "OnClick_Tap 0" }, { "UIControl_PVP/Btn_FriendTab", "OnClick_Tap 1" }, { "UIControl_PVP/Btn_RewardTab", "OnClick_Tap 2" },
+			{ "UIControl_PVP/Btn_RankingReward", "OnClick_RankingRewardTap 0" }, { "UIControl_PVP/Btn_JoinReward", "OnClick_RankingRewardTap 1" }, { "UIControl_PVP/Btn_EditTeam", "OnClick_EditTeam" },
 			{ "UIPopup_Contents_Tower_Enter/Btn_PlayGame", "OnClick_PlayGame" },
 			// the battle's result panel (a stage's: 0 again, 1 main menu, 2 next); its pause popup
 			{ "ControlUI_Result_Battle.List_Buttons", "OnClick_ResultButton" }, { "PopupContents_BattlePause/Btn_Resume", "OnClick_Resume" },
 			{ "PopupContents_BattlePause/Btn_MainMenu", "OnClick_MainMenu" }, { "PopupContents_BattlePause/Btn_WorldMap", "OnClick_WorldMap" },
 			// settings: log out, delete the account
 			{ "UIControl_9000_Setting/Btn_Logout", "OnClick_Logout" }, { "UIControl_9000_Setting/Btn_DeleteAccount", "OnClick_DeleteAccount" },
-			// a popup's close button; the hero popups
-			{ "UIPopup_Contents/Btn_Close", "OnClick_Close" }, { "UIPopup_Contents_Get_Hero.Btn_Regacha", "OnClick_ReGacha" },
+			// a popup's close button; the hero popups (the ten recruits open before their close shows)
+			{ "UIPopup_Contents/Btn_Close", "OnClick_Close" }, { "UIPopup_Contents_Get_Hero.Btn_Regacha", "OnClick_ReGacha" }, { "UIPopup_Contents_Get_Hero10.Btn_OpenHero", "OnClick_OpenHero" },
 			{ "UIPopup_Contents_Unit_Info.List_ControlButtons", "OnClick_button 0 2 4" }, { "UIPopup_Contents_Unit_Info.Button_Special", "OnClick_button 3" },
 			{ "UIPopup_Contents_Unit_Force.Button_Action", "OnClick_Action" },
 			{ "UIPopup_Contents_Unit_Special_Force.Button_Force", "OnClick_Force" }, { "UIPopup_Contents_Unit_Special_Force.Button_Recruit", "OnClick_Recruit" },
 			{ "UIPopup_Contents_Unit_Special_Force/Tab_Force", "OnClick_Tab 0" }, { "UIPopup_Contents_Unit_Special_Force/Tab_Recruit", "OnClick_Tab 1" },
 			{ "UIPopup_Contents_Unit_Upgrade.Btn_Combine", "OnClick_Combine" }, { "UIPopup_Contents_Unit_Upgrade.Btn_Combine_Premium", "OnClick_Combine_Premium" },
 			{ "UIPopup_Contents_Party.Hero_SprBG", "OnClick_TeamHero" }, { "UIPopup_Contents_Party.PopupList", "OnChange_Value" },
-			{ "UIControl_0300_Collection.ToggleClass", "OnClick_ToggleTab" }, { "UIControl_0300_Collection.ButtonBack", "Onclick_Back" },
+			{ "UIPopup_Contents_Party/Btn_ExpandHeroInventory", "OnClick_ExpandHeroInventory" },
+			// the collection's grade tabs (grades 1-6: the previews hide tab 0, grade 1, and tab 5, grade 6), its class tabs (Unit_Type)
+			{ "UIControl_0300_Collection.ToggleClass", "OnClick_ToggleTab 1 2 3 4 5 6" }, { "UIControl_0300_Collection.ButtonBack", "Onclick_Back" },
+			{ "UIControl_0300_Collection/Tab_Class_0", "OnClick_ToggleTab2 0" }, { "UIControl_0300_Collection/Tab_Class_1", "OnClick_ToggleTab2 1" },
+			{ "UIControl_0300_Collection/Tab_Class_2", "OnClick_ToggleTab2 2" }, { "UIControl_0300_Collection/Tab_Class_3", "OnClick_ToggleTab2 3" },
+			{ "UIControl_0300_Collection/Tab_Class_4", "OnClick_ToggleTab2 4" },
+			// the chat's hero card: its skills, the skill box's close, its close
+			{ "UIControl_HeroDataInfo.Toggle_Skills", "OnClick_HeroSkill" }, { "UIControl_HeroDataInfo/Obj_SkillInfo/Btn_HideSkill", "OnClick_HideSkill" },
+			{ "UIControl_HeroDataInfo/Btn_Close", "OnClick_Close" },
 			// items: the list's filter tabs (0 all, 1 weapons, 2 armour, 3 necklaces, 4 rings); the sell popup's two sales
 			{ "UIControl_EquipItemList/Filter_All", "OnClick_Filter 0" }, { "UIControl_EquipItemList/Filter_Weapon", "OnClick_Filter 1" },
 			{ "UIControl_EquipItemList/Filter_Armor", "OnClick_Filter 2" }, { "UIControl_EquipItemList/Filter_Necklace", "OnClick_Filter 3" }, { "UIControl_EquipItemList/Filter_Ring", "OnClick_Filter 4" },
+			{ "UIControl_EquipItemList.Btn_Prev", "OnClick_Page 0" }, { "UIControl_EquipItemList.Btn_Next", "OnClick_Page 1" },
+			{ "UIControl_EquipItemList/Btn_ShopInventory", "OnClick_Page 2" }, { "UIControl_EquipItemList.Btn_Sort", "OnClick_Sort" },
+			{ "UIControl_Item_UpgradeView/Btn_Close", "OnClick_Close" }, { "UIScrollItem_Item_Detail/Btn_Close", "OnClick_Close" },
 			{ "UIPopup_Contents_Sell_Equip/Btn_Sell_This", "OnClick_Sell_This" }, { "UIPopup_Contents_Sell_Equip/Btn_Sell_AllGrade", "OnClick_Sell_AllGrade" },
 			// the shop: its tabs, the payment list, the previews; the hero shop's ten-recruit package; the coupon's Enter
 			{ "UIPopup_Contents_Shop.Toggle_Taps", "OnClick_MainTap" }, { "UIPopup_Contents_Shop.Btn_PaymentList", "OnClick_ShowPaymentList" },
 			{ "UIPopup_Contents_Shop/Btn_PreviewPremium", "OnClick_PreviewPremium" }, { "UIPopup_Contents_Shop/Btn_PreviewHonor", "OnClick_PreviewHonor" },
 			{ "UIControl_ShopItem_Empty.Buy", "OnClick_This" }, { "UIControl_ShopItem_Empty.Free", "OnClick_This" }, { "UIPopup_Contents_Use_Coupon.Input_Coupon", "OnSubmit_Coupon" },
-			// quests' share popup, the notices' and the event shop's, the VIP info's pages
+			{ "UIPopup_Contents_Use_Coupon/Btn_Cancle", "OnClick_Cancle" }, { "UIPopup_Contents_Setting_Nickname/Btn_Cancle", "OnClick_Cancle" },
+			// quests' share popup, the notices' and the event shop's (its package bought, its picture's link), the VIP info's and the calendar's VIP pages
 			{ "UIPopup_Contents_FacebookShare/Btn_GetReward", "OnClick_GetReward" }, { "UIPopup_Contents_FacebookShare/Btn_Share", "OnClick_FacebookShare" },
 			{ "UIPopup_Contents_Event/Btn_Left", "OnClick_Left" }, { "UIPopup_Contents_Event/Btn_Right", "OnClick_Right" },
-			{ "UIPopup_Contents_EventShop/Btn_DontShow", "OnClick_DontShow" },
+			{ "UIPopup_Contents_EventShop/Btn_DontShow", "OnClick_DontShow" }, { "UIPopup_Contents_EventShop.Btn_OK", "OnClick_Buy_Package" },
+			{ "UIPopup_Contents_EventShop.Btn_Current", "OnClick_This" }, { "UIPopup_Contents_Event.Btn_Current", "OnClick_This" },
+			{ "UIScrollItem_Notice.Btn_Notice", "OnClick_This" }, { "UIScrollItem_Notice.Btn_Event", "OnClick_This" },
 			{ "UIPopup_Contents_VipInfo/Btn_Next", "OnClick_Next" }, { "UIPopup_Contents_VipInfo/Btn_Pre", "OnClick_Pre" },
-			// the guild: the create popup's button, the raid's tab close, the admin tab's buttons (UIControl_9205_Admin.OnClick_Button_Index 7 to 11:
+			{ "UIPopup_Contents_Calendar/Btn_VipNext", "OnClick_VipNext" }, { "UIPopup_Contents_Calendar/Btn_VipPre", "OnClick_VipPre" }, { "UIPopup_Contents_Calendar/Btn_Vip", "OnClick_Vip" },
+			// the guild: the create popup's buttons, the raid's tab close, the admin tab's buttons (UIControl_9205_Admin.OnClick_Button_Index 7 to 11:
 			// the notice's and a chosen member's in their edit panels) and grades
-			{ "UIControl_9100_NoGuild/Obj_CreateGuild/Btn_Create", "OnClick_Create_Guild" },
+			{ "UIControl_9100_NoGuild/Obj_CreateGuild/Btn_Create", "OnClick_Create_Guild" }, { "UIControl_9100_NoGuild/Obj_CreateGuild/Btn_Create_Cancle", "OnClick_Create_Cancle" },
 			{ "UIControl_9300_GuildRaid/Btn_CloseTap", "OnClick_CloseTap" }, { "UIControl_9205_Admin/Btn_Save_JoinType", "OnClick_Button_Index 8" },
 			{ "UIControl_9205_Admin/Obj_Edit_Notice/Btn_Edit_Close", "OnClick_Button_Index 7" }, { "UIControl_9205_Admin/Obj_Edit_Notice/Btn_Save_Notice", "OnClick_Button_Index 9" },
 			{ "UIControl_9205_Admin/Obj_Edit_User/Btn_Edit_Close", "OnClick_Button_Index 7" }, { "UIControl_9205_Admin/Obj_Edit_User/Btn_Save_Grade", "OnClick_Button_Index 10" },
@@ -339,10 +366,13 @@ namespace Player
 			Make(typeof(Control_Title), Child("Control_Title", UIRoot(roots)));
 		}
 
-		// The network test screen: its manager (its log label and text list are scene fields; the replies go to the game's log).
+		// The network test screen: its manager (its log label and text list are scene fields; the replies go to the game's log)
+		// and a button a request (Btn_Login for OnClick_Login, ...).
 		static void TestNetwork(List<GameObject> roots)
 		{
-			Make(typeof(Manager_TestNtework), Child("Manager_TestNtework", UIRoot(roots)));
+			Component test = Make(typeof(Manager_TestNtework), Child("Manager_TestNtework", UIRoot(roots)));
+			foreach (MethodInfo m in test.GetType().GetMethods().Where(m => m.Name.StartsWith("OnClick_")))
+				Send(Child("Btn_" + m.Name.Substring("OnClick_".Length), test.gameObject).AddComponent<UIButton>(), test.gameObject, m.Name);
 		}
 
 		// The effect test screen: its manager, the main camera that follows a unit, and the units placed in
@@ -779,8 +809,8 @@ namespace Player
 				{
 					// The party popup's team dropdown holds one entry a team (UIPopup_Contents_Party.Init picks by team index).
 					if (c is UIPopup_Contents_Party party) (party.PopupList = Child("PopupList", go).AddComponent<UIPopupList>()).items.AddRange(new[] { "1", "2", "3" });
-					// The hero item's model holder is the child the party popup finds by name.
-					if (c is UIItem_Unit item) item.Hero_Transform = Child("HeroTransform2D_00", go).transform;
+					// The hero item's model holder is the child the party popup finds by name; its button calls its OnClick_Hero.
+					if (c is UIItem_Unit item) { item.Hero_Transform = Child("HeroTransform2D_00", go).transform; go.AddComponent<UIButtonMessage>().functionName = "OnClick_Hero"; }
 					// A hero row's button calls its OnClick_HeroFace.
 					if (c is UIScrollItem_Unit) go.AddComponent<UIButtonMessage>().functionName = "OnClick_HeroFace";
 					if (!(c is UIPopup popup)) return;
@@ -896,8 +926,9 @@ namespace Player
 		static Component Make(Type type, GameObject go, bool prefabs, Action<Component> setup)
 		{
 			Component c = go.AddComponent(type);
-			// An item slot's button calls its OnClick_This.
-			if (c is UIScrollItem_Item) go.AddComponent<UIButtonMessage>().functionName = "OnClick_This";
+			// An item slot's, a guild's, a time-attack stage's, a chat line's, a skill icon's and a reward's button calls its OnClick_This.
+			if (c is UIScrollItem_Item || c is UIScrollItem_GuildInfo || c is UIScrollItem_TimeAttack || c is UIScrollItem_ChatMessage || c is UIControl_Icon_Skill || c is UIControl_SimpleReward)
+				go.AddComponent<UIButtonMessage>().functionName = "OnClick_This";
 			// A tour slot's cost label sits on its cost sprite (UIItem_Tour.Set_Data finds Spr_Cost as the label's parent).
 			// A collection row's button calls its OnClick_HeroFace.
 			if (c is UIScrollItem_Unit_collection) go.AddComponent<UIButtonMessage>().functionName = "OnClick_HeroFace";

@@ -11,7 +11,7 @@ namespace Game.Tests
 		{
 			using var play = new Play(firstScene: "Scene_TestNetwork");
 			Assert.True(play.WaitFor(() => play.Server.Store.Accounts.Count == 1, 10f));
-			string screen = play.Run("wait 1", "call Manager_TestNtework.OnClick_SetUserName", "call Manager_TestNtework.OnClick_RequestMailList", "wait 1", "show");
+			string screen = play.Run("wait 1", "tap Btn_SetUserName", "tap Btn_RequestMailList", "wait 1", "show");
 
 			Assert.True(play.WaitFor(() => play.Server.Store.Accounts.Values.Single().Name == "원더우먼", 5f));
 			Assert.Equal(UnityEngine.SystemInfo.deviceUniqueIdentifier, play.Server.Store.Accounts.Values.Single().Uuid);

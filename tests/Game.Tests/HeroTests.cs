@@ -70,6 +70,13 @@ namespace Game.Tests
 			Assert.Equal(10, Enumerable.Range(0, 10).Count(i => ten.Contains("HeroPos_" + i + "/Text_HeroName: ")));
 			Assert.Equal(1623, Account(play).Int("Cash"));
 			Assert.All(NewHeroes(play, start), h => Assert.True(Document.Data.Get_UnitData((int)h["Hero_Index"]).Grade >= 2));   // the premium pool: grades 2-6
+
+			// The ten are opened, and only then closed.
+			Assert.False(UnityEngine.Object.FindObjectOfType<UIPopup_Contents_Get_Hero10>().Btn_Close.activeInHierarchy);
+			Assert.Contains("popup: GetHero10", play.Run("tap Btn_OpenHero", "wait 1", "show"));
+			string closed = play.Run("tap Btn_Close", "wait 1", "show");
+			Assert.DoesNotContain("popup: GetHero10", closed);
+			Assert.Contains("popup: ShopHero", closed);
 		}
 
 		[Fact]

@@ -150,6 +150,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void The_collection_s_grade_tabs_show_grades_one_to_six_and_a_class_tab_that_class_of_the_grade()
+		{
+			using var play = new Play();
+			play.Run("wait 15", "tap Btn_Next", "wait 10", "tap Menu_Collection", "wait 2");
+			for (int grade = 1; grade <= 6; grade++)
+			{
+				string tab = play.Run("tap ToggleClass_" + (grade - 1), "wait 1", "show");
+				var heroes = Document.Data.List_DataUnits.Where(u => u.Grade == grade && u.Hero_Index < 8000 && u.UseVersion <= Document.ServerData.Version_Hero).ToList();
+				Assert.Contains(string.Format("ItemPrefab {0}/UnitName: {1}", heroes.Count - 1, Document.Get_HashText_Name(heroes.Last())), tab);
+				Assert.DoesNotContain("ScrollList_Collection/ItemPrefab " + heroes.Count + "/", tab);
+				Assert.DoesNotContain("exception:", tab);
+			}
+			// Grade 6's tanks (Unit_Type 0)
+			string tanks = play.Run("tap Tab_Class_0", "wait 1", "show");
+			var tank = Document.Data.List_DataUnits.Single(u => u.Grade == 6 && Document.Data.Find_UnitContainer(u.Container_Index).UnitType == Unit_Type.탱커);
+			Assert.Contains("ItemPrefab 0/UnitName: " + Document.Get_HashText_Name(tank), tanks);
+			Assert.DoesNotContain("ScrollList_Collection/ItemPrefab 1/", tanks);
+		}
+
+		[Fact]
 		public void The_main_screen_shows_the_team_and_a_tapped_hero_plays_and_says_one_of_its_lines_a_dragged_one_turns()
 		{
 			using var play = new Play();
