@@ -1,6 +1,8 @@
 // Job 33, chat: the game talks IRC to the chat server (inspircd with stubs/irc/inspircd.conf on 127.0.0.1:6697,
-// started by .ci/run); the other player is a plain IRC client in the channels. And the mistakes the game checks.
+// started where none listens); the other player is a plain IRC client in the channels or another device. And the
+// mistakes the game checks.
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Net.Sockets;
 using System.Text;
@@ -10,7 +12,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	public class ChatTests
+	public class ChatTests : IClassFixture<ChatTests.ChatServer>
 	{
 		const int GuildId = 7;
 
@@ -95,23 +97,81 @@ namespace Game.Tests
 			Assert.Equal(new[] { "BB000one", "BB000two", "BB000three" }, other.From(m_Nick));
 		}
 
+		[Fact]
+		public void Two_new_devices_both_named_Tester_see_each_others_lines()
+		{
+			// the second on the chat server finds the name in use
+			string[] chat = { "wait 10", "tap Btn_TopChat", "wait 1", "type Input_Channel " + m_Channel, "wait 2" };
+			using var play = new Play();
+			play.Run("wait 15", "tap Btn_Next");
+			play.Run(chat);
+			using var other = new Device(play.Server.Url);
+			Assert.True(other.Shows("state: MainMenu", "tap Btn_Next"));
+			other.Run(chat.Append("type Input_Chat from the other").ToArray());
+			Assert.True(play.WaitFor(() => play.Run("show").Contains(": from the other"), 300));
+			play.Run("type Input_Chat from this one");
+			Assert.True(other.Shows(": from this one"));
+		}
+
+		/// <summary>Where none listens, the chat server (Debian's inspircd) until the tests end.</summary>
+		public sealed class ChatServer : IDisposable
+		{
+			readonly Process m_Irc;
+
+			public ChatServer()
+			{
+				if (Listening()) return;
+				m_Irc = Process.Start(new ProcessStartInfo("inspircd", "--nofork --nopid --runasroot --config=" + AppContext.BaseDirectory + "inspircd.conf") { RedirectStandardOutput = true });
+				SpinWait.SpinUntil(Listening, 10000);
+			}
+
+			static bool Listening()
+			{
+				try { new TcpClient("127.0.0.1", 6697).Dispose(); return true; }
+				catch (SocketException) { return false; }
+			}
+
+			public void Dispose() { m_Irc?.Kill(); }
+		}
+
+		/// <summary>Another device on the same game server: the start (Player) in a process of its own.</summary>
+		sealed class Device : IDisposable
+		{
+			readonly string m_Data = Path.Combine(Path.GetTempPath(), "game_tests_" + Guid.NewGuid());
+			readonly Process m_Player;
+			readonly StringBuilder m_Seen = new StringBuilder();
+
+			public Device(string server)
+			{
+				m_Player = Process.Start(new ProcessStartInfo("dotnet", $"{AppContext.BaseDirectory}Player.dll --quiet --server {server} --data {m_Data}") { RedirectStandardInput = true, RedirectStandardOutput = true });
+				m_Player.OutputDataReceived += (_, e) => { lock (m_Seen) m_Seen.AppendLine(e.Data); };
+				m_Player.BeginOutputReadLine();
+			}
+
+			public void Run(params string[] lines) { foreach (string line in lines) m_Player.StandardInput.WriteLine(line); }
+
+			/// <summary>Runs the command and show until the text shows (a minute at most).</summary>
+			public bool Shows(string text, string command = "wait 0.5")
+			{
+				return SpinWait.SpinUntil(() => { Run(command, "wait 0.5", "show"); Thread.Sleep(500); lock (m_Seen) return m_Seen.ToString().Contains(text); }, 60000);
+			}
+
+			public void Dispose() { Run("quit"); m_Player.WaitForExit(10000); Directory.Delete(m_Data, true); }
+		}
+
 		/// <summary>The other player: a plain IRC client in the given channels.</summary>
 		sealed class IrcPlayer : System.IDisposable
 		{
 			public readonly string Nick;
-			readonly TcpClient m_Tcp = new TcpClient();
+			readonly TcpClient m_Tcp = new TcpClient("127.0.0.1", 6697);
 			readonly NetworkStream m_Stream;
 			readonly List<string> m_Lines = new List<string>();
-			readonly Thread m_Reader;
 
 			public IrcPlayer(string nick, params string[] channels)
 			{
 				Nick = nick;
-				try { m_Tcp.Connect("127.0.0.1", 6697); }
-				catch (SocketException e) { throw new Xunit.Sdk.XunitException("The chat server is not listening on 127.0.0.1:6697 (start inspircd --nofork --nopid --runasroot --config=stubs/irc/inspircd.conf, as .ci/run does): " + e.Message); }
 				m_Stream = m_Tcp.GetStream();
-				m_Reader = new Thread(Read) { IsBackground = true };
-				m_Reader.Start();
+				new Thread(Read) { IsBackground = true }.Start();
 				Send("PASS IRC_SERVER_PASSWORD");
 				Send("NICK " + nick);
 				Send("USER " + nick + " 0 * :" + nick);
@@ -119,7 +179,7 @@ namespace Game.Tests
 				SpinWait.SpinUntil(() => Lines().Any(l => l.Contains(" 001 " + nick + " ")), 5000);
 				foreach (string channel in channels) Send("JOIN " + channel);
 				foreach (string channel in channels)
-					Assert.True(SpinWait.SpinUntil(() => Has(":" + nick + "!", " JOIN :" + channel), 5000), nick + " could not join " + channel + ": " + string.Join(" | ", Lines()));
+					Assert.True(SpinWait.SpinUntil(() => Has(":" + nick + "!", " JOIN :" + channel), 5000));
 			}
 
 			public void Say(string channel, string text) { Send("PRIVMSG " + channel + " :" + text); }
@@ -145,34 +205,20 @@ namespace Game.Tests
 
 			void Read()
 			{
-				var pending = new StringBuilder();
-				var buffer = new byte[4096];
 				try
 				{
-					int n;
-					while ((n = m_Stream.Read(buffer, 0, buffer.Length)) > 0)
+					var reader = new StreamReader(m_Stream);
+					string line;
+					while ((line = reader.ReadLine()) != null)
 					{
-						pending.Append(Encoding.UTF8.GetString(buffer, 0, n));
-						string text = pending.ToString();
-						int end;
-						while ((end = text.IndexOf('\n')) >= 0)
-						{
-							string line = text.Substring(0, end).TrimEnd('\r');
-							text = text.Substring(end + 1);
-							if (line.StartsWith("PING")) Send("PONG" + line.Substring(4));
-							lock (m_Lines) m_Lines.Add(line);
-						}
-						pending.Clear().Append(text);
+						if (line.StartsWith("PING")) Send("PONG" + line.Substring(4));
+						lock (m_Lines) m_Lines.Add(line);
 					}
 				}
 				catch (System.Exception) { }
 			}
 
-			public void Dispose()
-			{
-				try { Send("QUIT :bye"); } catch (System.Exception) { }
-				m_Tcp.Close();
-			}
+			public void Dispose() { m_Tcp.Close(); }
 		}
 	}
 }

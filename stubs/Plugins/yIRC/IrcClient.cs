@@ -1,4 +1,4 @@
-// Stand-in for yIRC: a small IRC client over TCP (connect, login, join/part, PRIVMSG, polling listen, events).
+// Stand-in for yIRC: a small IRC client over TCP (connect, login under another nickname where one is in use, join/part, PRIVMSG, polling listen, events).
 using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
@@ -57,6 +57,9 @@ namespace yIRC
 		// Join, Part and chat lines wait for the server's welcome (001) after Login: a server may refuse them before it (451).
 		readonly List<string> m_Held = new List<string>();
 		bool m_Welcomed;
+		// The nickname asked for at Login and how many others were tried since: one in use (433) is retried as nick1, nick2, ...
+		string m_Nick;
+		int m_NickTries;
 
 		public Encoding Encoding { get; set; }
 		// 보관만 한다 (줄은 바로 보낸다)
@@ -105,6 +108,8 @@ namespace yIRC
 		{
 			if (!string.IsNullOrEmpty(password))
 				WriteLine("PASS " + password);
+			m_Nick = nick;
+			m_NickTries = 0;
 			WriteLine("NICK " + nick);
 			WriteLine("USER " + username + " " + usermode + " * :" + realname);
 		}
@@ -303,6 +308,10 @@ namespace yIRC
 					break;
 				case "ERROR":
 					Lost(trailing ?? line);
+					break;
+				case "433":
+					if (!m_Welcomed)
+						WriteLine("NICK " + m_Nick + (++m_NickTries), false);
 					break;
 				case "001":
 					m_Welcomed = true;
