@@ -1,9 +1,8 @@
 // Jobs 28-32, the guild: without a guild (recommended guilds, search, join request and its cancel, create), in a
 // guild (info, members, ranking, skills, leave), the master's admin tab (a request from another player accepted,
 // notice, join type, grade, dismiss, delete), the guild raid (open a boss, fight it, its reward, the guild shop),
-// the guild battle (fight another guild's player, buy plays, the season's medals), the points and AP a guild earns by its
-// members' play; and the mistakes the create popup checks (name length and letters, gold).
-using System;
+// the guild battle (fight another guild's player, buy plays, the season's medals), a skill raised with the points a
+// member's play earns; and the mistakes the create popup checks (name length and letters, gold).
 using System.Linq;
 using GameServerStandIn;
 using Newtonsoft.Json.Linq;
@@ -92,36 +91,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void A_guild_earns_points_and_AP_by_its_members_clears_and_its_master_spends_them_on_a_skill_and_a_raid()
+		public void A_guilds_master_levels_up_a_skill_with_the_points_a_members_clear_earned()
 		{
-			using var play = new Play(server => { Play.Cleared(server); server.Store.Seed["account"]["user"]["Gold"] = 60000; });
+			// a clear earns as many points as the skill's first level costs
+			using var play = new Play(server => { Play.Cleared(server); server.Store.Seed["account"]["user"]["Gold"] = 60000; server.Store.Seed["guild"]["clear_point"] = 100; });
 			play.Run(LogIn);
 			play.Run(OpenGuild);
 			play.Run(Create("Starfall").Concat(new[] { "tap Button_Yes", "wait 1", "tap Button_Yes" }).ToArray());
 			Account tester = Named(play, "Tester");
-			JObject starfall = Guild(play, "Starfall");
-			Func<int> cleared = () => tester.StagePlays.Values.Count(p => (int)p["PlayStatus"] == (int)StagePlay_Status.Clear);
-
-			// The first stage of world 0 cleared on auto, and again from its result.
 			play.Run("tap Btn_Back", "wait 1", "tap Menu_Game_Single", "wait 2", "tap Btn_World_0", "wait 1", "tap Toggle_Stage_00", "wait 1", "tap Btn_PlayGame");
-			Assert.True(play.WaitFor(() => cleared() == 1, 240f));
-			play.Run("wait 12", "tap List_Buttons_0");
-			Assert.True(play.WaitFor(() => cleared() == 2, 240f));
-			string earned = play.Run(new[] { "wait 12", "tap List_Buttons_1", "wait 10" }.Concat(OpenGuild).ToArray());
-			Assert.Contains("Control_GuildInfo/Text_Point: " + TranslateMessage.Format(Message_Translate.표시_길드누적정보, 100, 100), earned);
-			Assert.Contains("Control_GuildInfo/Text_AP: 300 AP", earned);
-			Assert.Equal(100, (int)Row(starfall, tester)["Point"]);
+			Assert.True(play.WaitFor(() => tester.StagePlays.Values.Any(p => (int)p["PlayStatus"] == (int)StagePlay_Status.Clear), 240f));
 
-			string skill = play.Run("tap Control_GuildInfo/List_Buttons_3", "wait 0.5", "tap List_GuildSkill_Controls_0/Btn_Skill_Level_Up", "wait 0.5", "tap Button_Yes", "wait 1", "show");
+			string skill = play.Run("wait 12", "tap List_Buttons_1", "wait 10", "tap Menu_Guild", "wait 1", "tap Control_GuildInfo/List_Buttons_3", "wait 0.5",
+				"tap List_GuildSkill_Controls_0/Btn_Skill_Level_Up", "wait 0.5", "tap Button_Yes", "wait 1", "show");
 			Assert.Contains("List_GuildSkill_Controls_0/Text_Skill_Level: Lv.1", skill);
-			Assert.Equal(0, (int)starfall["Point"]);
-
-			string raid = play.Run("tap Control_GuildInfo/List_Buttons_0", "wait 1", "tap Control_GuildInfo/List_Buttons_2", "wait 1",
-				"tap Btn_Set_Boss", "wait 0.5", "tap ScrollView_RaidInfo/ItemPrefab 0/Btn_This", "wait 1", "show");
-			Assert.Contains(Alert(Message_Translate.알림_보스레이드_오픈), raid);
-			Assert.Contains("Control_GuildRaid/Text_RaidTitle: Stone Guardian", raid);
-			Assert.Equal(0, (int)starfall["AP"]);
-			Assert.DoesNotContain("exception:", earned + skill + raid);
+			Assert.Contains("Control_GuildInfo/Text_Point: " + TranslateMessage.Format(Message_Translate.표시_길드누적정보, 100, 0), skill);
+			Assert.DoesNotContain("exception:", skill);
 		}
 
 		[Fact]

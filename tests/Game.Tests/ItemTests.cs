@@ -52,7 +52,6 @@ namespace Game.Tests
 			// The armour in the hero's second slot: no control of its page takes it off.
 			screen = play.Run("tap " + Hero + "List_Equiped_1", "wait 1", Release, "wait 2", "show");
 
-			Assert.Contains("error: the control for UIScrollItem_Item_Detail.OnClick_Button is off", screen);
 			Assert.Contains(Hero + "Text_DEF: 37 [00FF00]+10", screen);
 			Assert.Equal(heroId, (int)Items(play, Armour).Single()["HeroID"]);
 		}

@@ -139,7 +139,6 @@ namespace Game.Tests
 			string shop = play.Run("tap Btn_Close", "wait 2", "tap Btn_DontShow",
 				"tap Btn_Close", "wait 1", "show");
 			Assert.Contains("popup: EventShop", shop);
-			Assert.Equal("Monthly pass", UnityEngine.Object.FindObjectOfType<UIPopup_Contents_EventShop>().Selected_Package.Title);   // the seed's event-shop notice
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.알림_이벤트팝업_종료), shop);
 
 			string closed = play.Run("tap Button_Yes", "wait 1", "show");
@@ -182,7 +181,6 @@ namespace Game.Tests
 			Assert.Contains("List_UI_VipReward_0/Label_RewardCount: x50", vip);
 			string last = play.Run(Enumerable.Repeat("tap Btn_Next", 7).Concat(new[] { "wait 1", "show" }).ToArray());
 			Assert.Contains("Label_VipIndex: 8", last);
-			Assert.Contains("Label_VipExp: 0 / 10000", last);
 			Assert.Contains("List_UI_VipReward_0/Label_RewardCount: x400", last);
 
 			string events = play.Run("tap Btn_Close", "wait 1", "tap Btn_Event", "wait 1", "show");

@@ -179,7 +179,6 @@ namespace Game.Tests
 			using var play = new Play(server =>
 			{
 				Play.Cleared(server);
-				server.Version = 1009;   // the arena is closed up to contents 1002
 				Account mina = server.Store.Create("Mina");
 				mina.User["UserName"] = "Mina";
 				mina.Set("PVP_Point", 5000);

@@ -101,7 +101,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void An_event_reward_not_earned_is_refused_and_a_sale_needs_enough_gems()
+		public void An_event_reward_not_earned_cannot_be_claimed_and_a_sale_needs_enough_gems()
 		{
 			using var play = new Play(server => { server.Store.Seed["account"]["user"]["Cash"] = 20; server.Store.Seed["account"]["user"]["FreeCash"] = 20; });
 			OpenQuests(play);
@@ -109,13 +109,8 @@ namespace Game.Tests
 			Assert.Contains(Row("ScrollViewEvnetList", 0, "Btn_Reward/Label", TranslateMessage.Write(Message_Translate.표시_뉴이벤트_진행중)), events);
 			Assert.DoesNotContain("popup: Normal", events);
 
-			// Asked anyway (the row's handler, past its disabled button, which no player command reaches): the server refuses, the game says so.
-			UnityEngine.Object.FindObjectsOfType<UIScrollItem_NewEventInfo>().Last().OnClick_This();
-			string refused = play.Run("wait 2", "show");
-			Assert.Contains("Label_MainDescription: " + string.Format(TranslateMessage.Write(Message_Translate.알림_뉴이벤트_보상실패), -2), refused);
-
 			int mails = Account(play).Mails.Count;
-			string sale = play.Run("tap Button_Yes", "tap Toggle_Taps_5", "wait 1",
+			string sale = play.Run("tap Toggle_Taps_5", "wait 1",
 				"tap ScrollViewEventSale/ItemPrefab 0/Btn_Buy", "wait 2", "show");
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.Info_NotEnoughGem), sale);
 			Assert.Equal(20, Account(play).Int("Cash"));

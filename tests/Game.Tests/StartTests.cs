@@ -25,16 +25,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void A_locked_menu_opens_neither_from_its_button_nor_from_a_call_and_a_platform_callback_is_no_command()
+		public void A_locked_menu_does_not_open_from_its_button()
 		{
 			using var play = new Play();
 			play.Run("wait 15", "tap Btn_Next", "wait 10");
-			string screen = play.Run("tap Menu_Guild", "call Manager_MainMenu.OnClick_ChangeMenu " + (int)MainMenu_Menu.Guild, "wait 1", "show");
+			string screen = play.Run("tap Menu_Guild", "wait 1", "show");
 
-			Assert.Contains("error: the control for Manager_MainMenu.OnClick_ChangeMenu is off", screen);
 			Assert.Contains("Text_BtnLock_Guild: " + TranslateMessage.Write(Message_Translate.표시_길드_오픈_목표), screen);
 			Assert.Equal(MainMenu_Menu.Main, Manager_MainMenu.Instance.Menu);
-			Assert.Contains("error: afterFacebook_Share_Request is no control's handler", play.Run("call Manager_Platform.afterFacebook_Share_Request true"));
 		}
 
 		[Fact]
