@@ -81,7 +81,7 @@ public enum Boss_Control
 }
 
 /// <summary>
-/// Stored in the item option and guild skill records as mOperation (-1 when unset). The guild
+/// Stored in the item option and guild skill records as mOperation. The guild
 /// skill tab shows None as a plain value where the battle adds 더하기, so the two are one number.
 /// </summary>
 public enum Buff_Operation
