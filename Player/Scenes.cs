@@ -581,6 +581,8 @@ namespace Player
 			Send(Child("Btn_StartGame", g.Control_PVP.gameObject).AddComponent<UIButton>(), g.gameObject, "OnClick_StartGame");
 			Object.DestroyImmediate(g.Control_GuildBattle.gameObject);   // the guild battle's screen, made as a screen of its own (its lists and rows)
 			g.Control_GuildBattle = (UIControl_9400_GuildBattle)Make(typeof(UIControl_9400_GuildBattle), Child("Control_GuildBattle", g.gameObject));
+			Object.DestroyImmediate(g.Control_GuildRaid.gameObject);
+			g.Control_GuildRaid = GuildRaid(g.gameObject);
 			g.List_ObjModes = new[] { map, g.Control_WorldStage.gameObject, g.Control_Boss.gameObject, g.Control_PVP.gameObject, g.Control_Tower.gameObject,
 				g.Control_Tour.gameObject, g.Control_TimeAttack.gameObject, g.Control_DailyDungeon.gameObject, g.Control_GuildRaid.gameObject, g.Control_GuildBattle.gameObject };
 			foreach (GameObject mode in g.List_ObjModes) mode.SetActive(false);
@@ -650,10 +652,7 @@ namespace Player
 			});
 			// the info panel's buttons: OnClick_Button_Index of their index (0 main, 1 members, 2 raid, 3 skills, 4 admin, 6 leave)
 			Send(g.Control_HaveGuild.Control_GuildInfo.List_Buttons, g.Control_HaveGuild.gameObject, "OnClick_Button_Index");
-			g.Control_GuildRaid = (UIControl_9300_GuildRaid)Make(typeof(UIControl_9300_GuildRaid), Child("Control_GuildRaid", g.gameObject));
-			Wire(g.Control_GuildRaid.Control_SelectTeam);
-			UIButton team = g.Control_GuildRaid.Control_SelectTeam.Btn_Team;
-			team.Label = Child("Label", team.gameObject).AddComponent<UILabel>();
+			g.Control_GuildRaid = GuildRaid(g.gameObject);
 			g.List_Main = new[] { g.Control_NoGuild.gameObject, g.Control_HaveGuild.gameObject, g.Control_GuildRaid.gameObject };
 			// the admin tab's join types and grades: one on at a time
 			foreach (List<UIToggle> toggles in new[] { ((UIControl_9205_Admin)g.Control_HaveGuild.List_Guild_Taps[4]).List_Toggle_JoinType, ((UIControl_9205_Admin)g.Control_HaveGuild.List_Guild_Taps[4]).List_Toggle_UserGrade })
@@ -661,6 +660,15 @@ namespace Player
 				int group = ++s_ToggleGroups;
 				foreach (UIToggle t in toggles) t.group = group;
 			}
+		}
+
+		// The guild raid's screen (the guild menu's and the world map's), made as a screen of its own; its team button shows the team's name.
+		static UIControl_9300_GuildRaid GuildRaid(GameObject parent)
+		{
+			var raid = (UIControl_9300_GuildRaid)Make(typeof(UIControl_9300_GuildRaid), Child("Control_GuildRaid", parent));
+			Wire(raid.Control_SelectTeam);
+			raid.Control_SelectTeam.Btn_Team.Label = Child("Label", raid.Control_SelectTeam.Btn_Team.gameObject).AddComponent<UILabel>();
+			return raid;
 		}
 
 		// The quest screen's three views (OnClick_Toggle_Tap shows one): the quest list, the payment events

@@ -232,7 +232,8 @@ namespace Game.Tests
 			play.Run("tap " + GuildRow + "0/Btn_Action", "wait 0.5", "tap Button_Yes", "wait 1");
 			Account tester = Named(play, "Tester");
 			JObject dawnguard = Guild(play, "Dawnguard");
-			string none = play.Run("tap Control_GuildInfo/List_Buttons_0", "wait 1", "tap Control_GuildInfo/List_Buttons_2", "wait 1", "show");
+			// the raid from the world map's mode buttons (the guild menu's raid tab shows the same screen)
+			string none = play.Run("tap Button_Yes", "tap Btn_Back", "wait 1", "tap Menu_Game_Single", "wait 2", "tap Btn_Mode_5", "wait 1", "show");
 			Assert.Contains("Control_GuildRaid/Text_RaidTitle: " + TranslateMessage.Write(Message_Translate.알림_진행레이드없음), none);
 			Assert.Contains("Control_GuildRaid/Text_GuildAP: 500 AP", none);
 
