@@ -96,12 +96,18 @@ namespace Player
 			}
 		}
 
-		// An input acts, then one frame runs (as the engine's input comes before a frame's updates).
+		// An input acts, then one frame runs (as the engine's input comes before a frame's updates). A handler's exception
+		// is reported as the engine reports one, and the game goes on.
 		void Act(TextWriter output, Func<string> action)
 		{
-			string error;
+			string error = null;
 			try { error = action(); }
-			catch (TargetInvocationException e) { PlayerLoop.Exceptions.Add(e.InnerException); error = null; }
+			catch (Exception e)
+			{
+				e = (e as TargetInvocationException)?.InnerException ?? e;
+				PlayerLoop.Exceptions.Add(e);
+				Debug.LogException(e);
+			}
 			if (error != null) output.WriteLine("error: " + error);
 			PlayerLoop.RunFrame(FrameTime);
 		}
