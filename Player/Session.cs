@@ -23,12 +23,13 @@ namespace Player
 
 	/// <summary>
 	/// One running game. Commands, one a line: tap NAME | drag NAME DX DY | call TYPE.METHOD [VALUE] | type NAME TEXT |
-	/// key NAME | wait SECONDS | show | quit. Frames run only inside commands (1/30 s each).
+	/// key NAME | wait SECONDS | show | quit. Frames run only inside commands, at the game's frame rate.
 	/// </summary>
 	public class Session
 	{
-		public const float FrameTime = 1f / 30f;
-		/// <summary>Real milliseconds slept per frame, so that the game's HTTP requests can answer meanwhile.</summary>
+		/// <summary>A frame's length at the rate the game sets (Application.targetFrameRate), else the platform's 30 a second.</summary>
+		public static float FrameTime { get { return 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 30); } }
+		/// <summary>Real milliseconds slept per 1/30 s of frames, so that the game's HTTP requests can answer meanwhile.</summary>
 		public int FrameSleepMs = 2;
 		public bool Ended { get; private set; }
 		int m_Reported;
@@ -92,7 +93,7 @@ namespace Player
 			{
 				PlayerLoop.RunFrame(FrameTime);
 				t += Time.timeScale > 0f ? FrameTime * Time.timeScale : FrameTime;
-				if (FrameSleepMs > 0) Thread.Sleep(FrameSleepMs);
+				if (FrameSleepMs > 0 && Time.frameCount % Math.Max(1, Application.targetFrameRate / 30) == 0) Thread.Sleep(FrameSleepMs);
 			}
 		}
 
@@ -130,9 +131,9 @@ namespace Player
 			GameObject go = p.Length == 3 ? FindActive(p[0]) : null;
 			if (go == null) return p.Length == 3 ? "no active object " + p[0] : "use drag NAME DX DY";
 			Vector3 from = ScreenPoint(go), by = new Vector3(float.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(p[2], System.Globalization.CultureInfo.InvariantCulture), 0f);
-			for (int i = 0; i <= 15; i++)
+			for (int i = 0, n = Mathf.RoundToInt(0.5f / FrameTime); i <= n; i++)
 			{
-				Input.mousePosition = from + by * (i / 15f);
+				Input.mousePosition = from + by * ((float)i / n);
 				Input.HoldMouseButton();
 				PlayerLoop.RunFrame(FrameTime);
 			}
@@ -151,11 +152,13 @@ namespace Player
 			return Vector3.zero;
 		}
 
-		// A keyboard key (KeyCode name, e.g. Escape) held down for one frame.
+		// A keyboard key (KeyCode name, e.g. Escape) held down for one frame, one that runs a fixed step (the game reads
+		// Escape in FixedUpdate, which a frame shorter than the fixed step may not run).
 		string Key(string name)
 		{
 			KeyCode key;
 			if (!Enum.TryParse(name, out key)) return "no key " + name;
+			while (Time.timeScale > 0f && !PlayerLoop.FixedStepIn(FrameTime)) PlayerLoop.RunFrame(FrameTime);
 			Input.HoldKey(key);
 			return null;
 		}

@@ -56,6 +56,7 @@ namespace UnityEngine
 		{
 			s_PendingLevel = null;
 			QuitRequested = false;
+			targetFrameRate = -1;
 		}
 	}
 

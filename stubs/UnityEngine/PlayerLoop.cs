@@ -66,6 +66,9 @@ namespace UnityEngine
 
 		class InvokeEntry { public MonoBehaviour Owner; public string Method; public float Time; public float Repeat; }
 
+		/// <summary>Whether a frame of dt runs a fixed step (FixedUpdate).</summary>
+		public static bool FixedStepIn(float dt) { return s_FixedAccum + dt * Time.timeScale >= Time.fixedDeltaTime; }
+
 		public static void RunFrame(float dt)
 		{
 			Time.unscaledDeltaTime = dt;
