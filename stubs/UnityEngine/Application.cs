@@ -59,6 +59,7 @@ namespace UnityEngine
 		{
 			s_PendingLevel = null;
 			QuitRequested = false;
+			targetFrameRate = -1;
 		}
 	}
 
