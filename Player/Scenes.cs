@@ -1011,6 +1011,14 @@ namespace Player
 					// A guild row's buttons have their caption (UIButton.Label), deeper than the filling reached.
 					foreach (UIButton b in row is UIScrollItem_GuildInfo gi ? new[] { gi.Btn_Action } : row is UIScrollItem_GuildUser gu ? new[] { gu.Btn_Friend, gu.Btn_ShowParty } : new UIButton[0])
 						if (b.Label == null) b.Label = Child("Label", b.gameObject).AddComponent<UILabel>();
+					// A guild reward row's reward: its icon, count and name.
+					if (row is UIScrollItem_GuildReward guildReward)
+					{
+						UIControl_SimpleReward reward = guildReward.Reward;
+						reward.Texture_Reward = Child("Texture_Reward", reward.gameObject).AddComponent<UITexture>();
+						reward.Text_Count = Child("Text_Count", reward.gameObject).AddComponent<UILabel>();
+						reward.Text_Name = Child("Text_Name", reward.gameObject).AddComponent<UILabel>();
+					}
 					// A quest's reward button and its label; a payment-event term's reward slots (count, icon) and the pulsing label of its button.
 					if (row is UIScrollItem_Quest quest) quest.Btn_GetReward.Label = Child("Label", quest.Btn_GetReward.gameObject).AddComponent<UILabel>();
 					if (!(row is UIScrollItem_NewEventInfo term)) continue;

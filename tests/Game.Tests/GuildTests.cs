@@ -320,7 +320,9 @@ namespace Game.Tests
 			Assert.Contains("Control_GuildBattle/Text_MyOrder: 40", reward);
 			Assert.Contains("Control_GuildBattle/Text_LeftPlayCount: 5 / 5", reward);
 			Assert.Equal(40, tester.Int("Order"));
-			Assert.DoesNotContain("exception:", screen + battle + spent + bought + reward);
+			string rewards = play.Run("tap Button_Yes", "tap Control_GuildBattle/Btn_RewardView", "wait 0.5", "show");
+			Assert.Contains("Control_GuildBattle/ScrollView_Reward/ItemPrefab 0/Reward/Text_Count: x40", rewards);
+			Assert.DoesNotContain("exception:", screen + battle + spent + bought + reward + rewards);
 		}
 
 		[Fact]
