@@ -658,7 +658,8 @@ namespace Player
 				g.List_BtnWorlds.Add((UIButton)Make(typeof(UIButton), Child("Btn_World_" + i, map)));
 				g.List_SprWorldMark.Add(Child("Spr_WorldMark_" + i, map).AddComponent<UISprite>());
 			}
-			for (int i = 0; i < 7; i++)
+			// a boss a world below world 5 (Set_WorldMap names List_Btn_Boss[i] after world i's boss, unit 8100 + i * 100)
+			for (int i = 0; i < 5; i++)
 			{
 				var boss = (UIButton)Make(typeof(UIButton), Child("Btn_Boss_" + (8100 + i * 100), map));
 				Child("Spr_Lock", boss.gameObject).AddComponent<UISprite>();

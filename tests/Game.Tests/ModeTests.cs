@@ -91,11 +91,14 @@ namespace Game.Tests
 		[Fact]
 		public void A_boss_raid_lost_to_the_boss_ends_failed_without_rewards()
 		{
-			// the team alone goes on without a friend's team: the boss's hits end it
-			using var play = new Play(Play.Cleared);
+			// the team alone goes on without a friend's team: the boss's hits end it; world 4 cleared opens its boss, the last
+			using var play = new Play(server => { Play.Cleared(server); server.Store.Seed["account"]["user"]["Max_Clear_World"] = 5; });
 			play.Run(LogIn);
-			string screen = Battle(play, "tap Menu_Game_Single", "wait 2", "tap Btn_Boss_8100", "wait 1", "tap Btn_RaidFriend", "wait 1", "tap Btn_RaidStart", "wait 1", "tap Button_Yes");
+			string screen = Battle(play, "tap Menu_Game_Single", "wait 2", "tap Btn_Boss_8500", "wait 1", "show", "tap Btn_RaidFriend", "wait 1", "tap Btn_RaidStart", "wait 1", "tap Button_Yes");
 
+			Assert.Contains("Control_Boss/Boss_Info_Text_0: 유적의 거인", screen);
+			Assert.Contains("state: Battle / Scene_Battle_04_00", screen);
+			Assert.Equal(4, (int)LastPlay(play)["Stage_Index"]);
 			Assert.Equal((int)StagePlay_Status.Fail, (int)LastPlay(play)["PlayStatus"]);
 			Assert.Equal((int)Battle_Type.Boss_Raid, (int)LastPlay(play)["BattleType"]);
 			Assert.All(Manager_Stage.Instance.List_CheckHeroUnits, h => Assert.True(h.IsDead));
