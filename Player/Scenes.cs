@@ -658,7 +658,8 @@ namespace Player
 				g.List_BtnWorlds.Add((UIButton)Make(typeof(UIButton), Child("Btn_World_" + i, map)));
 				g.List_SprWorldMark.Add(Child("Spr_WorldMark_" + i, map).AddComponent<UISprite>());
 			}
-			for (int i = 0; i < 7; i++)
+			// a boss a world below world 5 (Set_WorldMap names List_Btn_Boss[i] after world i's boss, unit 8100 + i * 100)
+			for (int i = 0; i < 5; i++)
 			{
 				var boss = (UIButton)Make(typeof(UIButton), Child("Btn_Boss_" + (8100 + i * 100), map));
 				Child("Spr_Lock", boss.gameObject).AddComponent<UISprite>();
@@ -1011,6 +1012,14 @@ namespace Player
 					// A guild row's buttons have their caption (UIButton.Label), deeper than the filling reached.
 					foreach (UIButton b in row is UIScrollItem_GuildInfo gi ? new[] { gi.Btn_Action } : row is UIScrollItem_GuildUser gu ? new[] { gu.Btn_Friend, gu.Btn_ShowParty } : new UIButton[0])
 						if (b.Label == null) b.Label = Child("Label", b.gameObject).AddComponent<UILabel>();
+					// A guild reward row's reward: its icon, count and name.
+					if (row is UIScrollItem_GuildReward guildReward)
+					{
+						UIControl_SimpleReward reward = guildReward.Reward;
+						reward.Texture_Reward = Child("Texture_Reward", reward.gameObject).AddComponent<UITexture>();
+						reward.Text_Count = Child("Text_Count", reward.gameObject).AddComponent<UILabel>();
+						reward.Text_Name = Child("Text_Name", reward.gameObject).AddComponent<UILabel>();
+					}
 					// A quest's reward button and its label; a payment-event term's reward slots (count, icon) and the pulsing label of its button.
 					if (row is UIScrollItem_Quest quest) quest.Btn_GetReward.Label = Child("Label", quest.Btn_GetReward.gameObject).AddComponent<UILabel>();
 					if (!(row is UIScrollItem_NewEventInfo term)) continue;
