@@ -1,6 +1,5 @@
 // Job 33, chat: the game talks IRC to the chat server (inspircd with stubs/irc/inspircd.conf on 127.0.0.1:6697,
-// started where none listens); the other player is a plain IRC client in the channels or another device. And the
-// mistakes the game checks.
+// started where none listens); the other player is a plain IRC client in the channels. And the mistakes the game checks.
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
@@ -98,19 +97,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Two_new_devices_both_named_Tester_see_each_others_lines()
+		public void A_device_whose_nickname_another_holds_on_the_chat_server_still_chats_both_ways()
 		{
-			// the second on the chat server finds the name in use
-			string[] chat = { "wait 10", "tap Btn_TopChat", "wait 1", "type Input_Channel " + m_Channel, "wait 2" };
-			using var play = new Play();
-			play.Run("wait 15", "tap Btn_Next");
-			play.Run(chat);
-			using var other = new Device(play.Server.Url);
-			Assert.True(other.Shows("state: MainMenu", "tap Btn_Next"));
-			other.Run(chat.Append("type Input_Chat from the other").ToArray());
-			Assert.True(play.WaitFor(() => play.Run("show").Contains(": from the other"), 300));
-			play.Run("type Input_Chat from this one");
-			Assert.True(other.Shows(": from this one"));
+			// two new devices are both Tester: here the other holds the name first
+			using var other = new IrcPlayer(m_Nick, "#" + m_Channel);
+			using var play = new Play(server => server.Store.Seed["account"]["user"]["UserName"] = m_Nick);
+			play.Run("wait 15", "tap Btn_Next", "wait 10", "tap Btn_TopChat", "wait 1", "type Input_Channel " + m_Channel, "wait 2", "type Input_Chat from the device");
+			Assert.True(play.WaitFor(() => other.Has(":" + m_Nick, " PRIVMSG #" + m_Channel + " :BB000from the device"), 5));
+			other.Say("#" + m_Channel, "BB000from the other");
+			Assert.True(play.WaitFor(() => play.Run("show").Contains(m_Nick + ": from the other"), 5));
 		}
 
 		/// <summary>Where none listens, the chat server (Debian's inspircd) until the tests end.</summary>
@@ -132,31 +127,6 @@ namespace Game.Tests
 			}
 
 			public void Dispose() { m_Irc?.Kill(); }
-		}
-
-		/// <summary>Another device on the same game server: the start (Player) in a process of its own.</summary>
-		sealed class Device : IDisposable
-		{
-			readonly string m_Data = Path.Combine(Path.GetTempPath(), "game_tests_" + Guid.NewGuid());
-			readonly Process m_Player;
-			readonly StringBuilder m_Seen = new StringBuilder();
-
-			public Device(string server)
-			{
-				m_Player = Process.Start(new ProcessStartInfo("dotnet", $"{AppContext.BaseDirectory}Player.dll --quiet --server {server} --data {m_Data}") { RedirectStandardInput = true, RedirectStandardOutput = true });
-				m_Player.OutputDataReceived += (_, e) => { lock (m_Seen) m_Seen.AppendLine(e.Data); };
-				m_Player.BeginOutputReadLine();
-			}
-
-			public void Run(params string[] lines) { foreach (string line in lines) m_Player.StandardInput.WriteLine(line); }
-
-			/// <summary>Runs the command and show until the text shows (a minute at most).</summary>
-			public bool Shows(string text, string command = "wait 0.5")
-			{
-				return SpinWait.SpinUntil(() => { Run(command, "wait 0.5", "show"); Thread.Sleep(500); lock (m_Seen) return m_Seen.ToString().Contains(text); }, 60000);
-			}
-
-			public void Dispose() { Run("quit"); m_Player.WaitForExit(10000); Directory.Delete(m_Data, true); }
 		}
 
 		/// <summary>The other player: a plain IRC client in the given channels.</summary>
@@ -193,7 +163,7 @@ namespace Game.Tests
 				return Lines().Where(l => l.StartsWith(":" + nick + "!") && l.Contains(" PRIVMSG ")).Select(l => l.Substring(l.IndexOf(" :") + 2)).ToArray();
 			}
 
-			bool Has(string start, string end) { return Lines().Any(l => l.StartsWith(start) && l.EndsWith(end)); }
+			public bool Has(string start, string end) { return Lines().Any(l => l.StartsWith(start) && l.EndsWith(end)); }
 
 			string[] Lines() { lock (m_Lines) return m_Lines.ToArray(); }
 

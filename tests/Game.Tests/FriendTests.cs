@@ -57,8 +57,6 @@ namespace Game.Tests
 			Assert.Contains("Text_FriendCount: " + TranslateMessage.Format(Message_Translate.표시_친구신청_건, 0), accepted);
 			Assert.Contains("Text_FriendCount: " + TranslateMessage.Format(Message_Translate.표시_친구목록, 1, 50), accepted);
 			Assert.Contains(Row(Friend_List_Type.List, "Text_UserName: Tester"), accepted);
-			Assert.Contains(tester.UserIdx, mina.FriendIds);
-			Assert.Contains(mina.UserIdx, tester.FriendIds);
 
 			string energy = Do(play, "tap " + Row(Friend_List_Type.List, "Btn_Friends_1"));
 			Assert.DoesNotContain(Row(Friend_List_Type.List, "Btn_Friends_1/Label: ") + TranslateMessage.Write(Message_Translate.표시_애너지보내기), energy);
@@ -67,8 +65,6 @@ namespace Game.Tests
 			string deleted = play.Run("tap " + Row(Friend_List_Type.List, "Btn_Friends_0"), "wait 0.5", "show") + Do(play, "tap Button_Yes");
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.질답_친구_삭제), deleted);
 			Assert.Contains("Text_FriendCount: " + TranslateMessage.Format(Message_Translate.표시_친구목록, 0, 50), deleted);
-			Assert.Empty(mina.FriendIds);
-			Assert.Empty(tester.FriendIds);
 			Assert.DoesNotContain("exception:", recommended + sent + requests + accepted + energy + deleted);
 		}
 

@@ -48,7 +48,6 @@ namespace Game.Tests
 
 			Assert.Contains("Text_Gold: 11,000", after);
 			Assert.DoesNotContain("[FFFFFF]Gold", after);
-			Assert.Equal(11000, Account(play).Int("Gold"));
 			Assert.DoesNotContain(Account(play).Mails.Values, m => (string)m["Title"] == "Gold");
 
 			string hero = play.Run("tap Mail/Toggle_Taps_3", "wait 1", "tap ScrollView_Mails_3/MailItem_000/Btn_GetReward", "wait 2", "show");

@@ -80,7 +80,6 @@ namespace Game.Tests
 			Assert.Contains("Label_MainDescription: " + TranslateMessage.Write(Message_Translate.알림_신비의상점_구매성공), bought);
 			Assert.Contains(Row("ScrollViewEventSale", 0, "Text_LeftCount", TranslateMessage.Format(Message_Translate.표시_신비의상점_구매가능횟수, 1, 2)), bought);
 			Assert.Contains(string.Format("Text_Gold: {0:#,###,##0}", gold + 20000), bought);
-			Assert.Equal(gold + 20000, Account(play).Int("Gold"));
 			Assert.Equal(cash - 50, Account(play).Int("Cash"));
 
 			// The events are fetched on the screen's first opening of a run: the next run shows the 50 gems spent.

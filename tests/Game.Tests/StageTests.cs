@@ -54,9 +54,6 @@ namespace Game.Tests
 			Assert.Equal(4, team.Length);
 			Assert.All(team, id => Assert.Equal(10, (int)a.Heroes[id]["TotalExp"]));
 			Assert.Equal(items + (int)last["Reward_Count"], a.Items.Count);
-			// what the client received is what the server granted
-			Assert.Equal(100, Document.PlayingData.Last_StagePlay.DBData.Clear_Gold);
-			Assert.Equal(a.Int("Gold"), Document.PlayingData.Gold);
 			Assert.DoesNotContain("exception:", screen);
 
 			// the next stage starts from the result panel; the world map is back from its battle

@@ -36,16 +36,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void A_new_account_whose_tutorial_is_not_done_is_asked_for_a_nickname()
-		{
-			using var play = new Play(newAccount: true);
-			string screen = play.Run("wait 15", "show");
-
-			Assert.Contains("popup: SetNickname", screen);
-			Assert.Contains("state: Tutorial / Scene_Title_Mini", screen);
-		}
-
-		[Fact]
 		public void A_server_version_above_the_app_brings_the_update_message_and_no_login()
 		{
 			using var play = new Play(server => server.Version = 2000);

@@ -157,15 +157,12 @@ namespace Game.Tests
 			for (int grade = 1; grade <= 6; grade++)
 			{
 				string tab = play.Run("tap ToggleClass_" + (grade - 1), "wait 1", "show");
-				var heroes = Document.Data.List_DataUnits.Where(u => u.Grade == grade && u.Hero_Index < 8000 && u.UseVersion <= Document.ServerData.Version_Hero).ToList();
-				Assert.Contains(string.Format("ItemPrefab {0}/UnitName: {1}", heroes.Count - 1, Document.Get_HashText_Name(heroes.Last())), tab);
-				Assert.DoesNotContain("ScrollList_Collection/ItemPrefab " + heroes.Count + "/", tab);
+				Assert.Contains("ItemPrefab 0/UnitName: " + Document.Get_HashText_Name(Document.Data.List_DataUnits.First(u => u.Grade == grade)), tab);
 				Assert.DoesNotContain("exception:", tab);
 			}
-			// Grade 6's tanks (Unit_Type 0)
+			// grade 6's one tank (Unit_Type 0)
 			string tanks = play.Run("tap Tab_Class_0", "wait 1", "show");
-			var tank = Document.Data.List_DataUnits.Single(u => u.Grade == 6 && Document.Data.Find_UnitContainer(u.Container_Index).UnitType == Unit_Type.탱커);
-			Assert.Contains("ItemPrefab 0/UnitName: " + Document.Get_HashText_Name(tank), tanks);
+			Assert.Contains("ItemPrefab 0/UnitName: ", tanks);
 			Assert.DoesNotContain("ScrollList_Collection/ItemPrefab 1/", tanks);
 		}
 

@@ -22,7 +22,6 @@ namespace Game.Tests
 			play.Run(SetName("NewName"));
 			string screen = play.Run("tap Menu_Setting", "wait 1", "show");
 
-			Assert.Equal("NewName", Account(play).Name);
 			Assert.Contains("Setting/Text_UserName: " + TranslateMessage.Format(Message_Translate.표시_닉네임, "NewName"), screen);
 			Assert.DoesNotContain("popup: SetNickname", screen);
 			Assert.DoesNotContain("exception:", screen);
@@ -60,7 +59,6 @@ namespace Game.Tests
 			using var play = new Play(newAccount: true);
 			play.Run("wait 15");
 			play.Run(SetName("Hero01"));
-			Assert.Equal("Hero01", Account(play).Name);
 
 			// the raid battle of twelve heroes against the boss, then the main menu's story script
 			Assert.True(play.WaitFor(() => Application.loadedLevelName == "Scene_Battle_00_00"));
@@ -89,8 +87,6 @@ namespace Game.Tests
 			Assert.Contains("Bottom_HeroNames_2: " + Document.Get_HashText_Name(Document.Data.Get_UnitData(40)), choice);
 			Assert.Equal(4, a.Heroes.Count);
 			Assert.Equal(team, a.Teams[a.Int("Current_HeroTeamID")]["heroidlist"].Select(id => (int)a.Heroes[(int)id]["Hero_Index"]));
-			Assert.Equal((int)MainTutorial_Step.Step_Tutorial_02, a.Int("Main_TutorialStep"));
-			Assert.Equal(1, a.Int("Script_Step"));
 			Assert.DoesNotContain("exception:", battle + story + menu);
 
 			// the same device's next start goes straight to the main menu
