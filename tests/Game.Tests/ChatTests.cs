@@ -99,13 +99,14 @@ namespace Game.Tests
 		[Fact]
 		public void A_device_whose_nickname_another_holds_on_the_chat_server_still_chats_both_ways()
 		{
-			// two new devices are both Tester: here the other holds the name first
-			using var other = new IrcPlayer(m_Nick, "#" + m_Channel);
-			using var play = new Play(server => server.Store.Seed["account"]["user"]["UserName"] = m_Nick);
+			// the other holds the name first (two new devices are both Tester)
+			string nick = "Pal" + m_Nick.Substring(4);
+			using var other = new IrcPlayer(nick, "#" + m_Channel);
+			using var play = new Play(server => server.Store.Seed["account"]["user"]["UserName"] = nick);
 			play.Run("wait 15", "tap Btn_Next", "wait 10", "tap Btn_TopChat", "wait 1", "type Input_Channel " + m_Channel, "wait 2", "type Input_Chat from the device");
-			Assert.True(play.WaitFor(() => other.Has(":" + m_Nick, " PRIVMSG #" + m_Channel + " :BB000from the device"), 5));
+			Assert.True(play.WaitFor(() => other.Has(":" + nick, " PRIVMSG #" + m_Channel + " :BB000from the device"), 5));
 			other.Say("#" + m_Channel, "BB000from the other");
-			Assert.True(play.WaitFor(() => play.Run("show").Contains(m_Nick + ": from the other"), 5));
+			Assert.True(play.WaitFor(() => play.Run("show").Contains(nick + ": from the other"), 5));
 		}
 
 		/// <summary>Where none listens, the chat server (Debian's inspircd) until the tests end.</summary>

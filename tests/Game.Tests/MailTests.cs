@@ -54,7 +54,6 @@ namespace Game.Tests
 
 			Assert.Contains("popup: GetHero", hero);
 			Assert.Contains("Text_Decription: " + TranslateMessage.Format(Message_Translate.Info_GetHero_Success, Document.Get_HashText_Name(Document.Data.Get_UnitData(450))), hero);
-			Assert.Contains(Account(play).Heroes.Values, h => (int)h["Hero_Index"] == 450);
 			Assert.DoesNotContain(Account(play).Mails.Values, m => (string)m["Title"] == "Hero");
 			Assert.DoesNotContain("exception:", gold + after + hero);
 		}

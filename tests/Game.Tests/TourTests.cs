@@ -160,7 +160,7 @@ namespace Game.Tests
 				Assert.Contains("ItemPrefab 0/UnitName: " + Document.Get_HashText_Name(Document.Data.List_DataUnits.First(u => u.Grade == grade)), tab);
 				Assert.DoesNotContain("exception:", tab);
 			}
-			// grade 6's one tank (Unit_Type 0)
+			// grade 6's one tank
 			string tanks = play.Run("tap Tab_Class_0", "wait 1", "show");
 			Assert.Contains("ItemPrefab 0/UnitName: ", tanks);
 			Assert.DoesNotContain("ScrollList_Collection/ItemPrefab 1/", tanks);
