@@ -46,12 +46,13 @@ public static class NGUITools
 	public static void Click(GameObject go)
 	{
 		if (go == null) return;
-		UIButton button = go.GetComponent<UIButton>();
-		if (button != null && !button.isEnabled) return;
+		// the object's own button and toggle, none made on a filled stand-in
+		UIButton button = go.GetComponentInParent<UIButton>();
+		if (button != null && button.gameObject == go && !button.isEnabled) return;
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-		UIToggle toggle = go.GetComponent<UIToggle>();
-		if (toggle != null) toggle.ClickToggle();
+		UIToggle toggle = go.GetComponentInParent<UIToggle>();
+		if (toggle != null && toggle.gameObject == go) toggle.ClickToggle();
 		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
 	}
 
