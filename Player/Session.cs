@@ -103,12 +103,7 @@ namespace Player
 		{
 			string error = null;
 			try { error = action(); }
-			catch (Exception e)
-			{
-				e = (e as TargetInvocationException)?.InnerException ?? e;
-				PlayerLoop.Exceptions.Add(e);
-				Debug.LogException(e);
-			}
+			catch (Exception e) { PlayerLoop.Report((e as TargetInvocationException)?.InnerException ?? e); }
 			if (error != null) output.WriteLine("error: " + error);
 			PlayerLoop.RunFrame(FrameTime);
 		}

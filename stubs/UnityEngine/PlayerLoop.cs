@@ -211,7 +211,7 @@ namespace UnityEngine
 			return r;
 		}
 
-		internal static void Report(Exception e)
+		public static void Report(Exception e)
 		{
 			Exceptions.Add(e);
 			Debug.LogException(e);
