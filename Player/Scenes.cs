@@ -444,9 +444,10 @@ namespace Player
 			ChatUI(ui);
 			// The tour panel shows the main menu's one hero list.
 			foreach (UIControl_Tour tour in ui.GetComponentsInChildren<UIControl_Tour>(true)) tour.PartyView = menu.Party_View;
-			// The hero choice's labels (its prefab is made before the text data comes) name the heroes its class lists.
+			// The hero choice's labels (its prefab is made before the text data comes) name the heroes its class lists,
+			// once the title has loaded the data (the intro comes here without it).
 			ContorlUI_Tutorial_Unit_Select select = Manager_Resource.Instance.Prefab_Tutorial_Select;
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < 4 && DB.Data != null; i++)
 			{
 				select.Bottom_HeroNames[i].text = Document.Get_HashText_Name(Document.Data.Get_UnitData(select.BottomHeroIndexes[i]));
 				select.Top_HeroNames[i].text = Document.Get_HashText_Name(Document.Data.Get_UnitData(select.TopHeroIndexes[i]));
@@ -968,12 +969,23 @@ namespace Player
 			// A tour slot's cost label sits on its cost sprite (UIItem_Tour.Set_Data finds Spr_Cost as the label's parent).
 			// A collection row's button calls its OnClick_HeroFace.
 			if (c is UIScrollItem_Unit_collection) go.AddComponent<UIButtonMessage>().functionName = "OnClick_HeroFace";
-			// The collection's skill box holds the skill's name, cool time and description (hidden with it).
+			// The collection's skill box holds the skill's name, cool time and description (hidden with it); its
+			// default tab is the grade-6 tab.
 			if (c is UIControl_0300_Collection book)
 			{
+				book.ToggleClass = new UIToggle[6];
+				book.Toggle_Default = book.ToggleClass[5] = Child("ToggleClass_5", go).AddComponent<UIToggle>();
 				book.Skill_info_obj = Child("Skill_info_obj", go);
 				foreach (string label in new[] { "Text_SkillName", "Text_SkillCoolTime", "Text_SkillDescription" })
 					book.GetType().GetField(label).SetValue(book, Child(label, book.Skill_info_obj).AddComponent<UILabel>());
+			}
+			// A VIP reward slot's box, icon and count are inside its Body (hidden with it).
+			if (c is UIControl_DailyVipReward vip)
+			{
+				vip.Body = Child("Body", go);
+				vip.Spr_Box = Child("Spr_Box", vip.Body).AddComponent<UISprite>();
+				vip.Tex_Icon = Child("Tex_Icon", vip.Body).AddComponent<UITexture>();
+				vip.Label_Reward = Child("Label_Reward", vip.Body).AddComponent<UILabel>();
 			}
 			if (c is UIItem_Tour tourSlot) tourSlot.Text_Cost = Child("Text_Cost", Child("Spr_Cost", go).AddComponent<UISprite>().gameObject).AddComponent<UILabel>();
 			for (Type t = type; prefabs && t != null && t.Assembly == typeof(Manager_Game).Assembly; t = t.BaseType)

@@ -840,7 +840,7 @@ public class Manager_MainMenu : MonoBehaviour {
 				Document.Save_UserData();
 			}
 		}
-		if(Document.UserData.DontShowEventShop == false && Document.PlayingData.List_Notice.Count > 0) {
+		if(Document.UserData.DontShowEventShop == false && Document.PlayingData.List_Notice.Exists(n => n.Type == Notice_Type.Event_Shop)) {
 			Notice_Step = 4;
 			Manager_Popup.Create_Popup(Popup_Size.Empty, Popup_Type.Back, Popup_Contents.EventShop, null, null, PopupBack_ShopEvent);
 		}

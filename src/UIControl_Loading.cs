@@ -25,12 +25,19 @@ public class UIControl_Loading : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The state the game was in when the scene was asked for.
+	/// </summary>
+	Game_State State_AtLoad;
+
+	/// <summary>
 	/// The state changes with the load, after the new scene's Awake and before its Start, so the old
-	/// scene's objects never run in the next scene's state.
+	/// scene's objects never run in the next scene's state; a scene whose Awake set its own state (the
+	/// main menu sets MainMenu) keeps it.
 	/// </summary>
 	void OnLevelWasLoaded(int level)
 	{
-		Manager_Game.Set_State(Next_State);
+		if (Manager_Game.Instance.State == State_AtLoad)
+			Manager_Game.Set_State(Next_State);
 	}
 
 	IEnumerator Loading_Process()
@@ -38,6 +45,7 @@ public class UIControl_Loading : MonoBehaviour
 		// 로딩 화면을 한 프레임 보여준 뒤 씬 전환.
 		yield return 0;
 
+		State_AtLoad = Manager_Game.Instance.State;
 		Application.LoadLevel(Scene_Name);
 
 		// The new scene's Awake and Start have run after this frame.

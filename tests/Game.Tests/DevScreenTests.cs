@@ -55,7 +55,7 @@ namespace Game.Tests
 			Assert.Contains("state: Logo / Scene_Intro", screen);
 
 			screen = play.Run("tap Control_Intro", "wait 0.3", "show");
-			Assert.Contains("/ Scene_MainMenu", screen);
+			Assert.Contains("state: MainMenu / Scene_MainMenu", screen);
 		}
 	}
 }

@@ -149,14 +149,15 @@ namespace Game.Tests
 		{
 			using var play = NewPlay(new JArray());
 			string screen = play.Run("wait 15", "tap Btn_Next", "wait 10",
-				"tap Btn_Calendar", "wait 2", "show");
+				"tap Btn_Calendar", "wait 2", "tap Btn_VipNext", "tap Btn_VipPre", "show");
 
 			Assert.Contains("popup: Calendar", screen);
 			Assert.Contains("List_CalendarItem_0/Label_Day: " + TranslateMessage.Format(Message_Translate.Info_AttendanceCount, 1), screen);
 			Assert.Contains("List_CalendarItem_0/Label_Reward: x500", screen);
 			Assert.Contains("List_CalendarItem_1/Label_Reward: x5", screen);
 			Assert.Contains("Label_VipIndex: VIP 0", screen);
-			Assert.Contains("List_DailyVipReward_0/Label_Reward: x5", screen);
+			Assert.Contains("List_DailyVipReward_0/Body/Label_Reward: x5", screen);
+			Assert.DoesNotContain("List_DailyVipReward_1/", screen);   // VIP 1's second reward, hidden again
 			var calendar = UnityEngine.Object.FindObjectOfType<UIPopup_Contents_Calendar>();
 			Assert.True(calendar.List_CalendarItem[0].Checkmark.activeSelf);
 			Assert.False(calendar.List_CalendarItem[1].Checkmark.activeSelf);

@@ -68,6 +68,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void Back_from_a_battle_no_event_shop_opens_once_the_login_s_one_was_closed()
+		{
+			using var play = new Play();
+			// the login's event shop closed: its notices go, the news stays
+			play.Run(LogIn.Concat(new[] { "tap Btn_Close", "wait 1", "tap Btn_Close", "wait 2", "tap Btn_Close", "wait 1", "tap Button_Yes" }).ToArray());
+			string menu = play.Run(ChooseStage()) + Battle(play) + play.Run("tap List_Buttons_1", "wait 10", "show");
+			Assert.Contains("popup: Calendar", menu);
+			Assert.DoesNotContain("popup: EventShop", menu);
+		}
+
+		[Fact]
 		public void Clearing_the_stage_that_opens_the_promotion_hall_shows_it_on_the_next_main_menu()
 		{
 			// stages 0-3 cleared; no notices to show first

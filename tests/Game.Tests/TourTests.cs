@@ -150,7 +150,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void The_collection_s_grade_tabs_show_grades_one_to_six_and_a_class_tab_that_class_of_the_grade()
+		public void The_collection_s_grade_tabs_show_grades_one_to_six_each_class_tab_that_class_of_the_grade_and_a_return_grade_six()
 		{
 			using var play = new Play();
 			play.Run("wait 15", "tap Btn_Next", "wait 10", "tap Menu_Collection", "wait 2");
@@ -159,11 +159,17 @@ namespace Game.Tests
 				string tab = play.Run("tap ToggleClass_" + (grade - 1), "wait 1", "show");
 				Assert.Contains("ItemPrefab 0/UnitName: " + Document.Get_HashText_Name(Document.Data.List_DataUnits.First(u => u.Grade == grade)), tab);
 				Assert.DoesNotContain("exception:", tab);
+				for (int type = 0; type < (int)Unit_Type.Max; type++)
+					Assert.Contains("ItemPrefab 0/UnitName: ", play.Run("tap Tab_Class_" + type, "wait 0.1", "show"));
 			}
 			// grade 6's one tank
 			string tanks = play.Run("tap Tab_Class_0", "wait 1", "show");
 			Assert.Contains("ItemPrefab 0/UnitName: ", tanks);
 			Assert.DoesNotContain("ScrollList_Collection/ItemPrefab 1/", tanks);
+			// back again: grade 6, its tab on
+			string back = play.Run("tap ToggleClass_2", "wait 1", "tap ButtonBack_0", "wait 2", "tap Menu_Collection", "wait 2", "show");
+			Assert.Contains("ToggleClass_5: on", back);
+			Assert.DoesNotContain("ToggleClass_2: on", back);
 		}
 
 		[Fact]
