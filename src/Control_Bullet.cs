@@ -129,9 +129,10 @@ public class Control_Bullet : MonoBehaviour
             {
                 Vector3 fireAngle = (Bullet_Data.Fire_Angle * 0.5f) + (createNumber - (Bullet_Data.Fire_Count * 0.5f)) * Bullet_Data.Fire_Angle;
 
-                // Without a target only Move_Dir is spread and the facing stays unchanged, while
-                // movement still follows the facing.
+                // Without a target Move_Dir is spread and the facing is turned to match, since
+                // movement follows the facing.
                 Move_Dir = Quaternion.Euler(fireAngle) * transform.forward;
+                transform.forward = Move_Dir;
             }
         }
 
@@ -230,6 +231,7 @@ public class Control_Bullet : MonoBehaviour
                 Vector3 fireAngle = (Bullet_Data.Fire_Angle * 0.5f) + (createNumber - (Bullet_Data.Fire_Count * 0.5f)) * Bullet_Data.Fire_Angle;
 
                 Move_Dir = Quaternion.Euler(fireAngle) * transform.forward;
+                transform.forward = Move_Dir;
             }
         }
 
@@ -493,9 +495,9 @@ public class Control_Bullet : MonoBehaviour
             }
             else
             {
-                // HitCount starts at 0 and is only raised when it is already nonzero, so this
-                // branch never releases a bullet that is still at 0.
-                if (HitCount != 0)
+                // HitCount starts at 0 and is raised on every hit, so the bullet is released once
+                // it reaches MaxHitCount.
+                if (HitCount >= 0)
                 {
                     HitCount++;
 
