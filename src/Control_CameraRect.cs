@@ -19,10 +19,10 @@ public class Control_CameraRect : MonoBehaviour {
 		Debug.Log("LB : " + Manager_Stage.Instance.UICamera.WorldToScreenPoint(LB.transform.position));
 		Debug.Log("RB : " + Manager_Stage.Instance.UICamera.WorldToScreenPoint(RB.transform.position));
 
-		// Screen y grows upward but the Rect starts at the top, so LT's y is flipped with
-		// Screen.height. Width is RT.x - LT.x and height is LT.y - LB.y.
+		// Screen y grows upward and the pixel Rect starts at the bottom-left, so LB's y is
+		// the Rect's y. Width is RT.x - LT.x and height is LT.y - LB.y.
 		Rect rect = new Rect(   Manager_Stage.Instance.UICamera.WorldToScreenPoint(LT.transform.position).x,
-			Screen.height - Manager_Stage.Instance.UICamera.WorldToScreenPoint(LT.transform.position).y,
+			Manager_Stage.Instance.UICamera.WorldToScreenPoint(LB.transform.position).y,
 			Manager_Stage.Instance.UICamera.WorldToScreenPoint(RT.transform.position).x - Manager_Stage.Instance.UICamera.WorldToScreenPoint(LT.transform.position).x,
 			Manager_Stage.Instance.UICamera.WorldToScreenPoint(LT.transform.position).y - Manager_Stage.Instance.UICamera.WorldToScreenPoint(LB.transform.position).y);
 		Debug.Log(rect);
