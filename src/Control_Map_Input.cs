@@ -71,7 +71,7 @@ public class Control_Map_Input : MonoBehaviour
 					
 					// Snaps the tap to the navmesh within 10 units; a tap with nothing nearby is
 					// ignored.
-					if(NavMesh.SamplePosition(sourcePos, out navhit, 10f, NavMesh.GetNavMeshLayerFromName("BG_Light")))
+					if(NavMesh.SamplePosition(sourcePos, out navhit, 10f, 1 << NavMesh.GetNavMeshLayerFromName("BG_Light")))
 					{
 						Manager_Stage.Instance.Selected_Hero.Set_Next_State(Unit_State.Move_Touch);
 						
