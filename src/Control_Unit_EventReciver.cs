@@ -872,6 +872,7 @@ public class Control_Unit_EventReciver : MonoBehaviour
                 PhysicMove = null;
                 PhysicMove_Process = -1;
                 this.unit.Release_Physic();
+                this.unit.Control_Move.Set_NavPriority();
             }
         }
     }
