@@ -441,7 +441,7 @@ public class Control_Unit_Move : Master
 		{
 			base.transform.Translate(unit.PhysicForce * Manager_Stage.FixedDeltaTime, Space.World);
 			y = OffsetY;
-			if (unit.PhysicTime <= 0f && Avatar.transform.localPosition.y <= 0f)
+			if (unit.PhysicTime <= 0f && Avatar.transform.localPosition.y <= OffsetY)
 			{
 				unit.Release_Physic();
 			}
