@@ -80,7 +80,7 @@ public class Gacha10_HeroAction : MonoBehaviour
 			// Alpha rises by about 1 per second. The hero scale is taken as a quarter sine of the
 			// clamped value, so 1 gives full scale.
 			this.RootPanel.alpha += Time.deltaTime;
-			float num = this.RootPanel.alpha + 1.3f;
+			float num = this.RootPanel.alpha * 1.3f;
 			if (num > 1f)
 			{
 				num = 1f;
