@@ -399,10 +399,12 @@ public partial class HttpClientMgr : MonoBehaviour {
 				catch (Exception ex)
 				{
 					Debug.LogError("Exception : " + ex.ToString());
+					if (_error != null)
+						_error(msg, -1, ex.Message, nMessageID);
+					return;
 				}
 
-			// _success still fires after an exception in the block above, so the caller cannot
-			// tell a partially applied update from a full one.
+			// _success fires only when the block above completed without an exception.
 			jsondata = null;
 			if (_success != null)
 				_success(msg, nMessageID);
