@@ -161,9 +161,9 @@ public partial class HttpClientMgr : MonoBehaviour
 
             WWW www = new WWW(url, form);
 
-            yield return www;
+            yield return null;
 
-            // Runs after the first yield on the request, so it only counts frames while the
+            // Runs after the first yield, so it only counts frames while the
             // request is still unfinished without an error; sum collects deltaTime seconds until
             // it reaches WWW_TimeOut.
             while (!www.isDone && string.IsNullOrEmpty(www.error) && sum < Document.ServerData.WWW_TimeOut)
@@ -377,7 +377,7 @@ public partial class HttpClientMgr : MonoBehaviour
 
             WWW www = new WWW(url, form);
 
-            yield return www;
+            yield return null;
 
             while (!www.isDone && string.IsNullOrEmpty(www.error) && sum < Document.ServerData.WWW_TimeOut)
             {
