@@ -93,11 +93,12 @@ public class Manager_BattleUI : MonoBehaviour {
 	/// </summary>
 	void Awake()
 	{
-		// Singleton guard: a second instance destroys its own GameObject, but execution continues
-		// and m_this is still reassigned to this destroyed instance.
+		// Singleton guard: a second instance destroys its own GameObject and leaves m_this
+		// pointing at the existing instance.
 		if(Manager_BattleUI.Instance != null)
 		{
 			GameObject.Destroy(this.gameObject);
+			return;
 		}
 
 		m_this = this;
@@ -375,7 +376,7 @@ public class Manager_BattleUI : MonoBehaviour {
 							
 						if(List_SprDeadSkill[i] != null)
 						{
-							List_SprDeadSkill[i].alpha = 1;
+							List_SprDeadSkill[i].alpha = 0;
 						}
 					
 						List_SkillButtons[i].gameObject.transform.localPosition = new Vector3(List_SkillButtons[i].gameObject.transform.localPosition.x , List_SkillButtons[i].gameObject.transform.localPosition.y , 0);
@@ -393,7 +394,10 @@ public class Manager_BattleUI : MonoBehaviour {
 						
 						List_SkillButtons[i].isEnabled = false;
 						
-						List_SprDeadSkill[i].alpha = 0;
+						if(List_SprDeadSkill[i] != null)
+						{
+							List_SprDeadSkill[i].alpha = 0;
+						}
 						
 						ic_skill.alpha = 0;
 						
