@@ -114,8 +114,8 @@ public class Manager_Effect : MonoBehaviour
         {
             effect.transform.parent = unit.transform;
             effect.transform.localPosition = Vector3.zero;
-            // Every component of this quaternion is zero; this is not the identity rotation.
-            effect.transform.localRotation = new Quaternion(0.0f, 0.0f, 0.0f, 0.0f);
+            // The attached effect takes the identity rotation relative to the unit.
+            effect.transform.localRotation = Quaternion.identity;
         }
         // Height is a multiple of the unit's nav height and scale. For NavHeight 2, Height 0.5 and
         // scale 1 the effect sits at y = 1, and it overrides the follow position set above.
