@@ -45,6 +45,8 @@ public class Manager_File
             mCryptoProvider.IV = Encoding.ASCII.GetBytes("<DESKEY>");
             
         }      
+        if (isResource == false)
+            fileName = string.Format("{0}/{1}", Application.persistentDataPath, fileName);
         WriteEncryptString(fileName, data, mCryptoProvider);       
     }
 
@@ -61,7 +63,14 @@ public class Manager_File
          if (isResource == false)
              fileName = string.Format("{0}/{1}", Application.persistentDataPath, fileName);
 
-        SerializeEncryptObject(fileName, data, type, mCryptoProvider);
+        try
+        {
+            SerializeEncryptObject(fileName, data, type, mCryptoProvider);
+        }
+        catch (System.Exception)
+        {
+            return false;
+        }
 
         return true;
     }
@@ -159,6 +168,7 @@ public class Manager_File
                 }
                 else if (data != string.Empty)
                 {
+                    Directory.CreateDirectory(Path.GetDirectoryName(data));
                     FileStream fs = new FileStream(data, FileMode.Create, FileAccess.Write, FileShare.Write);
                     byte[] buffer = new byte[4 * 1024];
                     int bufferCnt = 0;
@@ -241,6 +251,7 @@ public class Manager_File
                     catch (System.Exception e)
                     {
                         Debug.LogError(e.ToString());
+                        throw;
                     }
                     finally
                     {
