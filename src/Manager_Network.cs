@@ -476,10 +476,10 @@ public class Manager_Network : MonoBehaviour
     {
         // Session values come from HttpClientMgr's user data, not from this class's userIdx, uuid
         // and sessionKey fields.
-        param.Add("useridx", HttpClientMgr.Instance.m_dataUser.userIdx);
-        param.Add("platform", Util.Get_Platform_Index());
-        param.Add("market", (int)Manager_Game.Instance.MarketPlatform);
-        param.Add("uuid", HttpClientMgr.Instance.m_dataUser.uuid);
+        param["useridx"] = HttpClientMgr.Instance.m_dataUser.userIdx;
+        param["platform"] = Util.Get_Platform_Index();
+        param["market"] = (int)Manager_Game.Instance.MarketPlatform;
+        param["uuid"] = HttpClientMgr.Instance.m_dataUser.uuid;
     }
 
     /// <summary>
@@ -496,9 +496,8 @@ public class Manager_Network : MonoBehaviour
         if (IsStop)
             yield break;
 
-        // WriteSession uses Dictionary.Add, so sendData must not already contain useridx,
-        // platform, market or uuid. Passing the same dictionary through this method twice makes
-        // Add throw ArgumentException on the duplicate key.
+        // WriteSession sets useridx, platform, market and uuid by key, so passing the same
+        // dictionary through this method again overwrites them with the current values.
         WriteSession(ref sendData);
         m_referenceCount++;
 
