@@ -160,6 +160,7 @@ public class Manager_Downloader : MonoBehaviour
     public List<string> List_UnzipFiles = new List<string>();
 
     private string downloadlist = "downloadlist.txt";
+    private bool downloadFailed = false;
 
     void Awake()
     {
@@ -200,6 +201,8 @@ public class Manager_Downloader : MonoBehaviour
             if (wwwBundle.error != null)
             {
                 Control_Title.Instance.Txt_Infomation.text = string.Empty;
+                Manager_Popup.Create_Alert(Manager_Game.Instance.Application_Exit, TranslateMessage.Write(Message_Translate.알림_리소스로드_실패));
+                yield break;
             }
             else
             {
@@ -245,20 +248,24 @@ public class Manager_Downloader : MonoBehaviour
 
                     // Versions are applied one by one in ascending order, so for local 1000 and
                     // server 1003 the lists of 1001, 1002 and 1003 are processed in turn.
+                    downloadFailed = false;
                     int nVersion = Document.AppData.Resource_Version + 1;
-                    for (; nVersion <= BundlePacker.Version; nVersion += 1)
+                    for (; nVersion <= BundlePacker.Version && !downloadFailed; nVersion += 1)
                     {
                         yield return StartCoroutine(Download_Resource(nVersion));
                     }
-                    // The version is raised even when single files failed after their retries; the
-                    // failure is only shown as an alert.
+                    // The version is raised only when every listed file arrived; otherwise the
+                    // alert that offers to exit is left showing.
+                    if (downloadFailed)
+                    {
+                        yield break;
+                    }
                     Document.AppData.Resource_Version = BundlePacker.Version;
                     IsDownloadingResource = false;
                 }
                 Document.Save_AppData();
                 
-                // Bundles are loaded only when the bundle list was read; when that request fails
-                // IsReady is still set with nothing loaded.
+                // Bundles are loaded only when the bundle list was read.
                 IsLoadingResource = true;
                 yield return StartCoroutine(Load_BundleResources());
             }
@@ -341,6 +348,8 @@ public class Manager_Downloader : MonoBehaviour
         if (wwwFileList.error != null)
         {
             Debug.LogError(wwwFileList.url + "\n" + wwwFileList.error);
+            downloadFailed = true;
+            Manager_Popup.Create_Alert(Manager_Game.Instance.Application_Exit, TranslateMessage.Write(Message_Translate.알림_다운로드_실패));
         }
         else
         {
@@ -385,7 +394,7 @@ public class Manager_Downloader : MonoBehaviour
                     {
                         int fileLength = Int32.Parse(splitLine[1]);
 
-                        System.IO.FileInfo fi = new System.IO.FileInfo(string.Format("{0}/{1}", Application.persistentDataPath, downfileName));
+                        System.IO.FileInfo fi = new System.IO.FileInfo(string.Format("{0}/{1}", Application.persistentDataPath, downfileName.Substring(downfileName.IndexOf('/') + 1)));
                         // A zip already recorded in unziplist.txt was unpacked in an earlier run
                         // and is dropped, even when its archive file is gone.
                         if (downfileName.Contains("zip") && List_UnzipFiles.IndexOf(downfileName) != -1)
@@ -426,7 +435,7 @@ public class Manager_Downloader : MonoBehaviour
                     string downfileName = splitLine[0];
                     int fileLength = Int32.Parse(splitLine[1]);
 
-                    System.IO.FileInfo fi = new System.IO.FileInfo(string.Format("{0}/{1}", Application.persistentDataPath, downfileName));
+                    System.IO.FileInfo fi = new System.IO.FileInfo(string.Format("{0}/{1}", Application.persistentDataPath, downfileName.Substring(downfileName.IndexOf('/') + 1)));
                     if (downfileName.Contains("zip") && List_UnzipFiles.IndexOf(downfileName) != -1)
                     {
                         Debug.Log(downfileName + " was unziped");
@@ -438,6 +447,10 @@ public class Manager_Downloader : MonoBehaviour
                     else
                     {
                         yield return StartCoroutine(Download_And_Save(nVersion, downfileName, fileLength, 0));
+                        if (downloadFailed)
+                        {
+                            yield break;
+                        }
                         listFiles.Add(downfileName);
                     }
                 }
@@ -460,7 +473,7 @@ public class Manager_Downloader : MonoBehaviour
                 {
                     Control_Title.Instance.Txt_Infomation.text = TranslateMessage.Format(Message_Translate.Info_Resource_Unpack, ProcessVersion, Current, Max);
 
-                    string path = string.Format("{0}/{1}", Application.persistentDataPath, listFiles[i]);
+                    string path = string.Format("{0}/{1}", Application.persistentDataPath, listFiles[i].Substring(listFiles[i].IndexOf('/') + 1));
                     if (IsUnderPersistentDataPath(path))
                     {
                         Manager_File.Unzip(path, listFiles[i]);
@@ -512,15 +525,16 @@ public class Manager_Downloader : MonoBehaviour
         {
             Debug.LogWarning(wwwFile.bytesDownloaded);
             Debug.Log("다운로드 용량이 맞지 않습니다. 재시도");
-            // Retries are recursive, at most 10 beyond the first try; after that only an alert is
-            // shown and the caller moves on.
+            // Retries are recursive, at most 10 beyond the first try; after that the download is
+            // marked failed and an alert offers to exit.
             if (nCnt < 10)
             {
                 yield return StartCoroutine(Download_And_Save(nVersion, downfileName, fileSize, ++nCnt));
             }
             else
             {
-                Manager_Popup.Create_Alert(TranslateMessage.Write(Message_Translate.알림_다운로드_실패));
+                downloadFailed = true;
+                Manager_Popup.Create_Alert(Manager_Game.Instance.Application_Exit, TranslateMessage.Write(Message_Translate.알림_다운로드_실패));
             }
         }
         else if (string.IsNullOrEmpty(wwwFile.error))
@@ -563,7 +577,8 @@ public class Manager_Downloader : MonoBehaviour
             }
             else
             {
-                Manager_Popup.Create_Alert(TranslateMessage.Write(Message_Translate.알림_다운로드_실패));
+                downloadFailed = true;
+                Manager_Popup.Create_Alert(Manager_Game.Instance.Application_Exit, TranslateMessage.Write(Message_Translate.알림_다운로드_실패));
             }
         }
     }
