@@ -25,6 +25,7 @@ public class Manager_ResourceUnit : MonoBehaviour {
     public List<Unit_MapObject> List_Prefab_MapObjects = new List<Unit_MapObject>();
     public List<int> List_PreLoad_PrefabIndexes = new List<int>();
 	public List<string> List_Prefab_UnitNames = new List<string>();
+    private HashSet<int> m_LoadingIndexes = new HashSet<int>();
 
     /// <summary>
     /// Keeps the first instance across scene loads and destroys any later duplicate.
@@ -144,39 +145,49 @@ public class Manager_ResourceUnit : MonoBehaviour {
 
     private IEnumerator Load_Unit_Bundle(int nPrefabIndex, PlayData_Hero data, Vector3 pos, Quaternion rot, Vector3 scale, Transform parents, UIItem_Unit target)
     {
-		// Reads the bundle from persistentDataPath/unit/<name>.hlo. The file must already exist
-		// there.
-		string fileName = string.Format("{0}/unit/{1}.hlo", Application.persistentDataPath, List_Prefab_UnitNames [nPrefabIndex]);
-		Debug.Log (fileName);
-		FileStream fs = new FileStream (fileName, FileMode.Open);
-        AssetBundleCreateRequest req = AssetBundle.CreateFromMemory(Manager_File.GetByteArray(fs)); 
-        while (!req.isDone)
+        while (m_LoadingIndexes.Contains(nPrefabIndex))
         {
             yield return 0;
         }
-
-        // Looks each shader up again by name, so materials use the shader instances available at
-        // runtime. Missing shaders are only logged.
-        Material[] materials = req.assetBundle.LoadAll(typeof(Material)) as Material[];
-        for (int i = 0; i < materials.Length; i++)
+        if (List_Prefab_Units[nPrefabIndex] == null)
         {
-            string shaderName = materials[i].shader.name;
-            Shader newShader = Shader.Find(shaderName);
+            // Reads the bundle from persistentDataPath/unit/<name>.hlo. The file must already exist
+            // there.
+            string fileName = string.Format("{0}/unit/{1}.hlo", Application.persistentDataPath, List_Prefab_UnitNames [nPrefabIndex]);
+            Debug.Log (fileName);
+            FileStream fs = new FileStream (fileName, FileMode.Open);
+            AssetBundleCreateRequest req = AssetBundle.CreateFromMemory(Manager_File.GetByteArray(fs)); 
+            m_LoadingIndexes.Add(nPrefabIndex);
+            while (!req.isDone)
+            {
+                yield return 0;
+            }
 
-            if (newShader != null)
+            // Looks each shader up again by name, so materials use the shader instances available at
+            // runtime. Missing shaders are only logged.
+            Material[] materials = req.assetBundle.LoadAll(typeof(Material)) as Material[];
+            for (int i = 0; i < materials.Length; i++)
             {
-                materials[i].shader = newShader;
+                string shaderName = materials[i].shader.name;
+                Shader newShader = Shader.Find(shaderName);
+
+                if (newShader != null)
+                {
+                    materials[i].shader = newShader;
+                }
+                else
+                {
+                    Debug.LogWarning("unable to refresh shader: " + shaderName + " in material " + materials[i].name);
+                }
             }
-            else
-            {
-                Debug.LogWarning("unable to refresh shader: " + shaderName + " in material " + materials[i].name);
-            }
+
+            GameObject assetObj = req.assetBundle.mainAsset as GameObject;
+            List_Prefab_Units[nPrefabIndex] = assetObj.GetComponent<Unit>();
+
+            fs.Close ();
+            req.assetBundle.Unload(false);
+            m_LoadingIndexes.Remove(nPrefabIndex);
         }
-
-        GameObject assetObj = req.assetBundle.mainAsset as GameObject;
-        List_Prefab_Units[nPrefabIndex] = assetObj.GetComponent<Unit>();
-
-		fs.Close ();
 
         target.MyUnit = Instantiate(List_Prefab_Units[nPrefabIndex], pos, Quaternion.identity) as Unit;
         if (parents != null)
