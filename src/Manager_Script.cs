@@ -1396,9 +1396,10 @@ public class Manager_Script : MonoBehaviour
 				// later. It is jumped over in one step, so markup never shows half-typed. For
 				// example, at index 5 the index moves to 12 and then to 13. Lines whose text holds
 				// "[#" were already rewritten to "[" in SetNextScript, so only the plain bracket
-				// form is matched here. A '[' within seven characters of the end reads past the
-				// string.
+				// form is matched here. A '[' within seven characters of the end is typed as plain
+				// text.
 				if (Player.Line.Description[Player.TextProcess] == '[' &&
+				  Player.TextProcess + 7 < Player.Line.Description.Length &&
 				  Player.Line.Description[Player.TextProcess + 7] == ']')
 				{
 					Player.TextProcess += 7;
