@@ -245,9 +245,14 @@ public class Manager_Sound : MonoBehaviour {
             PrevBG = CurrentBG;
             FadeTime = FadeLeft = fadeTime;
             CurrentBG = BGMs[(int)bgmIndex];
-            // Starts silent; LateUpdate raises it during the fade.
-            CurrentBG.audio.volume = 0;
+            // Starts silent when fading; LateUpdate raises it during the fade.
+            CurrentBG.audio.volume = fadeTime > 0 ? 0f : Document.UserData.Setup.BGM_Volume;
             CurrentBG.Play();
+            if (fadeTime <= 0 && PrevBG != null)
+            {
+                PrevBG.Stop();
+                PrevBG = null;
+            }
         }
     }
 }
