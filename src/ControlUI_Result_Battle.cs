@@ -618,8 +618,8 @@ public class ControlUI_Result_Battle : UIControl
             }
         }
 
-        // This assumes exactly 4 result units and 4 checked hero units.
-        for (int i = 0; i < 4; i++)
+        // This assumes exactly 4 result units; a team with fewer checked hero units fills fewer.
+        for (int i = 0; i < Mathf.Min(4, Manager_Stage.Instance.List_CheckHeroUnits.Count); i++)
         {
             List_ResultUnits[i].Set_Data(
                 Manager_Stage.Instance.List_CheckHeroUnits[i].PlayData,
@@ -1068,7 +1068,7 @@ public class ControlUI_Result_Battle : UIControl
             {
                 case 0:
                     {
-                        for (int i = 0; i < 4; i++)
+                        for (int i = 0; i < Mathf.Min(4, Manager_Stage.Instance.List_CheckHeroUnits.Count); i++)
                         {
                             List_ResultUnits[i].Set_Data(
                                 Manager_Stage.Instance.List_CheckHeroUnits[i].PlayData,

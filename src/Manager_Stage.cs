@@ -1365,7 +1365,9 @@ public class Manager_Stage : MonoBehaviour {
                     if (Boss_Control_Type == 2)
                     {
                         Unit_Stat stat = List_CheckHeroUnits[i].BattleData.Last_Stat;
-                        stat.AttackSpeed /= 1.3f;
+                        stat.AttackSpeed -= 0.3f;
+                        stat = List_CheckHeroUnits[i].BattleData.Last_Stat;
+                        stat.SkillCooltimeFactor -= 1.0f;
                     }
                     List_CheckHeroUnits[i].Set_Force_State(Unit_State.RunAway);
                 }
@@ -1576,7 +1578,7 @@ public class Manager_Stage : MonoBehaviour {
         {
             StageStatus = StagePlay_Status.Fail;
             //Send Battle Result
-            NetworkStatus += Instance.NetworkStatus += Manager_Network.Send_NetworkMessage(Network_Message_Type.Stage_Result, Result_Network, Document.PlayingData.Last_StagePlay.StagePlayID, StageStatus,
+            NetworkStatus += Manager_Network.Send_NetworkMessage(Network_Message_Type.Stage_Result, Result_Network, Document.PlayingData.Last_StagePlay.StagePlayID, StageStatus,
                                                                 (int)User_StageDamage, (int)User_Monster_Kill_Count, (int)User_Boss_Kill_Count, (int)User_Hero_Dead_Count, NUser_PlayTime, (int)Count_DestroyGoldBox);
         }
 
@@ -1630,7 +1632,7 @@ public class Manager_Stage : MonoBehaviour {
         {
             StageStatus = StagePlay_Status.Fail;
             //Send Battle Result
-            NetworkStatus += Instance.NetworkStatus += Manager_Network.Send_NetworkMessage(Network_Message_Type.Stage_Result, Result_Network, Document.PlayingData.Last_StagePlay.StagePlayID, StageStatus,
+            NetworkStatus += Manager_Network.Send_NetworkMessage(Network_Message_Type.Stage_Result, Result_Network, Document.PlayingData.Last_StagePlay.StagePlayID, StageStatus,
                                                                 (int)User_StageDamage, (int)User_Monster_Kill_Count, (int)User_Boss_Kill_Count, (int)User_Hero_Dead_Count, NUser_PlayTime, (int)Count_DestroyGoldBox);
         }
 
@@ -4035,9 +4037,9 @@ public class Manager_Stage : MonoBehaviour {
         }
         bool checkHack = false;
         List<Battle_Data_Unit> stats = new List<Battle_Data_Unit>();
-        // Only the first four heroes (one team) are rebuilt. This assumes List_CheckHeroUnits has
-        // at least four entries, and stats index j matches hero list index j.
-        for (int i = 0; i < 4; i++)
+        // Only the first four heroes (one team), or fewer if the list is shorter, are rebuilt, and
+        // stats index j matches hero list index j.
+        for (int i = 0; i < Mathf.Min(4, Instance.List_CheckHeroUnits.Count); i++)
         {
             Unit unit = Instance.List_CheckHeroUnits[i];
             if(unit == null)
@@ -4140,7 +4142,7 @@ public class Manager_Stage : MonoBehaviour {
 
         // 오류코드 일단 알림
         // 1. 공격력 체크
-        for (int j = 0; j < 4; j++)
+        for (int j = 0; j < Mathf.Min(4, Instance.List_CheckHeroUnits.Count); j++)
         {
             Unit unit = Instance.List_CheckHeroUnits[j];
             if (unit == null)
