@@ -371,7 +371,8 @@ public class Parser
                             // The hero's slot holding this item is set to -1, not removed, so the
                             // positions of the other slots do not shift.
                             int it_idx = _hero.List_EquipIDs.IndexOf(_item.ID);
-                            _hero.List_EquipIDs[it_idx] = -1;
+                            if (it_idx != -1)
+                                _hero.List_EquipIDs[it_idx] = -1;
                         }
 
                         // -1 marks the item as no longer equipped by any hero.
@@ -938,7 +939,7 @@ public class Parser
         {
             idarr = (string[])datadic["uuidlist"];
 
-            Document.PlayingData.List_InviteFriendIDs.Clear();
+            Document.PlayingData.List_Platform_Invited_Friends.Clear();
 
             for (int i = 0; i < idarr.Length; i++)
             {
