@@ -1194,11 +1194,11 @@ public class PopupContents_StageResult : UIControl
 
 		int nLevel = nStartLevel;
 		int nTimeExp = 0;
-		// A frame whose delta rounds to 0 adds nothing but keeps looping, so very small gains
+		// Each frame adds at least 1 even when its delta rounds to 0, so very small gains
 		// still finish.
 		while(nGetExp >= 0)
 		{
-			nTimeExp = (int)(fExpIncreasePerSecond * Time.deltaTime);
+			nTimeExp = Mathf.Max(1, (int)(fExpIncreasePerSecond * Time.deltaTime));
 			nGetExp -= nTimeExp;
 			
 			nCurrentExp += nTimeExp;
