@@ -32,12 +32,12 @@ public class PopupContents_Tutorial_BossRaid : MonoBehaviour
 		yield return new WaitForSeconds(TW_Alpha.duration);
 
 		int textProcess = 0;
-		// Stops at Length - 1, so the last character is never shown on its own step.
-		while (textProcess < Str_Talk.Length - 1) 
+		// Runs until every character, including the last, has been shown.
+		while (textProcess < Str_Talk.Length) 
 		{
 			// A '[' with ']' seven characters later is skipped whole, so an NGUI color tag such as
 			// [ff0000] is never shown half-typed.
-			if(Str_Talk[textProcess] == '[' && Str_Talk[textProcess+7] == ']')
+			if(Str_Talk[textProcess] == '[' && textProcess + 7 < Str_Talk.Length && Str_Talk[textProcess+7] == ']')
 			{
 				textProcess += 7;
 			}
