@@ -63,8 +63,9 @@ public class Stage_Spawnner : MonoBehaviour
 		Left_TimeNextCreate = 1f;
 
 		List_Waves = listWaves;
-		// Current_Pattern is not reset here, and RandomPattern mode indexes List_Patterns with it,
-		// so it must already hold a valid index.
+		// RandomPattern mode indexes List_Patterns with Current_Pattern, so the first wave picks a
+		// random pattern here.
+		Current_Pattern = Random.Range(0, List_Patterns.Count);
 		Current_Wave = 0;
 		Current_Step = 0;
 	}
