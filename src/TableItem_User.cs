@@ -373,6 +373,9 @@ public class TableItem_User : ISerializable
 	/// </summary>
 	public void GetObjectData(SerializationInfo info, StreamingContext context)
 	{
+		info.AddValue("ID",		(int)ID);
+		info.AddValue("UserID",		(int)UserID);
+		info.AddValue("Status",		(int)Status);
 		info.AddValue("PlatformOS",		PlatformOS);
 		info.AddValue("PlatformLogin",		PlatformLogin);
 		info.AddValue("UserName",		UserName);
@@ -428,5 +431,8 @@ public class TableItem_User : ISerializable
 		info.AddValue("Today_Invite_Count",		(int)Today_Invite_Count);
 		info.AddValue("Enable_Push",		Enable_Push);
 		info.AddValue("ImageURL",		ImageURL);
+		info.AddValue("GB_Continuos_Win_Count",		(int)GB_Continuos_Win_Count);
+		info.AddValue("GB_Continuos_Point",		(int)GB_Continuos_Point);
+		info.AddValue("GB_Point",		(int)GB_Point);
 	}
 }
