@@ -176,10 +176,19 @@ public class UIControl_0200_Mail : UIControl
 				case Item_Type.Cash:
 				case Item_Type.Energy:
 				case Item_Type.Ticket:
-				case Item_Type.Item:
 				case Item_Type.Hero:
 				case Item_Type.EquipItem:
 				case Item_Type.FreeCash:
+					break;
+
+				case Item_Type.Item:
+				{
+					Data_Item data = Document.Data.Find_ItemByIndex(mail.ItemIndex);
+					if(data.Type != Item_Type.Hero_Gacha && data.Type != Item_Type.EquipItem_Gacha)
+					{
+						bIsAdd = true;
+					}
+				}
 					break;
 					
 				default:
