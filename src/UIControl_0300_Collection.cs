@@ -265,11 +265,11 @@ public class UIControl_0300_Collection : UIControl
 			Text_SkillDescription.text = Util.GetString_PassiveDescription(Current_Unit);
 			
 		}
-		else if(Selectcollection.skill_list[_index-1]!=null)
+		else if(List_Skills[_index-1]!=null)
 		{
-			Text_SkillName.text = Document.Get_HashText_Name(Selectcollection.skill_list[_index-1]);
-			Text_SkillDescription.text = Util.GetString_SkillDescription(Selectcollection.skill_list[_index-1]);
-			Text_SkillCoolTime.text=  TranslateMessage.Format(Message_Translate.Info_Cooltime, Selectcollection.skill_list[_index-1].Cooltime);
+			Text_SkillName.text = Document.Get_HashText_Name(List_Skills[_index-1]);
+			Text_SkillDescription.text = Util.GetString_SkillDescription(List_Skills[_index-1]);
+			Text_SkillCoolTime.text=  TranslateMessage.Format(Message_Translate.Info_Cooltime, List_Skills[_index-1].Cooltime);
 		}
 
 
