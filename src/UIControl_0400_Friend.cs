@@ -212,18 +212,27 @@ public class UIControl_0400_Friend : UIControl
 
 	public void On_Send_HandShake(UIScrollItem_FriendList item)
 	{
+		if(NetworkStatus>0)
+			return;
+
 		Current_Item = item;
 		NetworkStatus += Manager_Network.Send_NetworkMessage(Network_Message_Type.Friend_Handshake_Send, Result_Network, item.Data.UserID);
 	}
 
 	public void On_Allow_HandShake(UIScrollItem_FriendList item)
 	{
+		if(NetworkStatus>0)
+			return;
+
 		Current_Item = item;
 		NetworkStatus += Manager_Network.Send_NetworkMessage(Network_Message_Type.Friend_Handshake_OK, Result_Network, item.Data.UserID);
 	}
 
 	public void On_Deny_HandShake(UIScrollItem_FriendList item)
 	{
+		if(NetworkStatus>0)
+			return;
+
 		Current_Item = item;
 		NetworkStatus += Manager_Network.Send_NetworkMessage(Network_Message_Type.Friend_Handshake_Deny, Result_Network, item.Data.UserID);
 	}
