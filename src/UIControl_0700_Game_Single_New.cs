@@ -665,8 +665,13 @@ public class UIControl_0700_Game_Single_New : UIControl
                 {
                     if (Manager_Script.Instance.Have_Quest_World(Document.PlayingData.Selected_Leveling, j))    // 몬스터 카드
                     {
-                        // Spr_Question is used without a null check here, although the boss loop
-                        // below creates it when it is missing.
+                        // Spr_Question is created here when it is missing, as in the boss loop
+                        // below.
+                        if (Spr_Question == null)
+                        {
+                            Spr_Question = NGUITools.AddChild(Control_WorldStage.gameObject, Manager_Resource.Instance.Prefab_Spr_Question.gameObject).GetComponent<UISprite>();
+                            Spr_Question.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+                        }
                         Spr_Question.gameObject.SetActive(true);
                         Spr_Question.transform.position = List_SprWorldMark[j].transform.position;
 
@@ -678,6 +683,11 @@ public class UIControl_0700_Game_Single_New : UIControl
             {
                 if (Manager_Script.Instance.Have_Quest_Level(i))
                 {
+                    if (Spr_Question == null)
+                    {
+                        Spr_Question = NGUITools.AddChild(Control_WorldStage.gameObject, Manager_Resource.Instance.Prefab_Spr_Question.gameObject).GetComponent<UISprite>();
+                        Spr_Question.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+                    }
                     Spr_Question.gameObject.SetActive(true);
                     Spr_Question.transform.position = List_Toggle_Leveling[i].transform.position;
                     Spr_Question.transform.localPosition += new Vector3(-60f, 0f, 0f);
