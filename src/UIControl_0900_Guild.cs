@@ -94,7 +94,7 @@ public class UIControl_0900_Guild : UIControl
 
     public void OnClick_Tap(UIMessage msg)
     {
-        MainTap = msg.Value;
+        SubTap = msg.Value;
         Change_GuildMenu();
 
     }
@@ -106,7 +106,7 @@ public class UIControl_0900_Guild : UIControl
         {
             for (int i = 0; i < List_TapMenus.Length; i++)
             {
-                if (MainTap == i)
+                if (SubTap == i)
                     List_TapMenus[i].SetActive(true);
                 else
                     List_TapMenus[i].SetActive(false);
