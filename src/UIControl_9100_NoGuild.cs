@@ -166,9 +166,13 @@ public class UIControl_9100_NoGuild : MonoBehaviour
     public void Result_Network(Network_Message_Type msg, ResultCode error, int nMessageID, object objResultData)
     {
         Debug.Log(name + " Result_Network : " + msg + ", " + error + ", " + nMessageID + ", " + objResultData);
-        // On failure nothing changes on screen; the status counter below is still decremented.
+        // On failure only a released join list is rebuilt; the status counter below is still decremented.
         if (error < 0)
         {//실패
+            if (msg == Network_Message_Type.Guild_User_Join)
+            {
+                ScrollView_Guild.Init(List_GuildInfo.Count, ChangeIndexDelegate);
+            }
         }
         else
         {//성공
