@@ -355,7 +355,8 @@ public class UIControl_9205_Admin : UIControl_Guild
 			Set_Grade = 0;
 			break;
 		}
-		List_Toggle_UserGrade [ Set_Grade ].value = true;
+		if (Set_Grade >= 0)
+			List_Toggle_UserGrade [ Set_Grade ].value = true;
 	}
 
 	void Delegate_Popup_Yes_Dismiss(UIControl popup)
