@@ -291,6 +291,7 @@ public class UIControl_9300_GuildRaid : UIControl
             else if (Data_Raid.Status == Guild_Raid_Status.Fail)
             {
                 Text_LeftTime.text = TranslateMessage.Write(Message_Translate.알림_레이드실패);
+                Btn_StartGame.isEnabled = false;
                 Btn_StartGame.mText = TranslateMessage.Write(Message_Translate.표시_레이드완료);
             }
         }
