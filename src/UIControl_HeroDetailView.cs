@@ -195,7 +195,13 @@ public class UIControl_HeroDetailView : MonoBehaviour
             Current_Position = Team_Position_Index;
             // Shifts the table left by one page width per page before the start hero. Example:
             // head 0 with start 2 gives 580 × -2 = -1160.
-            Table.transform.localPosition = Table.transform.localPosition + new Vector3(Scroll_Width * (nHeadIndex - Team_Position_Index), 0.0f, 0.0f);
+            int nPages = 0;
+            for (int s = nHeadIndex; s < Team_Position_Index; ++s)
+            {
+                if (Document.PlayingData.Current_Team.List_HeroID[s] != -1)
+                    ++nPages;
+            }
+            Table.transform.localPosition = Table.transform.localPosition + new Vector3(-Scroll_Width * nPages, 0.0f, 0.0f);
             Table.Reposition();
             Table.GetComponent<UICenterOnChild>().Recenter();
 
@@ -253,7 +259,7 @@ public class UIControl_HeroDetailView : MonoBehaviour
             fPos += 0.5f;
         }
         if(IsCurrentTeam) {
-            Current_Position = (int)(fPos) + Team_Position_Index;
+            Current_Position = Get_TeamSlot((int)(fPos));
         } else {
             Current_Position = (int)(fPos) + Start_Position;
         }
@@ -267,8 +273,8 @@ public class UIControl_HeroDetailView : MonoBehaviour
             }
             if (IsCurrentTeam)
             {
-                // Team mode caps the index at 3 no matter how long the team list is.
-                if (Current_Position > 3)
+                // Team mode ignores indices past the end of the team list.
+                if (Current_Position >= Document.PlayingData.Current_Team.List_HeroID.Count)
                 {
                     return;
                 }
@@ -365,6 +371,18 @@ public class UIControl_HeroDetailView : MonoBehaviour
             // are added.
             Parents_Control.OnChanged_Current_Hero();
         }
+    }
+
+    private int Get_TeamSlot(int offset)
+    {
+        var ids = Document.PlayingData.Current_Team.List_HeroID;
+        int slot = Team_Position_Index;
+        int step = offset < 0 ? -1 : 1;
+        for (int n = offset * step; n > 0; --n)
+        {
+            do { slot += step; } while (slot >= 0 && slot < ids.Count && ids[slot] == -1);
+        }
+        return slot;
     }
 
     public void Update_UI()
