@@ -186,6 +186,10 @@ public class UIControl_HeroList : MonoBehaviour
 		// The shared hero list is changed before the bounds check, so it shrinks even if the
 		// method returns early.
 		List_Heroes.RemoveAt(nIndex);
+		List_Selected_Indexes.Remove(nIndex);
+		for(int s=0; s<List_Selected_Indexes.Count; s++) {
+			if(List_Selected_Indexes[s] > nIndex) List_Selected_Indexes[s]--;
+		}
 		
 		bool Find_Insert = false;
 		
@@ -277,9 +281,9 @@ public class UIControl_HeroList : MonoBehaviour
 		}
 		else if(Current_View_Max > Curr_Max) {
 			if(Tail - Curr_Max >= Have_Gap) {
-				// This loop runs Have_Gap+1 times (f down to curr_tail-Have_Gap), one more item
-				// than in the rightward branch.
-				for(int f=curr_tail, advance=1; f>=curr_tail-Have_Gap; f--, advance++) {
+				// This loop runs Have_Gap times (f down to curr_tail-Have_Gap+1), the same number
+				// of items as in the rightward branch.
+				for(int f=curr_tail, advance=1; f>curr_tail-Have_Gap; f--, advance++) {
 					int towards = curr_head - advance;
 					
 					if(towards >= 0) {
