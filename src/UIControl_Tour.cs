@@ -98,6 +98,9 @@ public class UIControl_Tour : UIControl
 		// hero; a finished tour claims its reward instead.
 		if( tour.Current_Tour.TourStatus == Tour_Status.None || tour.Current_Tour.TourStatus == Tour_Status.Getted_Reward )
 		{
+			if( tour.Selected_Hero == null )
+				return;
+
 			NetworkStatus += Manager_Network.Send_NetworkMessage( Network_Message_Type.Play_Tour, Result_Network, new object[] { tour.Selected_Hero.ID, tour.Slot_Index } );
 		}
 		else if( tour.Current_Tour.TourStatus == Tour_Status.Ready_Reward )
