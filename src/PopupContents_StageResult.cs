@@ -646,10 +646,10 @@ public class PopupContents_StageResult : UIControl
 
 			Result_Units[ii].Set_Data(data, nLevel);
 
-			float fExpMax = (float)Document.Instance.Get_ExpMax(data.Data.Grade, nLevel);
+			float fExpMax = (float)Document.Instance.Get_ExpCurrent(data.Data.Grade, nLevel);
 			// Get_ExpMax is used as the cumulative exp at the end of a level. Subtracting the
 			// previous level's total gives progress inside the current level. For example, totals
-			// of 300 to reach level 3 and 500 for level 4 with 350 exp give 50 / 500 shown.
+			// of 300 to reach level 3 and 500 for level 4 with 350 exp give 50 / 200 shown.
 			float fCurrentExp = nStartExp - (float)Document.Instance.Get_ExpMax(data.Data.Grade, nLevel - 1);
 			Debug.Log(fCurrentExp + " / " + fExpMax);
 			Result_Units[ii].Set_Progress(fCurrentExp / fExpMax, (int)data.Hero_Level);
@@ -732,7 +732,7 @@ public class PopupContents_StageResult : UIControl
 
 			Result_Units[ii].Set_Data(data, nLevel);
 
-			float fExpMax = (float)Document.Instance.Get_ExpMax(data.Data.Grade, nLevel);
+			float fExpMax = (float)Document.Instance.Get_ExpCurrent(data.Data.Grade, nLevel);
 			float fCurrentExp = nStartExp - (float)Document.Instance.Get_ExpMax(data.Data.Grade, nLevel - 1);
 			Debug.Log(fCurrentExp + " / " + fExpMax);
 			Result_Units[ii].Set_Progress(fCurrentExp / fExpMax, (int)data.Hero_Level);
@@ -806,7 +806,7 @@ public class PopupContents_StageResult : UIControl
 
 			Result_Units[ii].Set_Data(data, nLevel);
 
-			float fExpMax = (float)Document.Instance.Get_ExpMax(data.Data.Grade, nLevel);
+			float fExpMax = (float)Document.Instance.Get_ExpCurrent(data.Data.Grade, nLevel);
 			float fCurrentExp = nStartExp - (float)Document.Instance.Get_ExpMax(data.Data.Grade, nLevel - 1);
 			Debug.Log(fCurrentExp + " / " + fExpMax);
 			Result_Units[ii].Set_Progress(fCurrentExp / fExpMax, (int)data.Hero_Level);
@@ -988,7 +988,7 @@ public class PopupContents_StageResult : UIControl
 			// Heroes at the cap show a full bar and skip the exp ratio.
 			if(nLevel < 30)
 			{
-				float fExpMax = (float)Document.Instance.Get_ExpMax(data.Data.Grade, nLevel);
+				float fExpMax = (float)Document.Instance.Get_ExpCurrent(data.Data.Grade, nLevel);
 				float fCurrentExp = nStartExp - (float)Document.Instance.Get_ExpMax(data.Data.Grade, nLevel - 1);
 				Debug.Log(fCurrentExp + " / " + fExpMax);
 				Result_Units[ii].Set_Progress(fCurrentExp / fExpMax, nLevel);
@@ -1059,7 +1059,7 @@ public class PopupContents_StageResult : UIControl
 
 			if(nLevel < 30)
 			{
-				float fExpMax = (float)Document.Instance.Get_ExpMax(data.Data.Grade, nLevel);
+				float fExpMax = (float)Document.Instance.Get_ExpCurrent(data.Data.Grade, nLevel);
 				float fCurrentExp = nStartExp - (float)Document.Instance.Get_ExpMax(data.Data.Grade, nLevel - 1);
 				Debug.Log(fCurrentExp + " / " + fExpMax);
 				Result_Units[ii].Set_Progress(fCurrentExp / fExpMax, nLevel);
@@ -1144,7 +1144,7 @@ public class PopupContents_StageResult : UIControl
 
 			Result_Units[ii].Set_Data(data, nLevel);
 
-			float fExpMax = (float)Document.Instance.Get_ExpMax(data.Data.Grade, nLevel);
+			float fExpMax = (float)Document.Instance.Get_ExpCurrent(data.Data.Grade, nLevel);
 			float fCurrentExp = nStartExp - (float)Document.Instance.Get_ExpMax(data.Data.Grade, nLevel - 1);
 			Debug.Log(fCurrentExp + " / " + fExpMax);
 			Result_Units[ii].Set_Progress(fCurrentExp / fExpMax, nLevel);

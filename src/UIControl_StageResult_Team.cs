@@ -115,9 +115,9 @@ public class UIControl_StageResult_Team : MonoBehaviour
 
 				Text_HeroLevels[i].text = string.Format("Lv.{0}", nLevel);
 
-				float expMax = Document.Instance.Get_ExpMax(data.Data.Grade, nLevel);
+				float expMax = Document.Instance.Get_ExpCurrent(data.Data.Grade, nLevel);
 				// Progress within the level: for example, total 1500, previous cap 1000, cap 2000
-				// gives a fill of 500 / 2000, which is 25%.
+				// gives a fill of 500 / 1000, which is 50%.
 				float curExpValue = (float)nChangeLevel - Document.Instance.Get_ExpMax(data.Data.Grade, nLevel -1 );
 
 				Debug.Log(curExpValue + " / " + expMax);

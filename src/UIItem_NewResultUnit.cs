@@ -59,7 +59,7 @@ public class UIItem_NewResultUnit : MonoBehaviour {
             if(hero.IsMine)
             {
                 
-                float valMax = Document.Instance.Get_ExpMax(hero.Data.Grade, StartLevel);
+                float valMax = Document.Instance.Get_ExpCurrent(hero.Data.Grade, StartLevel);
                 // Exp gained within the current level: the start total minus the threshold of the
                 // previous level, divided by this level's amount.
                 float value = (int)battleData.Start_Total_Exp - Document.Instance.Get_ExpMax(hero.Data.Grade, StartLevel - 1);
