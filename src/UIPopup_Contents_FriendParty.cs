@@ -44,8 +44,13 @@ public class UIPopup_Contents_FriendParty : UIPopup_Contents
 		Manager_Icon.Instance.Set_Resource_Icon(Texture_UserFace, string.Format("icon_hero_{0:0000}.png", heroData.Data.Hero_Index), 90, 90);
 
 		// 용병 아이템 슬롯을 갱신.
-		for(int i=0; i<List_TeamHeroIDs.Count; ++i)
+		for(int i=0; i<List_TeamUnits.Count; ++i)
 		{
+			bool hasHero = i < List_TeamHeroIDs.Count;
+			List_TeamUnits[i].gameObject.SetActive(hasHero);
+			if(!hasHero)
+				continue;
+
 			PlayData_Hero curHero = Document.PlayingData.Find_AllHero(List_TeamHeroIDs[i]);
 			List_TeamUnits[i].Set_Data(this, curHero, false, false);
 		}

@@ -156,8 +156,8 @@ public class UIScrollItem_BossFriend : cUIScrollListBase
 
             for (int i = 0; i < List_TeamUnits.Count; i++)
             {
-                // A friend with fewer team heroes than slots leaves the extra slots with whatever
-                // they showed before.
+                // A friend with fewer team heroes than slots has the extra slots hidden.
+                List_TeamUnits[i].gameObject.SetActive(user.List_TeamHeroIDs.Count > i);
                 if (user.List_TeamHeroIDs.Count <= i)
                 {
                     Debug.Log(i + " User is not have TeamUnit : " + user.List_TeamHeroIDs.Count);
