@@ -196,7 +196,7 @@ public class UIPopup_Contents_Party : UIPopup_Contents
             }
             else
             {
-                Hero_Items[i].Set_Data(this, null, 160);
+                Hero_Infomations[i].Init(null);
             }
         }
 

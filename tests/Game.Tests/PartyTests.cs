@@ -52,6 +52,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void The_party_of_a_team_with_an_empty_slot_shows_its_heroes()
+		{
+			using var play = new Play(server =>
+			{
+				Heroes(server);
+				server.Store.Seed["account"]["teams"][1]["heroidlist"] = new JArray(2, -1, 0, 4);
+				server.Store.Seed["account"]["current_team"] = 1;
+			});
+			play.Run(LogIn);
+
+			string party = play.Run(OpenParty, "wait 2", "show");
+			Assert.Contains("Hero_Infomations_2/Text_Name: 방패병", party);
+			Assert.DoesNotContain("exception:", party);
+		}
+
+		[Fact]
 		public void A_hero_put_on_its_own_slot_is_only_unselected()
 		{
 			using var play = new Play(Heroes);
