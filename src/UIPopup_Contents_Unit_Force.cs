@@ -343,6 +343,10 @@ public class UIPopup_Contents_Unit_Force : UIPopup_Contents
 					break;
 			}
 		}
+		else if (msg == Network_Message_Type.Force_Hero)
+		{
+			resultCode = error;
+		}
 
 		// 신호 감소
 		nNetworkStatus -= nMessageID;
