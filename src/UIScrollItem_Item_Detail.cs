@@ -39,6 +39,8 @@ public class UIScrollItem_Item_Detail : UIControl {
     /// reply arrives, so a value above zero blocks further clicks.
     /// </summary>
     public int nNetworkStatus = 0;
+    private PlayData_ItemEquip Prev_EquipItem;
+    private PlayData_Hero Prev_Hero;
     public PlayData_ItemEquip Save_EquipItem;
     public Data_EquipItem Data
     {
@@ -97,10 +99,13 @@ public class UIScrollItem_Item_Detail : UIControl {
     private void Equip_DelegateYes(UIPopup popup)
     {
         int nEquipPatrsIndex = Util.Get_EquipParts_Index(Parents_DetailView.Current_EquipItem);
+        Prev_EquipItem = null;
         if (Target_Hero.List_EquipIDs[nEquipPatrsIndex] != -1)
         {
             // 이미 착용중인 아이템이 있다.
             PlayData_ItemEquip tmp = Document.PlayingData.Get_EquipItem(Target_Hero.List_EquipIDs[nEquipPatrsIndex]);
+            Prev_EquipItem = tmp;
+            Prev_Hero = Target_Hero;
             tmp.DBData.HeroID = -1;
         }
 
@@ -194,6 +199,11 @@ public class UIScrollItem_Item_Detail : UIControl {
         if (error < 0)
         {
             IsEnable = true;
+            if (msg == Network_Message_Type.Set_HeroEquip && Prev_EquipItem != null)
+            {
+                Prev_EquipItem.DBData.HeroID = Prev_Hero.ID;
+                Prev_EquipItem = null;
+            }
         }
         else
         {
@@ -271,7 +281,7 @@ public class UIScrollItem_Item_Detail : UIControl {
         else if (saveData.IsEquiped)
         {
             Button_Equip.mText = TranslateMessage.Write(Message_Translate.표시_해제);
-            Button_Equip.gameObject.SetActive(false);
+            Button_Equip.gameObject.SetActive(true);
             Button_Sell.isEnabled = false;
         }
 

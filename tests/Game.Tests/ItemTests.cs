@@ -14,8 +14,6 @@ namespace Game.Tests
 	public class ItemTests
 	{
 		const string Equip = "tap Button_Equip", Sell = "tap Button_Sell", Upgrade = "tap Button_Force";
-		// A worn item's page hides its equip button, whose confirm (Message_Value.Yes) would take the item off.
-		const string Release = "call UIScrollItem_Item_Detail.OnClick_Button 0";
 		const string Weapons = "tap Filter_Weapon", Rings = "tap Filter_Ring";
 		const string Slot0 = "tap Control_EquipItemList/Grid/ScrollItem_Item_00", Slot1 = "tap Control_EquipItemList/Grid/ScrollItem_Item_01";
 		const string Hero = "Control_HeroListView/Table/Hero_TeamItem_000/";
@@ -34,7 +32,7 @@ namespace Game.Tests
 		const int Sword = 0, Armour = 2, Ring = 5;
 
 		[Fact]
-		public void An_item_put_on_a_hero_adds_its_option_to_the_stats_and_a_worn_items_page_cannot_take_it_off()
+		public void An_item_put_on_a_hero_adds_its_option_to_the_stats_and_a_worn_items_page_takes_it_off()
 		{
 			using var play = new Play();
 			string screen = OpenHero(play);
@@ -49,11 +47,11 @@ namespace Game.Tests
 			JObject worn = Items(play, Sword).Single(i => (int)i["HeroID"] == heroId);
 			Assert.Equal(0, (int)worn["Equiped_Index"]);
 
-			// The armour in the hero's second slot: no control of its page takes it off.
-			screen = play.Run("tap " + Hero + "List_Equiped_1", "wait 1", Release, "wait 2", "show");
+			// The armour in the hero's second slot: its page's equip button, labelled release, takes it off.
+			screen = play.Run("tap " + Hero + "List_Equiped_1", "wait 1", Equip, "wait 2", "show");
 
-			Assert.Contains(Hero + "Text_DEF: 37 [00FF00]+10", screen);
-			Assert.Equal(heroId, (int)Items(play, Armour).Single()["HeroID"]);
+			Assert.Contains(Hero + "Text_DEF: 37\n", screen.Replace("\r", ""));
+			Assert.Equal(-1, (int)Items(play, Armour).Single()["HeroID"]);
 		}
 
 		[Fact]
