@@ -778,7 +778,7 @@ public class Unit : Unit_Base
 		for(int i = 0; i < renders.Length; i++)
 		{
 			if(renders[i].material.name.Contains("unitmat"))
-				renders[i].sharedMaterial = Default_Material;
+				renders[i].sharedMaterial = mat;
 		}
 		
 	}
@@ -859,7 +859,7 @@ public class Unit : Unit_Base
 			else
 			{
 				Debug.Log("UI 메테리얼 생성");
-				Default_Material = Manager_Resource.Instance.Get_Material(BattleData.Data.Name + "_unitmat_UI");
+				Default_Material = Manager_Resource.Instance.Get_Material(BattleData.Data.Name + "_unitmat_Disable");
 				
 				float OutlineBase = 0.005f;
 				if(transform.parent.localScale.y > 10f)
@@ -1145,9 +1145,10 @@ public class Unit : Unit_Base
 							Reserved_Skill_Index = -1;
 							Reserved_State = state;
 							Reserved_Frame = 0;
+							break;
 						}
 					}
-					break;
+					return;
 				default:
 					return;
 				}
@@ -2266,7 +2267,7 @@ public class Unit : Unit_Base
 		{
 			// 자신의 팀에서 가장 체력이 낮은 녀석에 버프 걸어 주기
 			Data_Buff buff = Skill_Attack.Target_Buff;
-			if(buff.Type == Buff_Type.무적)
+			if(buff != null && buff.Type == Buff_Type.무적)
 			{
 				if(buff.Target == Buff_Target.자신)
 				{
