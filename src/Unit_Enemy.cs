@@ -124,8 +124,8 @@ public class Unit_Enemy : Unit
 			}
 		
 			if(MyGroup[i].Current_State == Unit_State.Idle){
-				Set_Aggro(Target_Enemy, 30);
-				Set_TargetEnemy(hero);
+				MyGroup[i].Set_Aggro(hero, 30);
+				MyGroup[i].Set_TargetEnemy(hero);
 				MyGroup[i].Set_Next_State (Unit_State.Move_Enemy);
 			}
 		}
