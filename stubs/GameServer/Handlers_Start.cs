@@ -91,7 +91,7 @@ namespace GameServerStandIn
         {
             Account a = r.Acc;
             a.Charge(DateTime.Now);
-            var d = new JObject { ["userinfo"] = JsonConvert.SerializeObject(a.User),   // a JSON string, HttpClientMgr.2.cs:376
+            var d = new JObject { ["userinfo"] = JsonConvert.SerializeObject(a.User),   // a JSON string, HttpClientMgr.Login.cs:376
                 ["Max_Clear_Tower"] = a.MaxClearTower, ["Rank_End_Time"] = Server.Time(NextMonday(DateTime.Now)) };
             JObject play;
             if (a.Int("Current_StagePlayID") > 0 && a.StagePlays.TryGetValue(a.Int("Current_StagePlayID"), out play))
