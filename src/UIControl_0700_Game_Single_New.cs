@@ -479,6 +479,19 @@ public class UIControl_0700_Game_Single_New : UIControl
     #region [ World Map ]
 
     /// <summary>
+    /// Shows the quest marker, creating it lazily under the world-stage panel at half size.
+    /// </summary>
+    void Show_Spr_Question()
+    {
+        if (Spr_Question == null)
+        {
+            Spr_Question = NGUITools.AddChild(Control_WorldStage.gameObject, Manager_Resource.Instance.Prefab_Spr_Question.gameObject).GetComponent<UISprite>();
+            Spr_Question.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+        }
+        Spr_Question.gameObject.SetActive(true);
+    }
+
+    /// <summary>
     /// 월드맵 세팅.
     /// </summary>
     void Set_WorldMap()
@@ -665,14 +678,7 @@ public class UIControl_0700_Game_Single_New : UIControl
                 {
                     if (Manager_Script.Instance.Have_Quest_World(Document.PlayingData.Selected_Leveling, j))    // 몬스터 카드
                     {
-                        // Spr_Question is created here when it is missing, as in the boss loop
-                        // below.
-                        if (Spr_Question == null)
-                        {
-                            Spr_Question = NGUITools.AddChild(Control_WorldStage.gameObject, Manager_Resource.Instance.Prefab_Spr_Question.gameObject).GetComponent<UISprite>();
-                            Spr_Question.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-                        }
-                        Spr_Question.gameObject.SetActive(true);
+                        Show_Spr_Question();
                         Spr_Question.transform.position = List_SprWorldMark[j].transform.position;
 
                         break;
@@ -683,12 +689,7 @@ public class UIControl_0700_Game_Single_New : UIControl
             {
                 if (Manager_Script.Instance.Have_Quest_Level(i))
                 {
-                    if (Spr_Question == null)
-                    {
-                        Spr_Question = NGUITools.AddChild(Control_WorldStage.gameObject, Manager_Resource.Instance.Prefab_Spr_Question.gameObject).GetComponent<UISprite>();
-                        Spr_Question.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-                    }
-                    Spr_Question.gameObject.SetActive(true);
+                    Show_Spr_Question();
                     Spr_Question.transform.position = List_Toggle_Leveling[i].transform.position;
                     Spr_Question.transform.localPosition += new Vector3(-60f, 0f, 0f);
 
@@ -703,15 +704,7 @@ public class UIControl_0700_Game_Single_New : UIControl
         for (int i = 0; i < List_Btn_Boss.Count; i++) {
             if (Manager_Script.Instance.Have_Quest_Stage(Document.PlayingData.Selected_Leveling, 50, i))
             {
-                if (Spr_Question == null)
-                {
-                    // The marker is created lazily under the world-stage panel and scaled to half
-                    // size.
-                    Spr_Question = NGUITools.AddChild(Control_WorldStage.gameObject, Manager_Resource.Instance.Prefab_Spr_Question.gameObject).GetComponent<UISprite>();
-                    Spr_Question.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-                }
-
-                Spr_Question.gameObject.SetActive(true);
+                Show_Spr_Question();
                 Spr_Question.transform.position = List_Btn_Boss[i].transform.position;
                 Spr_Question.transform.localPosition += new Vector3(-80f, 0f, 0f);
             }
