@@ -73,7 +73,8 @@ public class ControlUI_Result_Battle : UIControl
             || IsClickProcess == true)
             return;
 
-        if (PlayStage.PlayStatus == StagePlay_Status.Fail)
+        // A lost colosseum or guild battle is retried with its own ticket or play-count check below.
+        if (PlayStage.PlayStatus == StagePlay_Status.Fail && PlayStage.BattleType != Battle_Type.Colosseum && PlayStage.BattleType != Battle_Type.Guild_Battle)
             Click_Process_StageFail(msg.Value);
         else
         {
@@ -234,7 +235,11 @@ public class ControlUI_Result_Battle : UIControl
             Data_Stage data = Document.PlayingData.Get_Next_Stage();
 
             if (data == null)
+            {
                 Debug.LogError("다음 스테이지 정보가 없습니다.");
+                IsClickProcess = false;
+                return;
+            }
 
             if (Document.PlayingData.LeftEnergy < data.Payment_Cost)
             {
@@ -536,7 +541,8 @@ public class ControlUI_Result_Battle : UIControl
                                     Document.PlayingData.MyGuild_Battle.Max_Play_Count);
             Spr_Cost_Left.gameObject.SetActive(false);
         }
-        else
+        // A cleared stage keeps the costs of this and the next stage written above.
+        else if (Manager_Stage.Instance.StageStatus == StagePlay_Status.Fail || Manager_Stage.Instance.BattleType != Battle_Type.Stage)
         {
             Text_Cost_Left.text = Pay_Cost_Value.ToString();
             Text_Cost_Right.text = Pay_Cost_Value.ToString();

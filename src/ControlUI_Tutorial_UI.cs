@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ControlUI_Tutorial_UI : MonoBehaviour
 {
-    UITexture Texture_Character;
+    public UITexture Texture_Character;
 
     public void Init()
     {

@@ -217,7 +217,7 @@ public class Manager_Chatting : MonoBehaviour
                 }
                 else
                 {
-                    bool bCheck = true;
+                    bool bCheck = false;
                     // Language 0 uses the nickname checker and language 1 the banned-word checker.
                     // Any other language index sends the text unchecked, because bCheck is then
                     // false.

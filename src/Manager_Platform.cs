@@ -265,7 +265,6 @@ public class Manager_Platform : MonoBehaviour
 		FenverioUser.session = jsonRes["session"].ToString();
 		var info = (Dictionary<string, object>)jsonRes["info"];
 		FenverioUser.account = info["account"].ToString();
-		GuessID = info ["account"].ToString();
 		FenverioUser.isGuest = int.Parse(info["guest"].ToString()) == 1 ? true : false;
 		HttpClientMgr.Instance.Send_Network_Message(-1, Network_Msg.바인딩, null, null, new object[] { "SET_LOGIN_BIND", FenverioUser.account, string.Empty, FenverioUser.session });
 	}

@@ -903,12 +903,11 @@ public class Manager_Script : MonoBehaviour
 		if (Document.PlayingData.Selected_BattleType == Battle_Type.Stage)
 		{
 			// Stage scenes are named by world only, with the stage always 00. For example, world 2
-			// loads "Scene_Battle_02_00". A Guild_Raid type matches no branch, so the scene name
-			// stays empty.
+			// loads "Scene_Battle_02_00".
 			sceneName = string.Format("Scene_Battle_{0:00}_{1:00}", 
 				Document.PlayingData.Selected_World, 0);
 		}
-		else if (Document.PlayingData.Selected_BattleType == Battle_Type.Boss_Raid)
+		else if (Document.PlayingData.Selected_BattleType == Battle_Type.Boss_Raid || Document.PlayingData.Selected_BattleType == Battle_Type.Guild_Raid)
 		{
 			Debug.LogWarning("보스 신 로드");
 			sceneName = "Scene_Battle_00_00";

@@ -52,14 +52,14 @@ public class Manager_Tutorial : MonoBehaviour
     //-------------------------------------------------------------------------//
     public IEnumerator Play_Title_NickName_Tutorial()
     {
+        // Sub_TutorialStep is reset before the popup opens; the popup's back callback increments
+        // it, and that ends the wait below.
+        Document.PlayingData.UserDB.Sub_TutorialStep = 0;
         // 이제 닉네임을 직접 입력받게 한다.
         UIPopup popup = Manager_Popup.Create_Popup(Popup_Size.Empty, Popup_Type.Back, Popup_Contents.SetNickname, null, null, PopupBack_Setting_Nickname);
 
         // Heroes are preloaded while the nickname popup is open, so the battle scene can use them.
         yield return StartCoroutine(Manager_ResourceUnit.Instance.Pre_Load_Heores());
-        Document.PlayingData.UserDB.Sub_TutorialStep = 0;
-        // Sub_TutorialStep is reset first; the popup's back callback increments it, and that ends
-        // this wait.
         while( Document.PlayingData.UserDB.Sub_TutorialStep == 0 )
         {
             // 닉네임을 입력받을때까지 계속 주시한다.

@@ -107,10 +107,10 @@ public class UIControl_StageResult_Team : MonoBehaviour
 			
 			Debug.Log(data);
 
-			if(PanelType == Result_PanelType.Stage_Success)
+			// data is only assigned for MyHero and PVP_Enemy teams; tower and boss teams take the
+			// other branch, which shows the name alone.
+			if(PanelType == Result_PanelType.Stage_Success && data != null)
 			{
-				// Stage_Success dereferences data, which is only assigned for MyHero and PVP_Enemy
-				// teams.
 				Text_HeroNames[i].text = Document.Get_HashText_Name(data.Data);
 
 				Text_HeroLevels[i].text = string.Format("Lv.{0}", nLevel);

@@ -231,12 +231,10 @@ public class UIPopup_Contents_Unit_Combine : UIPopup_Contents {
     }
 
     /// <summary>
-    /// Failed replies return early, before nNetworkStatus is decremented, so Combine_Process keeps
-    /// waiting.
+    /// Failed replies skip the result but still decrement nNetworkStatus, so Combine_Process ends.
     /// </summary>
     public void Result_Network(Network_Message_Type msg, ResultCode error, int nMessageID, object objResultData) {
-        if (error != ResultCode.OK) return;
-
+        if (error == ResultCode.OK)
         switch (msg) {
         case Network_Message_Type.Combine_Hero:
             resultCode = error;

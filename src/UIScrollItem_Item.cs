@@ -312,9 +312,25 @@ public class UIScrollItem_Item : MonoBehaviour {
 				Debug.Log("Not Have Text Force", this);
 			}
 		} else if (Save_Data.Type == Item_Type.Item) {
-			// Normal items get data only; icon, grade frame and name are left as the previous
-			// contents of a reused slot.
+			// Normal items draw their own icon, frame and name over what a reused slot showed, and
+			// carry no upgrade level or set mark.
 			Data = Document.Data.List_NormalItemData[item.Item_Index];
+
+			Manager_Icon.Instance.Set_Resources_Folder_Icon (Icon, string.Format ("item_type_icon_{0:0000}", Data.Icon_Index), 100, 100);
+
+			string spriteName = string.Format ("slot_item_{0:00}", Util.Get_RewardBoxSpriteIdx (Item_Type.Item, item.Item_Index));
+			Btn_Grade.normalSprite = spriteName;
+			Spr_BG.Set_ChangeSprite (spriteName);
+
+			if (Text_ItemName != null)
+				Text_ItemName.text = Document.Get_HashText_Name (Data);
+
+			if (Text_Force_Count != null) {
+				Text_Force_Count.text = string.Empty;
+				if (Spr_SetItem != null)
+					Spr_SetItem.gameObject.SetActive (false);
+				Text_SetItem.gameObject.SetActive (false);
+			}
 		} 
 	}
 }

@@ -21,7 +21,7 @@ public class UIScrollItem_SetBoss : cUIScrollListBase
 	{
 		Parents_Raid = parents;
 		Data_RaidInfo = info;
-		Manager_Icon.Instance.Set_Resource_Icon(Texture_Boss_Face, $"icon_hero_{info.BossIdx}.png", 68, 68);
+		Manager_Icon.Instance.Set_Resource_Icon(Texture_Boss_Face, $"icon_hero_{info.BossIdx:0000}.png", 68, 68);
 		Text_Cost_AP.text = $"{info.CostAP:#,###,##0} AP";
 		Text_Title.text = Data_RaidInfo.Title;
 		// The AP check is repeated on click because guild AP may change after the row was drawn.

@@ -143,7 +143,7 @@ public class Unit_MapObject : Unit_Base
 		//		- 방어력은 관통력을 계산하여 다시계산한다.
 		//-----------------------------------------
 		
-		fSpell = enemy.BattleData.ATK * attack.Attack_Data.Damage_Factor;
+		fATK = enemy.BattleData.ATK * attack.Attack_Data.Damage_Factor;
 		
 		
 		//-----------------------------------------
@@ -322,7 +322,7 @@ public class Unit_MapObject : Unit_Base
 		}
 
 
-		Manager_Stage.Instance.Set_Dead(this);
+		if (HP - nATK <= 0) Manager_Stage.Instance.Set_Dead(this);
 
 		HP -= nATK;
 

@@ -215,6 +215,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void A_lost_colosseum_fight_is_retried_only_with_the_tickets_it_costs()
+		{
+			// one fight's tickets, none charged while the test runs; the only other player's team far stronger
+			using var play = new Play(server =>
+			{
+				Play.Cleared(server);
+				server.Store.Seed["account"]["user"]["LeftTicket"] = 2;
+				server.Store.Seed["server_value"]["Charge_Ticket_Time"] = 100000;
+				Account mina = server.Store.Create("Mina");
+				mina.User["UserName"] = "Mina";
+				foreach (JObject h in mina.Heroes.Values) h["Hero_Level"] = 60;
+			});
+			play.Run(LogIn);
+			Battle(play, OpenMode(3).Concat(new[] { "wait 1", "tap Btn_StartGame" }).ToArray());
+			Assert.Equal((int)StagePlay_Status.Fail, (int)LastPlay(play)["PlayStatus"]);
+
+			string screen = play.Run("tap List_Buttons_0", "wait 1", "show");
+			Assert.Contains(TranslateMessage.Write(Message_Translate.Alert_Colo_NotEnoughTicket_Main), screen);
+			Assert.DoesNotContain("exception:", screen);
+			Assert.Single(Account(play).StagePlays);
+		}
+
+		[Fact]
 		public void A_tower_floor_without_a_ticket_stays_closed_and_offers_the_shop()
 		{
 			using var play = new Play(server =>

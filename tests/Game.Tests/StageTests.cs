@@ -47,6 +47,9 @@ namespace Game.Tests
 			Assert.Contains("ControlUI_Result_Battle/Text_Reward_Exp: 10", screen);
 			Assert.Contains("ControlUI_Result_Battle/Text_Reward_Gold: 100", screen);
 			Assert.Contains("List_ResultUnits_0/ControlUI_Unit/Text_Name: 방패병", screen);
+			// the replay and next-stage buttons show those stages' energy costs
+			Assert.Contains("ControlUI_Result_Battle/Text_Cost_Left: 3", screen);
+			Assert.Contains("ControlUI_Result_Battle/Text_Cost_Right: " + Document.Data.Find_Stage(0, 0, 1).Payment_Cost, screen);
 			Assert.Equal(10000 + 100, a.Int("Gold"));
 			Assert.Equal(30 - 3, a.Int("LeftEnergy"));
 			Assert.Equal(0, a.Int("Max_Clear_Stage"));
