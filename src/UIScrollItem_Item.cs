@@ -316,7 +316,7 @@ public class UIScrollItem_Item : MonoBehaviour {
 			// carry no upgrade level or set mark.
 			Data = Document.Data.List_NormalItemData[item.Item_Index];
 
-			Manager_Icon.Instance.Set_Resources_Folder_Icon (Icon, string.Format ("item_type_icon_{0:0000}", Data.Icon_Index), 100, 100);
+			Manager_Icon.Instance.Set_IconByRewardType (Icon, Item_Type.Item, Data.Idx, 100, 100);
 
 			string spriteName = string.Format ("slot_item_{0:00}", Util.Get_RewardBoxSpriteIdx (Item_Type.Item, item.Item_Index));
 			Btn_Grade.normalSprite = spriteName;
